@@ -16,6 +16,13 @@ public interface IEncoder
     byte random();
 }
 
+/// <summary>
+/// Marks an object that travels as event data (packets).
+/// </summary>
+public interface IEvent
+{
+}
+
 public interface IFsThing
 {
     void CreateSomeThing();

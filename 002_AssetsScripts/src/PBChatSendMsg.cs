@@ -36,7 +36,7 @@ public class PBChatSendMsg : CPacket
         buf.NWriteInt(this.type);
         buf.NWriteString(this.body);
         buf.NWriteInt(this.senderId);
-        buf.NWriteInt(this.senderId);
+        buf.NWriteLong(this.sendTime);
     }
 
     public PBChatSendMsg()

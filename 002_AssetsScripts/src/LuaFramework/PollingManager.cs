@@ -1,16 +1,11 @@
-using GameDebug;
 using LitJson;
 using LuaFramework;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using UniWebView;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Core.Common;
-using Assets.Scripts.Modules.Common.Notifications;
 using Assets.Scripts.Module.Tool;
 using UnityEngine;
 namespace LuaFramework
@@ -59,7 +54,7 @@ namespace LuaFramework
         /// </summary>
         private IEnumerator GetPreperUrlImpl() {
             string jsonCache = PlayerPrefs.GetString("G_PreperUrl");
-            GameDebug.GameDebug.Log("GetPreperUrlImpl 缓存的预连接地址: " + jsonCache);
+            GameDebug.Log("GetPreperUrlImpl 缓存的预连接地址: " + jsonCache);
 
             List<string> webJsonList = new List<string>();
 
@@ -116,7 +111,7 @@ namespace LuaFramework
             // The timestamp query makes each request URL unique, so a cached reply is not reused.
             url = url + "?timestamp=" + timeStamp;
 
-            GameDebug.GameDebug.Log("开始预链接服务器 url " + url);
+            GameDebug.Log("开始预链接服务器 url " + url);
             WWW www = new WWW(url);
             float _time = 0;
 
@@ -130,7 +125,7 @@ namespace LuaFramework
             // The strict less-than treats a reply that finishes on the final step as a timeout.
             if (www.error == null && _time < NetworkTime) {
                 string result = HelpUtils.TrimZWNBSP(www.text);
-                GameDebug.GameDebug.Log("开始预链接服务器 result: " + result);
+                GameDebug.Log("开始预链接服务器 result: " + result);
                 WebNewJsonData webData = JsonMapper.ToObject<WebNewJsonData>(result);
                 if (webData != null)
                 {
@@ -138,13 +133,13 @@ namespace LuaFramework
                     // addresses first. A second successful run inserts them again, so entries can
                     // repeat.
                     AppConfig.WebUrlList.InsertRange(0, webData.array2);
-                    GameDebug.GameDebug.Log(string.Format("webUrlList len: {0}", AppConfig.WebUrlList.Count));
+                    GameDebug.Log(string.Format("webUrlList len: {0}", AppConfig.WebUrlList.Count));
 
                     string webJson = JsonMapper.ToJson(webData.array1);
                     // array1 replaces the cached list, and GetPreperUrlImpl reads it back on the
                     // next start.
                     PlayerPrefs.SetString("G_PreperUrl", webJson);
-                    GameDebug.GameDebug.Log("存入预连接地址 " + webJson);
+                    GameDebug.Log("存入预连接地址 " + webJson);
 
                     UrlSucce = true;
                 }
@@ -168,7 +163,7 @@ namespace LuaFramework
         /// <returns></returns>
         private IEnumerator GetInterfaceImpl()
         {
-            GameDebug.GameDebug.Log("开始获取interface接口");
+            GameDebug.Log("开始获取interface接口");
 
             // 輪詢 web 網址是否合法
             List<string> urlList = AppConfig.WebUrlList;
@@ -199,7 +194,7 @@ namespace LuaFramework
                 // OnlineVersion, ServiceStatus and ForceUpdate are set by the per-URL coroutine
                 // only on success, so they are read here only after UrlSucce is true.
                 if (!AppConfig.OnlineVersion) {
-                    GameDebug.GameDebug.Log("版本没有上架开始游戏");
+                    GameDebug.Log("版本没有上架开始游戏");
                     //开始游戏
                     VersionManager.GetLocalVersionInfo();
                     ViewManager.StartGame();
@@ -243,7 +238,7 @@ namespace LuaFramework
         /// </summary>
         private IEnumerator StartUpdateImpl()
         {
-            GameDebug.GameDebug.Log("开始更新 module info");
+            GameDebug.Log("开始更新 module info");
 
             //轮训php，等到数据取回
             AppConst.SetDomain(AppConfig.UpdateUrl);
@@ -256,7 +251,7 @@ namespace LuaFramework
             ////重新获取 module 資訊
             WWW www = new WWW(newUrl);
 
-            GameDebug.GameDebug.Log("[note] 開始取得 module info 資料：" + newUrl);
+            GameDebug.Log("[note] 開始取得 module info 資料：" + newUrl);
             float _time = 0;
             while (!(www.isDone) && _time <= NetworkTime) { //轮询网址是否访问完成 访问失败是返回''
                 yield return new WaitForSeconds(0.1f);
@@ -265,7 +260,7 @@ namespace LuaFramework
             if (www.error == null && _time < NetworkTime)
             {
                 string result = HelpUtils.TrimZWNBSP(www.text);
-                GameDebug.GameDebug.LogYellow("PHP获取成功 " + result);
+                GameDebug.LogYellow("PHP获取成功 " + result);
                 if (HotfixManager.VersionAllData == null)
                 {
                     HotfixManager.VersionAllData = new VersionAll();
@@ -275,7 +270,7 @@ namespace LuaFramework
                 HotfixManager.VersionAllData.data = JsonMapper.ToObject<VersionData[]>(result);
 
                 if (HotfixManager.VersionAllData.data != null) {
-                    GameDebug.GameDebug.Log("[note] 成功取得 php 資料，設定 HotfixManager.VersionAllData："  + HotfixManager.VersionAllData?.ToString() + "\n\t詳細：" + result);
+                    GameDebug.Log("[note] 成功取得 php 資料，設定 HotfixManager.VersionAllData："  + HotfixManager.VersionAllData?.ToString() + "\n\t詳細：" + result);
 
                     // The shown version is built from the sum of all module versions, zero-padded
                     // to two digits. For example, RemoteVersion 3 with versions 2+5 gives
@@ -305,7 +300,7 @@ namespace LuaFramework
             }
             else
             {
-                GameDebug.GameDebug.LogRed("链接 " + newUrl + " 失败:" + www.error);
+                GameDebug.LogRed("链接 " + newUrl + " 失败:" + www.error);
                 ViewManager.GetPhpFail(4);
             }
             www.Dispose();
@@ -324,7 +319,7 @@ namespace LuaFramework
 
             var newUrl = urlTool.GetPhpUrl();
 
-            GameDebug.GameDebug.Log("开始链接web服务器 url==" + newUrl);
+            GameDebug.Log("开始链接web服务器 url==" + newUrl);
             WWW www = new WWW(newUrl);
 
             float _time = 0;
@@ -338,7 +333,7 @@ namespace LuaFramework
             {     
                 string result = HelpUtils.TrimZWNBSP(www.text);
                 //成功 
-                GameDebug.GameDebug.LogYellow("GetInterfaceImpl result:" + www.text);
+                GameDebug.LogYellow("GetInterfaceImpl result:" + www.text);
                 InterfaceData _InterfaceData = JsonMapper.ToObject<InterfaceData>(result);
                 // An unparseable body ends this attempt with UrlSucce still false, so the caller
                 // moves on to the next address.
@@ -393,7 +388,7 @@ namespace LuaFramework
                         packge_value = _InterfaceData.package_android_value;
                         AppConfig.ForceUpdateUrl = _InterfaceData.update_package;
 
-                        GameDebug.GameDebug.Log(string.Format("GetInterfaceImpl packge_value:{0} AppVersion:{1} forceUpdateUrl:{2}", packge_value, AppConst.AppVersion, AppConfig.ForceUpdateUrl));
+                        GameDebug.Log(string.Format("GetInterfaceImpl packge_value:{0} AppVersion:{1} forceUpdateUrl:{2}", packge_value, AppConst.AppVersion, AppConfig.ForceUpdateUrl));
                         // The server package value is compared with AppConst.AppVersion. When it
                         // is greater, the service addresses below are left untouched because the
                         // caller stops at the forced upgrade.
@@ -425,7 +420,7 @@ namespace LuaFramework
             }
             else
             {
-                GameDebug.GameDebug.LogRed("GetInterfaceImpl err: " + www.error + " " + newUrl);
+                GameDebug.LogRed("GetInterfaceImpl err: " + www.error + " " + newUrl);
                 www.Dispose();
             }
         }
@@ -445,14 +440,14 @@ namespace LuaFramework
         private IEnumerator ReadVersionInfo()
         {
             string infile;
-            GameDebug.GameDebug.Log("infile++++++++++====111");
+            GameDebug.Log("infile++++++++++====111");
             infile = Application.streamingAssetsPath + "/VersionInfo.json";
             string outfile = AppConst.ExtractResourcePath + "VersionInfo.json";
 
-            GameDebug.GameDebug.Log("infile++++++++++" + infile);
-            GameDebug.GameDebug.Log("outfile-----------" + outfile);
+            GameDebug.Log("infile++++++++++" + infile);
+            GameDebug.Log("outfile-----------" + outfile);
             if (Application.platform == RuntimePlatform.Android) {
-                GameDebug.GameDebug.LogWarning("[note] 遠端下載版本資訊：" + infile);
+                GameDebug.LogWarning("[note] 遠端下載版本資訊：" + infile);
                 WWW www = new WWW(infile);
                 yield return www;
 
@@ -461,7 +456,7 @@ namespace LuaFramework
                 }
                 yield return 0;
             } else {
-                GameDebug.GameDebug.LogWarning("[note] 本地載入版本資訊：" + outfile);
+                GameDebug.LogWarning("[note] 本地載入版本資訊：" + outfile);
                 if (File.Exists(outfile)) {
                     // The existing copy is always replaced, so earlier changes from
                     // WriteVersionInfo are lost on this path.
@@ -471,7 +466,7 @@ namespace LuaFramework
             }
 
             string txt = File.ReadAllText(outfile);
-            GameDebug.GameDebug.LogWarning("[note] 解析版本資訊：" + txt);
+            GameDebug.LogWarning("[note] 解析版本資訊：" + txt);
             _LocalVersionInfo = JsonMapper.ToObject<LocalVersionInfo>(txt);
 
             PollingPHPinfo();
@@ -497,7 +492,7 @@ namespace LuaFramework
         /// 开始轮询php
         /// </summary>
         public void PollingPHPinfo() {
-            GameDebug.GameDebug.LogYellow("开始轮询php 获取地址");
+            GameDebug.LogYellow("开始轮询php 获取地址");
             StartCoroutine(PollingPHPinfoIE());
         }
 
@@ -514,7 +509,7 @@ namespace LuaFramework
                 WWW www = new WWW(AppConst.WebUrl + "?" + HotfixManager.GetDateTime);
 
 
-                GameDebug.GameDebug.Log("[note] 開始取得 php 資料：" + AppConst.WebUrl);
+                GameDebug.Log("[note] 開始取得 php 資料：" + AppConst.WebUrl);
                 float _time = 0;
                 while (!(www.isDone) && _time <= NetworkTime) { //轮询网址是否访问完成 访问失败是返回''
                     yield return new WaitForSeconds(0.1f);
@@ -523,13 +518,13 @@ namespace LuaFramework
 
                 if (www.error == null && _time < NetworkTime) {
                     //成功 
-                    GameDebug.GameDebug.LogYellow("PHP获取成功");
+                    GameDebug.LogYellow("PHP获取成功");
                     string result = HelpUtils.TrimZWNBSP(www.text);
                     print(result);
                     // Unlike StartUpdateImpl, this expects a full VersionAll object and sets the
                     // displayed version from its version field.
                     HotfixManager.VersionAllData = JsonMapper.ToObject<VersionAll>(result);
-                    GameDebug.GameDebug.Log("[note] 成功取得 php 資料，設定 HotfixManager.VersionAllData：" + HotfixManager.VersionAllData?.ToString() + "\n\t詳細：" + result);
+                    GameDebug.Log("[note] 成功取得 php 資料，設定 HotfixManager.VersionAllData：" + HotfixManager.VersionAllData?.ToString() + "\n\t詳細：" + result);
 
                     int version = 0;
                     // A reply that parses without a data array throws here, which stops the
@@ -553,12 +548,12 @@ namespace LuaFramework
 
                 }
                 else {
-                    GameDebug.GameDebug.LogRed("链接 " + AppConst.WebUrl + " 失败:" + www.error);
+                    GameDebug.LogRed("链接 " + AppConst.WebUrl + " 失败:" + www.error);
 
                 }
 
                 if (i + 1 == _LocalVersionInfo.PHPList.Length) {
-                    GameDebug.GameDebug.LogYellow("开始socokt 获取地址");
+                    GameDebug.LogYellow("开始socokt 获取地址");
                     PollingManager.PollingSocketinfo();
                 }
                 www.Dispose();

@@ -1,9 +1,5 @@
-using GameDebug;
 using LitJson;
 using LuaFramework;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
-using UniWebView;
 using UnityEngine;
 using UnityEngine.Networking;
 

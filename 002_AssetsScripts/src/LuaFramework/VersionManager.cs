@@ -1,8 +1,5 @@
-using GameDebug;
 using LitJson;
 using LuaFramework;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -54,7 +51,7 @@ namespace LuaFramework
             infile = Application.streamingAssetsPath + "/VersionName.json";
             string outfile = AppConst.ExtractResourcePath + "VersionName.json";
 
-            GameDebug.GameDebug.Log("[note] 開始获取本地版本信息\n\tinfile:"  + infile + " \n\toutfile:" + outfile);
+            GameDebug.Log("[note] 開始获取本地版本信息\n\tinfile:"  + infile + " \n\toutfile:" + outfile);
             if (Application.platform == RuntimePlatform.Android)
             {
 
@@ -78,7 +75,7 @@ namespace LuaFramework
 
             string txt = File.ReadAllText(outfile);
             m_LocalVersionInfo_Name = JsonMapper.ToObject<VersionAll>(txt);
-            GameDebug.GameDebug.Log("[note] 成功获取本地版本信息：" + txt);
+            GameDebug.Log("[note] 成功获取本地版本信息：" + txt);
             SetDefaultSubgame();
 
         }

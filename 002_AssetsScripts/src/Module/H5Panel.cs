@@ -1,13 +1,9 @@
 using System;
-using UI.Model.Protocol;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Assets.Loader.Scripts.UI;
-using Assets.Scripts.Core.Protocol;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.NetWork.Manager;
-using Assets.Scripts.Manager.View.Manager;
-using Assets.Scripts.Module.Common.Net.NetEvent;
 
 namespace Assets.Scripts.Module
 {
@@ -46,9 +42,8 @@ namespace Assets.Scripts.Module
         {
             GameObject ui_Root_Local = GameObject.Find("Canvas");
 
-            // The frame starts 100 pixels down and is 100 pixels taller than the screen, so its
-            // bottom extends past the screen edge.
-            Rect rect = new Rect(0, 100, Screen.width, Screen.height + 100);
+            // The frame starts 100 pixels down and ends at the screen's bottom edge.
+            Rect rect = new Rect(0, 100, Screen.width, Screen.height - 100);
 
             this.url = url;
 

@@ -1,8 +1,5 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Manager.View.Manager;
-using Assets.Scripts.NetWork.LobbyProtocol;
 using UnityEngine;
-using UnityEngine.Playables;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.Module

@@ -1,10 +1,8 @@
-using Assets.Scripts.Core.Data;
 using Assets.Scripts.Core.foundation;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.NetWork.Common;
 using LitJson;
-using UI.Model.Protocol;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.Module

@@ -1,6 +1,5 @@
 using System.Collections;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Manager.View.Manager;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using System.Collections.Generic;
 using DG.Tweening;

@@ -1,4 +1,3 @@
-using Assets.Scripts.Core.Protocol;
 using LitJson;
 
 namespace Assets.Scripts.Module

@@ -31,7 +31,7 @@ namespace Assets.Scripts.Tool
             }
         }
 
-        void SetImageByUrl(Assets.Scripts.Core.foundation.EventX x)
+        void SetImageByUrl(foundation.EventX x)
         {
             MSG_GP_GetWeiXinUrl rm = (MSG_GP_GetWeiXinUrl)x.mData;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Common;
 using Assets.Scripts.Core.UI;
 
 namespace Assets.Scripts.Tool

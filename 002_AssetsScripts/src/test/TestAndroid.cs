@@ -1,5 +1,5 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Core.QRCode;
+using QRCoder;
 using Assets.Scripts.Module.GameH5;
 using Assets.Scripts.Tools;
 using LitJson;

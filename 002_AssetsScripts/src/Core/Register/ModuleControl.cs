@@ -1,5 +1,4 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Event;
 using Assets.Scripts.Module;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.Common.Ui.BasePanel;
@@ -27,7 +26,6 @@ using Assets.Scripts.Module.Share.Ui;
 using Assets.Scripts.Module.Smrz.Ui;
 using Assets.Scripts.Module.ZhanJi.Ui;
 using Assets.Scripts.Module.ZhaoDaiLi.Ui;
-using UIWidgets;
 
 namespace Assets.Scripts.Core.Register
 {

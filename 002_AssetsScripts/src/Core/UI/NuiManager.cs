@@ -142,10 +142,12 @@ namespace Assets.Scripts.Core.UI
         /// <param name="index"></param>
         /// <param name="_type"></param>
         /// <typeparam name="T"></typeparam>
-        public T AddStaticPanel<T>(Type _t, int index = 0,
+        public T AddStaticPanel<T>(Type _t = null, int index = 0,
             int depth = 0, int canvasDepth = 0, T _type = null)
             where T : NBasePanel
         {
+            // Callers that pass no type mean T itself.
+            _t = _t ?? typeof(T);
             var name = _t.Name + index.ToString();
             if (_staticPanel.ContainsKey(name) && (_staticPanel[name] != null))
             {

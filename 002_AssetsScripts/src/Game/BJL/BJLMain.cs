@@ -1,5 +1,6 @@
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.BJL.UI;
+using Assets.Scripts.Game.BJL.Manager;
 using Assets.Scripts.Game.Common;
 using Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel;
 using UnityEngine;

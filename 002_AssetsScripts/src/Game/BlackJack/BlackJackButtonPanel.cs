@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Extend;
 using Assets.Scripts.Game.BlackJack;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Manager.NetWork.Manager;

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Extend;
 using Assets.Scripts.Game.BlackJack;
 using Assets.Scripts.Game.Card;
-using Assets.Scripts.Game.Share;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;

@@ -1,6 +1,5 @@
 using Assets.Scripts.Core.foundation;
 using Assets.Scripts.Core.UI;
-using CardGame;
 using Assets.Scripts.Game.Card;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Manager.NetWork.Manager;
@@ -11,6 +10,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Color = UnityEngine.Color;
 using XLua;
+using foundation;
 
 namespace Assets.Scripts.Game.BlackJack
 {

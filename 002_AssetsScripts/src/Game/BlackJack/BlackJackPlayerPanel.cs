@@ -150,15 +150,15 @@ namespace Assets.Scripts.Game.BlackJack
                 //播放特效
                 GameSingle<ADDMoneyAmt>.Instance.PlayAmt(player[index].headImg.transform, result[i].three / 1000f);
 
-                // Sound and the banner are only for the local player; a two of 0 plays no sound.
+                // Sound and the banner are only for the local player; a tie (two of 1) plays no sound.
                 if (index == 0)
                 {
                     //输赢音效播放
-                    if (result[i].two > 0)
+                    if (result[i].two == 2)
                     {
                         AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/BlackJack/Audio/win");
                     }
-                    else if (result[i].two < 0)
+                    else if (result[i].two == 0)
                     {
                         AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/BlackJack/Audio/lost");
                     }

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Tools;
 using Assets.Scripts.NetWork.SDModel;
-using Assets.Scripts.View.ViewModule;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Core.UI;
 
@@ -79,7 +78,7 @@ namespace Assets.Scripts.Game.BlackJack
         /// <summary>
         /// 创建下注筹码
         /// </summary>
-        public void OnChip(float num, bool isProtect, bool isReConect)
+        public void OnChip(float num, bool isProtect = false, bool isReConect = false)
         {
             string chipURL = "Game/BlackJack/Image/" + num;
             GameObject trans = GameSingle<GamePoolManager>.Instance.GetPool("Game/BlackJack/Prefabs/Chip", Vector3.zero, headImg.transform);

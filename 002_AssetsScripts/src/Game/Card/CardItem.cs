@@ -205,6 +205,14 @@ namespace Assets.Scripts.Game.Card
                 UGUIEventTriggerListener.Get(this.gameObject).onClick += new Action<GameObject>(this.onClick);
         }
 
+        /// <summary>
+        /// Shows a card that sits outside a scroll view, as a scroll view does when it fills the item.
+        /// </summary>
+        public void RefreshData(CardItemData data)
+        {
+            RefreshChildData(data);
+        }
+
         public IEnumerator SendCard(int card, int num, int player, bool isLiang)
         {
             this.GetCardTex = card;

@@ -72,7 +72,7 @@ namespace Assets.Scripts.Game.Card
         {
             if (isCanSelect && Input.touchCount <= 1)
             {
-                if (Event.current.type == EventType.MouseDown)
+                if (UnityEngine.Event.current.type == EventType.MouseDown)
                 {
                     // Press and release points are compared on mouse up; if they are equal the
                     // gesture was a plain tap and nothing is toggled.
@@ -80,7 +80,7 @@ namespace Assets.Scripts.Game.Card
                     _second = Input.mousePosition;
                     cardDict.Clear();
                 }
-                if (Event.current.type == EventType.MouseDrag)
+                if (UnityEngine.Event.current.type == EventType.MouseDrag)
                 {
                     _second = Input.mousePosition;
                     // dragFirst and dragSecond keep the last two drag samples, so each event
@@ -146,7 +146,7 @@ namespace Assets.Scripts.Game.Card
 
                     }
                 }
-                if (Event.current.type == EventType.MouseUp)
+                if (UnityEngine.Event.current.type == EventType.MouseUp)
                 {
                     // A tap, or a hand with nothing left to play, clears the gesture state without
                     // toggling anything.

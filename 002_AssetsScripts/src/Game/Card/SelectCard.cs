@@ -1796,7 +1796,7 @@ namespace Assets.Scripts.Game.Card
                 }
             }
             cardValue = handCards;
-            this.cardType = (CardType)cardType;
+            this.cardType = CardTypeCode.FromServer(cardType);
         }
 
         //为手上牌排序

@@ -21,9 +21,15 @@ namespace Assets.Scripts.Game.Common
 		protected override void OnStart()
 		{
 			UGUIEventTriggerListener.Get(btnX).onClick += OnBtnX;
-			// Game id 23 neither requests the list nor subscribes. OnRemove checks the same id so
-			// that removal matches registration.
-			if (AlwaySingle<EldatoHallManager>.Instance.LastSelectGame.id != 23)
+			// Game id 23 neither requests the list nor subscribes. BRNN (id 2) asks through its own
+			// manager and hears the 30317 reply directly. OnRemove checks the same ids so that
+			// removal matches registration.
+			if (AlwaySingle<EldatoHallManager>.Instance.LastSelectGame.id == 2)
+			{
+				GameSingle<BRNN.Ui.GameUIManager>.Instance.RequestPlayer();
+				AlwaySingle<Core.foundation.EventManager>.Instance.AddVoEventListener<PBPlayerList>(OnRefreshPBPlayerListData);
+			}
+			else if (AlwaySingle<EldatoHallManager>.Instance.LastSelectGame.id != 23)
 			{
 				GameSingle<LHDManger>.Instance.RequestPlayer();
 				GameSingle<LHDManger>.Instance.addEventListener("RefreshPBPlayerListData", OnRefreshPBPlayerListData);
@@ -36,7 +42,11 @@ namespace Assets.Scripts.Game.Common
 
 		protected override void OnRemove()
 		{
-			if (AlwaySingle<EldatoHallManager>.Instance.LastSelectGame.id != 23)
+			if (AlwaySingle<EldatoHallManager>.Instance.LastSelectGame.id == 2)
+			{
+				AlwaySingle<Core.foundation.EventManager>.Instance.RemoveVoEventListener<PBPlayerList>(OnRefreshPBPlayerListData);
+			}
+			else if (AlwaySingle<EldatoHallManager>.Instance.LastSelectGame.id != 23)
 			{
 				GameSingle<LHDManger>.Instance.removeEventListener("RefreshPBPlayerListData", OnRefreshPBPlayerListData);
 			}

@@ -208,12 +208,12 @@ namespace Assets.Scripts.Game.Common
 			UserID = m_PlayerBase.roleId;
 			if (m_PlayerBase.vip_level >= 9)
 			{
-				((Component)vip).transform.parent.setActive(value: true);
+				((Component)vip).transform.parent.setActive(true);
 				vip.sprite = ResourceManager.LoadABSprite("Common/Lobby/Image/Person/num_vip_9");
 			}
 			else
 			{
-				((Component)vip).transform.parent.setActive(value: true);
+				((Component)vip).transform.parent.setActive(true);
 				vip.sprite = ResourceManager.LoadABSprite("Common/Lobby/Image/Person/num_vip_" + m_PlayerBase.vip_level);
 			}
 		}

@@ -1,16 +1,12 @@
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.DDZ;
-using Assets.Scripts.Game.DDZ.Common;
-using Assets.Scripts.Manager.NetWork.Define;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.Module.Common;
-using Assets.Scripts.NetWork.CMD;
 using Assets.Scripts.NetWork.Common;
 using Assets.Scripts.Tools;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using BtnType = Assets.Scripts.Game.DDZ.Common.BtnType;
 
 namespace Assets.Scripts.Game.DDZPDKCommon
 {

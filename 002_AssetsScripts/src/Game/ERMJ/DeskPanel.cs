@@ -4,8 +4,6 @@ using Assets.Scripts.Game.LongHuDou;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.EldatoHall.Mananger;
-using Assets.Scripts.Module.ERMJ;
-using Assets.Scripts.Module.ERMJ.Model;
 using Assets.Scripts.Module.PhoneState;
 using Assets.Scripts.Module.Setting;
 using Assets.Scripts.Module.Tool;
@@ -13,7 +11,6 @@ using Assets.Scripts.NetWork.ERMJ;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Vuplex.WebView;
 
 namespace Assets.Scripts.Game.ERMJ
 {
@@ -169,7 +166,7 @@ namespace Assets.Scripts.Game.ERMJ
         /// Marks whose turn it is and lights the matching center indicator; a draw also uses up one
         /// wall tile.
         /// </summary>
-        public void SwitchRound(int pos, bool isDraw)
+        public void SwitchRound(int pos, bool isDraw = true)
         {
             if (pos == GameManager.mySeat)
             {

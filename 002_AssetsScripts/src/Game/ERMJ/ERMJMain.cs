@@ -1,7 +1,4 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Game.ERMJ.Anim;
-using Assets.Scripts.Game.ERMJ.UI;
-using Assets.Scripts.Game.ERMJ.WaterNameAssembly;
 using Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel;
 using System.Collections;
 using UnityEngine;

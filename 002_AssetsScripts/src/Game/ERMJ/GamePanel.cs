@@ -221,7 +221,7 @@ namespace Assets.Scripts.Game.ERMJ
         /// 显示可执行操作
         /// </summary>
         /// <param name="opts"></param>
-        public void ShowOptration(int[] opts, int[] tings)
+        public void ShowOptration(int[] opts, int[] tings = null)
         {
             if (opts == null) { return; }
 

@@ -227,7 +227,7 @@ namespace Assets.Scripts.Game.ERMJ
                 btn_cancel.gameObject.SetActive(true);
                 for (int i = 0; i < gangValues.Count; i++)
                 {
-                    var chi = Instantiate(game_tip.chi);
+                    var chi = Instantiate(game_tip.gang);
                     chi.transform.SetParent(game_tip.select_bg.transform);
                     chi.transform.localScale = Vector3.one;
                     chi.gameObject.SetActive(true);

@@ -15,7 +15,7 @@ namespace Assets.Scripts.Game.ERMJ
         /// </summary>
         static StringBuilder builder = new StringBuilder();
         static string line = "\n";
-        public static void Log(object data, bool space)
+        public static void Log(object data, bool space = true)
         {
             builder.Length = 0;
             // true puts each field on its own line; false keeps the whole packet on one line.

@@ -1,6 +1,4 @@
 using Assets.Scripts.NetWork.SDModel;
-using GameDebug;
-using LitJSON;
 using UnityEngine;
 using UnityEngine.UI;
 

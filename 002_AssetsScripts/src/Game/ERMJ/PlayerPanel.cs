@@ -1,6 +1,5 @@
 using Assets.Scripts.NetWork.Common;
 using Assets.Scripts.NetWork.SDModel;
-using GameDebug;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -144,7 +143,7 @@ namespace Assets.Scripts.Game.ERMJ
         {
             if(pos == GameManager.mySeat)
             {
-                GameDebug.GameDebug.Log("tuoguan");
+                GameDebug.Log("tuoguan");
                 GameManager.Instance.gamePanel.gameState.SetAutoCard(isAuto);
                 GameManager.Instance.gamePanel.seatMine.isAutoOut = isAuto;
             }

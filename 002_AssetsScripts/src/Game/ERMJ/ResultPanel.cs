@@ -1,5 +1,4 @@
 using Assets.Scripts.NetWork.ERMJ;
-using GameDebug;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

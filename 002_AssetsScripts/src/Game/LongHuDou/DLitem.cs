@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Game.Chess;
 using Assets.Scripts.Game.LongHuDou.Manger;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +12,7 @@ namespace Assets.Scripts.Game.LongHuDou
         public Text[] Txts;
         Coroutine _Coroutine;
 
-        public void SetData(IntData[] data, bool isForecast, bool IsLast,bool IsLongHu)
+        public void SetData(IntData[] data, bool isForecast, bool IsLast,bool IsLongHu = true)
         {
             string name = string.Empty;
             string name1 = string.Empty;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Game.Chess;
 using Assets.Scripts.Game.LongHuDou.Manger;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,7 +11,7 @@ namespace Assets.Scripts.Game.LongHuDou
     {
         public Image[] Icons;
         Coroutine _Coroutine;
-        public void SetData(IntData[] _data1, IntData[] _data2, int _type, bool isForecast, bool IsLast, bool IsLongHu)
+        public void SetData(IntData[] _data1, IntData[] _data2, int _type, bool isForecast, bool IsLast, bool IsLongHu = true)
         {
             // Stops the previous blink before the icons are redrawn.
             if (_Coroutine != null)

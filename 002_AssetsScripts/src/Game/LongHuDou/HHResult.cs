@@ -1,4 +1,3 @@
-using Assets.Loader.Scripts.Resource;
 using Assets.Scripts.Core.UI;
 
 using Assets.Scripts.Game.LongHuDou.Manger;

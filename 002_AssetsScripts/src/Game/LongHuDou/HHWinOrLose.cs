@@ -1,4 +1,3 @@
-using Assets.Loader.Scripts.Resource;
 using UnityEngine;
 using UnityEngine.UI;
 

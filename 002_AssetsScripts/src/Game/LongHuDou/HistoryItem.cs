@@ -1,4 +1,3 @@
-using Assets.Scripts.Game.Chess;
 using Assets.Scripts.Game.LongHuDou.Manger;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,7 +16,7 @@ namespace Assets.Scripts.Game.LongHuDou
             Icon = transform.GetComponent<Image>();
         }
 
-        public void SetData(int data, bool IsLongHu)
+        public void SetData(int data, bool IsLongHu = false)
         {
             string strname = string.Empty;
             string strname1 = string.Empty;

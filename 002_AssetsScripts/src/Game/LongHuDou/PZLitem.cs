@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Game.Chess;
 using Assets.Scripts.Game.LongHuDou.Manger;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +12,7 @@ namespace Assets.Scripts.Game.LongHuDou
         public Image[] Icons;
         Coroutine _Coroutine;
 
-        public void SetData(int[] data, bool isForecast, bool IsLast,bool IsLongHu)
+        public void SetData(int[] data, bool isForecast, bool IsLast,bool IsLongHu = true)
         {
             string strname = string.Empty;
             string strname1 = string.Empty;

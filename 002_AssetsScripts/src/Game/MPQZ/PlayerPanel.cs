@@ -8,7 +8,6 @@ using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using Assets.Scripts.NetWork.SDModel;
 using DG.Tweening;
-using GameDebug;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -111,7 +111,7 @@ namespace Assets.Scripts.Game.MPQZ
                 {
                     // Each non-banker loser sends coins from its own CoinPos slot to the banker's
                     // slot; the banker is skipped so it never pays itself.
-                    StartCoroutine(GameSingle<GameUIManager>.Instance.playerPanel.player[loseResult[i]].LoseAnim(CoinPos[loseResult[i]].localPosition, CoinPos[bankerStation].localPosition, gameObject.transform, resultPlayerCoin[loseResult[i]], winPlayerCoin[loseResult[i]]));
+                    StartCoroutine(GameSingle<GameUIManager>.Instance.playerPanel.player[loseResult[i]].LoseAnim(CoinPos[loseResult[i]].localPosition, CoinPos[bankerStation].localPosition, gameObject.transform, resultPlayerCoin[loseResult[i]], winPlayerCoin[loseResult[i]], false));
                 }
             }
             // The banker's WinAnim starts at once, alongside the losers' coin flights, using the

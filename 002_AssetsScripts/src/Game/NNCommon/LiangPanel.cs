@@ -3,10 +3,8 @@ using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.NetWork;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.NetWork.MPQZNN;
-using I2.Loc;
 using System.Collections;
 using System.Collections.Generic;
-using UnityCommon.Core.MsgDispatcher;
 using UnityEngine;
 using UnityEngine.UI;
 

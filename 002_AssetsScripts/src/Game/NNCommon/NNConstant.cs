@@ -1,5 +1,4 @@
 using Assets.Scripts.Module.Tool;
-using strange.extensions.mediation.impl;
 
 namespace Assets.Scripts.Game.NNCommon
 {

@@ -3,18 +3,14 @@ using System.Collections.Generic;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.Common.DDZPDK;
 using Assets.Scripts.Game.LongHuDou.UI.LHDPlayer;
-using Assets.Scripts.Game.LongHuDou.UI.Poker;
 using Assets.Scripts.Game.MPQZ;
 using Assets.Scripts.Game.PDK;
 using Assets.Scripts.Game.QZNN;
 using Assets.Scripts.Manager.Audio;
-using Assets.Scripts.Manager.NetWork.Define;
 using Assets.Scripts.Module.Common;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.NetWork;
-using Assets.Scripts.NetWork.CMD;
 using Assets.Scripts.NetWork.Common;
-using Assets.Scripts.NetWork.Define.MPQZ;
 using Assets.Scripts.NetWork.SDModel;
 using Assets.Scripts.Tools;
 using DG.Tweening;
@@ -437,7 +433,7 @@ namespace Assets.Scripts.Game.NNCommon
                         pos.transform);
                 obj.GetComponent<LHDPlayerInfoItem>().SetData(m_PlayerBase, 0, pos.transform);
                 NuiTool.RefreshRectTransFrom(obj, pos.gameObject);
-                GameSingle<GameUIManager>.Instance.playerPanel.AddPlayerInfoObj(obj);
+                GameSingle<PDK.GameUIManager>.Instance.playerPanel.AddPlayerInfoObj(obj);
             }
         }
     }

@@ -1,7 +1,6 @@
 using System.Collections;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
-using Assets.Scripts.Manager.NetWork.Define;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.NetWork.Common;
 using UnityEngine;

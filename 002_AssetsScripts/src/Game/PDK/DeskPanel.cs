@@ -9,8 +9,6 @@ using Assets.Scripts.Manager;
 using Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel;
 using Assets.Scripts.Core.Common;
 using DG.Tweening;
-using Assets.Scripts.NetWork.SC;
-using Assets.Scripts.Game.LongHuDou.UI.GameStartPanel;
 using Assets.Scripts.Game;
 using Assets.Scripts.Tools;
 using Assets.Scripts.Game.Common;

@@ -18,7 +18,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Util;
 
 namespace Assets.Scripts.Game.PDK
 {
@@ -405,7 +404,7 @@ namespace Assets.Scripts.Game.PDK
             {
                 obj2.role
             };
-            playerPanel.UpdateUser(objs);
+            playerPanel.UpdateUser(objs, false);
         }
 
         public void PlayerExit(EventX obj)

@@ -7,7 +7,6 @@ using Assets.Scripts.Manager;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.NetWork.Common;
-using Assets.Scripts.NetWork.SC;
 using Assets.Scripts.NetWork.SDModel;
 using Assets.Scripts.Tools;
 using System.Collections;

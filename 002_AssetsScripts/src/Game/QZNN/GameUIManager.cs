@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.UI;
 using Assets.Scripts.Core.foundation;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.Card;
@@ -67,7 +66,6 @@ namespace Assets.Scripts.Game.QZNN
 
         protected override void OnReset()
         {
-            base.OnReset();
             EventManager.Instance.RemoveVoEventListener<PBMPQZEnterGameRs>(SetDeskInfo);
             EventManager.Instance.RemoveVoEventListener<QiangTimer>(QiangZhuang);
             EventManager.Instance.RemoveVoEventListener<PBSynBanker>(QiangZhuangResult);
@@ -253,7 +251,7 @@ namespace Assets.Scripts.Game.QZNN
                         playerPanel.player[zhuangIndex].GetComponent<PlayerItem>().SetZhuang(true);
                         if (data.handCards[i].listPos.two == zhuangStation)
                         {
-                            playerPanel.player[zhuangIndex].SetPlayerMultiple(data.handCards[i].listPos.three);
+                            playerPanel.player[zhuangIndex].SetPlayerMultiple(data.handCards[i].listPos.three, true, 0);
                         }
                         // A seat that has not bet and is not the banker means betting is still
                         // open, so the reveal step has not been reached.
@@ -297,7 +295,7 @@ namespace Assets.Scripts.Game.QZNN
                         if (data.handCards[i].listPos.three != -1)
                         {
                             int qiangIndex = ChairNOToNewCoordinate(data.handCards[i].roleInfo.value, myStation);
-                            playerPanel.player[qiangIndex].SetPlayerMultiple(data.handCards[i].listPos.three);
+                            playerPanel.player[qiangIndex].SetPlayerMultiple(data.handCards[i].listPos.three, true, 0);
                             // Dictionary.Add throws on a duplicate key. qiangPlayers must be empty
                             // here, or already hold none of these view indexes, so this rebuild
                             // relies on it having been cleared when the banker was last set.
@@ -390,7 +388,7 @@ namespace Assets.Scripts.Game.QZNN
                 }
             }
             //向玩家面板传送玩家基础数据
-            playerPanel.UpdateUser(data.role);
+            playerPanel.UpdateUser(data.role, true);
         }
 
         /// <summary>
@@ -572,7 +570,7 @@ namespace Assets.Scripts.Game.QZNN
             {
                 PBSynBanker data = (PBSynBanker)obj.mData;
                 int qiangIndex = ChairNOToNewCoordinate(data.grab.key, myStation);
-                playerPanel.player[qiangIndex].SetPlayerMultiple(data.grab.value);
+                playerPanel.player[qiangIndex].SetPlayerMultiple(data.grab.value, true, 0);
                 // Throws if the same view index bids twice before the banker is chosen.
                 qiangPlayers.Add(qiangIndex, data.grab.value);
                 if (data.banker != 0)

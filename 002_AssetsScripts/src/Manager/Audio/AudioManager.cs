@@ -2,7 +2,6 @@ using System;
 using Assets.Scripts.Manager.PlayerPrefs;
 using UnityEngine;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Model.Config;
 using UnityEngine.SceneManagement;
 using XLua;
 

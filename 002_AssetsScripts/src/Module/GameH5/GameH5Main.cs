@@ -1,12 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Vuplex.WebView;
-using Assets.Scripts.Core.Resource.AssetBundles;
 using Assets.Scripts.Core.UI;
 using LitJson;
-using GameDebug = Assets.Scripts.Core.Debugger.GameDebug;
-using Assets.Scripts.Module.H5.Mananger;
-using Assets.Scripts.Core.Localize;
 using Assets.Scripts.Module.Tool;
 
 namespace Assets.Scripts.Module.GameH5

@@ -233,7 +233,7 @@ namespace Assets.Scripts.Module.GameH5
                 UGUITool.ShowDoubleMessage("当前金币为0，是否立刻充值？", delegate
                 {
                     AlwaySingle<Assets.Scripts.Module.EldatoHall.Mananger.EldatoHallManager>.Instance.GotoChongZhi();
-                }, null, MessageBox.Label_Button.Button_Sure, false);
+                }, null, 0, false);
                 return;
             }
 

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using Assets.Scripts.Core.Net.Socket;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Game.Tcp.tcp;
-using Assets.Scripts.Game.Tcp.tcp.proto;
 using Assets.Scripts.Manager;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System;
-using Assets.Scripts.Core.QRCode;
+using QRCoder;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Event;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.Common.Manager;
@@ -9,7 +8,6 @@ using Assets.Scripts.Module.WeiXin;
 using Assets.Scripts.Tool;
 using LuaFramework;
 using LitJson;
-using Stateless.HPExpand;
 using UnityEngine;
 
 namespace Assets.Scripts.Module.Tool

@@ -1,4 +1,3 @@
-using GameDebugTool.Script;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

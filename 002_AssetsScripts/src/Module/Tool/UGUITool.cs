@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Event;
-using Assets.Scripts.Event.EventArgs;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.Common.Ui.BasePanel;
@@ -10,7 +8,6 @@ using Assets.Scripts.Module.Common.Ui.Tool;
 using Assets.Scripts.Module.Hall.Ui;
 using Assets.Scripts.Tool;
 using DG.Tweening;
-using GameDebugTool.Script;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -52,7 +49,7 @@ namespace Assets.Scripts.Module.Tool
         /// <summary>
         /// 显示提示框，可以自定义确定事件
         /// </summary>
-        public static NBasePanel ShowDoubleMessage(string text, Action completed, Action canelAction, int canvasdepth = 0,bool _Horizontal = false)
+        public static NBasePanel ShowDoubleMessage(string text, Action completed, Action canelAction = null, int canvasdepth = 0,bool _Horizontal = false)
         {
             // A repeat of the last shown text opens nothing and returns null, so callers must
             // handle null. A null text throws here.
@@ -105,7 +102,7 @@ namespace Assets.Scripts.Module.Tool
         }
 
 
-        public static WaitPanel ShowWaiting(int index, int depth = 0, bool _Horizontal = false)
+        public static WaitPanel ShowWaiting(int index = 0, int depth = 0, bool _Horizontal = false)
         {
             var _waitPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<WaitPanel>(typeof(WaitPanel), true);
             if (_Horizontal)
@@ -142,7 +139,7 @@ namespace Assets.Scripts.Module.Tool
         /// </summary>
         /// <param name="index">等待动画的显示索引</param>
         /// <param name="timer">要持续多长时间才销毁</param>
-        public static WaitPanel ShowTimeWaiting(int index, float timer, Action action = null)
+        public static WaitPanel ShowTimeWaiting(int index, float timer = 6f, Action action = null)
         {
             // This always uses the default depth and orientation of ShowWaiting.
             WaitPanel waitPanel = ShowWaiting(index);

@@ -1,6 +1,5 @@
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager;
-using Assets.Scripts.Module.Common.Model;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -361,7 +360,7 @@ namespace Assets.Scripts.Module.WeiXin
         }
 
         // 微信充值需要的
-        public void chongzhi(string url, float alpha)
+        public void chongzhi(string url, float alpha = 0f)
         {
             Debug.LogError("----------");
             UGUITool.ShowH5Panel(url, false);

@@ -1,4 +1,3 @@
-using Core.Misc;
 using System;
 using Assets.Scripts.NetWork.Common;
 using Assets.Scripts.NetWork.SDModel;

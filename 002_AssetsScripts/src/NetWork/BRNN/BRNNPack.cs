@@ -1,4 +1,3 @@
-using Core.Misc;
 using Assets.Scripts.NetWork.Common;
 namespace Assets.Scripts.NetWork.BRNN
 {

@@ -1,4 +1,3 @@
-using Core.Misc;
 using System;
 using Assets.Scripts.NetWork.Common;
 namespace Assets.Scripts.NetWork.CSD

@@ -1,7 +1,6 @@
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.foundation;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Custom;
 using Assets.Scripts.Game.BJL.UI;
 using Assets.Scripts.Game.Common;
 using Assets.Scripts.Game.LongHuDou.Configjson;
@@ -21,7 +20,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using VoContract;
 
 namespace Assets.Scripts.Game.BJL.Manager
 {
@@ -614,6 +612,9 @@ namespace Assets.Scripts.Game.BJL.Manager
             }
             GameDebug.LogYellow("下注返回：玩家id" + chipInfo_.roleId + "|位置|" + chipInfo_.pos + "|筹码id|" + chipInfo_.chipId + "|桌子id|" + chipInfo_.deskId + "|数量|" + chipInfo_.sum);
 
+            // Only the player's own bets are recorded for rebet.
+            if (chipInfo_.roleId != CommonManager.UserId)
+                return;
             #region 记录下注数据
             // IsNormalBet is cleared at settlement, so the first bet of a new round wipes the
             // previous round's record before this round's bets are stored. Later bets in the same
@@ -631,16 +632,16 @@ namespace Assets.Scripts.Game.BJL.Manager
             }
             else
             {
-                SavedBetInfo.Add(chipInfo_.pos, chipInfo_.chipId);
+                SavedBetInfo.Add(chipInfo_.pos, ChipToMoney(chipInfo_.chipId));
             }
-            GameDebug.LogYellow("存下注區域 : " + chipInfo_.pos + "  下注金額 : " + chipInfo_.chipId);
+            GameDebug.LogYellow("存下注區域 : " + chipInfo_.pos + "  下注金額 : " + ChipToMoney(chipInfo_.chipId));
             foreach (var item in SavedBetInfo)
             {
                 GameDebug.LogYellow("當前玩家下注資訊 ->  下注區域 : " + item.Key + "  下注金額 : " + item.Value);
             }
             #endregion     
 
-            // Any fresh bet greys out and disables the rebet button for the rest of the round.
+            // A fresh own bet greys out and disables the rebet button for the rest of the round.
             DeskPanel_.RebetBtn.GetComponent<UnityEngine.UI.Image>().color = new Color(1, 1, 1,0.5f);
             DeskPanel_.RebetBtn.enabled = false;
 
@@ -946,9 +947,9 @@ namespace Assets.Scripts.Game.BJL.Manager
         #region 音效播放
         public void PlayAudio(BJLAudioType type, int value = -1)
         {
-            // Bet sounds play only when a value is given, as point_ followed by that value. The
-            // default -1 plays nothing for bet.
-            if (type == BJLAudioType.bet)
+            // Point sounds play only when a value is given, as point_ followed by that value. The
+            // default -1 plays nothing for point_.
+            if (type == BJLAudioType.point_)
             {
                 if (value != -1)
                 {

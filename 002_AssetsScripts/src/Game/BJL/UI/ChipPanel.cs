@@ -99,7 +99,7 @@ namespace Assets.Scripts.Game.BJL.UI
             }
         }
 
-        public void RefreshBtnIsOn(float x)
+        public void RefreshBtnIsOn(float x = 0f)
         {
             var flag = false;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Core.Manager.AudioManager;
 using Assets.Scripts.Core.UI;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,8 +7,6 @@ using DG.Tweening;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.NetWork.SDModel;
 using Assets.Loader.Scripts.UI;
-using Spine.Unity;
-using Assets.Scripts.Module.Dailog.Mgr;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using Assets.Scripts.Tools;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.BJL.Manager;
-using Assets.Scripts.Game.BJL.Model;
-using Assets.Scripts.Core.Manager.AudioManager;
 using Assets.Scripts.Module.Tool;
 using DG.Tweening;
 using UnityEngine;
@@ -12,7 +10,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Assets.Scripts.NetWork.BJL;
 using Assets.Scripts.NetWork;
-using Assets.Scripts.Manager.PluginManager;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Core.Common;
 using Assets.Scripts.Module.EldatoHall.Mananger;

@@ -3,7 +3,6 @@ using Assets.Scripts.Core.UI;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.NetWork.BJL;
 using Assets.Scripts.Tools;
-using BJLShortDB;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

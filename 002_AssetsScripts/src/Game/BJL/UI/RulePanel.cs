@@ -4,14 +4,10 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.BJL.Manager;
-using Assets.Scripts.Game.Lobby;
-using Assets.Scripts.Game.Lobby.DataModel;
 using LitJson;
 using Assets.Scripts.Game.Common;
 using DG.Tweening;
 using Assets.Scripts.Game.BJL.UI;
-using Assets.Scripts.BJL.Manager;
-using Assets.Scripts.Game.BJL.Model;
 using XLua;
 
 namespace Assets.Scripts.Game.BJL.UI

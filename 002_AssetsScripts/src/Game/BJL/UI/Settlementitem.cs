@@ -1,7 +1,5 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Game.BJL.DataModel;
 using Assets.Scripts.Game.BJL.Manager;
-using Assets.Scripts.Game.BJL.Model;
 using Assets.Scripts.Game.BJL.UI;
 using Assets.Scripts.Game.Card;
 using DG.Tweening;

@@ -46,7 +46,7 @@ namespace Assets.Scripts.Game.BJL.UI
                 }
                 else
                 {
-                    if (data[i] == (int)BetsPos.Zhuang)
+                    if (data[i] == (int)BetsPos.zhuang)
                     {
                         Url = Zhuang;
                     }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using XLua;
 using Newtonsoft.Json;
-using Assets.Scripts.Core.Manager;
 
 namespace Assets.Scripts.Game.BRNN.Ui
 {

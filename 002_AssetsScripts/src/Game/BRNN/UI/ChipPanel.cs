@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.BRNN;
 using Assets.Scripts.Game.LongHuDou.Configjson;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Loader.Scripts.UI;
-using Assets.Scripts.Game.BRNN.ET;
 using Assets.Scripts.Game.LongHuDou.Configjson;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Core.UI;

@@ -1,6 +1,5 @@
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.Audio;
-using Assets.Scripts.Request.Event;
 using foundation;
 using UnityEngine;
 

@@ -401,8 +401,8 @@ namespace Assets.Scripts.Game.CSD.Manager
 				}
 			}
 			long gold2 = 0L;
-			// Sums all free-spin wins so the closing effect and UI refresh show the round's total
-			// against the final balance.
+			// Sums all free-spin wins for the closing effect. The UI refresh sets the final balance
+			// and adds only the triggering spin's own win, as each free spin was added above.
 			for (int i = 0; i < RichesResult.freeGame.Length; i++)
 			{
 				gold2 += RichesResult.freeGame[i].gold;
@@ -411,7 +411,7 @@ namespace Assets.Scripts.Game.CSD.Manager
 			richesResult2.curGold = RichesResult.curGold;
 			richesResult2.rich = new Rich
 			{
-				gold = gold2
+				gold = RichesResult.rich.gold
 			};
 			GameSingle<CSDGameManager>.Instance.simpleDispatch("PlayerUIDataRefresh", richesResult2);
 			yield return StartCoroutine(ShowResultWinMoney(gold2, true));

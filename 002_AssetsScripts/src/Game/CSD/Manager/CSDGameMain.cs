@@ -1,14 +1,10 @@
-using Assets.Scripts.Common.Effect;
 using Assets.Scripts.Core.foundation;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.CSD.Event;
 using Assets.Scripts.Game.CSD.UI;
 using Assets.Scripts.Manager.NetWork.Manager;
-using Assets.Scripts.Module.Effect;
-using Assets.Scripts.Module.FBTween;
 using Assets.Scripts.NetWork;
 using Assets.Scripts.NetWork.CSD;
-using Assets.Scripts.Sample;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

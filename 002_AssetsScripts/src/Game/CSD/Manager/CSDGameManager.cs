@@ -1,10 +1,7 @@
-using Assets.Scripts.Common.Effect;
 using Assets.Scripts.Core.foundation;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.NetWork.CSD;
-using Assets.Scripts.NetWork.LH;
-using Assets.Scripts.Sample;
 using DG.Tweening;
 using foundation;
 using UnityEngine;

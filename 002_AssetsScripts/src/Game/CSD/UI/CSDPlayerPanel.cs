@@ -90,8 +90,8 @@ namespace Assets.Scripts.Game.CSD.UI
             BaseNMaskCollider.IsColor = false;
             BaseNMaskCollider.IsCollider = false;
 
-            // These listeners are added here but only SetMoney and the battery event are removed
-            // in OnRemove.
+            // The manager's listeners go with the scene; the hall, network and battery ones are
+            // removed in OnRemove.
             GameSingle <CSDGameManager > .Instance.addEventListener("GameAnimationEnd", GameAnimationEnd);
             GameSingle<CSDGameManager>.Instance.addEventListener("PlayerUIDataRefresh", PlayerUIDataRefresh);
             GameSingle<CSDGameManager>.Instance.addEventListener("GameGuaJi", GameGuaJi);
@@ -120,6 +120,7 @@ namespace Assets.Scripts.Game.CSD.UI
         protected override void OnRemove()
         {
             AlwaySingle<EldatoHallManager>.Instance.removeEventListener("SetMoney", OnSetMoney);
+            AlwaySingle<Assets.Scripts.Manager.NetWork.Manager.NetWorkManager>.Instance.removeEventListener("ReconnectionGame", ReConectMessage);
             GameSingle<PhoneStateManager>.Instance.UpdateBatteryEvent -= UpdateBattery;//取消监听电量更新
         }
 

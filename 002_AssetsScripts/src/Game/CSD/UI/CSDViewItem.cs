@@ -1,12 +1,12 @@
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.CSD.Manager;
-using Assets.Scripts.Game.USD;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Module.Tool.iOSTool;
 using Newtonsoft.Json.Linq;
 using System;
 using Assets.Scripts.Game.GameTool;
+using foundation;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -105,7 +105,9 @@ namespace Assets.Scripts.Game.CSD.UI
                     Item.enabled = false;
                     Mask.enabled = false;
                     KuangEffect.SetActive(true);
-                    if (Value != 10)
+                    // A 10 keeps the animation left by its landing effect; one that landed
+                    // without it (reels 3 and 4) gets its own here.
+                    if (Value != 10 || IconAnimation == null)
                     {
                         CreateIconAnimation(Value);
                     }
@@ -123,8 +125,6 @@ namespace Assets.Scripts.Game.CSD.UI
                         ChainMoney.gameObject.SetActive(false);
                     }
 
-                    // When Value is 10 no animation is created here, so this relies on one left by
-                    // the landing effect.
                     IconAnimation.Rewind();
                     return;
                 }

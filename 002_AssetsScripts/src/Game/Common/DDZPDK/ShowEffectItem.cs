@@ -1,11 +1,5 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Game.Common.DDZCommonData;
-using Assets.Scripts.Game.Common.Logic;
-using Assets.Scripts.Game.Common.Logic.LandlordJS;
-using Assets.Scripts.Game.Common.Logic.Sichuanmj;
-using Assets.Scripts.Game.Common.Mahjong;
 using Assets.Scripts.Manager.NetWork.Manager;
-using Assets.Scripts.Module.Mahjong.Config;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Module.Tool.iOSTool;
 using Assets.Scripts.NetWork.Common;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Core.foundation;
+using foundation;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.NetWork.Common;
 using Assets.Scripts.NetWork.DDZ;

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using Assets.Loader.Scripts.UI;
-using Assets.Scripts.Network;
 using Assets.Scripts.NetWork.DDZ;
 using Assets.Scripts.Game.Card;
 using Assets.Scripts.Core.UI;

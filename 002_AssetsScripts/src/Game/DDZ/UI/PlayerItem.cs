@@ -6,7 +6,6 @@ using Assets.Scripts.Game.LongHuDou.UI.LHDPlayer;
 using Assets.Scripts.Game.DDZ.Manager;
 using Assets.Scripts.NetWork.SDModel;
 using DG.Tweening;
-using Loader.Scripts.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

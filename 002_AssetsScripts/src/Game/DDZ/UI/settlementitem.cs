@@ -3,11 +3,9 @@ namespace Assets.Scripts.Game.DDZ.UI
     using UnityEngine;
     using UnityEngine.UI;
     using Assets.Scripts.Core;
-    using Assets.Scripts.Core.Audio;
     using Assets.Scripts.Core.UI;
     using Assets.Scripts.Game.Common.Card;
     using Assets.Scripts.Module.Common.Manager;
-    using Assets.Scripts.Module.Login.View;
     using Assets.Scripts.NetWork.Common;
     using Assets.Scripts.NetWork.DDZ;
     

@@ -1,4 +1,5 @@
 using Assets.Scripts.Core.foundation;
+using foundation;
 namespace Assets.Scripts.Game.DZPK.Event
 {
     /// <summary>

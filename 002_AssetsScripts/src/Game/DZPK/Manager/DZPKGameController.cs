@@ -1,16 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Core.Module;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.DZPK.UI;
-using Assets.Scripts.Game.FKLH.Model;
-using Assets.Scripts.Game.FKLH.UI;
-using Assets.Scripts.Game.FKqhb.UI;
-using Assets.Scripts.Game.qhb.UI;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.Module.EldatoHall.Mananger;
-using com.proto;
 using DG.Tweening;
 using foundation;
 using UnityEngine;
@@ -99,7 +93,7 @@ namespace Assets.Scripts.Game.DZPK.Manager
         /// <summary>
         /// 玩家点击发牌后，将要接受公共牌的牌列表
         /// </summary>
-        public List<int> PublicCardList;
+        public List<int> PublicCardList = new List<int>();
 
         /// <summary>
         /// 最小自动补充金额
@@ -143,9 +137,7 @@ namespace Assets.Scripts.Game.DZPK.Manager
 
         private void ReConectMessage(foundation.EventX obj)
         {
-            // A reconnection always leaves this table for the QHB scene rather than reloading
-            // DZPK.
-            SceneManager.LoadScene("QHB");
+            SceneManager.LoadScene("DZPK");
         }
 
         protected override void OnReset()

@@ -3,11 +3,8 @@ using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.DZPK.UI;
 using Assets.Scripts.Game.LongHuDou.UI;
 using Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel;
-using Assets.Scripts.Gameduo1.Manager;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Manager.NetWork.Manager;
-using Assets.Scripts.Module.Share.Manager;
-using com.proto;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -1,4 +1,5 @@
 using Assets.Scripts.Core.foundation;
+using foundation;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.DZPK.Event;
 using Assets.Scripts.Manager.NetWork.Manager;

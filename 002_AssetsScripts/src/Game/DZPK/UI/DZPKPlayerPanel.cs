@@ -9,7 +9,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XLua;
 namespace Assets.Scripts.Game.DZPK.UI
 {
     public class DZPKPlayerPanel : NBasePanel

@@ -8,14 +8,8 @@ using Assets.Scripts.Game.Fishing.Fish.Mananger;
 using Assets.Scripts.NetWork.Fishing;
 using Assets.Scripts.NetWork.SDModel;
 using Assets.Scripts.Manager.NetWork.Manager;
-using Assets.Scripts.NetWork.SDModel.Client_Server;
 using Assets.Scripts.Module.Common.Manager;
-using Assets.Scripts.UI.AlertPanel;
 using Assets.Scripts.Module.EldatoHall.Mananger;
-using Assets.Scripts.Module.ModuleTask.Manager;
-using Assets.Scripts.STDev.Tools.Utility;
-using Assets.Scripts.Module.HallPanel.Manager;
-using Assets.Scripts.NetWork.HallHttp.SDModel;
 using Assets.Scripts.Game.Fishing.Fish.Data;
 using DG.Tweening;
 

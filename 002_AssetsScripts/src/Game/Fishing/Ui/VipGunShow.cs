@@ -4,7 +4,6 @@ using Assets.Scripts.Game.Fishing.Bullet;
 using Assets.Scripts.Game.Fishing.Fish.Data;
 using Assets.Scripts.Game.Fishing.Fish.Mananger;
 using Assets.Scripts.Game.Fishing.Player;
-using Assets.Scripts.UI.NPanel;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -69,7 +68,7 @@ namespace Assets.Scripts.Game.Fishing.Ui
         /// </summary>
         protected override void OnInit()
         {
-            BaseNDoTween.StartScaleAnimaton(gameObject.transform, false);
+            BaseNDoTween.StartScaleAnimaton(null, false);
         }
 
         protected override void OnRemove()
@@ -78,7 +77,7 @@ namespace Assets.Scripts.Game.Fishing.Ui
         private void Close()
         {
             StopAllCoroutines();
-            RemoveStaticPanel(PanelType.VipShow);
+            RemoveStaticPanel();
 
         }
         /// <summary>

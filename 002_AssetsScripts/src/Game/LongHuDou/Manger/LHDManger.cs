@@ -14,7 +14,6 @@ using Assets.Scripts.NetWork.SDModel;
 using Assets.Scripts.NetWork.LHDAndHH.LHD;
 using Assets.Scripts.NetWork.LHDAndHH.HH;
 using Assets.Scripts.Game.LongHuDou.UI.LongHuDouBG;
-using Assets.Scripts.Module.EldatoLobby;
 using Assets.Scripts.Game.LongHuDou.UI.ShowCard;
 using Assets.Scripts.Game.LongHuDou.Configjson;
 using Assets.Scripts.Game.LongHuDou.UI.LHDHistroy;
@@ -31,7 +30,6 @@ using Assets.Scripts.Game.LongHuDou.UI.LHDPlayer;
 
 using UnityEngine.UI;
 using Assets.Scripts.Module.Tool;
-using GameDebug;
 
 namespace Assets.Scripts.Game.LongHuDou.Manger
 {
@@ -43,8 +41,8 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
     }
     public enum SonGameType
     {
-        LHD,
-        HH,
+        LHD = 13,
+        HH = 15,
     }
     public class LHDManger : GameSingle<LHDManger>
     {
@@ -102,9 +100,9 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
         public override void Restart()
         {
             SendPacket_();
-            // The lobby's selected game id is cast straight to SonGameType, so id 0 means LHD and
-            // id 1 means HH. Any other id matches no case and leaves SonGameType_ at its previous
-            // value, which is LHD on first entry.
+            // The lobby's selected game id is cast straight to SonGameType: 13 is LHD and 15 is HH.
+            // Any other id matches no case and leaves SonGameType_ at its previous value, which is
+            // LHD on first entry.
             SonGameType _tempType = (SonGameType)AlwaySingle<EldatoHallManager>.Instance.LastSelectGame.id;
             switch (_tempType)
             {
@@ -496,8 +494,8 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
         /// <param name="x"></param>
         public void ReceiveDesktopInformation(EventX x)
         {
-            GameDebug.GameDebug.LogYellow("遊戲開始囉!!!!!");
-            GameDebug.GameDebug.LogGreen("測試看看有沒有存下注資訊 "+SavedMyBetInfo.Count);
+            GameDebug.LogYellow("遊戲開始囉!!!!!");
+            GameDebug.LogGreen("測試看看有沒有存下注資訊 "+SavedMyBetInfo.Count);
             // Saved bets from the previous round turn on the repeat-bet button. IsSavedBets marks
             // them as stale, so the first confirmed bet of this round clears them in
             // ReceiveBetsSuccess.
@@ -505,7 +503,7 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
             {
                 IsSavedBets = true;
                 Lhdpanel.OpenReBetBtn = true;
-                GameDebug.GameDebug.LogYellow("續押按鈕開啟了");
+                GameDebug.LogYellow("續押按鈕開啟了");
             }
             else
             {
@@ -620,7 +618,7 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
             
             Debug.Log("收到下注筹码id" + tempamount_);
             Lhdpanel.OpenReBetBtn = false;
-            GameDebug.GameDebug.LogYellow("續押按鈕關閉了");
+            GameDebug.LogYellow("續押按鈕關閉了");
             // The first confirmed bet after a repeat-bet round throws away the old saved bets.
             // From then on, only this round's bets are collected for the next repeat bet.
             if (IsSavedBets)//看是否有用過續押如果有從這輪下注開始重新紀錄本輪有用過續押
@@ -640,9 +638,9 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
             }
             foreach (KeyValuePair<ChipType, int> item in SavedMyBetInfo)
             {
-                GameDebug.GameDebug.LogGreen(" "+ item.Key + ": " + item.Value);
+                GameDebug.LogGreen(" "+ item.Key + ": " + item.Value);
             }
-            GameDebug.GameDebug.LogRed("存玩家這輪總共下注多少     " + ThisBetsSum);
+            GameDebug.LogRed("存玩家這輪總共下注多少     " + ThisBetsSum);
             // The count of 1 draws one chip. PBBankerRoomInfo_ must already be set, because a
             // success message that arrives before any table info would throw here.
             SendBetsData((int)PBBankerRoomInfo_.self_info.roleId, PBPairInt_.key, PBPairInt_.value, 1, IsReconnect);

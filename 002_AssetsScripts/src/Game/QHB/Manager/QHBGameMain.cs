@@ -1,4 +1,3 @@
-using Assets.Scripts.Core.Base;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel;
 using Assets.Scripts.Game.QHB.UI;

@@ -83,8 +83,8 @@ namespace Assets.Scripts.Game.QHB.UI
         void GameResult(EventX obj)
         {
             NetWork.QHB.QHBPBHongBaoResult res = (NetWork.QHB.QHBPBHongBaoResult)obj.mData;
-            // The local player's win is the sum of all selfResult entries; the loop below may then
-            // start a second coroutine and overwrite WinMoney with the showResult value.
+            // The local player's win is the sum of all selfResult entries; it is credited once, so
+            // the showResult loop below is skipped for this seat.
             if (PlayerId == Module.Common.Manager.CommonManager.UserData.roleId && res.selfResult.Length != 0)
             {
                 var winmoney = 0L;
@@ -95,6 +95,7 @@ namespace Assets.Scripts.Game.QHB.UI
 
                 WinMoney = winmoney;
                 StartCoroutine(ShowMyResult());
+                return;
             }
             foreach (var result in res.showResult)
             {

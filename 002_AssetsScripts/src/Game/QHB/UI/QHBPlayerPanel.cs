@@ -1,6 +1,4 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Game.CJ.Manager;
-using Assets.Scripts.Game.Common.UI;
 using Assets.Scripts.Game.LongHuDou;
 using Assets.Scripts.Game.LongHuDou.UI;
 using Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel;

@@ -1,13 +1,10 @@
 using System;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.TGPD.View;
-using Assets.Scripts.Game.LongHuDou.Dispatcher;
-using Assets.Scripts.Game.LongHuDou.UI.LHDLoadingpanel;
 using Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using Assets.Scripts.Module.Tool;
-using Assets.Scripts.UI.Panel;
 using UnityEngine;
 
 namespace Assets.Scripts.Game.TGPD.Mananger

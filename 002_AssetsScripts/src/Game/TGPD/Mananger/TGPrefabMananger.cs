@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Core.ResSerializable;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.TGPD.View;
 using UnityEngine;

@@ -19,7 +19,7 @@ namespace Assets.Scripts.Game.TGPD.View
     protected override void OnStart()
     {
       // Closes the panel after 5 seconds even if the count-up animation is still running.
-      this.gameObject.AddComponent<ZjhTimer>().InitTimer(5f, null, () => this.RemoveStaticPanel((NBasePanel) null, 0));
+      this.gameObject.AddComponent<ZjhTimer>().InitTimer(5f, null, () => this.RemoveStaticPanel(null, 0));
     }
 
     protected override void OnInit()
@@ -38,7 +38,7 @@ namespace Assets.Scripts.Game.TGPD.View
       if (money < 4f * num)
       {
         // Wins below 4x the bet close the panel without showing an effect.
-        this.RemoveStaticPanel((NBasePanel) null, 0);
+        this.RemoveStaticPanel(null, 0);
       }
       else
       {

@@ -29,7 +29,7 @@ namespace Assets.Scripts.Game.TGPD.View
 
     private void OnBtnCanel(GameObject obj)
     {
-      this.RemoveStaticPanel((NBasePanel) null, 0);
+      this.RemoveStaticPanel(null, 0);
     }
 
     private void OnBtnExit(GameObject obj)

@@ -48,7 +48,7 @@ namespace Assets.Scripts.Game.TGPD.View
       if (this.Completed != null)
         this.Completed();
       yield return new WaitForSeconds(0.75f);
-      this.RemoveStaticPanel((NBasePanel) null, 0);
+      this.RemoveStaticPanel(null, 0);
     }
   }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.UI;
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Game.TGPD.View;

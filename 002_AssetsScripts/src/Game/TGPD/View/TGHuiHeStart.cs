@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using foundation;
 using Assets.Loader.Scripts;
-using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.TGPD.Mananger;
 using Assets.Loader.Scripts.UI;

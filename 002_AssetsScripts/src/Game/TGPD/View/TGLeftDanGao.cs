@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using foundation;
 using DG.Tweening;
 using Assets.Loader.Scripts;
-using Assets.Scripts.Core.Manager;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.TGPD.Mananger;
 

@@ -4,8 +4,6 @@ using UnityEngine.UI;
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.TGPD.Mananger;
-using Assets.Scripts.Manager.GameSocket;
-using Assets.Scripts.Manager.GameSocket.Action;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Module.Tool.iOSTool;

@@ -3,9 +3,6 @@ using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.Tool.iOSTool;
-using Assets.Scripts.Manager.GameSocket.Action;
-using Assets.Scripts.Module.View;
-using Assets.Scripts.Module.View.Page;
 
 namespace Assets.Scripts.Game.TGPD.View
 {

@@ -1,16 +1,11 @@
 using Assets.Scripts.Game.Common;
-using Assets.Scripts.Game.LongHuDou.UIComponent;
-using Assets.Scripts.Game.StarLink;
 using Assets.Scripts.Game.Zjh.View;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.NetWork.SDModel;
-using GameDebug;
 using System;
 using UnityEngine;
 using Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel;
-using Assets.Scripts.Core.Facade;
 using Assets.Scripts.Module.Common.Manager;
-using Assets.Scripts.Module.Common.Mananger;
 
 namespace Assets.Scripts.Game.Zjh.Mananger
 {
@@ -80,7 +75,7 @@ namespace Assets.Scripts.Game.Zjh.Mananger
             if (isFocus)
             {
                 GameSingle<GameMananger>.Instance.SendRoomInfo();
-                GameDebug.GameDebug.LogYellow("----切换屏幕重连");
+                GameDebug.LogYellow("----切换屏幕重连");
             }
             else
             {
@@ -119,7 +114,7 @@ namespace Assets.Scripts.Game.Zjh.Mananger
         /// <param name="myStation"></param>
         public void InitPlayerInfo(PlayerBase[] role, int myStation)
         {
-            var panel = AlwaySingle<NuiManager>.Instance.GetStaticPanel<ZjhPlayerPanel>();
+            var panel = AlwaySingle<NuiManager>.Instance.GetStaticPanel<ZjhPlayerPanel>(typeof(ZjhPlayerPanel));
             panel.GameStart();
             panel.UpdateUser(role, true, myStation);
         }
@@ -127,7 +122,7 @@ namespace Assets.Scripts.Game.Zjh.Mananger
         public void ShowTxToType(TxEnum type, float time)
         {
             // The overlay opens on request and is the only panel here made through AddMaxPanel.
-            var panel = AlwaySingle<NuiManager>.Instance.AddMaxPanel<ZjhTxPanel>();
+            var panel = AlwaySingle<NuiManager>.Instance.AddMaxPanel<ZjhTxPanel>(typeof(ZjhTxPanel));
             switch (type)
             {
                 case TxEnum.LoseTimer:
@@ -161,7 +156,7 @@ namespace Assets.Scripts.Game.Zjh.Mananger
         /// </summary>
         public void SetBoomPlayerToPlayer( int startPos,int endPos)
         {
-            ZjhMoneyPanel panel = AlwaySingle<NuiManager>.Instance.GetStaticPanel<ZjhMoneyPanel>();
+            ZjhMoneyPanel panel = AlwaySingle<NuiManager>.Instance.GetStaticPanel<ZjhMoneyPanel>(typeof(ZjhMoneyPanel));
 
             // Both seats go through the same map, so slot 0 is always the local player.
             var startChairId = ChairNoToNewCoordinate(startPos, GameSingle<GameMananger>.Instance.MyStation);
@@ -245,8 +240,8 @@ namespace Assets.Scripts.Game.Zjh.Mananger
         /// <param name="moneyAdd"></param>
         public void PlayerAllAddMoney(int outpos,long moneyAdd)
         {
-            ZjhMoneyPanel zjhMoneyPanel = AlwaySingle<NuiManager>.Instance.GetStaticPanel<ZjhMoneyPanel>();
-            ZjhCardPlayerPanel cardPlayer = AlwaySingle<NuiManager>.Instance.GetStaticPanel<ZjhCardPlayerPanel>();
+            ZjhMoneyPanel zjhMoneyPanel = AlwaySingle<NuiManager>.Instance.GetStaticPanel<ZjhMoneyPanel>(typeof(ZjhMoneyPanel));
+            ZjhCardPlayerPanel cardPlayer = AlwaySingle<NuiManager>.Instance.GetStaticPanel<ZjhCardPlayerPanel>(typeof(ZjhCardPlayerPanel));
             // The loop covers every player in MyRoleInfo; each one's seat number is mapped to a
             // screen slot.
             var roleinfo = GameSingle<GameMananger>.Instance.MyRoleInfo;
@@ -334,7 +329,7 @@ namespace Assets.Scripts.Game.Zjh.Mananger
                 }
             }
 
-            GameDebug.GameDebug.LogRed("没有找到自己的座位号");
+            GameDebug.LogRed("没有找到自己的座位号");
             return 0;
         }
 

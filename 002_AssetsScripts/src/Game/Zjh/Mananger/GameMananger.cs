@@ -9,14 +9,11 @@ using Assets.Scripts.Game.Zjh.View;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using Assets.Scripts.Module.Tool;
-using Assets.Scripts.Mono;
 using Assets.Scripts.NetWork.Common;
 using Assets.Scripts.NetWork.SDModel;
-using Assets.Scripts.Utility;
 using DG.Tweening;
 using foundation;
 using UnityEngine;
-using Vuplex.WebView;
 using static GameDebug;
 using Object = UnityEngine.Object;
 
@@ -428,7 +425,7 @@ namespace Assets.Scripts.Game.Zjh.Mananger
             RemoveRole(packet.roleLeave.one);
             AlwaySingle<NuiManager>.Instance
                 .GetStaticPanel<ZjhPlayerPanel>(typeof(ZjhPlayerPanel))
-                .PlayerLeave(pos);
+                .PlayerLeave(pos, packet.roleLeave.three);
             MostPlayerInit(pos);
         }
 
@@ -506,10 +503,9 @@ namespace Assets.Scripts.Game.Zjh.Mananger
                     LogYellow("座位号： " + player.station + "玩家状态弃牌： " + dataInfoPack.isGiveUp);
                     var outPos = GameSingle<GameLogicMananger>.Instance
                         .ChairNoToNewCoordinate(player.station, MyStation);
-                    // bet is divided by 1000 to get chip units before being broken into chip
-                    // images. For example, a bet of 25000 gives 25 units, drawn as one 20 chip and
-                    // one 5 chip, placed with no fly animation.
-                    AddManyMoney(outPos, (int) dataInfoPack.bet / 1000, false);
+                    // bet is broken into chip images in raw units. For example, a bet of 25000
+                    // is drawn as one 20 chip and one 5 chip, placed with no fly animation.
+                    AddManyMoney(outPos, (int) dataInfoPack.bet, false);
                     if (dataInfoPack.isOpen)
                     {
                         // Only this client's own opened hand is turned face up. Other players who
@@ -886,8 +882,8 @@ namespace Assets.Scripts.Game.Zjh.Mananger
         }
 
         /// <summary>
-        /// Breaks an amount into chips, largest first, from 200 down to 1. For example, 387 becomes
-        /// 200, 100, 50, 20, 10, 5 and 2. Any remainder below 1 is dropped, and a negative amount
+        /// Breaks an amount into chips, largest first, from 200 down to 1. For example, 387000 becomes
+        /// 200, 100, 50, 20, 10, 5 and 2. Any remainder below 1000 is dropped, and a negative amount
         /// gives no chips.
         /// </summary>
         public void AddManyMoney(int viewPos, int money, bool isSend = true)
@@ -903,8 +899,8 @@ namespace Assets.Scripts.Game.Zjh.Mananger
         }
         private int AddMostMoney(int viewPos,int money, MoneyTppe type,bool isSend = true)
         {
-            // This is integer division, so Ceil does not change the count. For example, money 387
-            // with type 200 gives a count of 1 and leaves 187.
+            // This is integer division, so Ceil does not change the count. For example, money 387000
+            // with type 200 gives a count of 1 and leaves 187000.
             var count = money / (int)type;
             count = (int)Mathf.Ceil(count);
             money -= (int)type * count;

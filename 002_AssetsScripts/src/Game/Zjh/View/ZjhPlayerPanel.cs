@@ -103,8 +103,7 @@ namespace Assets.Scripts.Game.Zjh.View
         /// <param name="pos"></param>
         public void PlayerLeave(int pos,int state)
         {
-            // The view slot is worked out with 0 as the reference seat, not MyStation.
-            int newPos = GameSingle<GameLogicMananger>.Instance.ChairNoToNewCoordinate(pos, 0 );
+            int newPos = GameSingle<GameLogicMananger>.Instance.ChairNoToNewCoordinate(pos, GameSingle<GameMananger>.Instance.MyStation);
             GameDebug.LogYellow("測試退出玩家!!!!!!!!!!!!!  : "+ newPos);
             GameDebug.LogYellow("測試退出玩家狀態!!!!!!!!!!!!!  : " + state);
             // The seat is hidden only for state 1. Other states just log.

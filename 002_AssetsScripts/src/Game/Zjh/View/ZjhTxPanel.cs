@@ -2,7 +2,6 @@ using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using DG.Tweening;
-using GameDebug;
 using System.Collections;
 using System;
 using UnityEngine;

@@ -1,16 +1,9 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Manager.Config;
-using Assets.Scripts.Manager.SubGame;
 using Assets.Scripts.Module.Tool;
-using Assets.Scripts.Module.Widget;
-using SDK.Lib;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
-using Assets.Scripts.Manager.UI;
-using Assets.Scripts.Model.Config;
 using XLua;
 
 namespace Assets.Scripts.Manager.Control.Manager

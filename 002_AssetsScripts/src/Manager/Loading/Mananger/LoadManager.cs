@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 using UnityEngine.SceneManagement;
 using Assets.Scripts.Manager.Loading.Ui;
-using Assets.Scripts.Manager.Thread;
-using SDK.Lib;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Manager.Utils;
 using Assets.Scripts.Core.UI;
 using XLua;
 

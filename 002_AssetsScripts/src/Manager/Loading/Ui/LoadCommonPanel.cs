@@ -1,14 +1,7 @@
-using Assets.Scripts.Common.Ui;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Event.UiEvent;
 using Assets.Scripts.Module.Common.Ui.Tool;
-using Assets.Scripts.Module.EldatoHall.Config;
 using Assets.Scripts.Module.EldatoHall.Mananger;
-using Assets.Scripts.Module.EldatoHall.UI;
-using Assets.Scripts.Module.Hall.UI.AlortCommon;
-using Assets.Scripts.Module.Hall.UI.LoginUI;
 using Assets.Scripts.Module.Tool;
-using ClientCommon;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,19 +1,9 @@
 using Assets.Code.NetWork;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Event;
-using Assets.Scripts.Event.UiEvent;
 using Assets.Scripts.Manager.NetWork.Event;
-using Assets.Scripts.Manager.UI.Event;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.EldatoHall.Mananger;
-using Assets.Scripts.Module.EldatoHall.UI;
-using Assets.Scripts.Module.EldatoPublic.Config;
-using Assets.Scripts.Module.EldatoPublic.UI;
-using Assets.Scripts.Module.Hall.UI.AlortCommon;
-using Assets.Scripts.Module.Hall.UI.LoginUI;
 using Assets.Scripts.Module.Tool;
-using GameCenter;
-using GameDebug;
 using LitJson;
 using System;
 using System.Collections;
@@ -100,7 +90,7 @@ namespace Assets.Scripts.Manager.NetWork.Manager
         //网络启动
         public void StartNetwork(string ip, int port, SocketType type)
         {
-            GameDebug.GameDebug.Log("StartNetwork ip=======" + ip);
+            GameDebug.Log("StartNetwork ip=======" + ip);
             if (string.IsNullOrEmpty(ip))
             {
                 UGUITool.ShowSingleStaticMessage("ip为空，请重启游戏");
@@ -116,7 +106,7 @@ namespace Assets.Scripts.Manager.NetWork.Manager
             CloseSelf = false;
             if (Connecting)
             {
-                GameDebug.GameDebug.Log("正在连接网络。。。");
+                GameDebug.Log("正在连接网络。。。");
                 return;
             }
             Connecting = true;
@@ -127,7 +117,7 @@ namespace Assets.Scripts.Manager.NetWork.Manager
             {
                 return;
             }
-            GameDebug.GameDebug.Log(string.Format("[NetWorkManager] startNetwork tag:{0} ip:{1} port:{2} isCdn:{3}", SocketTag, ip, port, AppConfig.IsCdn));
+            GameDebug.Log(string.Format("[NetWorkManager] startNetwork tag:{0} ip:{1} port:{2} isCdn:{3}", SocketTag, ip, port, AppConfig.IsCdn));
             if (NetMain == null)
             {
                 NetMain = new Net(SocketTag);
@@ -142,12 +132,12 @@ namespace Assets.Scripts.Manager.NetWork.Manager
             PortInit = port;
             if (UseNetSDK() == true)
             {
-                GameDebug.GameDebug.Log("11111111111111");
+                GameDebug.Log("11111111111111");
                 SdkInit(0, CommonManager.tt, "YOUR_NET_SDK_APP_KEY", Application.persistentDataPath + "/cachesqlite.db");
             }
             else
             {
-                GameDebug.GameDebug.Log("2222222222");
+                GameDebug.Log("2222222222");
                 NetMain.startNetwork(ipStr, int.Parse(portStr),
                    CatchConnected, CatchDisConnected, tag: type);
                 StopCoroutine(Reconnect());
@@ -179,7 +169,7 @@ namespace Assets.Scripts.Manager.NetWork.Manager
         }
         public void SdkInit(int appid, int  ChannelID, string appkey, string path)
         {
-            int xhmvip = PlayerPrefs.GetInt("role_vip", 0);
+            int xhmvip = UnityEngine.PlayerPrefs.GetInt("role_vip", 0);
             Debug.Log("==========获取vip：  " + xhmvip);
             if (xhmvip > 2)
             {
@@ -229,13 +219,13 @@ namespace Assets.Scripts.Manager.NetWork.Manager
         {
             if (packet.cmd != 99)
             {
-                GameDebug.GameDebug.Log($"SendPacket {ServerUrl} port:{PortInit} cmd:{packet.cmd}");
+                GameDebug.Log($"SendPacket {ServerUrl} port:{PortInit} cmd:{packet.cmd}");
             }
 
             if (packet.cmd == 101)
             {
                 var data = (PBDeviceLogin)packet;
-                GameDebug.GameDebug.Log($"SendPacket {ServerUrl} port:{PortInit} deviceLogin {JsonMapper.ToJson(data)}");
+                GameDebug.Log($"SendPacket {ServerUrl} port:{PortInit} deviceLogin {JsonMapper.ToJson(data)}");
             }
             if (NetMain != null && NetMain.isConnected)
             {
@@ -245,7 +235,7 @@ namespace Assets.Scripts.Manager.NetWork.Manager
             {
                 CancelInvoke("sendHeartbeatPackets");
                
-                GameDebug.GameDebug.Log($"网络连接失败 NetMain:{NetMain}");
+                GameDebug.Log($"网络连接失败 NetMain:{NetMain}");
             }
         }
 
@@ -436,14 +426,14 @@ namespace Assets.Scripts.Manager.NetWork.Manager
 
         public void RequestCenterConnection()
         {
-            GameDebug.GameDebug.LogYellow("[note] RequestCenterConnection 中心服务器连接 ServerUrl:" + AppConfig.ServerUrl + " PortInit:" + AppConfig.Port.ToString());
+            GameDebug.LogYellow("[note] RequestCenterConnection 中心服务器连接 ServerUrl:" + AppConfig.ServerUrl + " PortInit:" + AppConfig.Port.ToString());
             StartNetwork(AppConfig.ServerUrl, AppConfig.Port, SocketType.Center);
         }
 
         //发送请求登陆信息
         public void RequestConnection()
         {
-            GameDebug.GameDebug.LogYellow("[note] RequestConnection 登录服务器连接 ServerUrl：" + AppConfig.ServerUrl + " PortInit:" + AppConfig.PortInit.ToString());
+            GameDebug.LogYellow("[note] RequestConnection 登录服务器连接 ServerUrl：" + AppConfig.ServerUrl + " PortInit:" + AppConfig.PortInit.ToString());
             StartNetwork(AppConfig.ServerUrl, AppConfig.PortInit, SocketType.Login);
         }
 

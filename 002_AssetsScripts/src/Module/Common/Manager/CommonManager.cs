@@ -1,6 +1,5 @@
 using Assets.Scripts.Core.foundation;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Core.UpgradeChecker.Checker;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Manager.NetWork.Manager;
 using foundation;

@@ -1,17 +1,13 @@
 using System;
 using Assets.Scripts.Core.foundation;
-using Assets.Scripts.Core.NewShowUI.Cache;
-using Assets.Scripts.Core.NewShowUI.enumData;
 using Assets.Scripts.Core.Register;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Module.Common.Ui.Money;
-using Assets.Scripts.Module.Room.Mananger;
 using Assets.Scripts.Module.RechargePanel.Mananger;
 using UnityEngine;
 
 using Assets.Scripts.Manager.NetWork.Manager;
 
-using packet;
 
 
 namespace Assets.Scripts.Module.Common.Manager
@@ -64,7 +60,7 @@ namespace Assets.Scripts.Module.Common.Manager
         /// <summary>
         /// 跳转充值购买
         /// </summary>
-        public void JumpInRecharge(int type)
+        public void JumpInRecharge(int type = 0)
         {
             // Stored before the jump, because GetRechargeRightItemDataList reads it to choose
             // which list to build.

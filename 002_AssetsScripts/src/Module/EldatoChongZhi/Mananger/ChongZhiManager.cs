@@ -5,7 +5,6 @@ using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.Recharge.Mananger;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Module.WeiXin;
-using Assets.Scripts.Net;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -335,7 +335,7 @@ public class ChongZhiPanel : NBasePanel
 
     void RefreshSecondEmpty(Sprite btnSprite, CzPaytype payType)
     {
-        txtSecondEmptyTitle.text = payType.title.ToUpper() ?? "";
+        txtSecondEmptyTitle.text = payType.title?.ToUpper() ?? "";
         btnSecondEmptyJumpThird.GetComponent<Image>().sprite = btnSprite;
         btnSecondDownload.SetActive(!string.IsNullOrEmpty(payType.download));
     }

@@ -1,8 +1,6 @@
-using Assets.Scripts.Core.Reddot;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Module.Common.Manager;
-using Assets.Scripts.Module.Common.UI;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Module.EldatoChongZhi.Mananger;
 using Assets.Scripts.Module.Tool;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.Common;
-using Assets.Scripts.Core.Native;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;

@@ -7,7 +7,6 @@ using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using LuaFramework;
-using Assets.Scripts.Module.EldatoErRenMaJiang.AllConst;
 using Assets.Scripts.Module.EldatoYueRuBaiWan.Mananger;
 using Assets.Scripts.Module.Tool;
 
@@ -169,9 +168,7 @@ namespace Assets.Scripts.Module.EldatoHall.HallErJiUi
         {
             // goldMin is in thousandths of a yuan; 5000 shows as 5 in the prompt.
             float roomDoubt = _myRoom.goldMin / 1000f;
-            // Integer division here drops the fraction, so 5500 compares against 5 while the
-            // prompt says 5.5.
-            if (CommonManager.Money < (_myRoom.goldMin / 1000)) // 房间最小比赛积分 单位元
+            if (CommonManager.Money < roomDoubt) // 房间最小比赛积分 单位元
             {
                 UGUITool.ShowDoubleMessage("当前房间需要" + roomDoubt +"元才可进入，是否立刻充值？", () =>
                 {

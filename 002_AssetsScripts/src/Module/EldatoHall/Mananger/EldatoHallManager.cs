@@ -10,16 +10,12 @@ using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.EldatoChongZhi.Ui;
 using Assets.Scripts.Module.EldatoHall.HallErJiUi;
-using Assets.Scripts.Module.EldatoHall.MonoBeHaviurs;
-using Assets.Scripts.Module.EldatoHall.Vo;
 using Assets.Scripts.Module.EldatoPersonInfo.Ui;
-using Assets.Scripts.Module.EldatoPersonInfo.Vo;
 using Assets.Scripts.Module.EldatoYueRuBaiWan.Mananger;
 using Assets.Scripts.Module.EldatoYueRuBaiWan.Ui;
 using Assets.Scripts.Module.GameH5;
 using Assets.Scripts.Module.Login.Mananger;
 using Assets.Scripts.Module.Login.Ui;
-using Assets.Scripts.Module.MoveBar.Ui;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.NetWork.Common;
 using foundation;
@@ -32,6 +28,7 @@ using LuaFramework;
 using UnityEngine;
 
 namespace Assets.Scripts.Module.EldatoHall.Mananger {
+    using Game = global::Game;
     /// <summary>
     /// 大厅专用管理类
     /// </summary>

@@ -10,6 +10,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.Module.EldatoHall.Ui
 {
+    using Game = global::Game;
     /// <summary>
     /// Slides the game list and its panels off screen on hall events and back again, and sorts the
     /// game list.

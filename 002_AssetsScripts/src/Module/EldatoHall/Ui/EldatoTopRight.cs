@@ -8,7 +8,6 @@ using Assets.Scripts.Module.EldatoGongGao.Ui;
 using Assets.Scripts.Module.EldatoYueRuBaiWan.Ui;
 using Assets.Scripts.Module.EldatoChongZhi.Ui;
 using Assets.Scripts.Module.EldatoYinHang.Ui;
-using Assets.Scripts.Module.EldatoHall.Info;
 using Assets.Scripts.Module.EldatoGongGao.Mananger;
 using XLua;
 using Assets.Loader.Scripts.UI;

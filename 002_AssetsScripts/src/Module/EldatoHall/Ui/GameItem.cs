@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 namespace Assets.Scripts.Module.EldatoHall.Ui
 {
+    using Game = global::Game;
     public class GameItem : ViewItem
     {
         public Game MyGameData;

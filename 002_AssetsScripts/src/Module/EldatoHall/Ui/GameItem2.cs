@@ -11,6 +11,7 @@ using UnityEngine.UI;
 
 namespace Assets.Scripts.Module.EldatoHall.Ui
 {
+    using Game = global::Game;
     public class GameItem2 : ViewItem
     {
         public Game MyGameData;

@@ -4,7 +4,6 @@ using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using Assets.Scripts.Module.EldatoPersonalInfo.Ui;
 using foundation;
-using SimpleDebug;
 using UnityEngine;
 using UnityEngine.UI;
 

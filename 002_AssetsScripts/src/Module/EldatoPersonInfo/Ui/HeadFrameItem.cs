@@ -1,7 +1,6 @@
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Module.EldatoHall.Mananger;
-using SimpleDebug;
 using UnityEngine;
 using UnityEngine.UI;
 namespace Assets.Scripts.Module.EldatoPersonInfo.Ui

@@ -1,14 +1,11 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Game.LongHuDou.LHDData;
 using Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel;
-using Assets.Scripts.Help;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Manager.Loading.Mananger;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using Assets.Scripts.Module.EldatoYueHuan.Mananger;
 using Assets.Scripts.Module.EldatoYueHuan.Ui;
-using Assets.Scripts.Module.Notice.UI;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Module.WeiXin;
 using foundation;

@@ -1,4 +1,3 @@
-using Assets.Scripts.Core.EventDispatcher;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Module.Common.Event;
 using Assets.Scripts.Module.Common.Manager;

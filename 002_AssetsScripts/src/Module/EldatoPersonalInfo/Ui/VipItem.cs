@@ -1,7 +1,6 @@
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.Fishing.Ui;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
-using SimpleDebug;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

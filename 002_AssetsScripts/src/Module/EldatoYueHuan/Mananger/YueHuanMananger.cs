@@ -7,7 +7,6 @@ using Assets.Scripts.Module.Recharge.Mananger;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Tools;
 using UnityEngine;
-using Assets.Scripts.Module.Recharge.Ui;
 
 namespace Assets.Scripts.Module.EldatoYueHuan.Mananger
 {
@@ -79,6 +78,7 @@ namespace Assets.Scripts.Module.EldatoYueHuan.Mananger
 
                     if (this.MyBdData.code == 200)
                     {
+                        SetBdNumbers();
                         this.simpleDispatch("ChaXunBd");
                     }
                     else
@@ -133,7 +133,7 @@ namespace Assets.Scripts.Module.EldatoYueHuan.Mananger
                             break;
                         }
                     }
-                    
+                    SetBdNumbers();
                     this.simpleDispatch("ChaXunBd");
                 }
                 if (callback != null)
@@ -146,6 +146,24 @@ namespace Assets.Scripts.Module.EldatoYueHuan.Mananger
                 // that case.
                 UGUITool.StopWaiting(0);
             });
+        }
+
+        /// <summary>
+        /// Copies the bound alipay and bank-card accounts out of the channel list.
+        /// </summary>
+        private void SetBdNumbers()
+        {
+            foreach (var channel in PhpDxBdData.channels)
+            {
+                if (channel.name == Ui.ExchangeType.s_alipay)
+                {
+                    BdZfbNumber = channel.bind;
+                }
+                else if (channel.name == Ui.ExchangeType.s_bank)
+                {
+                    BdYhkNumber = channel.bind;
+                }
+            }
         }
 
         /// <summary>

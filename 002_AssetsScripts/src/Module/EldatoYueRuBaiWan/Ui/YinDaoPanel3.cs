@@ -1,4 +1,5 @@
 using Assets.Loader.Scripts.UI;
+using Assets.Scripts.Core.UI;
 using Assets.Scripts.Module.EldatoHall.HallErJiUi;
 using DG.Tweening;
 using UnityEngine;

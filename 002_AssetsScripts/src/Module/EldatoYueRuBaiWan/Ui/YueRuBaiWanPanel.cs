@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.Common;
-using Assets.Scripts.Core.QRCode;
+using QRCoder;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Module.EldatoYinHang.Ui;
@@ -248,16 +248,16 @@ namespace Assets.Scripts.Module.EldatoYueRuBaiWan.Ui
         }
 
         /// <summary>
-        /// Although named "Prev", this handler moves the page index up by one. An index at or past
-        /// totalPage is clamped to totalPage and no request is sent. So the last page can only be
-        /// reached by clamping, never requested from this button. It assumes _performancePagination
-        /// is already set; before the first pagination response arrives it is null.
+        /// Although named "Prev", this handler moves the page index up by one. An index past
+        /// totalPage is clamped to totalPage and no request is sent. It assumes
+        /// _performancePagination is already set; before the first pagination response arrives it
+        /// is null.
         /// </summary>
         private void OnBtnPrevPage(GameObject obj)
         {
             _performancePageIndex++;
 
-            if (_performancePageIndex >= _performancePagination.totalPage)
+            if (_performancePageIndex > _performancePagination.totalPage)
             {
                 _performancePageIndex = _performancePagination.totalPage;
                 UGUITool.ShowSingleMessage("已达最小页数");
@@ -294,6 +294,7 @@ namespace Assets.Scripts.Module.EldatoYueRuBaiWan.Ui
         {
             // The waiting indicator is always shown; showWaiting is not read.
             UGUITool.ShowTimeWaiting(6, 10f);
+            _pageRequestInfo.cur_page = _performancePageIndex;
             AlwaySingle<HttpManager>.Instance.GetPerformance(_pageRequestInfo, (string msg) =>
             {
                 UGUITool.StopWaiting();

@@ -1,5 +1,4 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Manager.Hall;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 
 namespace Assets.Scripts.Module.Hall.Ui

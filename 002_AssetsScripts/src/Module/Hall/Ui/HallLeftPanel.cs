@@ -1,5 +1,4 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.EventCenter;
 using Assets.Scripts.Module.Hall.Manager;
 
 namespace Assets.Scripts.Module.Hall.Ui

@@ -1,10 +1,7 @@
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.EventCenter;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.Hall.Manager;
-using Assets.Scripts.Module.Hall.Model;
-using Assets.Scripts.Module.Match.Manager;
 using foundation;
 using UnityEngine;
 using UnityEngine.UI;

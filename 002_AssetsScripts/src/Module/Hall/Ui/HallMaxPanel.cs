@@ -1,6 +1,5 @@
 using System.Collections;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Manager.Hall;
 using UnityEngine;
 using UnityEngine.UI;
 

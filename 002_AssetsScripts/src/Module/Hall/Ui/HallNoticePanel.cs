@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Manager.Hall;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Module.Share.Mananger;
 using DG.Tweening;

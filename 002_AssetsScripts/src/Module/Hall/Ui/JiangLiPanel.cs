@@ -2,7 +2,6 @@ using Assets.Loader.Scripts.Logic;
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Manager.Audio;
-using AssetsWorks.Scripts.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Core.UI;

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using System.Collections.Generic;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Core.QRCode;
+using QRCoder;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.WeiXin;

@@ -23,7 +23,6 @@ using Assets.Scripts.Module.EldatoHall.Mananger;
 using Assets.Scripts.Module.EldatoPersonInfo.Ui;
 using System.Collections;
 using System.IO;
-using Assets.Scripts.Module.Account.Ui;
 using foundation;
 
 namespace Assets.Scripts.Module.Login.Mananger

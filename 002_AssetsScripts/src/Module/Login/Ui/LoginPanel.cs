@@ -1,8 +1,6 @@
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Manager.Audio;
-using Assets.Scripts.Manager.Http;
-using Assets.Scripts.Manager.Http.Model;
 using Assets.Scripts.Module.Login.Mananger;
 using foundation;
 using Assets.Loader.Scripts.UI;

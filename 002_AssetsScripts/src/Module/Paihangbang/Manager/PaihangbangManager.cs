@@ -9,7 +9,6 @@ using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Module.Paihangbang.Event;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Module.UserInfo.Ui;
-using Assets.Scripts.Scene;
 using UnityEngine;
 using UnityEngine.UI;
 

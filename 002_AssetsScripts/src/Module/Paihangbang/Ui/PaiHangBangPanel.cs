@@ -6,7 +6,6 @@ using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.Common.Ui;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Module.Common.Ui.Tween;
-using Assets.Scripts.Module.Notification;
 using Assets.Scripts.Module.Paihangbang.Manager;
 using foundation;
 using UnityEngine;

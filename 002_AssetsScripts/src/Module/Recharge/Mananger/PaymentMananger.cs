@@ -1,14 +1,10 @@
 using System;
 using Assets.Scripts.Core.Common;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Game.Tcp.Event;
-using Assets.Scripts.Game.Tcp.tcp;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Manager.Audio;
-using Assets.Scripts.Manager.SceneScripts;
 using Assets.Scripts.Module.Paihangbang.Manager;
 using Assets.Scripts.Module.Tool;
-using Game.Manager;
 using UnityEngine;
 
 namespace Assets.Scripts.Module.Recharge.Mananger

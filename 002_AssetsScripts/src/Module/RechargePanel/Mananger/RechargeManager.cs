@@ -8,6 +8,7 @@ using System.Collections.Generic;
 
 namespace Assets.Scripts.Module.RechargePanel.Mananger
 {
+    using RechargePanel = Assets.Scripts.Module.RechargePanel.Ui.RechargePanel;
     /// <summary>
     /// Holds the coin and diamond package lists from the web service and reports diamond-to-coin
     /// exchange results.

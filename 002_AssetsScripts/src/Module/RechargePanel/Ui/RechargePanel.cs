@@ -7,8 +7,7 @@ namespace Assets.Scripts.Module.RechargePanel.Ui
     using Assets.Scripts.Manager.Audio;
     using Assets.Scripts.Module.Common.Manager;
     using Assets.Scripts.Module.Common.Ui.BaseScrollView;
-    using Assets.Scripts.Module.Common.Ui.Tween.TweenPanel;
-    using Assets.Scripts.Module.Login.Manager;
+    using Assets.Scripts.Module.Common.Ui.Tween;
     using Assets.Scripts.Module.Recharge.Mananger;
     using Assets.Scripts.Module.RechargePanel.Mananger;
     using Assets.Scripts.Module.Tool;

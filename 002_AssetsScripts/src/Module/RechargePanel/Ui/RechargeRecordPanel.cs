@@ -4,7 +4,7 @@ namespace Assets.Scripts.Module.RechargePanel.Ui
     using Assets.Scripts.Core.UI;
     using Assets.Scripts.Manager.Audio;
     using Assets.Scripts.Module.Common.Ui.BaseScrollView;
-    using Assets.Scripts.Module.Common.Ui.Tween.TweenPanel;
+    using Assets.Scripts.Module.Common.Ui.Tween;
     using Assets.Scripts.Module.RechargePanel.Mananger;
     using foundation;
     using UnityEngine;

@@ -82,7 +82,7 @@ namespace Assets.Scripts.Module.RechargePanel.Ui
         public int Bind;
     }
 
-    public class RechargetRightItem : BaseScrollView.ViewItem
+    public class RechargetRightItem : Common.Ui.BaseScrollView.ViewItem
     {
         public Text Money;
         public Image MoneyBg;

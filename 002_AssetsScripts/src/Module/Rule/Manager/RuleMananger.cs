@@ -1,9 +1,7 @@
-using Assets.Scripts.Core.Np.SuperScrollView;
 using Assets.Scripts.Core.Register;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Module.Rule.Ui;
-using Assets.Scripts.Server.Event;
-using LitJSON;
+using LitJson;
 using UnityEngine;
 
 namespace Assets.Scripts.Module.Rule.Manager

@@ -1,5 +1,4 @@
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Server.Event;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Module.Rule.Manager;

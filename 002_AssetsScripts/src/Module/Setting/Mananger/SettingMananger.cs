@@ -1,15 +1,8 @@
 using System.Collections.Generic;
 using Assets.Scripts.Core.Register;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Module.Game.Mananger;
-using Assets.Scripts.Module.SelectPlayer.Manager;
 using Assets.Scripts.Module.Setting.Ui;
-using Assets.Scripts.Module.SignIn.Mananger;
 using Assets.Scripts.Manager.Audio;
-using Assets.Scripts.Server.SocketEvent.JSONObject;
-using Assets.Scripts.Manager.Network;
-using Assets.Scripts.Server.Event;
-using Assets.Scripts.Server.SocketEvent.Protobuf;
 using Assets.Scripts.Module.Login.Mananger;
 
 namespace Assets.Scripts.Module.Setting.Mananger

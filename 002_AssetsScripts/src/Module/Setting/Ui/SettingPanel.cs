@@ -1,29 +1,16 @@
-using Assets.Scripts.Component.Head;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Manager.Loading.Mananger;
-using Assets.Scripts.Manager.Resource;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Module.Login.Mananger;
 using Assets.Scripts.Module.Recharge.Mananger;
-using Assets.Scripts.Module.SelectPlayer.Manager;
-using Assets.Scripts.Module.SelectPlayer.Ui;
 using Assets.Scripts.Module.Setting.Mananger;
 using Assets.Scripts.Module.Setting.Ui;
 using Assets.Scripts.Tool;
-using Assets.Scripts.Tool.CameraShotTool;
-using NativeGalleryNamespace;
 using Assets.Loader.Scripts.UI;
 using DG.Tweening;
-using Assets.Scripts.Module.Game.GameJinshi.ActionData;
-using Assets.Scripts.Module.SelectPlayer.Mananger;
-using Assets.Scripts.Server.Event;
-using Assets.Scripts.Server.SocketEvent.Protobuf;
-using Assets.Scripts.Server.SocketEvent.JSONObject;
-using Assets.Scripts.Component.Alert.Manager;
-using LitJSON;
+using LitJson;
 using Assets.Scripts.Core.Register;
-using Assets.Scripts.Manager.Sensitive;
 
 namespace Assets.Scripts.Module.Setting.Ui
 {

@@ -1,19 +1,13 @@
 using System;
 using Assets.Scripts.Core.Common;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.LoadMananger;
-using Assets.Scripts.Module.Hall.Mananger;
-using Assets.Scripts.Module.Hall.Net;
 using Assets.Scripts.Module.Login.Mananger;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Module.WeiXin;
-using Assets.Scripts.Module.Zhuanpan.Net;
-using Assets.Scripts.Module.Zhuanpan.Ui;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Module.Hall.Ui;
 using Assets.Scripts.Module.Login.Ui;
 using Assets.Scripts.Module.Share.Ui;
-using Assets.Scripts.Module.Tool.Mananger;
 using LitJson;
 using UnityEngine;
 

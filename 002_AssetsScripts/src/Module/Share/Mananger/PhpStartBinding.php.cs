@@ -1,7 +1,6 @@
 using Assets.Loader.Scripts.Logic;
 using Assets.Scripts.Core.Loader.Scriptes.Logic;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Module.Mananger;
 using LitJson;
 
 namespace Assets.Scripts.Module.Share.Mananger

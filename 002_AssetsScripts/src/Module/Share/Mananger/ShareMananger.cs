@@ -4,8 +4,6 @@ using Assets.Scripts.Module.Share.Ui;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Module.WeiXin;
 using Assets.Scripts.Manager;
-using Assets.Scripts.Module.Zhuanpan.Net;
-using Assets.Scripts.Module.Zhuanpan.Ui;
 using LitJson;
 
 namespace Assets.Scripts.Module.Share.Mananger

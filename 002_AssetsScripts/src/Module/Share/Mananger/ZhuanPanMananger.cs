@@ -179,7 +179,7 @@ namespace Assets.Scripts.Module.Share.Mananger
                 // On success the guard stays set; whoever handles ZhuanPanChouJiang must set
                 // IsAllowChouJiang back to false once the spin ends, or no later draw is sent.
                 simpleDispatch(ZhuanPanEvent.ZhuanPanChouJiang, null);
-            }, other: () =>
+            }, errorAction: () =>
             {
                 // The other path also releases the guard so the player can try again.
                 IsAllowChouJiang = false;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using pb = global::Google.Protobuf;
-using Assets.Scripts.Core.Network;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.NetWork.Common;
 using Assets.Scripts.Module.Task.Ui;

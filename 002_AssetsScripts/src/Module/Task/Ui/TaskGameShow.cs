@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Assets.Scripts.Module.Common;
-using pb = global::Google.Protobuf;
 using Assets.Scripts.Core.UI;
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Module.Task.Manager;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using DG.Tweening;
 using Assets.Scripts.Module.Common;
-using pb = global::Google.Protobuf;
 using Assets.Scripts.Core.UI;
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.Common;

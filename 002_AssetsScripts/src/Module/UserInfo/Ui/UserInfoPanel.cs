@@ -1,15 +1,11 @@
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.Register;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Event;
 using Assets.Scripts.Manager;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.Common.Ui.Tween;
 using Assets.Scripts.Module.Paihangbang.Manager;
-using Assets.Scripts.Module.Safe.Manager;
 using Assets.Scripts.Module.Tool;
-using Assets.Scripts.Module.Xinxishangcheng.Ui;
-using Assets.Scripts.Module.Xinxishangcheng.Unit;
 using LuaFramework;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,13 +1,9 @@
 using Assets.Loader.Scripts.Logic;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.foundation;
-using Assets.Scripts.Core.Loader.Crypto;
 using Assets.Scripts.Core.Loader.Scriptes.Logic;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Core.UI.NativeGallery.Examples;
-using Assets.Scripts.Core.utils;
 using Assets.Scripts.Manager;
-using Assets.Scripts.Manager.DataCache;
 using Assets.Scripts.Manager.NetWork.Manager;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Module.WeiXin;

@@ -1,5 +1,4 @@
 using Assets.Loader.Scripts.UI;
-using Assets.Scripts.Core.Data;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
@@ -8,7 +7,6 @@ using Assets.Scripts.Module.Tool;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = Assets.Scripts.Tool.Debug;
 
 namespace Assets.Scripts.Module.ZhanJi.Ui
 {

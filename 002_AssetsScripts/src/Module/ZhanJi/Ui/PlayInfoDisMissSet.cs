@@ -1,15 +1,8 @@
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.Audio;
-using Assets.Scripts.Manager.Notice;
-using Assets.Scripts.Manager.UI;
-using Assets.Scripts.Module.Common.Ui.Msg;
 using Assets.Scripts.Module.Common.Ui.Tool;
 using Assets.Scripts.Module.Tool;
-using Assets.Scripts.Module.Ui;
-using Assets.Scripts.Module.User.Tool;
 using Assets.Scripts.Module.ZhanJi.Ui;
-using Assets.Scripts.Network;
-using Assets.Scripts.Proto;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;

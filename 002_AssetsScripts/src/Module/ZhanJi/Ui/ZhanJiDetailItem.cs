@@ -1,12 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Loader.Scripts.UI;
-using Assets.Scripts.Manager.Net;
 using System;
-using Assets.Scripts.Manager.UI;
-using Assets.Scripts.Module.User.Tool;
-using Assets.Scripts.Module.Common.Ui.Msg;
-using Assets.Scripts.Network;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.ZhanJi.Ui;

@@ -1,13 +1,10 @@
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.Audio;
-using Assets.Scripts.Module.Common.Behaviour;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using Assets.Scripts.Module.Common.Ui.Tool;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Module.ZhanJi.Mananger;
-using Assets.Scripts.Network;
-using Assets.Scripts.Proto;
 using foundation;
 using System;
 using System.Collections;

@@ -1,8 +1,6 @@
 using Assets.Scripts.Module.Common.Ui.Tool;
 using Assets.Scripts.Module.ZhanJi.Mananger;
 using Assets.Scripts.Tool;
-using Assets.Scripts.Web;
-using Assets.Scripts.Web.Message;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,12 +1,9 @@
 using Assets.Scripts.Core.foundation;
 using Assets.Scripts.Core.Register;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Manager.View.Manager;
 using Assets.Scripts.NetWork.Common;
-using Assets.Scripts.NetWork.LobbyProtocol;
 using Assets.Scripts.Module;
 
-using Debug = Assets.Scripts.Tool.Debug;
 
 namespace Assets.Scripts.Module.ZhaoDaiLi.Manager
 {

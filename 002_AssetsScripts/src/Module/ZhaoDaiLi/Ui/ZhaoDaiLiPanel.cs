@@ -1,12 +1,8 @@
 using DG.Tweening;
 using Assets.Loader.Scripts.UI;
-using Assets.Scripts.Core.Notice;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.Audio;
-using Assets.Scripts.Manager.View.Manager;
-using Assets.Scripts.Module.Base.Ui;
 using Assets.Scripts.Module.Common.Ui.Tween;
-using Assets.Scripts.Module.ShiMingRenZheng.Mananger;
 using Assets.Scripts.Module.Tool;
 using Assets.Scripts.Module.WeiXin;
 using UnityEngine;

@@ -98,8 +98,8 @@ namespace Assets.Scripts.Game.Fishing.Fish.Data
         /// </summary>
         public void DestroyThing()
         {
-            // Reset before pooling so the next fish taken from the pool starts clean.
-            MyFishView.ResetState();
+            // Freeze the fish and drop its id from FishIdList before pooling.
+            MyFishView.ResetState(false);
             GameSingle<GamePoolManager>.Instance.IntoPool(FishObject);
         }
 

@@ -75,7 +75,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
     protected override void Init()
     {
       this.FishRoot.SetActive(true);
-      AlwaySingle<NuiManager>.Instance.RegisterPanel<FishYuChaoPanel>(typeof (FishYuChaoPanel), "Game/Fishing/Prefab/UI/FishYuChaoPanel", (SwitchType) null);
+      AlwaySingle<NuiManager>.Instance.RegisterPanel<FishYuChaoPanel>(typeof (FishYuChaoPanel), "Game/Fishing/Prefab/UI/FishYuChaoPanel");
       AlwaySingle<EventManager>.Instance.AddVoEventListener<PBHitRes>(new System.Action<EventX>(this.BackPBHitRes), Priority.Default);
       AlwaySingle<EventManager>.Instance.AddVoEventListener<PBBornFish>(new System.Action<EventX>(this.BackPBFish), Priority.Default);
       AlwaySingle<EventManager>.Instance.AddVoEventListener<FishNil>(new System.Action<EventX>(this.BackFishNil), Priority.Default);
@@ -93,7 +93,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
       AlwaySingle<EventManager>.Instance.RemoveVoEventListener<FishNil>(new System.Action<EventX>(this.BackFishNil));
     }
 
-    public void SendPBHitReq(int fishId, int bulletId, int robitId)
+    public void SendPBHitReq(int fishId, int bulletId, int robitId = 0)
     {
       AlwaySingle<NetWorkManager>.Instance.SendPacket(new PBHitReq()
       {
@@ -161,7 +161,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
         if (!mData.hit)
           return;
         fishToOnlyId.Fish.DestroySomeThing();
-        AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdead", (System.Action) null);
+        AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdead");
         this.PlayerSpecailFishAudioByTypeId(fishToOnlyId.Fish.FishType);
       }
     }
@@ -315,32 +315,32 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
       switch (typeid)
       {
         case 7:
-          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio5", (System.Action) null);
+          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio5");
           break;
         case 9:
         case 100:
-          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio1", (System.Action) null);
+          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio1");
           break;
         case 10:
-          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio10", (System.Action) null);
+          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio10");
           break;
         case 11:
-          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio6", (System.Action) null);
+          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio6");
           break;
         case 12:
-          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio12", (System.Action) null);
+          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio12");
           break;
         case 13:
-          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio2", (System.Action) null);
+          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio2");
           break;
         case 17:
-          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio4", (System.Action) null);
+          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio4");
           break;
         case 18:
-          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio11", (System.Action) null);
+          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio11");
           break;
         case 19:
-          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio7", (System.Action) null);
+          AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishdeathaudio7");
           break;
       }
     }

@@ -10,10 +10,8 @@ using Assets.Scripts.Game.Fishing.Manager;
 using Assets.Scripts.Game.Fishing.Fish.Mananger;
 using Assets.Scripts.Game.Fishing.Fish.Data;
 using Assets.Scripts.Game.Fishing.Player;
-using Assets.Scripts.Game.Fishing.Net;
 using Assets.Scripts.Tools;
 using foundation;
-using Assets.Scripts.Tools.Transition;
 
 namespace Assets.Scripts.Game.Fishing.Fish.View
 {

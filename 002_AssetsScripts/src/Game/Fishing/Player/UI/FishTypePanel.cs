@@ -7,15 +7,9 @@ using foundation;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Core;
 using Assets.Scripts.Game.Fishing.Manager;
-using Assets.Scripts.Game.Fishing.Fish.Controller;
-using Assets.Scripts.Game.Fishing.Fish.Model;
 using Assets.Scripts.Game.Fishing.Fish.View;
-using Fish.Net;
 using Assets.Scripts.Game.Fishing.Bullet.View;
-using Assets.Scripts.Module.Server;
-using Assets.Scripts.Game.Fishing.Bullet.Net;
 using Assets.Scripts.Game.Fishing.Fish;
-using Assets.Scripts.Core.Net;
 using Assets.Scripts.Game.Fishing.Player.UI;
 namespace Assets.Scripts.Game.Fishing.Player.UI
 {

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.NetWork.LHDAndHH.HH;
-using Assets.Scripts.Game.LongHuDou.UI.LHDGame;
 using foundation;
 
 namespace Assets.Scripts.Game.LongHuDou.UI.LHDHistroy
@@ -375,14 +374,14 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDHistroy
 
             for (int i = 1; i <= _index; i++)
             {
-                GetZPLGameObject(i - 1).SetData(SplitArray(_data, i, 6), isForecast, i == _index);
+                GetZPLGameObject(i - 1).SetData(SplitArray(_data, i, 6), isForecast, i == _index, false);
             }
             int[] DefaultData = new int[] { -1, -1, -1, -1, -1, -1 };
             // Columns that were pooled earlier but are now unused get a row of -1 so that they
             // draw empty.
             for (int i = _index; i < ZPL_Dictionary.Count; i++)
             {
-                GetZPLGameObject(i).SetData(DefaultData, isForecast);
+                GetZPLGameObject(i).SetData(DefaultData, isForecast, false, false);
             }
         }
 

@@ -1,5 +1,4 @@
 using Assets.Scripts.Game.LongHuDou.Manger;
-using Assets.Scripts.Game.LongHuDou.Model;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
 using foundation;
 using UnityEngine;

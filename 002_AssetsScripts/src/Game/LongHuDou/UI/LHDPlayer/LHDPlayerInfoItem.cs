@@ -8,7 +8,6 @@ using Assets.Scripts.Game.BRNN.Ui;
 using Assets.Scripts.Game.DDZ.Manager;
 using Assets.Scripts.Game.LongHuDou;
 using Assets.Scripts.Game.PDK;
-using Assets.Scripts.Game.XOSG;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using Assets.Scripts.NetWork;
 using Assets.Scripts.NetWork.SDModel;

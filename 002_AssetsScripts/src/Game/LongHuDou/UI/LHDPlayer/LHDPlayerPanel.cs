@@ -1,17 +1,11 @@
-using Assets.Loader.Scripts.ConfigParse;
-using Assets.Loader.Scripts.Model.Player;
 using Assets.Loader.Scripts.UI;
-using Assets.Scripts.App.ModuleEntry.Scripts.Core.Manager.Configuration;
-using Assets.Scripts.Core.Assets;
 using Assets.Scripts.Core.Common;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.Common;
 using Assets.Scripts.Game.LongHuDou.Configjson;
-using Assets.Scripts.Game.LongHuDou.EventID;
 using Assets.Scripts.Game.LongHuDou.Manger;
 using Assets.Scripts.Game.LongHuDou.UI.LongHuDouBG;
 using Assets.Scripts.NetWork.Common;
-using Assets.Scripts.NetWork.Common.Signal;
 using Assets.Scripts.NetWork.LHDAndHH.HH;
 using Assets.Scripts.NetWork.LHDAndHH.LHD;
 using Assets.Scripts.NetWork.SDModel;
@@ -21,7 +15,6 @@ using foundation;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using com.game.module.huanle.bean;
 
 namespace Assets.Scripts.Game.LongHuDou.UI.LHDPlayer
 {

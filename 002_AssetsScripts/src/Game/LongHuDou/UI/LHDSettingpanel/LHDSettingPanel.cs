@@ -1,4 +1,3 @@
-using Assets.Loader.Scripts.Data;
 using Assets.Loader.Scripts.UI;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Manager.Audio;

@@ -1,8 +1,6 @@
 using Assets.Scripts.Core.foundation;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.LongHuDou.Configjson;
-using Assets.Scripts.MessageCommonData;
-using Assets.Scripts.MessageCommonData.Packet.Protocol;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

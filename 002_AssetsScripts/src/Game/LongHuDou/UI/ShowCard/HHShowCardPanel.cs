@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using Assets.Scripts.NetWork.LHDAndHH.HH;
 using Assets.Scripts.Game.LongHuDou.Manger;
 using Assets.Scripts.Manager.Audio;
-using Assets.Scripts.Game.Chat.UI.ChatSample;
 
 namespace Assets.Scripts.Game.LongHuDou.UI.ShowCard
 {

@@ -27,7 +27,7 @@ namespace Assets.Scripts.Module.Common.Ui.BasePanel
         /// Single-button form. X is hidden, so only the OK callback can fire. It also stops the
         /// waiting indicator.
         /// </summary>
-        public void InitSingle(string text, Action completed)
+        public void InitSingle(string text, Action completed = null)
         {
             MessageText.text = text;
             ActionCompleted = completed;

@@ -3,7 +3,6 @@ using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.Module.Common.Ui.Tween;
 using foundation;
-using foundation.canvas;
 using UnityEngine;
 using UnityEngine.UI;
 using UGUIEventTriggerListener = Assets.Loader.Scripts.UI.UGUIEventTriggerListener;

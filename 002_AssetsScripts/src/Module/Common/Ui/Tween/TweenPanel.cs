@@ -110,7 +110,6 @@ namespace Assets.Scripts.Module.Common.Ui.Tween
         /// <param name="_Horizontal">缩放比</param>
         public void StartScaleAnimaton(Action completed = null, bool _Horizontal = false)
         {
-            completed?.Invoke();
             var endVector3 = new Vector3(1.2f, 1.2f, 1.2f);
             var size = Vector3.one;
             // With _Horizontal the panel settles at 0.8 instead of 1: 0.1 to 1.2 over 0.15s, then
@@ -146,7 +145,6 @@ namespace Assets.Scripts.Module.Common.Ui.Tween
         /// <param name="completed">回调事件</param>
         public void StartPositionAnimaton(StartPositionEnum positionEnum, Action completed = null)
         {
-            completed?.Invoke();
              
             // Each case jumps the panel off-screen, then moves it past the centre by the End
             // distance and back to zero. For UpInDown that is y=1000, then -100 in 0.25s, then 0
@@ -198,7 +196,6 @@ namespace Assets.Scripts.Module.Common.Ui.Tween
         /// <param name="completed">完成回调</param>
         public void StartRotationAnimation(int number, Action completed = null)
         {
-            completed?.Invoke();
             
             // The later SetLoops call replaces the earlier one, so number sets the loop count.
             // Each loop turns to 180 degrees in 0.5s. With -1 it loops forever and onComplete

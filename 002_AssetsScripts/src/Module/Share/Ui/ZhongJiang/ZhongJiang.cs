@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Loader.Scripts.Logic;
 using Assets.Scripts.Core.Loader.Scriptes.Logic;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Module.Mananger;
 using Assets.Scripts.Module.Share.Mananger;
 using DG.Tweening;
 using UnityEngine;

@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Loader.Scripts.Logic;
 using Assets.Loader.Scripts.UI;
-using Assets.Scripts.Module.Mananger;
 using foundation;
 
 namespace Assets.Scripts.Module.Share.Ui.ZhuanPan

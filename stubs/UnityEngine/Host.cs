@@ -1,0 +1,571 @@
+// Stand-in for the Unity engine's player loop: frames, messages (Awake/Start/Update/...), coroutines,
+// Invoke by name, end-of-frame Destroy, scenes and placeholder assets. Driven by the Player program.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine.StandIn
+{
+    public static class Host
+    {
+        static readonly List<GameObject> _roots = new List<GameObject>();
+        static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
+        static readonly List<Coroutine> _coroutines = new List<Coroutine>();
+        static readonly List<Invoker> _invokes = new List<Invoker>();
+        static readonly List<Object> _destroyQueue = new List<Object>();
+        static readonly List<KeyValuePair<float, Action>> _timers = new List<KeyValuePair<float, Action>>();
+        internal static readonly List<AsyncOperation> Operations = new List<AsyncOperation>();
+        static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
+        static float _fixedAccum;
+
+        /// <summary>Called with the scene name after a scene load has cleared the old roots: creates the scene's entry objects.</summary>
+        public static Action<string> SceneBuilder;
+        public static string SceneName = "";
+        public static bool SceneLoaded;
+        internal static string PendingScene;
+        public static int Frame { get; private set; }
+
+        class Invoker { public MonoBehaviour Target; public string Method; public float Due; public float Repeat; }
+
+        // ---------------------------------------------------------------- hierarchy
+        internal static void RegisterRoot(GameObject go) { if (!_roots.Contains(go)) _roots.Add(go); }
+        internal static void UnregisterRoot(GameObject go) { _roots.Remove(go); }
+        internal static void MarkScene(GameObject go)
+        {
+            foreach (var g in Subtree(go)) g._isAsset = false;
+        }
+        public static IEnumerable<GameObject> Roots { get { return _roots.Where(r => !r._destroyed).ToArray(); } }
+        internal static IEnumerable<GameObject> Subtree(GameObject go)
+        {
+            yield return go;
+            foreach (var c in go.transform._children.ToArray())
+                foreach (var g in Subtree(c.gameObject)) yield return g;
+        }
+        internal static IEnumerable<GameObject> AllSceneObjects()
+        {
+            foreach (var r in _roots.ToArray())
+                foreach (var g in Subtree(r)) if (!g._destroyed) yield return g;
+        }
+
+        internal static HashSet<GameObject> ActiveTree(GameObject go)
+        {
+            return new HashSet<GameObject>(Subtree(go).Where(g => g.activeInHierarchy));
+        }
+        internal static void ActivationChanged(GameObject go, HashSet<GameObject> before)
+        {
+            var all = Subtree(go).ToList();
+            foreach (var g in all)
+            {
+                bool was = before.Contains(g), now = g.activeInHierarchy;
+                if (was == now) continue;
+                foreach (var c in g._components.ToArray())
+                {
+                    var mb = c as MonoBehaviour;
+                    if (mb == null || mb._destroyed) continue;
+                    if (now)
+                    {
+                        if (!mb._awoken) Awaken(mb);
+                        else if (mb._enabled) Call(mb, "OnEnable", null);
+                    }
+                    else
+                    {
+                        if (mb._enabled && mb._awoken) Call(mb, "OnDisable", null);
+                        StopAllCoroutines(mb);
+                    }
+                }
+            }
+        }
+
+        static void Awaken(MonoBehaviour mb)
+        {
+            mb._awoken = true;
+            Call(mb, "Awake", null);
+            if (!mb._destroyed && mb._enabled && mb.gameObject != null && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable", null);
+        }
+
+        static readonly Dictionary<Type, Type> _concrete = new Dictionary<Type, Type>();
+        public static void MapAbstract(Type abstractType, Type concrete) { _concrete[abstractType] = concrete; }
+
+        internal static Component AddComponent(GameObject go, Type type)
+        {
+            if (type == typeof(Transform)) return go.transform;
+            if (type == typeof(RectTransform))
+            {
+                if (go.transform is RectTransform rt) return rt;
+                ReplaceTransform(go, new RectTransform());
+                return go.transform;
+            }
+            Type concrete;
+            if (type.IsAbstract && _concrete.TryGetValue(type, out concrete)) type = concrete;
+            var c = (Component)Activator.CreateInstance(type, true);
+            go.AttachNew(c);
+            if (go._placeholder) FillSerialized(c);
+            var mb = c as MonoBehaviour;
+            if (mb != null)
+            {
+                _behaviours.Add(mb);
+                if (go.activeInHierarchy) Awaken(mb);
+            }
+            return c;
+        }
+
+        static void ReplaceTransform(GameObject go, Transform nt)
+        {
+            var old = go.transform;
+            nt._gameObject = go;
+            nt.localPosition = old.localPosition; nt.localRotation = old.localRotation; nt.localScale = old.localScale;
+            foreach (var ch in old._children) { ch._parent = nt; nt._children.Add(ch); }
+            old._children.Clear();
+            nt._parent = old._parent;
+            if (old._parent != null) { var l = old._parent._children; l[l.IndexOf(old)] = nt; }
+            int i = go._components.IndexOf(old);
+            go._components[i] = nt;
+            go._transform = nt;
+            old._destroyed = true;
+        }
+
+        // ---------------------------------------------------------------- placeholders
+        /// <summary>A placeholder object standing for missing art (a prefab or a scene object).</summary>
+        public static GameObject NewPlaceholder(string name, Transform parent, bool asset = false)
+        {
+            bool isAsset = parent != null ? parent.gameObject._isAsset : asset;
+            var go = new GameObject(name, isAsset, true) { _placeholder = true };
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go;
+        }
+        public static bool IsPlaceholder(GameObject go) { return go != null && go._placeholder; }
+
+        [ThreadStatic] static int _fillDepth;
+        const int ArrayAssets = 64, ArrayObjects = 10;
+
+        static void FillSerialized(Component c)
+        {
+            if (_fillDepth > 4) return;
+            _fillDepth++;
+            try
+            {
+                for (var t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t.Assembly != typeof(Host).Assembly; t = t.BaseType)
+                {
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (f.IsInitOnly || f.IsNotSerialized) continue;
+                        if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                        if (f.GetCustomAttribute<HideInInspector>() != null && !f.IsPublic) continue;
+                        if (f.GetValue(c) != null) continue;
+                        var v = MakeFor(f.FieldType, f.Name, c.transform);
+                        if (v != null) f.SetValue(c, v);
+                    }
+                }
+            }
+            catch (Exception e) { Debug.LogWarning("placeholder fill: " + e.Message); }
+            finally { _fillDepth--; }
+        }
+
+        static object MakeFor(Type type, string name, Transform parent)
+        {
+            if (type.IsArray)
+            {
+                var et = type.GetElementType();
+                if (!typeof(Object).IsAssignableFrom(et)) return null;
+                int n = IsAssetType(et) ? ArrayAssets : ArrayObjects;
+                var arr = Array.CreateInstance(et, n);
+                for (int i = 0; i < n; i++) arr.SetValue(MakeFor(et, name + i, parent), i);
+                return arr;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var et = type.GetGenericArguments()[0];
+                if (!typeof(Object).IsAssignableFrom(et)) return null;
+                var list = (IList)Activator.CreateInstance(type);
+                int n = IsAssetType(et) ? ArrayAssets : ArrayObjects;
+                for (int i = 0; i < n; i++) list.Add(MakeFor(et, name + i, parent));
+                return list;
+            }
+            if (!typeof(Object).IsAssignableFrom(type)) return null;
+            if (type == typeof(GameObject)) return NewPlaceholder(name, parent);
+            if (type == typeof(Transform) || type == typeof(RectTransform)) return NewPlaceholder(name, parent).transform;
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract && !_concrete.ContainsKey(type)) return null;
+                return NewPlaceholder(name, parent).GetComponent(type);
+            }
+            if (type.IsAbstract) return null;
+            return BlankAsset(type, name);
+        }
+
+        static bool IsAssetType(Type t) { return !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject); }
+
+        /// <summary>A blank asset (sprite, clip, texture, material, font, text...) standing for missing art.</summary>
+        public static Object BlankAsset(Type type, string name)
+        {
+            if (type == typeof(GameObject) || type == typeof(Object)) return NewPlaceholder(name, null, true);
+            if (typeof(Component).IsAssignableFrom(type)) return NewPlaceholder(name, null, true).GetComponent(type);
+            var o = (Object)Activator.CreateInstance(type, true);
+            o.name = name;
+            return o;
+        }
+
+        // ---------------------------------------------------------------- cloning
+        internal static Object Clone(Object original, Transform parent, bool worldStays)
+        {
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+            var go = original as GameObject;
+            var comp = original as Component;
+            if (go == null && comp == null)
+            {
+                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
+                CopyFields(original, copy, null);
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            var src = go ?? comp.gameObject;
+            var map = new Dictionary<Object, Object>();
+            var clone = CloneTree(src, map);
+            clone.name = src.name + "(Clone)";
+            foreach (var kv in map.ToArray())
+                if (kv.Key is Component sc && !(sc is Transform)) CopyFields(sc, kv.Value, map);
+            if (parent != null) clone.transform.SetParent(parent, worldStays);
+            else { clone._isAsset = false; MarkScene(clone); RegisterRoot(clone); }
+            var before = new HashSet<GameObject>();
+            ActivationChanged(clone, before);
+            if (comp != null) return map[comp];
+            return clone;
+        }
+
+        static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(src.name, true, src.transform is RectTransform)
+            {
+                _placeholder = src._placeholder, _activeSelf = src._activeSelf, tag = src.tag, layer = src.layer
+            };
+            map[src] = go; map[src.transform] = go.transform;
+            var st = src.transform; var dt = go.transform;
+            dt.localPosition = st.localPosition; dt.localRotation = st.localRotation; dt.localScale = st.localScale;
+            if (st is RectTransform sr && dt is RectTransform dr)
+            {
+                dr.anchorMin = sr.anchorMin; dr.anchorMax = sr.anchorMax; dr.pivot = sr.pivot; dr.sizeDelta = sr.sizeDelta;
+            }
+            foreach (var c in src._components)
+            {
+                if (c is Transform || c._destroyed) continue;
+                var nc = (Component)Activator.CreateInstance(c.GetType(), true);
+                go.AttachNew(nc);
+                if (nc is MonoBehaviour mb) _behaviours.Add(mb);
+                map[c] = nc;
+            }
+            foreach (var ch in st._children.ToArray())
+            {
+                if (ch._destroyed) continue;
+                var cc = CloneTree(ch.gameObject, map);
+                cc.transform._parent = dt; dt._children.Add(cc.transform);
+            }
+            return go;
+        }
+
+        static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
+        {
+            for (var t = src.GetType(); t != null && t != typeof(Object); t = t.BaseType)
+            {
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (t.Assembly == typeof(Host).Assembly && (f.Name == "_gameObject" || f.Name.StartsWith("_awoken") || f.Name == "_started")) continue;
+                    if (f.Name == "_gameObject" || f.Name == "_awoken" || f.Name == "_started" || f.Name == "_destroyed") continue;
+                    var v = f.GetValue(src);
+                    Object mapped;
+                    if (map != null && v is Object o && map.TryGetValue(o, out mapped)) v = mapped;
+                    else if (v is ICloneableState cs) v = cs.CloneState();
+                    f.SetValue(dst, v);
+                }
+            }
+        }
+
+        // ---------------------------------------------------------------- destroy
+        internal static void QueueDestroy(Object o) { if (!_destroyQueue.Contains(o)) _destroyQueue.Add(o); }
+        internal static void Schedule(float delay, Action a) { _timers.Add(new KeyValuePair<float, Action>(Time.time + delay, a)); }
+
+        internal static void DestroyNow(Object o)
+        {
+            if (o == null) return;
+            var go = o as GameObject;
+            if (go != null)
+            {
+                if (go.activeInHierarchy)
+                    foreach (var g in Subtree(go).Where(x => x.activeInHierarchy).ToArray())
+                        foreach (var mb in g._components.OfType<MonoBehaviour>().ToArray())
+                            if (mb._enabled && mb._awoken && !mb._destroyed) Call(mb, "OnDisable", null);
+                foreach (var g in Subtree(go).Reverse().ToArray())
+                {
+                    foreach (var c in g._components.ToArray()) KillComponent(c);
+                    g._destroyed = true;
+                    UnregisterRoot(g);
+                }
+                var p = go.transform._parent;
+                if (p != null) p._children.Remove(go.transform);
+                return;
+            }
+            var comp = o as Component;
+            if (comp != null)
+            {
+                if (comp is Transform) { DestroyNow(comp.gameObject); return; }
+                var mb = comp as MonoBehaviour;
+                if (mb != null && mb._enabled && mb._awoken && mb.gameObject.activeInHierarchy) Call(mb, "OnDisable", null);
+                KillComponent(comp);
+                comp.gameObject._components.Remove(comp);
+                return;
+            }
+            o._destroyed = true;
+        }
+
+        static void KillComponent(Component c)
+        {
+            if (c._destroyed) return;
+            var mb = c as MonoBehaviour;
+            if (mb != null)
+            {
+                if (mb._awoken) Call(mb, "OnDestroy", null);
+                StopAllCoroutines(mb);
+                CancelInvoke(mb, null);
+                _behaviours.Remove(mb);
+            }
+            c._destroyed = true;
+        }
+
+        // ---------------------------------------------------------------- messages
+        static MethodInfo Find(Type type, string name)
+        {
+            string key = type.FullName + "::" + name;
+            MethodInfo m;
+            if (_methods.TryGetValue(key, out m)) return m;
+            for (var t = type; t != null && m == null; t = t.BaseType)
+                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethodDefinition);
+            _methods[key] = m;
+            return m;
+        }
+
+        /// <summary>Calls a message method by name (any access), as Unity does; exceptions are logged, not thrown.</summary>
+        public static object Call(object target, string name, object arg)
+        {
+            var m = Find(target.GetType(), name);
+            if (m == null) return null;
+            try
+            {
+                var ps = m.GetParameters();
+                return m.Invoke(target, ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) });
+            }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            return null;
+        }
+
+        // ---------------------------------------------------------------- coroutines
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            var co = new Coroutine { Owner = owner, Root = routine };
+            co.Stack.Push(routine);
+            if (owner.gameObject == null || !owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                co.Done = true;
+                return co;
+            }
+            _coroutines.Add(co);
+            Step(co);
+            return co;
+        }
+
+        static void Step(Coroutine co)
+        {
+            co.LastStep = Frame;
+            co.Wait = null;
+            while (!co.Done)
+            {
+                var top = co.Stack.Peek();
+                bool moved;
+                try { moved = top.MoveNext(); }
+                catch (Exception e) { Debug.LogException(e); co.Done = true; break; }
+                if (!moved)
+                {
+                    co.Stack.Pop();
+                    if (co.Stack.Count == 0) { co.Done = true; break; }
+                    continue;
+                }
+                var cur = top.Current;
+                if (cur is IEnumerator nested) { co.Stack.Push(nested); continue; }
+                co.Wait = cur;
+                if (cur is WaitForSeconds ws) co.ResumeAt = Time.time + ws.Seconds;
+                else if (cur is WaitForSecondsRealtime wr) co.ResumeAt = Time.realtimeSinceStartup + wr.waitTime;
+                break;
+            }
+            if (co.Done) _coroutines.Remove(co);
+        }
+
+        static bool Ready(Coroutine co, bool endOfFrame)
+        {
+            var w = co.Wait;
+            if (w is WaitForEndOfFrame) return endOfFrame;
+            if (endOfFrame) return false;
+            if (co.LastStep == Frame) return false;
+            if (w == null) return true;
+            if (w is WaitForSeconds) return Time.time >= co.ResumeAt;
+            if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= co.ResumeAt;
+            if (w is Coroutine c) return c.Done;
+            if (w is AsyncOperation op) return op.isDone;
+            if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
+            if (w is DG.Tweening.WaitForTween wt) return wt.Tween.Killed || wt.Tween.Ended;
+            return true;
+        }
+
+        static void RunCoroutines(bool endOfFrame)
+        {
+            foreach (var co in _coroutines.ToArray())
+            {
+                if (co.Done) continue;
+                if (co.Owner == null || !co.Owner.gameObject.activeInHierarchy) { co.Done = true; _coroutines.Remove(co); continue; }
+                if (Ready(co, endOfFrame)) Step(co);
+            }
+        }
+
+        internal static void StopCoroutine(MonoBehaviour owner, object routine)
+        {
+            foreach (var co in _coroutines.ToArray())
+            {
+                if (!ReferenceEquals(co.Owner, owner)) continue;
+                bool hit = ReferenceEquals(co, routine) || ReferenceEquals(co.Root, routine)
+                    || (routine is string s && co.Root.GetType().Name.Contains("<" + s + ">"));
+                if (hit) { co.Done = true; _coroutines.Remove(co); }
+            }
+        }
+        internal static void StopAllCoroutines(MonoBehaviour owner)
+        {
+            foreach (var co in _coroutines.ToArray())
+                if (ReferenceEquals(co.Owner, owner)) { co.Done = true; _coroutines.Remove(co); }
+        }
+
+        // ---------------------------------------------------------------- invoke
+        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
+        {
+            _invokes.Add(new Invoker { Target = mb, Method = method, Due = Time.time + time, Repeat = repeat });
+        }
+        internal static void CancelInvoke(MonoBehaviour mb, string method)
+        {
+            _invokes.RemoveAll(i => ReferenceEquals(i.Target, mb) && (method == null || i.Method == method));
+        }
+        internal static bool IsInvoking(MonoBehaviour mb, string method)
+        {
+            return _invokes.Any(i => ReferenceEquals(i.Target, mb) && (method == null || i.Method == method));
+        }
+
+        // ---------------------------------------------------------------- scenes
+        public static GameObject FindInScene(string path)
+        {
+            if (string.IsNullOrEmpty(path)) return null;
+            var parts = path.Trim('/').Split('/');
+            if (parts.Length == 1)
+            {
+                var hit = AllSceneObjects().FirstOrDefault(g => g.name == parts[0] && g.activeInHierarchy);
+                if (hit != null || !SceneLoaded) return hit;
+            }
+            var root = _roots.FirstOrDefault(r => !r._destroyed && r.name == parts[0] && r.activeInHierarchy);
+            if (root == null)
+            {
+                if (!SceneLoaded) return null;
+                root = NewPlaceholder(parts[0], null);
+            }
+            var t = root.transform;
+            for (int i = 1; i < parts.Length; i++)
+            {
+                var next = t._children.FirstOrDefault(c => !c._destroyed && c.name == parts[i] && c.gameObject._activeSelf);
+                if (next == null)
+                {
+                    if (!SceneLoaded) return null;
+                    next = NewPlaceholder(parts[i], t).transform;
+                }
+                t = next;
+            }
+            return t.gameObject;
+        }
+
+        public static void LoadSceneNow(string name)
+        {
+            foreach (var r in _roots.ToArray())
+                if (!r._dontDestroy && !r._destroyed) DestroyNow(r);
+            SceneName = name;
+            SceneLoaded = true;
+            SceneBuilder?.Invoke(name);
+            SceneManagement.SceneManager.RaiseLoaded(name);
+        }
+
+        // ---------------------------------------------------------------- the frame
+        /// <summary>Runs one frame of the player loop.</summary>
+        public static void RunFrame()
+        {
+            Frame++;
+            Time.Advance();
+            if (PendingScene != null) { var s = PendingScene; PendingScene = null; LoadSceneNow(s); }
+
+            foreach (var t in _timers.Where(t => t.Key <= Time.time).ToArray()) { _timers.Remove(t); t.Value(); }
+
+            var snapshot = _behaviours.ToArray();
+            foreach (var mb in snapshot)
+                if (!mb._started && Live(mb)) { mb._started = true; Call(mb, "Start", null); }
+
+            _fixedAccum += Time.deltaTime;
+            int steps = 0;
+            while (_fixedAccum >= Time.fixedDeltaTime && steps < 5)
+            {
+                _fixedAccum -= Time.fixedDeltaTime; steps++;
+                foreach (var mb in snapshot) if (mb._started && Live(mb)) Call(mb, "FixedUpdate", null);
+            }
+            if (steps == 5) _fixedAccum = 0;
+
+            foreach (var mb in snapshot) if (mb._started && Live(mb)) Call(mb, "Update", null);
+
+            foreach (var inv in _invokes.Where(i => i.Due <= Time.time).ToArray())
+            {
+                if (inv.Target == null) { _invokes.Remove(inv); continue; }
+                if (inv.Repeat > 0) inv.Due += inv.Repeat; else _invokes.Remove(inv);
+                Call(inv.Target, inv.Method, null);
+            }
+
+            RunCoroutines(false);
+            foreach (var op in Operations.ToArray()) op.Tick();
+
+            foreach (var mb in _behaviours.ToArray()) if (mb._started && Live(mb)) Call(mb, "LateUpdate", null);
+
+            RunCoroutines(true);
+
+            while (_destroyQueue.Count > 0)
+            {
+                var q = _destroyQueue.ToArray();
+                _destroyQueue.Clear();
+                foreach (var o in q) DestroyNow(o);
+            }
+        }
+
+        static bool Live(MonoBehaviour mb)
+        {
+            return !mb._destroyed && mb._awoken && mb._enabled && mb.gameObject != null && mb.gameObject.activeInHierarchy;
+        }
+
+        /// <summary>Destroys every object, scene-kept or not, and forgets pending work: a clean player for the next run.</summary>
+        public static void Reset()
+        {
+            foreach (var r in _roots.ToArray()) if (!r._destroyed) DestroyNow(r);
+            _roots.Clear(); _coroutines.Clear(); _invokes.Clear(); _destroyQueue.Clear(); _timers.Clear(); Operations.Clear();
+            PendingScene = null; SceneLoaded = false; SceneName = "";
+            Application.quitRequested = false;
+        }
+
+        /// <summary>Sends a message (such as OnApplicationQuit) to every live behaviour.</summary>
+        public static void Broadcast(string message)
+        {
+            foreach (var mb in _behaviours.ToArray()) if (!mb._destroyed && mb._awoken) Call(mb, message, null);
+        }
+    }
+
+    /// <summary>Lets a non-engine object be copied as its own value when a component holding it is cloned.</summary>
+    public interface ICloneableState { object CloneState(); }
+}

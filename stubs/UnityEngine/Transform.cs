@@ -1,0 +1,180 @@
+// Stand-in for the Unity engine: Transform and RectTransform (a plain hierarchy with local/world positions).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> _children = new List<Transform>();
+        internal Transform _parent;
+        Vector3 _localPosition, _localScale = Vector3.one;
+        Quaternion _localRotation = Quaternion.identity;
+        public bool hasChanged;
+
+        public Transform parent
+        {
+            get { return _parent; }
+            set { SetParent(value, true); }
+        }
+        public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
+        public int childCount { get { return _children.Count; } }
+        public Transform GetChild(int index) { return _children[index]; }
+        public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
+
+        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == _parent) return;
+            var go = gameObject;
+            var before = Host.ActiveTree(go);
+            Vector3 wp = position; Vector3 ws = lossyScale;
+            if (_parent != null) _parent._children.Remove(this);
+            else Host.UnregisterRoot(go);
+            _parent = ReferenceEquals(p, null) || p._destroyed ? null : p;
+            if (_parent != null) _parent._children.Add(this);
+            else if (!go._isAsset) Host.RegisterRoot(go);
+            if (_parent != null && !_parent.gameObject._isAsset && go._isAsset) Host.MarkScene(go);
+            if (worldPositionStays) { position = wp; }
+            Host.ActivationChanged(go, before);
+        }
+
+        public int GetSiblingIndex() { return _parent == null ? 0 : _parent._children.IndexOf(this); }
+        public void SetSiblingIndex(int index)
+        {
+            if (_parent == null) return;
+            var l = _parent._children;
+            l.Remove(this);
+            index = Math.Max(0, Math.Min(index, l.Count));
+            l.Insert(index, this);
+        }
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+
+        public Transform Find(string path)
+        {
+            var t = this;
+            foreach (var part in path.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = null;
+                foreach (var c in t._children) if (!c._destroyed && c.name == part) { next = c; break; }
+                if (next == null)
+                {
+                    if (!t.gameObject._placeholder) return null;
+                    next = Host.NewPlaceholder(part, t).transform;
+                }
+                t = next;
+            }
+            return t;
+        }
+        public Transform FindChild(string path) { return Find(path); }
+        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
+        public void DetachChildren() { foreach (var c in _children.ToArray()) c.SetParent(null); }
+
+        public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; hasChanged = true; } }
+        public Vector3 localScale { get { return _localScale; } set { _localScale = value; hasChanged = true; } }
+        public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; hasChanged = true; } }
+        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+
+        public Vector3 position
+        {
+            get { return _parent == null ? _localPosition : _parent.TransformPoint(_localPosition); }
+            set { _localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); hasChanged = true; }
+        }
+        public Quaternion rotation
+        {
+            get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
+            set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+        }
+        public Vector3 lossyScale { get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
+
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            var s = lossyScale;
+            var v = Quaternion.Inverse(rotation) * (p - position);
+            return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
+        }
+        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+        public Vector3 TransformVector(Vector3 v) { return rotation * Vector3.Scale(lossyScale, v); }
+
+        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+
+        public void Translate(Vector3 t) { Translate(t, Space.Self); }
+        public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : TransformDirection(t); }
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+        public void Translate(Vector3 t, Transform relativeTo) { position += relativeTo == null ? t : relativeTo.TransformDirection(t); }
+        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
+        public void Rotate(Vector3 euler, Space relativeTo)
+        {
+            var q = Quaternion.Euler(euler);
+            if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+        public void Rotate(Vector3 axis, float angle) { Rotate(axis * angle); }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            var q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void LookAt(Transform target) { if (target != null) LookAt(target.position); }
+        public void LookAt(Vector3 worldPosition) { var d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d); }
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp) { LookAt(worldPosition); }
+        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
+    }
+
+    public sealed class RectTransform : Transform
+    {
+        public enum Edge { Left, Right, Top, Bottom }
+        public enum Axis { Horizontal, Vertical }
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta = new Vector2(100, 100);
+        public Vector2 offsetMin, offsetMax;
+        public Vector2 anchoredPosition
+        {
+            get { return new Vector2(localPosition.x, localPosition.y); }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
+        public Vector3 anchoredPosition3D
+        {
+            get { return localPosition; }
+            set { localPosition = value; }
+        }
+        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y); else sizeDelta = new Vector2(sizeDelta.x, size);
+        }
+        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
+        {
+            SetSizeWithCurrentAnchors(edge == Edge.Left || edge == Edge.Right ? Axis.Horizontal : Axis.Vertical, size);
+        }
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            var r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
+        }
+        public void GetLocalCorners(Vector3[] corners)
+        {
+            var r = rect;
+            corners[0] = new Vector3(r.xMin, r.yMin); corners[1] = new Vector3(r.xMin, r.yMax);
+            corners[2] = new Vector3(r.xMax, r.yMax); corners[3] = new Vector3(r.xMax, r.yMin);
+        }
+        public void ForceUpdateRectTransforms() { }
+    }
+}
