@@ -250,32 +250,39 @@ namespace GameServer
             return result;
         }
 
-        /// <summary>Client packet classes for a cmd: a parameterless constructor sets it and write(ByteBuf) is overridden.</summary>
+        static bool Overrides(Type t)
+        {
+            var w = t.GetMethod("write", new[] { typeof(ByteBuf) });
+            return w != null && w.DeclaringType != typeof(CValue) && w.DeclaringType != typeof(CPacket);
+        }
+
+        /// <summary>Client packet classes for a cmd: a parameterless constructor sets it; those that override write(ByteBuf) first.</summary>
         public static List<Type> ClientPackets(int cmd)
         {
             lock (writePlans)
             {
                 if (clientPackets == null)
                 {
-                    clientPackets = new Dictionary<int, List<Type>>();
+                    var map = new Dictionary<int, List<Type>>();
                     foreach (var t in Types().OrderBy(t => t.FullName))
                     {
                         if (!typeof(CPacket).IsAssignableFrom(t) || t.IsAbstract || t.ContainsGenericParameters) continue;
                         var ctor = t.GetConstructor(Type.EmptyTypes);
                         var write = t.GetMethod("write", new[] { typeof(ByteBuf) });
-                        if (ctor == null || write == null || write.DeclaringType == typeof(CValue) || write.DeclaringType == typeof(CPacket)) continue;
+                        if (ctor == null || write == null) continue;
                         int? c = CtorCmd(ctor, t, 0);
                         if (c == null) continue;
                         List<Type> list;
-                        if (!clientPackets.TryGetValue(c.Value, out list)) clientPackets[c.Value] = list = new List<Type>();
+                        if (!map.TryGetValue(c.Value, out list)) map[c.Value] = list = new List<Type>();
                         list.Add(t);
                     }
+                    clientPackets = map;
                 }
             }
             List<Type> found;
             if (!clientPackets.TryGetValue(cmd, out found)) return new List<Type>();
-            // Classes that write the N encoding first: the live protocol is N only.
-            return found.OrderBy(t => WritePlan(t).Count > 0 ? 0 : 1).ToList();
+            // Classes that write the N encoding first (the live protocol is N only), then other writers, then bare cmds.
+            return found.OrderBy(t => WritePlan(t).Count > 0 ? 0 : Overrides(t) ? 1 : 2).ToList();
         }
         #endregion
 
@@ -419,6 +426,7 @@ namespace GameServer
             if (candidates.Count > 0)
             {
                 rp.Packet = string.Join("|", candidates.Where(c => WritePlan(c).Count > 0 || c == candidates[0]).Select(c => c.Name));
+                if (body.Length > 0 && !Overrides(candidates[0])) rp.Packet = null; // a body no class here writes
                 int no = 1;
                 foreach (var s in WritePlan(candidates[0]))
                 {

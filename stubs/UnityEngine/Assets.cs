@@ -56,6 +56,7 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance) { return LoadImpl(path, systemTypeInstance); }
         public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
         public static Object[] LoadAll(string path) { return new Object[0]; }
+        public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
         public static ResourceRequest LoadAsync(string path, Type type)

@@ -44,7 +44,7 @@ namespace XLua
 
         public LuaEnv()
         {
-            _script = new Script(CoreModules.Preset_SoftSandbox);
+            _script = new Script(CoreModules.Preset_Default);
             _script.Options.ScriptLoader = new Loader(this);
         }
         public Table Global { get { return _script.Globals; } }

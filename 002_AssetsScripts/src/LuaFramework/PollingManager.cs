@@ -364,6 +364,9 @@ namespace LuaFramework
                 if (_InterfaceData.status != 1)
                 {
                     AppConfig.OnlineVersion = false;
+                    // This branch starts the game at once (no GetIp), so the game server's address is taken here.
+                    AppConfig.ServerUrl = _InterfaceData.server_ip;
+                    AppConfig.PortInit = AppConfig.Port = int.Parse(_InterfaceData.server_port);
                 }
                 else
                 {
