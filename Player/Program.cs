@@ -73,6 +73,7 @@ namespace Player
             PlayerPrefs.Reload();
             Assets.Scripts.Manager.AppConfig.PreperUrl = new[] { "http://" + server + "/web_new.json" };
             Host.SceneBuilder = SceneTable.Build;
+            Host.ResolveAbstract = PlaceholderParts.Resolve;
             Debug.Log("[player] scene " + scene + ", server " + server + ", data " + Application.persistentDataPath);
             Host.LoadSceneNow(scene);
         }

@@ -85,8 +85,19 @@ namespace UnityEngine.StandIn
             if (!mb._destroyed && mb._enabled && mb.gameObject != null && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable", null);
         }
 
-        static readonly Dictionary<Type, Type> _concrete = new Dictionary<Type, Type>();
-        public static void MapAbstract(Type abstractType, Type concrete) { _concrete[abstractType] = concrete; }
+        /// <summary>Which concrete component a placeholder carries when asked for an abstract one (set by the Player).</summary>
+        public static Func<GameObject, Type, Type> ResolveAbstract;
+        static readonly Dictionary<Type, Type> _concrete = new Dictionary<Type, Type>
+        {
+            { typeof(UI.Graphic), typeof(UI.Image) }, { typeof(UI.MaskableGraphic), typeof(UI.Image) },
+            { typeof(UI.Selectable), typeof(UI.Button) }, { typeof(Collider2D), typeof(BoxCollider2D) },
+        };
+        internal static Type Concrete(GameObject go, Type abstractType)
+        {
+            Type t;
+            if (_concrete.TryGetValue(abstractType, out t)) return t;
+            return ResolveAbstract?.Invoke(go, abstractType);
+        }
 
         internal static Component AddComponent(GameObject go, Type type)
         {
@@ -97,8 +108,7 @@ namespace UnityEngine.StandIn
                 ReplaceTransform(go, new RectTransform());
                 return go.transform;
             }
-            Type concrete;
-            if (type.IsAbstract && _concrete.TryGetValue(type, out concrete)) type = concrete;
+            if (type.IsAbstract) type = Concrete(go, type) ?? type;
             var c = (Component)Activator.CreateInstance(type, true);
             go.AttachNew(c);
             if (go._placeholder) FillSerialized(c);
@@ -188,7 +198,6 @@ namespace UnityEngine.StandIn
             if (type == typeof(Transform) || type == typeof(RectTransform)) return NewPlaceholder(name, parent).transform;
             if (typeof(Component).IsAssignableFrom(type))
             {
-                if (type.IsAbstract && !_concrete.ContainsKey(type)) return null;
                 return NewPlaceholder(name, parent).GetComponent(type);
             }
             if (type.IsAbstract) return null;

@@ -149,8 +149,11 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (var c in _components) if (!c._destroyed && type.IsInstanceOfType(c)) return c;
-            if (_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !_destroyed)
-                return AddComponent(type);
+            if (_placeholder && typeof(Component).IsAssignableFrom(type) && !_destroyed)
+            {
+                if (type.IsAbstract) type = Host.Concrete(this, type);
+                if (type != null && !type.IsAbstract) return AddComponent(type);
+            }
             return null;
         }
         public Component GetComponent(string type)
