@@ -14,6 +14,31 @@ namespace Player
     {
         static readonly Dictionary<Type, Type[]> _subclasses = new Dictionary<Type, Type[]>();
 
+        /// <summary>The components a panel's prefab carries on its children (child path, component), which no code adds.</summary>
+        public static readonly Dictionary<Type, KeyValuePair<string, Type>[]> PrefabChildren = new Dictionary<Type, KeyValuePair<string, Type>[]>
+        {
+            {
+                typeof(Assets.Scripts.Module.EldatoHall.Ui.EldatoHallPanel), new[]
+                {
+                    Part<Assets.Scripts.Module.EldatoHall.Ui.EldatoHallTopLeft>("TopLeft"),
+                    Part<Assets.Scripts.Module.EldatoHall.Ui.CustomHallPanel>("MyCenter"),
+                    Part<Assets.Scripts.Module.EldatoHall.Ui.EldatoTopRight>("EldatoTopRight"),
+                    Part<Assets.Scripts.Module.EldatoHall.Ui.EldatoRightDown>("EldatoRightDown"),
+                    Part<Assets.Scripts.Module.EldatoHall.HallUi.EldatoLeftDown>("EldatoLeftDown"),
+                }
+            },
+        };
+
+        static KeyValuePair<string, Type> Part<T>(string path) { return new KeyValuePair<string, Type>(path, typeof(T)); }
+
+        /// <summary>Adds the parts the prefab carries when its panel component lands on a placeholder.</summary>
+        public static void Added(Component c)
+        {
+            KeyValuePair<string, Type>[] parts;
+            if (!PrefabChildren.TryGetValue(c.GetType(), out parts)) return;
+            foreach (var p in parts) c.transform.Find(p.Key).gameObject.GetComponent(p.Value);
+        }
+
         public static Type Resolve(GameObject go, Type abstractType)
         {
             Type[] candidates;

@@ -74,6 +74,7 @@ namespace Player
             Assets.Scripts.Manager.AppConfig.PreperUrl = new[] { "http://" + server + "/web_new.json" };
             Host.SceneBuilder = SceneTable.Build;
             Host.ResolveAbstract = PlaceholderParts.Resolve;
+            Host.PlaceholderAdded = PlaceholderParts.Added;
             Debug.Log("[player] scene " + scene + ", server " + server + ", data " + Application.persistentDataPath);
             Host.LoadSceneNow(scene);
         }

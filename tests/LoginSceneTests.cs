@@ -14,7 +14,7 @@ namespace Tests
             Harness.Run(0.5f);
             Assert.Equal("", PlayerPrefs.GetString("UserAccountData"));
             Harness.Do("click LoginPanel/fastLoginButton");
-            Assert.Contains("333222141", PlayerPrefs.GetString("UserAccountData"));
+            Assert.Contains(Assets.Scripts.Manager.AppConfig.device, PlayerPrefs.GetString("UserAccountData"));
         }
     }
 }

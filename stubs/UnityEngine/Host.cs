@@ -85,6 +85,8 @@ namespace UnityEngine.StandIn
             if (!mb._destroyed && mb._enabled && mb.gameObject != null && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable", null);
         }
 
+        /// <summary>Called when a component lands on a placeholder, before its Awake: the Player adds the parts its prefab carries.</summary>
+        public static Action<Component> PlaceholderAdded;
         /// <summary>Which concrete component a placeholder carries when asked for an abstract one (set by the Player).</summary>
         public static Func<GameObject, Type, Type> ResolveAbstract;
         static readonly Dictionary<Type, Type> _concrete = new Dictionary<Type, Type>
@@ -111,7 +113,7 @@ namespace UnityEngine.StandIn
             if (type.IsAbstract) type = Concrete(go, type) ?? type;
             var c = (Component)Activator.CreateInstance(type, true);
             go.AttachNew(c);
-            if (go._placeholder) FillSerialized(c);
+            if (go._placeholder) { FillSerialized(c); PlaceholderAdded?.Invoke(c); }
             var mb = c as MonoBehaviour;
             if (mb != null)
             {

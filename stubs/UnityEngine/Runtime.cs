@@ -227,6 +227,7 @@ namespace UnityEngine
         public static int graphicsMemorySize = 1024;
         public static string graphicsDeviceName = "none";
         public static int processorCount = Environment.ProcessorCount;
+        public static float batteryLevel = 1f;
     }
 
     public static class PlayerPrefs
