@@ -17,8 +17,24 @@ namespace Tests
         public static void Boot(string scene, string server = "127.0.0.1:1")
         {
             Host.Reset();
+            ResetStatics(typeof(Assets.Scripts.Main.HallMain).Assembly);
             DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Player.Program.Boot(scene, server, DataDir);
+        }
+
+        /// <summary>
+        /// A fresh process for the game code: every static field back to its default, then each type's
+        /// static initializer run again, so no test sees what an earlier one left behind.
+        /// </summary>
+        static void ResetStatics(System.Reflection.Assembly game)
+        {
+            const System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+            var types = game.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
+            foreach (var t in types)
+                foreach (var f in t.GetFields(all))
+                    if (!f.IsLiteral) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            foreach (var t in types)
+                if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
         }
 
         /// <summary>Runs frames until the condition holds; fails after the timeout.</summary>

@@ -564,10 +564,13 @@ namespace UnityEngine.StandIn
         /// <summary>Destroys every object, scene-kept or not, and forgets pending work: a clean player for the next run.</summary>
         public static void Reset()
         {
-            foreach (var r in _roots.ToArray()) if (!r._destroyed) DestroyNow(r);
+            // OnDestroy handlers may make new objects (a manager's Instance): destroy until none is left.
+            for (int pass = 0; pass < 10 && _roots.Any(r => !r._destroyed); pass++)
+                foreach (var r in _roots.ToArray()) if (!r._destroyed) DestroyNow(r);
             _roots.Clear(); _coroutines.Clear(); _invokes.Clear(); _destroyQueue.Clear(); _timers.Clear(); Operations.Clear();
             PendingScene = null; SceneLoaded = false; SceneName = "";
             Application.quitRequested = false;
+            Debug.unityLogger.logEnabled = true;
         }
 
         /// <summary>Sends a message (such as OnApplicationQuit) to every live behaviour.</summary>

@@ -15,6 +15,9 @@ namespace LuaFramework {
 
             AlwaySingle<ModuleControl>.Instance.Register();
             AlwaySingle<LoginManager>.Instance.Register();
+            // The launcher goes to the hall without the Login scene, so the session managers LoginMain registers are made here too.
+            AlwaySingle<Assets.Scripts.Manager.Control.Manager.InputManager>.Instance.Register();
+            AlwaySingle<Assets.Scripts.Module.Common.Manager.HallBigHornManager>.Instance.Register();
 
             AlwaySingle<LoginManager>.Instance.CCSDKSequest(Assets.Scripts.Manager.AppConfig.device);
         }

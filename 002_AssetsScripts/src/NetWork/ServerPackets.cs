@@ -311,7 +311,7 @@ namespace Assets.Scripts.NetWork
             if (head.cmd == 31355)
                 pkg = new ZjhPBInt();
 
-            if (head.cmd == 30354)
+            if (head.cmd == 31354)
                 pkg = new PBLookCardRs();
             if (head.cmd == 31353)
                 pkg = new OptCompCard();

@@ -122,6 +122,8 @@ namespace Assets.Scripts.Core.Register
                     NuiManager.Instance.AddStaticPanel<RechargePanel>(typeof(RechargePanel));
                     break;
                 case HallModuleType.Rule:
+                    // BJLMain registers its own RulePanel under the same short name, so the hall's path is set again here.
+                    NuiManager.Instance.RegisterPanel<RulePanel>(typeof(RulePanel), "Common/Module/Rule/RulePanel");
                     NuiManager.Instance.AddStaticPanel<RulePanel>(typeof(RulePanel));
                     break;
                 case HallModuleType.Setting:
@@ -146,6 +148,9 @@ namespace Assets.Scripts.Core.Register
                     break;
                 case HallModuleType.PaiHangBang:
                     NuiManager.Instance.AddStaticPanel<PaiHangBangPanel>(typeof(PaiHangBangPanel));
+                    break;
+                case HallModuleType.BaoXianXiang:
+                    NuiManager.Instance.AddStaticPanel<Module.BaoXianXiang.Ui.BaoXianXiangPanel>(typeof(Module.BaoXianXiang.Ui.BaoXianXiangPanel));
                     break;
                 case HallModuleType.EldatoHall:
                     NuiManager.Instance.AddStaticPanel<EldatoHallPanel>(typeof(EldatoHallPanel));
@@ -198,6 +203,15 @@ namespace Assets.Scripts.Core.Register
             NuiManager.Instance.RegisterPanel<ZhaoDaiLiPanel>(typeof(ZhaoDaiLiPanel), "Common/Module/ZhaoDaiLi/ZhaoDaiLiPanel");
             NuiManager.Instance.RegisterPanel<ZhanJiPanel>(typeof(ZhanJiPanel), "Common/Module/ZhanJi/ZhanJiPanel");
             NuiManager.Instance.RegisterPanel<PaiHangBangPanel>(typeof(PaiHangBangPanel), "Common/Module/Paihangbang/PaiHangBangPanel");
+            NuiManager.Instance.RegisterPanel<Module.BaoXianXiang.Ui.BaoXianXiangPanel>(typeof(Module.BaoXianXiang.Ui.BaoXianXiangPanel), "Common/Module/BaoXianXiang/BaoXianXiangPanel");
+            // The Share, Recharge and ZhanJi sub-panels are registered by their managers' Restart.
+            Module.Share.Mananger.ShareMananger.Instance.Restart();
+            Module.RechargePanel.Mananger.RechargeManager.Instance.Restart();
+            Module.ZhanJi.Mananger.ZhanJiManager.Instance.Restart();
+            NuiManager.Instance.RegisterPanel<DemoPanel>(typeof(DemoPanel), "Common/Module/Demo/DemoPanel");
+            NuiManager.Instance.RegisterPanel<DemoPanel2>(typeof(DemoPanel2), "Common/Module/Demo/DemoPanel2");
+            NuiManager.Instance.RegisterPanel<Demo2Window1>(typeof(Demo2Window1), "Common/Module/Demo/Demo2Window1");
+            NuiManager.Instance.RegisterPanel<Demo2Window2>(typeof(Demo2Window2), "Common/Module/Demo/Demo2Window2");
             // HuiFangPanel shares the ZhanJi prefab folder with ZhanJiPanel.
             NuiManager.Instance.RegisterPanel<HuiFangPanel>(typeof(HuiFangPanel), "Common/Module/ZhanJi/HuiFangPanel");
             NuiManager.Instance.RegisterPanel<HuiFangPanel>(typeof(Module.EldatoYueRuBaiWan.Ui.YinDaoPanel), "Common/Module/EldatoYueRuBaiWan/YinDaoPanel");

@@ -421,12 +421,12 @@ namespace Assets.Scripts.Module.WeiXin
         //获取设备唯一标识
         public string GetDeviceId()
         {
-            // The ID is fetched from Java once and cached in PlayerPrefs. An empty or missing
-            // value triggers a new fetch.
+            // The ID is fetched from Java once (off Android, where jo is not set, from the
+            // engine) and cached in PlayerPrefs. An empty or missing value triggers a new fetch.
             string deviceId = PlayerPrefs.GetString("G_DeviceId");
             if (deviceId == null || deviceId.Length <= 0)
             {
-                deviceId = jo.CallStatic<string>("GetDeviceId");
+                deviceId = jo != null ? jo.CallStatic<string>("GetDeviceId") : SystemInfo.deviceUniqueIdentifier;
                 PlayerPrefs.SetString("G_DeviceId", deviceId);
             }
             return deviceId;

@@ -242,9 +242,11 @@ namespace Assets.Scripts.Game.CSD.UI
                 TotalWinMoney = 0;
             }
             WinGold.text = (SetMyMoneyTimes(TotalWinMoney)).ToString("#0.00");
-            // Bet buttons are not disabled here; GameAnimationEnd re-enables all three when not on
-            // auto-play.
+            // The bet stays fixed while the spin runs; GameAnimationEnd re-enables all three when
+            // not on auto-play.
             StartGameButton.interactable = false;
+            AddCostButton.interactable = false;
+            ReduceCostButton.interactable = false;
             GameSingle<CSDGameManager>.Instance.simpleDispatch("GameStart", null);
 
 

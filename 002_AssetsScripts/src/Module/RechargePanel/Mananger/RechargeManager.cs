@@ -15,8 +15,8 @@ namespace Assets.Scripts.Module.RechargePanel.Mananger
     /// </summary>
     public class RechargeManager : AlwaySingle<RechargeManager>
     {
-        private List<RechargetRightItemData> moneyList;
-        private List<RechargetRightItemData> masonryList;
+        private List<RechargetRightItemData> moneyList = new List<RechargetRightItemData>();
+        private List<RechargetRightItemData> masonryList = new List<RechargetRightItemData>();
 
         // 传入的物品Money的list集合
         public List<RechargetRightItemData> MoneyList
@@ -125,7 +125,7 @@ namespace Assets.Scripts.Module.RechargePanel.Mananger
         public void SetRechargeRightItemDataListForMoney()
         {
             // The request is asynchronous: the scroll view below is filled from MoneyList as it
-            // stands now, which is null before the first reply and the old list after it. The
+            // stands now, which is empty before the first reply and the old list after it. The
             // fresh list is announced by the "RefreshPaymentMoneyList" event.
             AlwaySingle<PaymentMananger>.Instance.SendPaymentList((data) =>
             {

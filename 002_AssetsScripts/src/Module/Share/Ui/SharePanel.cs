@@ -4,6 +4,7 @@ namespace Assets.Scripts.Module.Share.Ui
     using Assets.Scripts.Core.UI;
     using Assets.Scripts.Module.Common.Ui.BaseScrollView;
     using Assets.Scripts.Module.Common.Ui.Tween;
+    using Assets.Scripts.Module.Share.Mananger;
     using System;
     using UnityEngine;
 
@@ -27,6 +28,7 @@ namespace Assets.Scripts.Module.Share.Ui
         protected override void OnInit()
         {
             BaseNDoTween.StartPositionAnimaton(TweenPanel.StartPositionEnum.UpInDown, this.DelegateAction);
+            this.ShareScrollView.RefreshPrefabs(AlwaySingle<ShareMananger>.Instance.GetShareItemDataDataList(0), false);
         }
 
         protected override void OnRemove()

@@ -178,10 +178,9 @@ namespace Assets.Scripts.Game.Fishing.Fish.View
             if (MyFishRoute == null)
             {
                 MyFishRoute = gameObject.AddComponent<FishRoute>();
-                // Fish is only set when the route component is first added; a reused route keeps
-                // the Fish it was given then.
-                MyFishRoute.Fish = fish;
             }
+            // Set on every refresh, so a reused route follows this fish, not the one it had before.
+            MyFishRoute.Fish = fish;
 
             // 因为使用translate方式，方向可能有问题
             MyFishRoute.TargetTransform = transform;

@@ -261,7 +261,7 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDPlayer
         private void OnRefreshPlayer(EventX x)
         {
             // The payload type depends on the game state and game type: settlement gives a
-            // Dragon-Tiger or Red-Black result, and bet waiting gives room info. Any other state
+            // Dragon-Tiger or Red-Black result, and round start gives room info. Any other state
             // is ignored.
             if (GameSingle<LHDManger>.Instance.RecordGameState == GameState.GameSettlement)
             {
@@ -284,7 +284,7 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDPlayer
                     }
                 }
             }
-            else if (GameSingle<LHDManger>.Instance.RecordGameState == GameState.WaitBet)
+            else if (GameSingle<LHDManger>.Instance.RecordGameState == GameState.Gamestart)
             {
                 var dragonResult = (PBBankerRoomInfo)x.mData;
                 SetPlayerInfi(dragonResult.self_info, dragonResult.player_list);
