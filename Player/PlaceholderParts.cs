@@ -1,44 +1,52 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Player
 {
     /// <summary>
-    /// No prefab exists: when the code asks a placeholder object for an abstract component (a list row's
-    /// ViewItem, say), the row the prefab would carry is the concrete subclass that lives nearest the
-    /// components above it — same namespace first, then the longest shared name.
+    /// No prefab exists, so a panel's prefab is a placeholder. What the prefab would carry that no code adds —
+    /// components on its children, list rows, serialized values — is laid out here, per panel type, when the
+    /// panel's component lands on a placeholder (before its Awake). The layouts live in Prefabs/*.cs, one
+    /// method named …Prefabs per area.
     /// </summary>
-    public static class PlaceholderParts
+    public static partial class PlaceholderParts
     {
         static readonly Dictionary<Type, Type[]> _subclasses = new Dictionary<Type, Type[]>();
+        static readonly Dictionary<Type, Action<Component>> _layouts = new Dictionary<Type, Action<Component>>();
+        static readonly Dictionary<Type, Type> _rows = new Dictionary<Type, Type>();
 
-        /// <summary>The components a panel's prefab carries on its children (child path, component), which no code adds.</summary>
-        public static readonly Dictionary<Type, KeyValuePair<string, Type>[]> PrefabChildren = new Dictionary<Type, KeyValuePair<string, Type>[]>
+        static PlaceholderParts()
         {
-            {
-                typeof(Assets.Scripts.Module.EldatoHall.Ui.EldatoHallPanel), new[]
-                {
-                    Part<Assets.Scripts.Module.EldatoHall.Ui.EldatoHallTopLeft>("TopLeft"),
-                    Part<Assets.Scripts.Module.EldatoHall.Ui.CustomHallPanel>("MyCenter"),
-                    Part<Assets.Scripts.Module.EldatoHall.Ui.EldatoTopRight>("EldatoTopRight"),
-                    Part<Assets.Scripts.Module.EldatoHall.Ui.EldatoRightDown>("EldatoRightDown"),
-                    Part<Assets.Scripts.Module.EldatoHall.HallUi.EldatoLeftDown>("EldatoLeftDown"),
-                }
-            },
-        };
-
-        static KeyValuePair<string, Type> Part<T>(string path) { return new KeyValuePair<string, Type>(path, typeof(T)); }
-
-        /// <summary>Adds the parts the prefab carries when its panel component lands on a placeholder.</summary>
-        public static void Added(Component c)
-        {
-            KeyValuePair<string, Type>[] parts;
-            if (!PrefabChildren.TryGetValue(c.GetType(), out parts)) return;
-            foreach (var p in parts) c.transform.Find(p.Key).gameObject.GetComponent(p.Value);
+            foreach (var m in typeof(PlaceholderParts).GetMethods(BindingFlags.Static | BindingFlags.NonPublic))
+                if (m.Name.EndsWith("Prefabs") && m.GetParameters().Length == 0) m.Invoke(null, null);
         }
 
+        /// <summary>Lays out T's prefab when T lands on a placeholder.</summary>
+        static void Prefab<T>(Action<T> layout) where T : Component { _layouts[typeof(T)] = c => layout((T)c); }
+
+        /// <summary>The list row (a concrete subclass of an abstract component) that the owner's prefab carries.</summary>
+        static void Row<TOwner, TRow>() { _rows[typeof(TOwner)] = typeof(TRow); }
+
+        /// <summary>The component T on the owner's child at path (made if missing).</summary>
+        static T Part<T>(Component owner, string path) where T : Component
+        {
+            return owner.transform.Find(path).gameObject.GetComponent<T>();
+        }
+
+        public static void Added(Component c)
+        {
+            Action<Component> layout;
+            if (_layouts.TryGetValue(c.GetType(), out layout)) layout(c);
+        }
+
+        /// <summary>
+        /// The concrete subclass a placeholder carries when the code asks it for an abstract component: the row
+        /// named for an owner above it, else the subclass nearest the components above it — same namespace
+        /// first, then the longest shared name.
+        /// </summary>
         public static Type Resolve(GameObject go, Type abstractType)
         {
             Type[] candidates;
@@ -49,6 +57,11 @@ namespace Player
             var owners = new List<Type>();
             for (var t = go.transform; t != null; t = t.parent)
                 owners.AddRange(t.gameObject.GetComponents<MonoBehaviour>().Select(c => c.GetType()));
+            foreach (var o in owners)
+            {
+                Type row;
+                if (_rows.TryGetValue(o, out row) && abstractType.IsAssignableFrom(row)) return row;
+            }
             return candidates.OrderByDescending(c => owners.Select(o => Score(o, c)).DefaultIfEmpty(0).Max()).First();
         }
 

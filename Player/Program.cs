@@ -156,19 +156,32 @@ namespace Player
             return true;
         }
 
-        static string PathOf(GameObject go)
-        {
-            var parts = new System.Collections.Generic.List<string>();
-            for (var t = go.transform; t != null; t = t.parent) parts.Insert(0, t.name);
-            return string.Join("/", parts);
-        }
-
-        /// <summary>An active object by its full path from a root, or else the first whose path ends with PATH.</summary>
+        /// <summary>
+        /// An active object by its path from a root, or else the first (depth first) whose path ends with PATH.
+        /// A segment NAME[n] is the n-th active sibling of that name (from 0).
+        /// </summary>
         public static GameObject Resolve(string path)
         {
-            path = path.Trim('/');
-            var all = Host.Roots.SelectMany(Everything).Where(g => g.activeInHierarchy).ToList();
-            return all.FirstOrDefault(g => PathOf(g) == path) ?? all.FirstOrDefault(g => ("/" + PathOf(g)).EndsWith("/" + path));
+            var parts = path.Trim('/').Split('/');
+            var roots = Host.Roots.Where(g => g.activeInHierarchy).ToList();
+            return Walk(roots, parts) ?? roots.SelectMany(Everything).Where(g => g.activeInHierarchy)
+                .Select(g => Walk(g.transform.Cast<Transform>().Select(t => t.gameObject).Where(c => c.activeInHierarchy).ToList(), parts))
+                .FirstOrDefault(g => g != null);
+        }
+
+        static GameObject Walk(System.Collections.Generic.List<GameObject> level, string[] parts)
+        {
+            GameObject hit = null;
+            foreach (var part in parts)
+            {
+                string name = part; int n = 0;
+                int b = part.LastIndexOf('[');
+                if (b > 0 && part.EndsWith("]") && int.TryParse(part.Substring(b + 1, part.Length - b - 2), out n)) name = part.Substring(0, b);
+                hit = level.Where(g => g.name == name).Skip(n).FirstOrDefault();
+                if (hit == null) return null;
+                level = hit.transform.Cast<Transform>().Select(t => t.gameObject).Where(c => c.activeInHierarchy).ToList();
+            }
+            return hit;
         }
 
         static System.Collections.Generic.IEnumerable<GameObject> Everything(GameObject go)

@@ -39,18 +39,36 @@ namespace UnityEngine
             if (_cache.TryGetValue(key, out o) && o) return o;
             if (type == typeof(TextAsset))
             {
-                var root = Path.Combine(Application.contentRoot, "Resources");
-                foreach (var ext in TextExt)
-                {
-                    var f = Path.Combine(root, path + ext);
-                    if (File.Exists(f)) { o = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) }; break; }
-                }
-                if (o == null) return null;
+                var f = FindDataFile(path);
+                if (f == null) return null;
+                o = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
             }
             else o = Host.BlankAsset(type == typeof(Object) ? typeof(GameObject) : type, Path.GetFileName(path));
             _cache[key] = o;
             return o;
         }
+        /// <summary>The data file shipped for a path under Resources/ (any of the text endings; folder names match without case).</summary>
+        internal static string FindDataFile(string path)
+        {
+            var dir = Path.Combine(Application.contentRoot, "Resources");
+            var parts = path.Replace('\\', '/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < parts.Length - 1; i++)
+            {
+                if (!Directory.Exists(dir)) return null;
+                var sub = Directory.GetDirectories(dir).FirstOrDefault(d => string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase));
+                if (sub == null) return null;
+                dir = sub;
+            }
+            if (!Directory.Exists(dir) || parts.Length == 0) return null;
+            var last = parts[parts.Length - 1];
+            foreach (var ext in TextExt)
+            {
+                var hit = Directory.GetFiles(dir).FirstOrDefault(f => string.Equals(Path.GetFileName(f), last + ext, StringComparison.OrdinalIgnoreCase));
+                if (hit != null) return hit;
+            }
+            return null;
+        }
+
         public static T Load<T>(string path) where T : Object { return (T)LoadImpl(path, typeof(T)); }
         public static Object Load(string path) { return LoadImpl(path, typeof(Object)); }
         public static Object Load(string path, Type systemTypeInstance) { return LoadImpl(path, systemTypeInstance); }
@@ -75,10 +93,22 @@ namespace UnityEngine
         readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>();
         public bool isStreamedSceneAssetBundle;
 
-        /// <summary>No bundle files exist here: every bundle is a placeholder whose assets are blank.</summary>
+        string _dataDir;
+
+        /// <summary>
+        /// No bundle files exist here: every bundle is a placeholder whose assets are blank, except its data
+        /// files (TextAssets), read from Resources/&lt;the bundle's path&gt;/ where they ship.
+        /// </summary>
         public static AssetBundle LoadFromFile(string path)
         {
-            var b = new AssetBundle { name = Path.GetFileName(path) };
+            var rel = path.Replace('\\', '/');
+            foreach (var mark in new[] { "/Arts/", "StreamingAssets/" })
+            {
+                int i = rel.LastIndexOf(mark, StringComparison.Ordinal);
+                if (i >= 0) { rel = rel.Substring(i + mark.Length); break; }
+            }
+            if (rel.EndsWith(".unity3d")) rel = rel.Substring(0, rel.Length - 8);
+            var b = new AssetBundle { name = Path.GetFileName(path), _dataDir = rel };
             _loaded.Add(b);
             return b;
         }
@@ -100,7 +130,12 @@ namespace UnityEngine
             string key = type.FullName + ":" + name;
             Object o;
             if (_assets.TryGetValue(key, out o) && o) return o;
-            o = Host.BlankAsset(type, name);
+            if (type == typeof(TextAsset))
+            {
+                var f = Resources.FindDataFile(_dataDir + "/" + name);
+                o = f != null ? new TextAsset(File.ReadAllBytes(f)) { name = name } : new TextAsset("") { name = name };
+            }
+            else o = Host.BlankAsset(type, name);
             _assets[key] = o;
             return o;
         }

@@ -111,6 +111,8 @@ namespace UnityEngine.StandIn
                 return go.transform;
             }
             if (type.IsAbstract) type = Concrete(go, type) ?? type;
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var req in r.Types) if (go.GetComponent(req) == null || (req == typeof(RectTransform) && !(go.transform is RectTransform))) AddComponent(go, req);
             var c = (Component)Activator.CreateInstance(type, true);
             go.AttachNew(c);
             if (go._placeholder) { FillSerialized(c); PlaceholderAdded?.Invoke(c); }
@@ -213,7 +215,8 @@ namespace UnityEngine.StandIn
         {
             if (type == typeof(GameObject) || type == typeof(Object)) return NewPlaceholder(name, null, true);
             if (typeof(Component).IsAssignableFrom(type)) return NewPlaceholder(name, null, true).GetComponent(type);
-            var o = (Object)Activator.CreateInstance(type, true);
+            var ctor = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).OrderBy(c => c.GetParameters().Length).First();
+            var o = (Object)ctor.Invoke(ctor.GetParameters().Select(p => p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray());
             o.name = name;
             return o;
         }
@@ -275,21 +278,46 @@ namespace UnityEngine.StandIn
             return go;
         }
 
+        /// <summary>
+        /// What Instantiate copies, as Unity does: the serialized fields (public or [SerializeField]; all state of
+        /// the engine's own components), with references inside the copied hierarchy pointing at the copies and
+        /// lists copied; events come fresh (no runtime listener is copied); other fields keep their initial values.
+        /// </summary>
         static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
         {
             for (var t = src.GetType(); t != null && t != typeof(Object); t = t.BaseType)
             {
+                bool engine = t.Assembly == typeof(Host).Assembly;
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (t.Assembly == typeof(Host).Assembly && (f.Name == "_gameObject" || f.Name.StartsWith("_awoken") || f.Name == "_started")) continue;
                     if (f.Name == "_gameObject" || f.Name == "_awoken" || f.Name == "_started" || f.Name == "_destroyed") continue;
+                    if (!engine && (f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null))) continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     var v = f.GetValue(src);
-                    Object mapped;
-                    if (map != null && v is Object o && map.TryGetValue(o, out mapped)) v = mapped;
-                    else if (v is ICloneableState cs) v = cs.CloneState();
+                    if (v is Events.UnityEventBase) v = Activator.CreateInstance(v.GetType());
+                    else v = CopyValue(v, map);
                     f.SetValue(dst, v);
                 }
             }
+        }
+
+        static object CopyValue(object v, Dictionary<Object, Object> map)
+        {
+            Object mapped;
+            if (v is Object o) return map != null && map.TryGetValue(o, out mapped) ? mapped : v;
+            if (v is Array a && !(v is string))
+            {
+                var c = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) c.SetValue(CopyValue(a.GetValue(i), map), i);
+                return c;
+            }
+            if (v is IList l && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var c = (IList)Activator.CreateInstance(v.GetType());
+                foreach (var e in l) c.Add(CopyValue(e, map));
+                return c;
+            }
+            return v;
         }
 
         // ---------------------------------------------------------------- destroy
@@ -580,6 +608,4 @@ namespace UnityEngine.StandIn
         }
     }
 
-    /// <summary>Lets a non-engine object be copied as its own value when a component holding it is cloned.</summary>
-    public interface ICloneableState { object CloneState(); }
 }

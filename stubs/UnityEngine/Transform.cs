@@ -23,7 +23,13 @@ namespace UnityEngine
         }
         public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount { get { return _children.Count; } }
-        public Transform GetChild(int index) { return _children[index]; }
+        /// <summary>A placeholder (missing art) has whatever children the code indexes: new ones are made up to the index.</summary>
+        public Transform GetChild(int index)
+        {
+            if (gameObject._placeholder)
+                while (_children.Count <= index) Host.NewPlaceholder(_children.Count.ToString(), this);
+            return _children[index];
+        }
         public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }

@@ -36,6 +36,7 @@ namespace UnityEngine.UI
     }
     public interface IMeshModifier { void ModifyMesh(VertexHelper verts); }
 
+    [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
         protected Color m_Color = Color.white;
@@ -143,6 +144,7 @@ namespace UnityEngine.UI
         public static Navigation defaultNavigation { get { return new Navigation { mode = Mode.Automatic }; } }
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
         public enum Transition { None, ColorTint, SpriteSwap, Animation }
@@ -273,6 +275,7 @@ namespace UnityEngine.UI
         public float value { get { return m_Value; } set { var v = Mathf.Clamp01(value); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); } }
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler, IInitializePotentialDragHandler
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
@@ -394,6 +397,7 @@ namespace UnityEngine.UI
         public virtual void OnSubmit(BaseEventData eventData) { Show(); }
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : UIBehaviour
     {
         public RectOffset padding = new RectOffset();

@@ -35,7 +35,10 @@ namespace Assets.Scripts.Core.UI
         /// </summary>
         public static GameObject InstanceNormalPrefabs(string path, Transform parent)
         {
-            return Object.Instantiate(ResourceManager.LoadABGameObject(path), parent);
+            var prefab = ResourceManager.LoadABGameObject(path);
+            var go = Object.Instantiate(prefab, parent);
+            go.name = prefab.name; // callers find the instance by the prefab's name (e.g. "MaskCollider")
+            return go;
         }
 
         /// <summary>
