@@ -15,7 +15,7 @@ namespace Player
     /// <summary>
     /// The start: does the Unity player's part over the engine stand-in. It loads the first scene, runs frames in
     /// real time and reads typed commands, one a line, from standard input:
-    /// tree [PATH], click PATH, type PATH TEXT, key KEY, wait SECONDS, quit.
+    /// tree [PATH], click PATH, type PATH TEXT, tap X Y (screen pixels), key KEY, wait SECONDS, quit.
     /// Usage: Player.exe [--scene NAME] [--server 127.0.0.1:PORT] [--data DIR]
     /// </summary>
     public static class Program
@@ -145,13 +145,19 @@ namespace Player
                         field.TypeText(s2 < 0 ? "" : rest.Substring(s2 + 1));
                         break;
                     }
+                case "tap":
+                    {
+                        var xy = rest.Split(' ');
+                        Input.Tap(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+                        break;
+                    }
                 case "key":
                     {
                         KeyCode k;
                         if (Enum.TryParse(rest, true, out k)) Input.PressKey(k); else output.WriteLine("unknown key " + rest);
                         break;
                     }
-                default: output.WriteLine("commands: tree [PATH] | click PATH | type PATH TEXT | key KEY | wait SECONDS | quit"); break;
+                default: output.WriteLine("commands: tree [PATH] | click PATH | type PATH TEXT | tap X Y | key KEY | wait SECONDS | quit"); break;
             }
             return true;
         }

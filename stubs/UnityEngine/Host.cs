@@ -115,6 +115,7 @@ namespace UnityEngine.StandIn
                 foreach (var req in r.Types) if (go.GetComponent(req) == null || (req == typeof(RectTransform) && !(go.transform is RectTransform))) AddComponent(go, req);
             var c = (Component)Activator.CreateInstance(type, true);
             go.AttachNew(c);
+            if (c is Collider2D col) _colliders.Add(col);
             if (go._placeholder) { FillSerialized(c); PlaceholderAdded?.Invoke(c); }
             var mb = c as MonoBehaviour;
             if (mb != null)
@@ -266,6 +267,7 @@ namespace UnityEngine.StandIn
                 if (c is Transform || c._destroyed) continue;
                 var nc = (Component)Activator.CreateInstance(c.GetType(), true);
                 go.AttachNew(nc);
+                if (nc is Collider2D col) _colliders.Add(col);
                 if (nc is MonoBehaviour mb) _behaviours.Add(mb);
                 map[c] = nc;
             }
@@ -557,8 +559,11 @@ namespace UnityEngine.StandIn
             {
                 _fixedAccum -= Time.fixedDeltaTime; steps++;
                 foreach (var mb in snapshot) if (mb._started && Live(mb)) Call(mb, "FixedUpdate", null);
+                Triggers();
             }
             if (steps == 5) _fixedAccum = 0;
+
+            if (Input.TapFrame == Frame) MouseDown(Input.mousePosition);
 
             foreach (var mb in snapshot) if (mb._started && Live(mb)) Call(mb, "Update", null);
 
@@ -582,6 +587,55 @@ namespace UnityEngine.StandIn
                 _destroyQueue.Clear();
                 foreach (var o in q) DestroyNow(o);
             }
+        }
+
+        // ---------------------------------------------------------------- 2D contacts (boxes and circles as boxes)
+        static HashSet<long> _contacts = new HashSet<long>();
+        static readonly List<Collider2D> _colliders = new List<Collider2D>();
+
+        static Rect Box(Collider2D c)
+        {
+            var t = c.transform; var s = t.lossyScale; var p = t.position;
+            Vector2 size = c is BoxCollider2D b ? b.size : c is CircleCollider2D r ? Vector2.one * (2 * r.radius) : Vector2.zero;
+            size = new Vector2(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y));
+            var centre = new Vector2(p.x + c.offset.x * s.x, p.y + c.offset.y * s.y);
+            return new Rect(centre - size / 2, size);
+        }
+
+        /// <summary>Each fixed step: overlapping 2D colliders (one a trigger) get OnTriggerEnter2D/Stay2D/Exit2D.</summary>
+        static void Triggers()
+        {
+            _colliders.RemoveAll(c => c._destroyed);
+            if (_colliders.Count < 2) { _contacts.Clear(); return; }
+            var cols = _colliders.Where(c => c._enabled && c.gameObject.activeInHierarchy).ToArray();
+            var now = new HashSet<long>();
+            var boxes = cols.Select(Box).ToArray();
+            for (int i = 0; i < cols.Length; i++)
+                for (int j = i + 1; j < cols.Length; j++)
+                {
+                    if (!(cols[i].isTrigger || cols[j].isTrigger) || !boxes[i].Overlaps(boxes[j])) continue;
+                    long key = ((long)cols[i].GetInstanceID() << 32) | (uint)cols[j].GetInstanceID();
+                    now.Add(key);
+                    string msg = _contacts.Contains(key) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
+                    Send(cols[i].gameObject, msg, cols[j]);
+                    Send(cols[j].gameObject, msg, cols[i]);
+                }
+            _contacts = now;
+        }
+
+        static void Send(GameObject go, string message, object arg)
+        {
+            if (go == null || go._destroyed) return;
+            foreach (var mb in go._components.OfType<MonoBehaviour>().ToArray()) if (Live(mb)) Call(mb, message, arg);
+        }
+
+        /// <summary>A tap: OnMouseDown on the scripts of the 2D collider under the point.</summary>
+        static void MouseDown(Vector3 screen)
+        {
+            var cam = Camera.main;
+            Vector2 world = cam != null ? (Vector2)cam.ScreenToWorldPoint(screen) : (Vector2)screen;
+            var hit = _colliders.FirstOrDefault(c => !c._destroyed && c._enabled && c.gameObject.activeInHierarchy && Box(c).Contains(world));
+            if (hit != null) Send(hit.gameObject, "OnMouseDown", null);
         }
 
         static bool Live(MonoBehaviour mb)

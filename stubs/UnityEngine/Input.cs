@@ -49,9 +49,12 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
         public static bool GetKey(string name) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
+        internal static int TapFrame = -1;
+        /// <summary>A tap at a screen point: mouse button 0 goes down on the next frame and up on the one after (the Player's `tap`).</summary>
+        public static void Tap(Vector2 screen) { mousePosition = screen; TapFrame = Host.Frame + 1; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Host.Frame == TapFrame; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && Host.Frame == TapFrame + 1; }
+        public static bool GetMouseButton(int button) { return button == 0 && Host.Frame == TapFrame; }
         public static bool GetButtonDown(string name) { return false; }
         public static bool GetButton(string name) { return false; }
         public static float GetAxis(string name) { return 0; }

@@ -78,6 +78,7 @@ namespace Assets.Scripts.Module.EldatoPersonInfo.Ui
             // the registration flow.
             HeadButton.onClick.AddListener(ChangeHeadButtonClick);
             PhoneBtn.onClick.AddListener(RegisteredButtonClick);
+            VipButton.onClick.AddListener(VipButtonClick);
 
             AlipayBindBtn.onClick.AddListener(BindAlipayButtonCLick);
             BankBindBtn.onClick.AddListener(BindBankButtonCLick);
