@@ -44,8 +44,8 @@ namespace Player
 
         /// <summary>
         /// The concrete subclass a placeholder carries when the code asks it for an abstract component: the row
-        /// named for an owner above it, else the subclass nearest the components above it — same namespace
-        /// first, then the longest shared name.
+        /// named for an owner above it, else one an owner declares a field of, else the subclass nearest the
+        /// components above it — same namespace first, then the longest shared name.
         /// </summary>
         public static Type Resolve(GameObject go, Type abstractType)
         {
@@ -61,6 +61,12 @@ namespace Player
             {
                 Type row;
                 if (_rows.TryGetValue(o, out row) && abstractType.IsAssignableFrom(row)) return row;
+            }
+            foreach (var o in owners)
+            {
+                var declared = o.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Select(f => f.FieldType).FirstOrDefault(t => candidates.Contains(t));
+                if (declared != null) return declared;
             }
             return candidates.OrderByDescending(c => owners.Select(o => Score(o, c)).DefaultIfEmpty(0).Max()).First();
         }

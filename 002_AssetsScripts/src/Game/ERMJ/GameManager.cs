@@ -4,6 +4,7 @@ using Assets.Scripts.Game.ERMJ;
 using Assets.Scripts.Manager.Audio;
 using Assets.Scripts.Manager.Loading.Mananger;
 using Assets.Scripts.Manager.NetWork.Manager;
+using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.NetWork.Common;
 using Assets.Scripts.NetWork.ERMJ;
 using foundation;
@@ -321,6 +322,13 @@ namespace Assets.Scripts.Game.ERMJ
             
             //牌桌显示发牌
             deskPanel.GameStart(packet);
+
+            // A fresh game fills both seats from the deal, as a reconnect does from PBMJReset.
+            myId = CommonManager.UserId;
+            if (packet.player_info_list != null)
+            {
+                playerPanel.SetPlayers(packet.player_info_list);
+            }
         }
 
         /// <summary>

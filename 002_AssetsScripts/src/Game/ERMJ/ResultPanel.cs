@@ -309,14 +309,16 @@ namespace Assets.Scripts.Game.ERMJ
 
         /// <summary>
         /// Builds the losing hand shown when this side lost, using the same expansion as
-        /// SetOtherLoseCards.
+        /// SetOtherLoseCards. other_card is the opponent's (here the winner's) hand, so my own
+        /// tiles and melds are taken from my seat.
         /// </summary>
         private void SetMineLoseCards()
         {
-            List<int> list = m_data.other_card.hand_card.toList<int>();
-            if (m_data.other_card.meld != null)
+            SeatMine seat = GameManager.Instance.gamePanel.seatMine;
+            List<int> list = new List<int>(seat.handCardValueList);
+            if (seat.heapCardList != null)
             {
-                foreach (var card in m_data.other_card.meld)
+                foreach (var card in seat.heapCardList)
                 {
                     if (card.meld_type == 1)
                     {

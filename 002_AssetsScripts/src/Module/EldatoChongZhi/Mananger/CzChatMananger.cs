@@ -484,7 +484,9 @@ namespace Assets.Scripts.Module.EldatoChongZhi.Mananger
         public List<ChatType> GetQuickPhrase()
         {
             // This returns the pay labels of the first quick-pay entry whose numeric id equals
-            // Phrase_id, or null if none does. An id that is not numeric throws.
+            // Phrase_id, or null if none does (or no quick-pay list was loaded: only
+            // ChongZhiMananger.SendPhpLoad loads one). An id that is not numeric throws.
+            if (ChongZhiMananger.Instance.QuickPayData?.PhpLoaderData == null) return null;
             foreach (var data in ChongZhiMananger.Instance.QuickPayData.PhpLoaderData.data)
             {
                 if (Phrase_id == int.Parse(data.id))

@@ -265,15 +265,21 @@ namespace Assets.Scripts.Module.EldatoYinHang.Ui
         
         void BackRefreshSy(EventX obj)
         {
-            // The C# body is empty, so a "RefreshSy" event only has an effect when a Lua patch is
-            // installed.
             if (null != __Hotfix0_BackRefreshSy)
             {
                 __Hotfix0_BackRefreshSy.__Gen_Delegate_Imp14(this,obj);
                 return;
             }
 
+            // Shows the interest from the 920 reply and counts down its remaining seconds.
+            this.TextSy.text = AlwaySingle<YinHangMananger>.Instance.yebSy.ToString();
+            this._mySyTime = AlwaySingle<YinHangMananger>.Instance.syTime;
+            this.TimerText.SetActive(this._mySyTime > 0);
+            if (this._timer != null) StopCoroutine(this._timer);
+            this._timer = this._mySyTime > 0 ? StartCoroutine(TimerEnumerator()) : null;
         }
+
+        private Coroutine _timer;
 
         //结果回调
         

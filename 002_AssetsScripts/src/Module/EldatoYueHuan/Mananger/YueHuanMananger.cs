@@ -167,7 +167,8 @@ namespace Assets.Scripts.Module.EldatoYueHuan.Mananger
         }
 
         /// <summary>
-        /// Builds the bind URL and logs it without sending any request.
+        /// Sends the bind request and shows the reply's message; on a code of 200 it re-queries
+        /// the bound accounts and calls callback.
         /// </summary>
         public void SendPhpSetBdOrGg(int type, string accounts, string idName, Action callback = null)
         {
@@ -181,7 +182,15 @@ namespace Assets.Scripts.Module.EldatoYueHuan.Mananger
             var urlstr = url.GetPhpUrl();
 
             GameDebug.Log("SendPhpSetBdOrGg " + urlstr);
-
+            HttpManager.Instance.SendRequest(urlstr, (HttpResponseBase response) =>
+            {
+                UGUITool.ShowSingleStaticMessage(response.msg);
+                if (response.code == 200)
+                {
+                    GetBindQuery(false);
+                    callback?.Invoke();
+                }
+            });
         }
 
         /// <summary>

@@ -145,18 +145,18 @@ namespace Assets.Scripts.Module.EldatoYueHuan.Ui
             // holder's name.
             if (MyNowType == DuiHuanEnum.GgYinHangKa || MyNowType == DuiHuanEnum.BdYinHangKa)
             {
-                AlwaySingle<YueHuanMananger>.Instance.SendPhpSetBdOrGg(2, FieldRight1.text, FieldRight2.text);
+                AlwaySingle<YueHuanMananger>.Instance.SendPhpSetBdOrGg(2, FieldRight1.text, FieldRight2.text, () => RemoveStaticPanel());
 
             }
             else if (MyNowType == DuiHuanEnum.YinHangKa)
             {
-                AlwaySingle<YueHuanMananger>.Instance.SendPhpSetBdOrGg(2, FieldRight2.text, FieldRight1.text);
+                AlwaySingle<YueHuanMananger>.Instance.SendPhpSetBdOrGg(2, FieldRight2.text, FieldRight1.text, () => RemoveStaticPanel());
             }
             else
             {
 
                 /// 告诉我们的支付宝，真实姓名
-                AlwaySingle<YueHuanMananger>.Instance.SendPhpSetBdOrGg(1, FieldRight1.text, FieldRight2.text);
+                AlwaySingle<YueHuanMananger>.Instance.SendPhpSetBdOrGg(1, FieldRight1.text, FieldRight2.text, () => RemoveStaticPanel());
             }
         }
     }

@@ -173,8 +173,9 @@ namespace Assets.Scripts.Module.Share.Mananger
 			// share only shows a message.
 			var url = AppConfig.WebUrl + "/api/Activity/wxShare";
 			var phpUrl = new PhpUrl(url);
-			UnityEngine.MonoBehaviour.print(phpUrl.GetPhpUrl());
-			PhpLoaderWeiXin = new PhpLoader<ZhuanPanList_<string>>(phpUrl.GetPhpUrl(),
+			url = phpUrl.GetPhpUrl();
+			UnityEngine.MonoBehaviour.print(url);
+			PhpLoaderWeiXin = new PhpLoader<ZhuanPanList_<string>>(url,
 			() =>
 			{
 				// The success toast appears only for code 201 together with this exact message.

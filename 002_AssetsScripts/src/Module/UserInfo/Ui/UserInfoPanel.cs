@@ -42,6 +42,7 @@ namespace Assets.Scripts.Module.UserInfo.Ui
         protected override void OnStart()
         {
             UGUIEventTriggerListener.Get(BtnX).onClick += OnBtnX;
+            UGUIEventTriggerListener.Get(ButSMRZ).onClick += ButSMRZ_onClick;
 
             for (int i = 0; i < Interaction.Length; i++)
             {

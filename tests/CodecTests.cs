@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Assets.Scripts;
+using Assets.Scripts.NetWork;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The packet codec as the client's Tcp uses it: frames [u16 size][u16 cmd][N-encoded body] both ways.</summary>
+    public class CodecTests
+    {
+        /// <summary>What Net does on the socket thread: decode by cmd through ServerPackets; errors kept.</summary>
+        class Listener : ITNetEventListener
+        {
+            public readonly ManualResetEventSlim Connected = new ManualResetEventSlim();
+            public readonly List<string> Errors = new List<string>();
+            public void onConnected() { Connected.Set(); }
+            public void getError(string errorMsg) { lock (Errors) Errors.Add(errorMsg); }
+            public CPacket getPacket(NetMessageHead head, ByteBuf buf) { return ServerPackets.get(head, buf, SocketType.Lobby); }
+        }
+
+        /// <summary>A client Tcp connected to a loopback socket the test holds as the server side.</summary>
+        static Tcp Connect(TcpListener server, Listener listener, out Socket peer)
+        {
+            var tcp = new Tcp();
+            tcp.init("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port, listener);
+            peer = server.AcceptSocket();
+            Assert.True(listener.Connected.Wait(3000));
+            return tcp;
+        }
+
+        static List<CPacket> Receive(Tcp tcp, int count)
+        {
+            var got = new List<CPacket>();
+            for (int i = 0; i < 300 && got.Count < count; i++)
+            {
+                Thread.Sleep(10);
+                var a = tcp.getPackets();
+                for (int k = 0; k < a.length; k++) got.Add(a.get(k));
+            }
+            return got;
+        }
+
+        static byte[] Frame(int cmd, params byte[] body)
+        {
+            int size = body.Length + 2;
+            return new[] { (byte)size, (byte)(size >> 8), (byte)cmd, (byte)(cmd >> 8) }.Concat(body).ToArray();
+        }
+
+        [Fact]
+        public void PacketWrittenWithNWriteReadsBackWithNRead()
+        {
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            var listener = new Listener();
+            Socket peer;
+            var tcp = Connect(server, listener, out peer);
+            try
+            {
+                tcp.write(new PBChatSendMsg { chatRoomId = "房间1", type = -3, body = "", senderId = 300, sendTime = 1700000000123L }, false);
+                var frame = new byte[4096];
+                peer.ReceiveTimeout = 3000;
+                int n = peer.Receive(frame);
+                Assert.Equal(n - 2, frame[0] | frame[1] << 8);
+                Assert.Equal(20020, frame[2] | frame[3] << 8);
+
+                // The chat server hands a sent message back as 40020 (a cmd above 32767) with the same body.
+                frame[2] = 40020 & 0xff;
+                frame[3] = 40020 >> 8;
+                peer.Send(frame, n, SocketFlags.None);
+                var echo = (PBChatSendMsg)Receive(tcp, 1).Single();
+                Assert.Equal(40020, echo.head.cmd);
+                Assert.Equal("房间1", echo.chatRoomId);
+                Assert.Equal(-3, echo.type);
+                Assert.Null(echo.body);
+                Assert.Equal(300, echo.senderId);
+                Assert.Equal(1700000000123L, echo.sendTime);
+                Assert.Equal(0, echo.no);
+            }
+            finally { tcp.dispose(); server.Stop(); }
+        }
+
+        [Fact]
+        public void SplitAndPackedFramesDecodeAndAHighUnknownCmdIsABarePacket()
+        {
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            var listener = new Listener();
+            Socket peer;
+            var tcp = Connect(server, listener, out peer);
+            try
+            {
+                // 30005 PBSynNotice {raceId: 5, param: ["a", "bc"]}, then an unknown cmd 65000 with no body.
+                var bytes = Frame(30005, 0x08, 5, 0x12, 1, (byte)'a', 0x12, 2, (byte)'b', (byte)'c').Concat(Frame(65000)).ToArray();
+                peer.Send(bytes, 3, SocketFlags.None);
+                Thread.Sleep(50);
+                peer.Send(bytes.Skip(3).ToArray());
+                var got = Receive(tcp, 2);
+                var notice = (PBSynNotice)got[0];
+                Assert.Equal(5, notice.raceId);
+                Assert.Equal(new[] { "a", "bc" }, notice.param);
+                Assert.Equal(typeof(CPacket), got[1].GetType());
+                Assert.Equal(65000, got[1].head.cmd);
+                Assert.Empty(listener.Errors);
+            }
+            finally { tcp.dispose(); server.Stop(); }
+        }
+
+        [Fact]
+        public void FrameSizeBelowItsCmdIsReportedAsAnError()
+        {
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            var listener = new Listener();
+            Socket peer;
+            var tcp = Connect(server, listener, out peer);
+            try
+            {
+                peer.Send(new byte[] { 1, 0, 0x45, 0x75 });
+                for (int i = 0; i < 300 && listener.Errors.Count == 0; i++) Thread.Sleep(10);
+                Assert.Contains("illegal packet size: -1", listener.Errors);
+                Assert.Empty(Receive(tcp, 1));
+            }
+            finally { tcp.dispose(); server.Stop(); }
+        }
+    }
+}
