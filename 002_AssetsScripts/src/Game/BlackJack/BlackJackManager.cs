@@ -173,6 +173,8 @@ namespace Assets.Scripts.Game.BlackJack
             deskState = gameRs.deskState;
 
             BlackJackCardPanel cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
+            // The hands below are appended, so a snapshot after a reconnect starts from an empty table.
+            cardPanel.CardInit();
             var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None) as BlackJackButtonPanel;
             buttonPanel.Init();
             buttonPanel.DisableBtn();
