@@ -36,6 +36,18 @@ namespace Player
             return owner.transform.Find(path).gameObject.GetComponent<T>();
         }
 
+        /// <summary>
+        /// Puts a filled field's object in a box of its own, as prefab rows are, so code that hides the field's
+        /// parent hides the box and not the panel.
+        /// </summary>
+        static void Box(Component field) { Box(field.gameObject); }
+        static void Box(GameObject field)
+        {
+            var t = field.transform;
+            var box = UnityEngine.StandIn.Host.NewPlaceholder(t.name + "Box", t.parent);
+            t.SetParent(box.transform, false);
+        }
+
         public static void Added(Component c)
         {
             Action<Component> layout;

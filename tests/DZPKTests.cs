@@ -53,11 +53,16 @@ namespace Tests
         }
 
         [Fact]
-        public void RemovedByTheServerTheQuitPanelLeaves()
+        public void ReconnectReloadsTheTableThenTheServerRemovesThePlayer()
         {
             using (var server = GameTables.Serve("dzpk-round.json", 46, "dzpk", 301))
             {
                 MyTurn(server);
+                // 31100 on the table's socket is a reconnection: the table scene reloads and asks for the snapshot again.
+                server.Push(31100, "PBGameEnterGameRs", JObject.Parse("{'code':200,'error':'','game_type':46,'room_type':301}"));
+                Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 1000) == 2, 5, "the snapshot asked again");
+                Assert.Equal("DZPK", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                Harness.RunUntil(() => Ui("FollowCoinButton") != null && Ui("FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn again");
                 server.Push(34007, "PBDZPKQuitGame");
                 Harness.RunUntil(() => Harness.Component<DZPKQuitGameByServer>() != null, 3, "the removal panel");
                 GameTables.Tap(Harness.Component<DZPKQuitGameByServer>().SureButton);

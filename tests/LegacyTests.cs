@@ -240,6 +240,21 @@ namespace Tests
         }
 
         [Fact]
+        public void InviteCodeTheServerDoesNotKnowIsReportedAndLeavesTheCodeUnbound()
+        {
+            using (var server = Hall(s => Answer(s, "/api/distribution/bindcode/", "{\"code\":400,\"msg\":\"绑定的邀请码不存在\",\"data\":\"0\"}")))
+            {
+                ShareMananger.Instance.GoToYaoQingYouLi();
+                Harness.RunUntil(() => server.HttpRequests.Any(r => r.Contains("/querycode/")), 8, "the invite-code query");
+                Harness.Run(0.5f);
+                Harness.Do("type Share_FXPanel/BangdingInput 1234");
+                Harness.Component<Share_FXPanel>().BtnBangding.onClick.Invoke();
+                WaitFor("邀请码错误");
+                Assert.True(Harness.Component<Share_FXPanel>().BtnBangding.enabled);
+            }
+        }
+
+        [Fact]
         public void WeChatShareCallbackReportsTheShareAndShowsTheReward()
         {
             using (var server = Hall())
@@ -286,15 +301,20 @@ namespace Tests
             }
         }
 
-        /// <summary>One record of the 160/1 reply, in its fixed C layout.</summary>
-        static void WriteRecord(ByteBuf b, string desk, int user, int score)
+        /// <summary>A one-record 160/x reply in its fixed C layout: the MSG_Send_hdr, the count, then the record,
+        /// which both record kinds open with (game id, name, desk, four nicks, ids, scores, play time).</summary>
+        static ByteBuf OneRecord(MemoryStream ms, Action<ByteBuf> rest)
         {
-            b.writeInt(20171220); b.writeString("大楚晃晃", 20); b.writeString(desk, 20);
-            b.writeString("玩家" + user, 50); for (int i = 0; i < 3; i++) b.writeString("", 50);
-            b.writeInt(user); for (int i = 0; i < 3; i++) b.writeInt(0);
-            b.writeInt(score); for (int i = 0; i < 3; i++) b.writeInt(0);
-            b.writeLong(1797170000); b.writeInt(8); b.writeInt(8); b.writeInt(0);
-            b.writeByte(0); b.writeByte(1); b.writeBoolean(false); b.writeInt(user); b.writeInt(0);
+            var b = Buffer(ms);
+            foreach (var v in new[] { 0, 1, 10001, 0, 0, 1, 1 }) b.writeInt(v);
+            b.writeInt(20171220); b.writeString("大楚晃晃", 20); b.writeString("123456", 20);
+            b.writeString("玩家10001", 50); for (int i = 0; i < 3; i++) b.writeString("", 50);
+            b.writeInt(10001); for (int i = 0; i < 3; i++) b.writeInt(0);
+            b.writeInt(42); for (int i = 0; i < 3; i++) b.writeInt(0);
+            b.writeLong(1797170000);
+            rest(b);
+            ms.Position = 0;
+            return b;
         }
 
         [Fact]
@@ -303,19 +323,14 @@ namespace Tests
             using (var server = Hall())
             {
                 ZhanJiManager.Instance.GoToZhanJi();
-                // The record row the prefab's list carries (the Player resolves it to the detail row).
-                Harness.Component<ZhanJiPanel>().ZhanJiView.ViewItem.AddComponent<ZhanJiItem>();
                 Harness.Run(1);
                 Harness.Do("click ZhanJiPanel/LastPaget");
                 WaitFor("没有上一页");
-                var ms = new MemoryStream();
-                var b = Buffer(ms);
-                foreach (var v in new[] { 0, 1, 10001, 0, 0, 1 }) b.writeInt(v);   // MSG_Send_hdr, 1 record in all
-                b.writeInt(1);
-                WriteRecord(b, "123456", 10001, 42);
-                ms.Position = 0;
                 var page = new MSG_GP_TotalRecordSheetRes();
-                page.read(b);
+                page.read(OneRecord(new MemoryStream(), b =>
+                {
+                    b.writeInt(8); b.writeInt(8); b.writeInt(0); b.writeByte(0); b.writeByte(1); b.writeBoolean(false); b.writeInt(10001); b.writeInt(0);
+                }));
                 new PacketListener().didReach(page);
                 Harness.RunUntil(() => Rows<ZhanJiItem>().Any(), 5, "a record row");
                 Harness.Run(0.2f);
@@ -323,7 +338,15 @@ namespace Tests
                 Assert.Equal("123456", row._GetTotalRecordSheetRes.szDeskPassWord);
                 row.DetailButton.onClick.Invoke();
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 160 && System.Text.Encoding.ASCII.GetString(p.Body).Contains("123456")), 5, "the 160/2 detail request");
-                Assert.NotNull(Harness.Component<ZhanJiDetailPanel>());
+                Harness.Run(0.2f);
+                var detail = new MSG_GP_DetailRecordSheetRes();
+                detail.read(OneRecord(new MemoryStream(), b =>
+                {
+                    b.writeInt(0); b.writeByte(0); b.writeByte(1); b.writeString("123456_1.rec", 128); b.writeInt(77);
+                }));
+                new PacketListener().didReach(detail);
+                WaitFor("1盘详细战绩");
+                Assert.Equal("123456_1.rec", AlwaySingle<ZhanJiDetailManager>.Instance.getDetailRecordSheetResList[0].LogFileNM);
                 Harness.Do("click ZhanJiPanel/LookOtherBut");
                 Harness.Run(0.2f);
                 Harness.Do("type HuiFangPanel/MyInputField 778899");
@@ -332,8 +355,32 @@ namespace Tests
             }
         }
 
-        /// <summary>The package row the prefab's right-hand list carries (the Player resolves it to the tab row).</summary>
-        static void PackageRows() { Harness.Component<RechargePanel>().RechargeRightScrollView.ViewItem.AddComponent<RechargetRightItem>(); }
+        [Fact]
+        public void ReplayLookupReplyDownloadsTheRecordAndDecodesItsFramesThroughServerPackets()
+        {
+            // One replay frame: [len][cmd 30005][subcmd][handle][reserve] (ints) and an N body raceId = 4.
+            string record = "\u0016\0\0\0" + "5u\0\0" + new string('\0', 12) + "\b\u0004";
+            using (var server = Hall(s => Answer(s, "/replay/123456_1.rec", record)))
+            {
+                foreach (var code in new[] { 1, 0 })
+                {
+                    var ms = new MemoryStream();
+                    var b = Buffer(ms);
+                    b.writeByte(code); b.writeInt(10002); b.writeInt(77); b.writeString("http://" + server.Host + ":" + server.Port + "/replay/123456_1.rec", 300);
+                    ms.Position = 0;
+                    var reply = new MSG_GP_RET_SHARE_VIDEOFILEURL();
+                    reply.read(b);
+                    new PacketListener().didReach(reply);
+                    if (code == 1) WaitFor("分享回放码错误");
+                }
+                Harness.RunUntil(() => server.HttpRequests.Any(r => r.StartsWith("GET /replay/123456_1.rec")), 5, "the record download");
+                var packets = (System.Collections.Generic.List<CPacket>)typeof(ZhanJiDetailManager)
+                    .GetField("packets", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ZhanJiDetailManager.Instance);
+                Harness.RunUntil(() => packets.Count == 1, 5, "the decoded frame");
+                Assert.IsType<PBSynNotice>(packets[0]);
+                Assert.Equal(10002, ZhanJiDetailManager.Instance.ReplayUserId);
+            }
+        }
 
         [Fact]
         public void OldRechargeListsPackagesAndOrdersOne()
@@ -341,7 +388,6 @@ namespace Tests
             using (var server = Hall())
             {
                 CurrencyManager.Instance.JumpInRecharge();
-                PackageRows();
                 Harness.RunUntil(() => Rows<RechargetRightItem>().Count == 2, 8, "two packages");
                 Harness.Run(0.2f);
                 var first = Rows<RechargetRightItem>().First(i => i._data.Rmb == 6);
@@ -356,6 +402,9 @@ namespace Tests
                 Assert.Contains("type=w_h5", order);
                 Assert.Contains("class=2", order);
                 Assert.Contains("cash=6", order);
+                Harness.Do("click RechargePanel/RecordBut");
+                Harness.RunUntil(() => Rows<RechargeRecordItem>().Any(), 5, "the order history");
+                Assert.Equal("60000金币", Rows<RechargeRecordItem>()[0].ChongZhiShuLiang.text);
             }
         }
 
@@ -365,7 +414,6 @@ namespace Tests
             using (Hall(s => Answer(s, "/api/recharge/createorder", "busy")))
             {
                 CurrencyManager.Instance.JumpInRecharge();
-                PackageRows();
                 Harness.RunUntil(() => Rows<RechargetRightItem>().Any(), 8, "a package");
                 Harness.Run(0.2f);
                 Rows<RechargetRightItem>()[0].BtnClick.GetComponent<Button>().onClick.Invoke();

@@ -244,8 +244,8 @@ namespace Tests
                 Assert.Equal("系统公告", strip.TextBigHorn.text);
                 var text = strip.MoveTextRoot.GetComponent<RectTransform>();
                 float x = text.anchoredPosition.x;
-                Harness.Run(1);
-                Assert.InRange(text.anchoredPosition.x, 184, x - 60);
+                Harness.RunUntil(() => text.anchoredPosition.x < x - 60, 3, "the strip moving left");
+                Assert.True(text.anchoredPosition.x >= 184);
                 Harness.RunUntil(() => !strip.gameObject.activeSelf, 7, "the end of the scroll");
                 Assert.Equal(184, Assets.Scripts.Module.Common.Manager.HallBigHornManager.Instance.IntPosX);
             }

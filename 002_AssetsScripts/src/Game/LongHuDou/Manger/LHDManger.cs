@@ -390,8 +390,8 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
         //续押
         public void RequestReBets(int nowBets, ChipType nowChip)
         {
-            // The saved value is a money total, but the server takes a chip id. A total that
-            // equals no single chip's amount converts to id 0.
+            // The server takes a chip id. ReBet passes only the table's own chip amounts, so each
+            // converts to its chip id; any other amount would convert to id 0.
             int ConvertedBets = MoneyToChip(nowBets);
             if (PBBankerRoomInfo_ == null)
             {

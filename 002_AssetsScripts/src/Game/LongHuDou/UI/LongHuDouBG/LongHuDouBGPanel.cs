@@ -13,6 +13,7 @@ using Assets.Scripts.NetWork.LHDAndHH.LHD;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -52,7 +53,8 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LongHuDouBG
         public bool IsReBet;
         /// <summary>
         /// ReBet splits each saved amount greedily over these coin sizes, so they must stay in
-        /// descending order. The final 1 lets any whole amount be matched exactly.
+        /// descending order. SetBetsItem replaces them with the table's own chip amounts, so every
+        /// coin sent has a chip id.
         /// </summary>
         private int[] BetCoins = new int[5] { 500, 100, 50, 10, 1 };
         public GameObject MaskCollider;
@@ -323,6 +325,7 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LongHuDouBG
                     _index++;
                 }
             }
+            BetCoins = GameSingle<LHDManger>.Instance._ConfigJson.Where(c => c != null).Select(c => c.amount / 1000).OrderByDescending(a => a).ToArray();
         }
 
         private void SetBtnBets(ConfigJson ConfigJson_, int _index)

@@ -1,0 +1,46 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+    public class BRNNTests
+    {
+        /// <summary>Ready (1000 → 30300), a bet (401 → 30301, others' 30316), the result 30307 with the banker's and own pay-outs.</summary>
+        [Fact(Skip = LongHuDouTests.NeedsRuntime)]
+        public void BullRound()
+        {
+            using (var server = LongHuDouTests.Serve("brnn-round.json"))
+            {
+                LongHuDouTests.Boot(server);
+                LongHuDouTests.EnterFromHall(2);
+                Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the betting countdown");
+                Assert.Equal("系统", LongHuDouTests.Text("PlayerPanel/player0/name"));
+                Harness.Do("click ChipParent/New Game Object[1]/10");
+                Harness.Do("click DeskPanel/2");
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 401), 3, "the bet");
+                Assert.Equal(new[] { 2, 2 }, server.Received.First(p => p.Cmd == 401).Fields.Values.Select(Convert.ToInt32));
+                Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/2") == "10", 3, "the own bet on the table");
+                Harness.RunUntil(() => LongHuDouTests.Text("BRNNWin_LosePanel/My_WinText") == "+10.00元", 14, "the result panel");
+                Assert.Equal("-10.00元", LongHuDouTests.Text("player0/ReduceMoney"));
+                Assert.Equal("+10.00元", LongHuDouTests.Text("player1/AddMoney"));
+            }
+        }
+
+        /// <summary>The other players' list asks BRNN's own manager (409 → 30317) and never raises LongHuDou's.</summary>
+        [Fact]
+        public void OtherPlayersListStaysInBRNN()
+        {
+            using (var server = LongHuDouTests.Serve("brnn-round.json"))
+            {
+                LongHuDouTests.Boot(server);
+                LongHuDouTests.EnterFromHall(2);
+                Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the BRNN table");
+                Harness.Do("click PlayerPanel/otherPlayer");
+                Harness.RunUntil(() => Harness.Screen().Contains("nickName [Text \"甲\"]"), 5, "the list rows");
+                Assert.Contains(server.Received, p => p.Cmd == 409);
+                Assert.Null(Harness.Component<Assets.Scripts.Game.LongHuDou.Manger.LHDManger>());
+            }
+        }
+    }
+}

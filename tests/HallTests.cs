@@ -1,0 +1,302 @@
+using System;
+using System.Linq;
+using Assets.Scripts.Module.EldatoHall.HallErJiUi;
+using Assets.Scripts.Module.EldatoHall.Mananger;
+using Assets.Scripts.Module.EldatoHall.Ui;
+using Assets.Scripts.Module.Tool;
+using GameServer;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Issue 4: the lobby and what it opens, from the launcher on, against hall-lobby.json.</summary>
+    public class HallTests
+    {
+        /// <summary>The stand-in server with hall-lobby.json, changed by the test first if need be.</summary>
+        internal static StandInServer Serve(Action<Scenario> change = null)
+        {
+            var scenario = Scenario.Load(System.IO.Path.Combine("scenarios", "hall-lobby.json"));
+            change?.Invoke(scenario);
+            var server = new StandInServer(scenario);
+            server.Start();
+            return server;
+        }
+
+        /// <summary>Launcher → login → the lobby with its game cells.</summary>
+        internal static void Lobby(StandInServer server)
+        {
+            UGUITool.LastDoubleText = null;
+            Harness.Boot("Main", server.Host + ":" + server.Port);
+            Harness.RunUntil(() => Harness.Component<CustomHallPanel>() != null, 30, "the lobby");
+            // The prefab's layout: the category template is child 0 of the left column, and the cell template carries GameItem2.
+            var hall = Harness.Component<CustomHallPanel>();
+            if (hall.leftBtnTemplte.transform.parent == hall.transform)
+                hall.leftBtnTemplte.transform.SetParent(hall.panelLeftPanel.transform, false);
+            if (hall.gameH5Item.GetComponent<GameItem2>() == null) hall.gameH5Item.AddComponent<GameItem2>();
+            Harness.RunUntil(() => Text("EldatoTopRight/TextMoeney") != "", 3, "the lobby's widgets");
+        }
+
+        internal static string Text(string path) { return Harness.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
+
+        internal static bool Shows(string text) { return Harness.Screen().Contains(text); }
+
+        internal static bool Got(StandInServer server, string request) { return server.HttpRequests.Any(r => r.Contains(request)); }
+
+        [Fact]
+        public void LobbyShowsMoneyIdVipCategoriesAndTheirGames()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.RunUntil(() => Harness.Find("ScrollViewGameList/MyGrid/28") != null, 5, "the card games");
+                Assert.Equal("10001", Text("TopLeft/TextUserId"));
+                Assert.Equal("0", Text("TopLeft/TextVipLevel"));
+                Assert.Equal("100.00", Text("EldatoTopRight/TextMoeney"));
+                Assert.NotNull(Harness.Find("ScrollViewGameList/MyGrid/13"));
+                Assert.True(Got(server, "/api/gamelist/get_game_list_big?"));
+                Assert.True(Got(server, "get_game_list_small?") && Got(server, "game_type=5"));
+
+                Harness.Do("click panelLeftPanel/3");
+                Harness.RunUntil(() => Harness.Find("ScrollViewGameList/MyGrid/3_301") != null, 5, "the third-party game");
+                Assert.True(Got(server, "game_type=3"));
+                Assert.Null(Harness.Find("ScrollViewGameList/MyGrid/13"));
+            }
+        }
+
+        [Fact]
+        public void GameCellDownloadsThenEntersLhdAndLeavingComesBackToTheHall()
+        {
+            // 902 (back to the hall) is answered like the login, as 30902
+            using (var server = Serve(s => s.Tcp.Add(new TcpRule { On = 902, Send = { new Reply { Cmd = 30902, Packet = "PBBeginSucc", Fields = s.Tcp.First(r => r.Matches(901)).Send[0].Fields } } })))
+            {
+                Lobby(server);
+                Harness.RunUntil(() => Harness.Find("MyGrid/13/ImageBg") != null, 5, "the LHD cell");
+                Harness.Do("click MyGrid/13/ImageBg");   // not yet downloaded: fetches the game's files
+                Harness.RunUntil(() => Got(server, "/update/game/lhd/stand-in.txt"), 5, "the LHD download");
+                Harness.Run(0.5f);
+                Harness.Do("click MyGrid/13/ImageBg");   // one room: joins at once
+                Harness.RunUntil(() => SceneManager.GetActiveScene().name == "LHD", 5, "the LHD scene");
+                Assert.Contains(server.Received, p => p.Cmd == 100 && (int)p.Fields["game_type"] == 13 && (int)p.Fields["room_type"] == 1);
+
+                EldatoHallManager.Instance.SendExitGame();   // what a game's exit button calls
+                Harness.RunUntil(() => SceneManager.GetActiveScene().name == "Hall", 5, "the hall again");
+                Assert.Contains(server.Received, p => p.Cmd == 915);
+                Assert.Contains(server.Received, p => p.Cmd == 902);
+            }
+        }
+
+        [Fact]
+        public void RoomNeedingMoreGoldOffersTheTopUpAndSendsNoEnter()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.RunUntil(() => Harness.Find("MyGrid/17/ImageBg") != null, 5, "the DDZ cell");
+                Harness.Do("click MyGrid/17/ImageBg");
+                Harness.RunUntil(() => Got(server, "/update/game/ddz/stand-in.txt"), 5, "the DDZ download");
+                Harness.Run(0.5f);
+                Harness.Do("click MyGrid/17/ImageBg");   // two rooms: the room panel
+                Harness.RunUntil(() => UnityEngine.Object.FindObjectsOfType<RoomItem>().Length == 2, 5, "the two rooms");
+                Harness.Run(0.5f);
+                UnityEngine.Object.FindObjectsOfType<RoomItem>().OrderBy(r => r.transform.GetSiblingIndex()).Last().BtnJoin.onClick.Invoke();   // the 1000 yuan room
+                Harness.RunUntil(() => Shows("当前房间需要1000元才可进入，是否立刻充值？"), 3, "the top-up prompt");
+                Assert.DoesNotContain(server.Received, p => p.Cmd == 100);
+            }
+        }
+
+        [Fact]
+        public void UnreadableCategoryListOffersARetry()
+        {
+            using (var server = Serve(s => s.Http.First(r => r.Path == "/api/gamelist/get_game_list_big").Json = "not a list"))
+            {
+                Lobby(server);
+                Harness.RunUntil(() => Shows("解析大类数据失败，请重试"), 5, "the retry prompt");
+                Assert.Null(Harness.Find("panelLeftPanel/5"));
+            }
+        }
+
+        [Fact]
+        public void EnterRefusedByTheServerShowsItsErrorAndStaysInTheHall()
+        {
+            using (var server = Serve(s => { var f = s.Tcp.First(r => r.Matches(100)).Send[0].Fields; f["code"] = 500; f["error"] = "房间已满"; }))
+            {
+                Lobby(server);
+                Harness.RunUntil(() => Harness.Find("MyGrid/13/ImageBg") != null, 5, "the LHD cell");
+                Harness.Do("click MyGrid/13/ImageBg");
+                Harness.RunUntil(() => Got(server, "/update/game/lhd/stand-in.txt"), 5, "the LHD download");
+                Harness.Run(0.5f);
+                Harness.Do("click MyGrid/13/ImageBg");
+                Harness.RunUntil(() => Shows("房间已满"), 3, "the server's error");
+                Assert.Equal("Hall", SceneManager.GetActiveScene().name);
+            }
+        }
+
+        [Fact]
+        public void PersonalInfoShowsTheRoleAndRenameSendsTheNewNick()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.Run(0.5f);
+                Harness.Do("click TopLeft/PersonalBtn");
+                Harness.RunUntil(() => Harness.Find("PersonalInfoPanel/UserIdText") != null && Text("PersonalInfoPanel/UserIdText") != "", 3, "the personal info");
+                Assert.Equal("10001", Text("PersonalInfoPanel/UserIdText"));
+                Assert.Equal("100.00", Text("PersonalInfoPanel/GoldText"));
+                Harness.Do("click EditorNameButton");
+                Harness.Run(0.5f);
+                Harness.Do("click RenamePanel/submitButton");   // nothing typed yet
+                Assert.True(Shows("请输入昵称"));
+                Harness.Do("type nameInputField 新名字");
+                Harness.Do("click RenamePanel/submitButton");
+                Harness.RunUntil(() => Text("PersonalInfoPanel/UserNameText") == "新名字", 3, "the new nick");
+                Assert.Single(server.Received, p => p.Cmd == 106);
+                Assert.Contains(server.Received, p => p.Cmd == 106 && (string)p.Fields["newName"] == "新名字");
+            }
+        }
+
+        [Fact]
+        public void BindPhoneAsksForACodeAndSendsTheNumber()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.Run(0.5f);
+                Harness.Do("click TopLeft/PersonalBtn");
+                Harness.Run(0.5f);
+                Harness.Do("click RegisteredButton");
+                Harness.Run(0.5f);
+                Harness.Do("type PhoneNoText 1381234");
+                Harness.Do("click VerificationCodeButton");
+                Assert.True(Shows("手机号格式不对，请重新输入！"));
+                Harness.Do("type PhoneNoText 13812345678");
+                Harness.Do("click VerificationCodeButton");
+                Harness.RunUntil(() => Shows("验证码已发送"), 3, "the code reply");
+                Assert.True(Got(server, "/api/platform/smscaptcha?mobile=13812345678&"));
+                Assert.Single(server.HttpRequests, r => r.Contains("smscaptcha"));
+                Harness.Do("type VerificationCodeText 1234");
+                Harness.Do("type PasswordText abc123");
+                Harness.Do("type PasswordAgainText abc123");
+                Harness.Do("click RegisterButton");
+                Harness.RunUntil(() => Shows("绑定成功"), 3, "the bind reply");
+                Assert.Contains(server.Received, p => p.Cmd == 103 && (string)p.Fields["phone"] == "13812345678" && (string)p.Fields["password"] == "abc123");
+                Assert.Null(Harness.Find("PersonalInfoPanel/RegisteredButton"));
+            }
+        }
+
+        [Fact]
+        public void AvatarPickedIsSentOnCloseAndTheLobbyShowsIt()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.Run(0.5f);
+                Harness.Do("click TopLeft/PersonalBtn");
+                Harness.Run(0.5f);
+                Harness.Do("click PersonalInfoPanel/HeadButton");
+                Harness.Run(0.5f);
+                var heads = UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Module.EldatoPersonInfo.Ui.HeadFrameItem>()
+                    .Where(h => h.transform.parent.parent.name == "HeadScrollView").OrderBy(h => h.transform.GetSiblingIndex()).ToList();
+                heads[3].GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+                Harness.Do("click ChangeHeadImagePanel/Btn_X");
+                Harness.RunUntil(() => Harness.Find("TopLeft/HeadImage").GetComponent<UnityEngine.UI.Image>().sprite.name == "icon_3", 3, "the new avatar");
+                Assert.Contains(server.Received, p => p.Cmd == 909 && Convert.ToInt32(p.Fields["#1"]) == 3 && Convert.ToInt32(p.Fields["#2"]) == 0);   // PBPairInt {key: head, value: frame}
+            }
+        }
+
+        [Fact]
+        public void VipTableOpensFromPersonalInfoWithTheNextLevelsNeed()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.Run(0.5f);
+                Harness.Do("click TopLeft/PersonalBtn");
+                Harness.Run(0.5f);
+                Harness.Do("click PersonalInfoPanel/VipButton");
+                Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.EldatoPersonInfo.Ui.VipPanel>() != null, 3, "the VIP panel");
+                var vip = Harness.Component<Assets.Scripts.Module.EldatoPersonInfo.Ui.VipPanel>();
+                vip.VipScrollView.ViewItem.AddComponent<Assets.Scripts.Module.EldatoPersonalInfo.Ui.VipItem>();   // the prefab's row
+                Harness.Run(0.5f);
+                Assert.Equal("30", Text("VipPanel/vipMoeny"));   // vip 0, nothing topped up
+                Assert.Equal("0/30", Text("VipPanel/expText"));
+                Assert.Equal(6, vip.VipScrollView.MyGrid.childCount);
+            }
+        }
+
+        [Fact]
+        public void ResetPasswordChecksTheRepeatThenResetsAndLogsInAgain()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.Run(0.5f);
+                EldatoHallManager.Instance.JumpRePasswordPanel();   // the login's account panel "forgot password"
+                Harness.Run(0.5f);
+                Harness.Do("type PhoneNoText 13812345678");
+                Harness.Do("type VerificationCodeText 1234");
+                Harness.Do("type PasswordText abc123");
+                Harness.Do("type PasswordAgainText abc124");
+                Harness.Do("click RePasswordButton");
+                Assert.True(Shows("两次输入的密码不一致"));
+                Harness.Do("type PasswordAgainText abc123");
+                Harness.Do("click RePasswordButton");
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 102), 5, "the login with the new password");
+                Assert.True(Shows("更改密码成功！"));
+                Assert.Single(server.HttpRequests, r => r.Contains("/api/user/resetpwd?mobile=13812345678&captcha=1234&pwd=abc123&"));
+                Assert.Contains(server.Received, p => p.Cmd == 102 && (string)p.Fields["phone"] == "13812345678" && (string)p.Fields["password"] == "abc123");
+            }
+        }
+
+        [Fact]
+        public void PhoneAndPasswordLoginAsksForThePasswordThenLogsIn()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.Run(0.5f);
+                Assets.Scripts.Module.Login.Mananger.LoginManager.Instance.OpenLoginByPhone();
+                Harness.Run(0.5f);
+                Harness.Do("type LoginByPhone/PhoneNoText 13812345678");
+                Harness.Do("click LoginByPhone/LoginButton");
+                Assert.True(Shows("请输入密码！"));
+                Harness.Do("type LoginByPhone/PasswordText abc123");
+                Harness.Do("click LoginByPhone/LoginButton");
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 102), 5, "the phone login");
+                Assert.Contains(server.Received, p => p.Cmd == 102 && (string)p.Fields["phone"] == "13812345678" && (string)p.Fields["password"] == "abc123");
+            }
+        }
+
+        [Fact]
+        public void MailListClaimsARewardAndFeedbackIsSent()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.Do("click EldatoTopRight/GongGao");
+                Harness.RunUntil(() => Shows("红包活动奖励"), 3, "the mail list");
+                Harness.Run(0.3f);
+                Assert.True(Shows("欢迎邮件"));
+                Assert.NotNull(Harness.Find("EldatoTopRight/MailDot"));   // an unclaimed reward lights the dot
+                var first = UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Module.EldatoGongGao.Ui.GongGaoItem>().OrderBy(i => i.transform.GetSiblingIndex()).First();
+                first.BtnClickAll.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                Harness.Run(0.5f);
+                Assert.Equal("5.00", Text("GongGaoErJiPanel/TexgMoney"));
+                Harness.Do("click GongGaoErJiPanel/BtnLingQu");
+                Harness.RunUntil(() => Text("EldatoTopRight/TextMoeney") == "105.00", 3, "the claimed gold");
+                Assert.Contains(server.Received, p => p.Cmd == 906 && (long)p.Fields["#1"] == 2);   // PBLong: read
+                Assert.Contains(server.Received, p => p.Cmd == 907 && (long)p.Fields["#1"] == 2);   // claim
+                Assert.NotNull(Harness.Component<Assets.Scripts.Module.Hall.Ui.JiangLiPanel>());
+
+                Harness.Do("click EldatoGongGaoPanel/LeftKeFu");
+                Harness.Do("click EldatoGongGaoPanel/BtnKeFu");
+                Assert.True(Shows("输入内容不能为空"));
+                Harness.Do("type InputKeFu 充值没到账");
+                Harness.RunUntil(() => !string.IsNullOrEmpty(Assets.Scripts.Manager.AppConfig.ChatUrl), 3, "the chat address from /api/ip/info");
+                Harness.Do("click EldatoGongGaoPanel/BtnKeFu");
+                Harness.RunUntil(() => Shows("提交成功"), 3, "the feedback reply");
+                Assert.Single(server.HttpRequests, r => r.Contains("/chat/api.php/feedback/submit?uid=10001&content="));
+            }
+        }
+    }
+}

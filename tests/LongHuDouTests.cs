@@ -1,0 +1,182 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Core.UI;
+using Assets.Scripts.Module.EldatoHall.Mananger;
+using GameServer;
+using LuaFramework;
+using Newtonsoft.Json.Linq;
+using System.Collections.Generic;
+using Assets.Scripts.Game.LongHuDou.UI.LongHuDouBG;
+using Assets.Scripts.Game.LongHuDou.UI.LHDPlayer;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Tests
+{
+    public class LongHuDouTests
+    {
+        /// <summary>The hall scenario (launcher, login, a game list with 2, 13, 15, 23) with one game's rules in front.</summary>
+        public static StandInServer Serve(string game)
+        {
+            var hall = JObject.Parse(File.ReadAllText(Path.Combine("scenarios", "lhd-hall.json")));
+            var g = JObject.Parse(File.ReadAllText(Path.Combine("scenarios", game)));
+            foreach (var key in new[] { "http", "tcp" })
+                if (g[key] != null) foreach (var r in ((JArray)g[key]).Reverse()) ((JArray)hall[key]).AddFirst(r);
+            var server = new StandInServer(Scenario.Parse(hall.ToString()));
+            server.Start();
+            return server;
+        }
+
+        /// <summary>What the table prefabs carry in their serialized lists (the field initializers leave them empty).</summary>
+        public static void Shape(UnityEngine.Component c)
+        {
+            Func<string, UnityEngine.GameObject> child = n => c.transform.Find(n).gameObject;
+            Func<string, List<UnityEngine.UI.Text>> texts = n => Enumerable.Range(0, 3).Select(i => child(n + i).transform.Find("Text").GetComponent<UnityEngine.UI.Text>()).ToList();
+            if (new[] { "DLitem", "DyzYyXlItem", "PZLitem", "ZPLitem" }.Contains(c.GetType().Name))
+                foreach (var f in c.GetType().GetFields().Where(f => f.FieldType.IsArray)) // a road column is six cells (two rows for DyzYyXlItem)
+                {
+                    var t = f.FieldType.GetElementType();
+                    var cells = Array.CreateInstance(t, c.GetType().Name == "DyzYyXlItem" ? 12 : 6);
+                    for (int i = 0; i < cells.Length; i++) cells.SetValue(child(f.Name + i).GetComponent(t), i);
+                    f.SetValue(c, cells);
+                }
+            var bg = c as LongHuDouBGPanel;
+            if (bg != null)
+            {
+                bg.BetsRegion = new[] { "Bg", "Long", "He", "Hu" }.Select(n => { var g = child(n); g.GetComponent<UnityEngine.Animation>(); g.GetComponent<UnityEngine.UI.Image>(); return g; }).ToList();
+                bg.ChipMoneyText = texts("Sum"); bg.H_ChipMoneyText = texts("HSum");
+            }
+            var desk = c as Assets.Scripts.Game.BRNN.Ui.DeskPanel;
+            if (desk != null)
+            {
+                desk.BetsRegion = Enumerable.Range(1, 4).Select(i => child(i.ToString())).ToList();
+                desk.ShangZhuang.transform.Find("Lock");
+            }
+            var chips = c.GetType().GetField("Chiplist"); // chip buttons are made at runtime (BRNN, BJL)
+            if (chips != null)
+            {
+                foreach (var old in (List<BetItem>)chips.GetValue(c)) UnityEngine.Object.DestroyImmediate(old.gameObject);
+                chips.SetValue(c, new List<BetItem>());
+            }
+            var bjlDesk = c as Assets.Scripts.Game.BJL.UI.DeskPanel;
+            if (bjlDesk != null) bjlDesk.BetsRegion = Enumerable.Range(1, 5).Select(i => child("Area" + i)).ToList();
+            var cards = c as Assets.Scripts.Game.BJL.UI.Settlementitem;
+            if (cards != null)
+                foreach (var img in new[] { cards.xianimg, cards.zhuangimg }) img.transform.Find("Text").GetComponent<UnityEngine.UI.Text>();
+            var pp = c as LHDPlayerPanel;
+            if (pp != null)
+            {
+                pp.ChipMoneyText = texts("Own"); pp.H_ChipMoneyText = texts("HOwn");
+                foreach (var old in pp.m_LHDPlayerInfo) UnityEngine.Object.DestroyImmediate(old.gameObject);
+                pp.m_LHDPlayerInfo = Enumerable.Range(0, 8).Select(i =>
+                {
+                    var seat = child("Seat" + i);
+                    seat.transform.SetParent(new UnityEngine.GameObject(i.ToString()).transform);
+                    seat.transform.parent.SetParent(c.transform);
+                    var info = seat.GetComponent<LHDPlayerInfo>();
+                    if (i == 6) info.Money = null; // the shared "others" seat shows no balance
+                    return info;
+                }).ToArray();
+            }
+        }
+
+        public static void Boot(StandInServer server)
+        {
+            Harness.Boot("Main", server.Host + ":" + server.Port);
+            var added = Host.PlaceholderAdded;
+            Host.PlaceholderAdded = c => { added?.Invoke(c); Shape(c); };
+        }
+
+        /// <summary>From the hall, as a game icon does: fetch the game's files, then join its room (cmd 100).</summary>
+        public static void EnterFromHall(int gameId)
+        {
+            Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.EldatoHall.Ui.EldatoHallPanel>() != null, 30, "the hall");
+            var hall = AlwaySingle<EldatoHallManager>.Instance;
+            var game = hall.GameLists.First(x => x.id == gameId);
+            bool? done = null;
+            var hotfix = AppFacade.Instance.GetManager<HotfixManager>("HotfixManager");
+            hotfix.StartHotfix(gameId, p => { }, ok => { done = ok; if (ok) hotfix.SetLocalVersion(hotfix.GetVersionData(gameId), hotfix.GetVersionData(gameId).Version); });
+            Harness.RunUntil(() => done != null, 10, "the game's files");
+            Assert.True(done);
+            hall.JumpHallErJiRoom(game);
+        }
+
+        public const string NeedsRuntime = "needs the engine stand-in items games1 asked for in tools/stub_requests.txt (bundle TextAsset chip table, RectTransform on UI graphics, mask named MaskCollider)";
+
+        public static string Text(string path) { return Harness.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
+
+        /// <summary>Join (1000 → 30300: countdown, seats, history), a chip and an area (401), own bet 30301, others' 30303, settlement 30313.</summary>
+        [Fact(Skip = NeedsRuntime)]
+        public void DragonTigerRound()
+        {
+            using (var server = Serve("lhd-round.json"))
+            {
+                Boot(server);
+                EnterFromHall(13);
+                Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
+                Assert.Equal("甲", Text("LHDPlayerPanel/0/Seat0/Name"));
+                Assert.Equal("100.00", Text("7/Seat7/Money"));
+                Harness.Do("click Content/New Game Object[1]/10");
+                Harness.Do("click LongHuDouBGPanel/Long");
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 401), 3, "the bet");
+                Assert.Equal(new object[] { 1, 2 }, server.Received.First(p => p.Cmd == 401).Fields.Values.Select(v => (object)Convert.ToInt32(v)));
+                Harness.RunUntil(() => Text("7/Seat7/Money") == "110.00", 8, "the settlement");
+                Assert.Equal("+10元", Text("Seat7/AddMoney"));
+                Assert.Equal(5, Harness.Find("HisScrGrid").transform.childCount);
+            }
+        }
+
+        /// <summary>Rebet at the next round's start sends the last round's own bets again, as table chips (401 with the chip id).</summary>
+        [Fact(Skip = NeedsRuntime)]
+        public void RebetRepeatsLastRound()
+        {
+            using (var server = Serve("lhd-round.json"))
+            {
+                Boot(server);
+                EnterFromHall(13);
+                Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
+                Harness.Do("click Content/New Game Object[1]/10");
+                Harness.Do("click LongHuDouBGPanel/Long");
+                Harness.RunUntil(() => Text("7/Seat7/Money") == "110.00", 8, "the settlement");
+                server.Push(30300, "PBBankerRoomInfo", JObject.Parse(@"{""remain_time"":15,""chip_info"":{""self_chip"":{},""total_but_self"":{}},""result_history"":[1],""self_info"":{""roleId"":10001,""gold"":110000}}"));
+                Harness.RunUntil(() => Harness.Find("LHDPlayerPanel/ReBetBtn").GetComponent<Assets.Loader.Scripts.UI.UGUIEventTriggerListener>().enabled, 5, "the rebet button");
+                Harness.Do("click LHDPlayerPanel/ReBetBtn");
+                Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 401) == 2, 3, "the repeated bet");
+                Assert.Equal(new[] { 1, 2 }, server.Received.Last(p => p.Cmd == 401).Fields.Values.Select(Convert.ToInt32));
+            }
+        }
+
+        /// <summary>With less than 50 in gold the table refuses a bet: a notice, and no 401 reaches the server.</summary>
+        [Fact(Skip = NeedsRuntime)]
+        public void BetRefusedBelowFifty()
+        {
+            using (var server = Serve("lhd-poor.json"))
+            {
+                Boot(server);
+                EnterFromHall(13);
+                Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
+                Harness.Do("click LongHuDouBGPanel/Long");
+                Harness.Run(1);
+                Assert.Contains("少于50元不能下注", Harness.Screen());
+                Assert.DoesNotContain(server.Received, p => p.Cmd == 401);
+            }
+        }
+
+        /// <summary>Red-Black is game 15 on the same table: its own prefabs, and 30315 shows both hands.</summary>
+        [Fact(Skip = NeedsRuntime)]
+        public void RedBlackRound()
+        {
+            using (var server = Serve("lhd-hh.json"))
+            {
+                Boot(server);
+                EnterFromHall(15);
+                Harness.RunUntil(() => Harness.Component<Assets.Scripts.Game.LongHuDou.UI.ShowCard.HHShowCardPanel>() != null, 10, "the Red-Black table");
+                Assert.Null(Harness.Component<Assets.Scripts.Game.LongHuDou.UI.ShowCard.LHDShowCardPanel>());
+                Func<string, string> sprite = n => { var i = Harness.Find("HHShowCardPanel/" + n).GetComponent<UnityEngine.UI.Image>(); return i.sprite ? i.sprite.name : ""; };
+                Harness.RunUntil(() => sprite("HeiBrand") == "card_type_6", 8, "both hands");
+                Assert.Equal("card_type_1", sprite("HongBrand"));
+            }
+        }
+    }
+}
