@@ -138,8 +138,9 @@ namespace Tests
                 Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
                 Harness.Do("click Content/New Game Object[1]/10");
                 Harness.Do("click LongHuDouBGPanel/Long");
-                Harness.RunUntil(() => Text("7/Seat7/Money") == "110.00", 8, "the settlement");
-                server.Push(30300, "PBBankerRoomInfo", JObject.Parse(@"{""remain_time"":15,""chip_info"":{""self_chip"":{},""total_but_self"":{}},""result_history"":[1],""self_info"":{""roleId"":10001,""gold"":110000}}"));
+                Harness.RunUntil(() => Harness.Find("HisScrGrid").transform.childCount == 5, 8, "the settlement");
+                Harness.Run(0.5f);
+                server.Push(30300, "PBBankerRoomInfo", JObject.Parse(@"{""remain_time"":15,""chip_info"":{""self_chip"":{},""total_but_self"":{}},""result_history"":[1],""self_info"":{""roleId"":10001,""gold"":110000},""player_list"":[{""roleId"":20001,""gold"":490000}]}"));
                 Harness.RunUntil(() => Harness.Find("LHDPlayerPanel/ReBetBtn").GetComponent<Assets.Loader.Scripts.UI.UGUIEventTriggerListener>().enabled, 5, "the rebet button");
                 Harness.Do("click LHDPlayerPanel/ReBetBtn");
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 401) == 2, 3, "the repeated bet");

@@ -169,7 +169,13 @@ namespace DG.Tweening
         internal static void Step(float dt)
         {
             foreach (var t in _tweens.ToArray())
-                if (!t.Advance(dt)) _tweens.Remove(t);
+            {
+                bool live;
+                // Safe mode: a tween whose target or callback throws is logged and killed; the others go on.
+                try { live = t.Advance(dt); }
+                catch (Exception e) { Debug.LogWarning("DOTween: a tween was killed by an error: " + e.Message); t.Killed = true; live = false; }
+                if (!live) _tweens.Remove(t);
+            }
         }
 
         public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null) { return null; }

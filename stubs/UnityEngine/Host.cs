@@ -651,6 +651,7 @@ namespace UnityEngine.StandIn
                 foreach (var r in _roots.ToArray()) if (!r._destroyed) DestroyNow(r);
             _roots.Clear(); _coroutines.Clear(); _invokes.Clear(); _destroyQueue.Clear(); _timers.Clear(); Operations.Clear();
             PendingScene = null; SceneLoaded = false; SceneName = "";
+            DG.Tweening.DOTween.Clear();
             Application.quitRequested = false;
             Debug.unityLogger.logEnabled = true;
         }

@@ -157,6 +157,8 @@ namespace UnityEngine.UI
         public SpriteState spriteState;
         public Navigation navigation = Navigation.defaultNavigation;
         public Animator animator { get { return GetComponent<Animator>(); } }
+        /// <summary>As when a Selectable is added in the editor: its target graphic is the Image on its own object.</summary>
+        protected override void Awake() { if (targetGraphic == null && StandIn.Host.IsPlaceholder(gameObject)) targetGraphic = GetComponent<Image>(); }
         public virtual bool IsInteractable() { return m_Interactable && isActiveAndEnabled; }
         public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
         public virtual void OnPointerDown(PointerEventData eventData) { }

@@ -7,6 +7,7 @@ using Assets.Scripts.Module.Common.Manager;
 using Assets.Scripts.NetWork.Common;
 using Assets.Scripts.NetWork.SDModel;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Color = UnityEngine.Color;
 using XLua;
@@ -173,8 +174,6 @@ namespace Assets.Scripts.Game.BlackJack
             deskState = gameRs.deskState;
 
             BlackJackCardPanel cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
-            // The hands below are appended, so a snapshot after a reconnect starts from an empty table.
-            cardPanel.CardInit();
             var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None) as BlackJackButtonPanel;
             buttonPanel.Init();
             buttonPanel.DisableBtn();
@@ -1475,7 +1474,7 @@ namespace Assets.Scripts.Game.BlackJack
             {
                 poss = new Vector3(0.6f, 0.6f, 0.6f);
             }
-            // Only the new last card is animated; the earlier cards are already on the table.
+            // Only the new last card is animated; RefreshHand redraws the hand it joins.
             cardDatas.Add(new CardItemData
             {
                 value = info.handcard.handCards[info.handcard.handCards.Length - 1],
@@ -1495,7 +1494,7 @@ namespace Assets.Scripts.Game.BlackJack
             var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
             if(!info.handcard.split){
                 
-            cardPanel.CardView[newpos].RefreshPrefabs(cardDatas, false);
+            RefreshHand(cardPanel.CardView[newpos], info.handcard.handCards, newpos, poss);
             // Clears the total label on the previous last card, because the label moves to the new
             // card. This needs at least two cards in the view.
             ShowCardNum(cardPanel.CardView[newpos].ListData[cardPanel.CardView[newpos].ListData.Count - 2].GetComponent<CardItem>(), null);
@@ -1507,7 +1506,7 @@ namespace Assets.Scripts.Game.BlackJack
                 string[] numstring = {myCarValue == myCarValue11 ? myCarValue.ToString() : myCarValue.ToString() + "/" + myCarValue11.ToString()}; 
                 StartCoroutine(cardPanel.SendCardAnim(new int[]{newpos},1, 1,cardDatas,false,numstring,0));
           }else{
-            cardPanel.SynsplitCardView[newpos*2+info.handcard.sort].RefreshPrefabs(cardDatas, false);
+            RefreshHand(cardPanel.SynsplitCardView[newpos*2+info.handcard.sort], info.handcard.handCards, newpos, poss);
                 ShowCardNum(cardPanel.SynsplitCardView[newpos*2+info.handcard.sort].ListData[cardPanel.SynsplitCardView[newpos*2+info.handcard.sort].ListData.Count - 2].GetComponent<CardItem>(), null);
                 // drag is passed to the split-hand animation. A finished split hand (bust or
                 // double) uses 0.
@@ -2108,7 +2107,7 @@ namespace Assets.Scripts.Game.BlackJack
                     isPlayAnim = false,
                     size = poss
                 });
-                cardPanel.CardView[3].RefreshPrefabs(bankerDatas, false);
+                RefreshHand(cardPanel.CardView[3], cardPanel.CardView[3].ListData.Select(c => c.GetComponent<CardItem>().GetCardTex).Concat(new[] { info.bankercards }).ToArray(), 3, poss);
                 for (int i = 0; i < cardPanel.CardView[3].ListData.Count; i++)
                 {
                     value += GetCardValue(cardPanel.CardView[3].ListData[i].GetComponent<CardItem>().GetCardTex);
@@ -2211,6 +2210,20 @@ namespace Assets.Scripts.Game.BlackJack
             // Inverse of ChairNOToNewCoordinate. For example, slot 2 with my seat 2 gives (2+2)%3
             // = 1.
             return (index + MyChairNO) % 3;
+        }
+
+        /// <summary>
+        /// Redraws a hand from all its cards (RefreshPrefabs rebuilds the rows), face up but the
+        /// new last card, which SendCardAnim turns over when it lands.
+        /// </summary>
+        private void RefreshHand(Assets.Scripts.Module.Common.Ui.BaseScrollView.BaseScrollView view, int[] cards, int player, Vector3 size)
+        {
+            List<CardItemData> datas = new List<CardItemData>();
+            foreach (int card in cards)
+                datas.Add(new CardItemData { value = card, num = datas.Count, player = player, isLiang = true, size = size });
+            view.RefreshPrefabs(datas, false);
+            for (int i = 0; i < datas.Count - 1; i++)
+                view.ListData[i].GetComponent<CardItem>().ShowCard(datas[i].value, true);
         }
 
         /// <summary>

@@ -596,6 +596,8 @@ namespace Assets.Scripts.Game.MPQZ
                     else
                     {
                         num = 1;
+                        // The view is rebuilt with the whole hand, five backs.
+                        for (int j = 0; j < 5; j++)
                         datas.Add(new CardItemData
                         {
                             value = 0,
@@ -609,8 +611,12 @@ namespace Assets.Scripts.Game.MPQZ
                 }
                 else if (packet.handCard[i].handCards.Length > 4)
                 {
-                    // Only the fifth card is added, because the first four were laid out in the
-                    // earlier deal.
+                    // RefreshPrefabs replaces the rows, so the view gets the whole hand; the deal
+                    // animation gets only the fifth card.
+                    for (int j = 0; j < 4; j++)
+                    {
+                        datas.Add(new CardItemData { value = packet.handCard[i].handCards[j], num = j, player = i, isLiang = packet.handCard[i].roleInfo.value == myStation, isPlayAnim = false, size = size });
+                    }
                     datas.Add(new CardItemData
                         {
                             value = packet.handCard[i].handCards[4],
@@ -624,7 +630,7 @@ namespace Assets.Scripts.Game.MPQZ
                     // lastDatas holds the data of the last player that had real cards, and that is
                     // what the deal animation receives.
                     num = packet.handCard[i].handCards.Length;
-                    lastDatas = datas;
+                    lastDatas = new List<CardItemData> { datas[4] };
                 }
                 else
                 {

@@ -1,0 +1,100 @@
+using System.Linq;
+using Assets.Scripts.Game.BlackJack;
+using GameServer;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Tests
+{
+    public class BlackJackTests
+    {
+        const string Deal = @"{""bankCards"":[266],""handCards"":[{""pos"":1,""handCards"":[261,515],""chip"":1000,""baseChip"":1000},
+            {""pos"":2,""handCards"":[268,770],""chip"":2000,""baseChip"":2000}],""second"":10,""next"":{""key"":1}";
+
+        /// <summary>From the hall to the betting phase (35001 snapshot, then 35002 opens the bets).</summary>
+        static StandInServer Table()
+        {
+            var server = GameEntry.Serve("bj-round.json");
+            GameEntry.Enter(server, 47, "BlackJack");
+            Harness.RunUntil(() => GameEntry.Text("btn0/0") == "最小注1", 10, "the bet buttons");
+            return server;
+        }
+
+        static int Cards(int view)
+        {
+            return Harness.Component<BlackJackCardPanel>().CardView[view].ListData.Count(c => c.gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void RoundFromTheHallBetsHitsStandsAndSettles()
+        {
+            using (var server = Table())
+            {
+                GameEntry.Click("btn0");
+                GameEntry.Sent(server, 1301);
+                Assert.Equal(1000L, server.Received.Last(p => p.Cmd == 1301).Fields["#1"]);
+                Harness.RunUntil(() => GameEntry.Text("btn2/0") == "加牌", 5, "my turn after the deal");
+                Assert.Equal(2, Cards(0));
+                Assert.Equal("99.00", GameEntry.Text("player0/money"));
+                GameEntry.Click("btn2");
+                GameEntry.Sent(server, 1302);
+                Assert.Equal(0L, server.Received.Last(p => p.Cmd == 1302).Fields["#1"]);
+                Harness.RunUntil(() => Cards(0) == 3 && GameEntry.Text("btn1/0") == "停牌", 5, "the third card");
+                GameEntry.Click("btn1");
+                GameEntry.Sent(server, 1305);
+                server.Push(35011, "PBSynBankCard", new JObject { ["bankercards"] = 775 });
+                Harness.RunUntil(() => Harness.Screen().Contains("[Text \"17\"]"), 5, "the banker's 17");
+                server.Push(35010, "PBBJSynResult", JObject.Parse(@"{""playercards"":[{""pos"":1,""handCards"":[261,515,259],""result"":2}],
+                    ""result"":[{""one"":1,""two"":2,""three"":2000},{""one"":2,""two"":0,""three"":-2000}],""second"":5}"));
+                Harness.RunUntil(() => GameEntry.Text("player0/money") == "101", 5, "the payout");
+                Assert.Contains("[Image Win]", Harness.Screen());
+            }
+        }
+
+        [Fact]
+        public void InsuranceIsOfferedAndAnsweredButNotAboveHalfMyBalance()
+        {
+            using (var server = Table())
+            {
+                server.Push(35003, "PBSynChipInfo", new JObject { ["pos"] = 1, ["value"] = 1000 });
+                server.Push(35004, "Assets.Scripts.Game.BlackJack.PBSynDealCard", JObject.Parse(Deal + @",""protect"":true}"));
+                Harness.RunUntil(() => GameEntry.Text("btn2/0") == "是", 5, "the insurance question");
+                GameEntry.Click("btn2");
+                GameEntry.Sent(server, 1306);
+                Assert.Equal(1L, server.Received.Last(p => p.Cmd == 1306).Fields["#1"]);
+            }
+        }
+
+        [Fact]
+        public void MaxStakeIsWithheldWhenMyBalanceIsBelowIt()
+        {
+            using (var server = Table())
+            {
+                server.Push(35001, "PBBJEnterGameRs", JObject.Parse(@"{""role"":[{""roleId"":10001,""nick_name"":""玩家10001"",""gold"":5000}],
+                    ""deskState"":2,""infos"":[{""roleInfo"":{""key"":10001,""value"":1}}],""second"":8}"));
+                Harness.RunUntil(() => GameEntry.Text("player0/money") == "5.00", 5, "the snapshot");
+                Harness.Run(0.3f);
+                Assert.Equal("最小注1", GameEntry.Text("btn0/0"));
+                Assert.Equal("", GameEntry.Text("btn1/0"));
+                Harness.Do("click btn1");
+                Harness.Run(0.3f);
+                Assert.DoesNotContain(server.Received, p => p.Cmd == 1301);
+            }
+        }
+
+        [Fact]
+        public void RejoinSnapshotRedrawsTheHandsWithoutDuplicates()
+        {
+            using (var server = Table())
+            {
+                GameEntry.Click("btn0");
+                Harness.RunUntil(() => GameEntry.Text("btn2/0") == "加牌", 5, "the deal");
+                server.Push(35001, "PBBJEnterGameRs", JObject.Parse(@"{""role"":[{""roleId"":10001,""nick_name"":""玩家10001"",""gold"":99000}],""deskState"":3,
+                    ""infos"":[{""roleInfo"":{""key"":10001,""value"":1},""handCards"":[{""pos"":1,""handCards"":[261,515],""chip"":1000}],""totalChip"":1000}],
+                    ""current"":{""key"":1},""bankCards"":[266],""second"":8}"));
+                Harness.Run(1f);
+                Assert.Equal(2, Cards(0));
+            }
+        }
+    }
+}
