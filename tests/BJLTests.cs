@@ -6,8 +6,8 @@ namespace Tests
 {
     public class BJLTests
     {
-        /// <summary>Desk list (520 → 30520, 523 → 30523), a desk (216 → 30521), a bet (522 → 30522) and the settlement (20521) with its road.</summary>
-        [Fact(Skip = LongHuDouTests.NeedsRuntime)]
+        /// <summary>Desk list (520 → 30520, 523 → 30523), a desk (216 → 30521), a bet (522 → 30522), the settlement (20521) with its road, leaving the desk (217).</summary>
+        [Fact]
         public void BaccaratRound()
         {
             using (var server = LongHuDouTests.Serve("bjl-round.json"))
@@ -28,6 +28,76 @@ namespace Tests
                 Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/This_zhuang") == "下注10", 3, "the own bet");
                 Harness.RunUntil(() => LongHuDouTests.Text("player4/coin") == "109.50", 8, "the settlement");
                 Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/roomitem_/m_Txts0") == "庄 4", 5, "the road");
+                Harness.Do("click DeskPanel/BtnBack");
+                Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 523) == 2, 3, "the desk list again (217 → 20217)");
+                Assert.Null(Harness.Component<Assets.Scripts.Game.BJL.UI.DeskPanel>());
+            }
+        }
+
+        /// <summary>Rebet in the next round repeats only the player's own bets (as chips of the table), not the others' at the desk.</summary>
+        [Fact]
+        public void RebetRepeatsOwnBetsOnly()
+        {
+            using (var server = LongHuDouTests.Serve("bjl-round.json"))
+            {
+                LongHuDouTests.Boot(server);
+                LongHuDouTests.EnterFromHall(23);
+                Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
+                Harness.Run(0.5f);
+                Harness.Do("click Roomitem_/BtnGame");
+                Harness.RunUntil(() => Harness.Find("DeskPanel/Btnzhuang")?.GetComponent<Assets.Loader.Scripts.UI.UGUIEventTriggerListener>() != null, 5, "the desk");
+                Harness.Run(1);
+                Harness.Do("click ChipParent/New Game Object[2]/10");
+                Harness.Do("click DeskPanel/Btnzhuang");
+                Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/roomitem_/m_Txts0") == "庄 4", 8, "the next round");
+                Harness.RunUntil(() => Harness.Find("DeskPanel/RebetBtn").GetComponent<UnityEngine.UI.Button>().enabled, 3, "the rebet button");
+                Harness.Do("click DeskPanel/RebetBtn");
+                Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 522) == 2, 3, "the repeated bet");
+                Harness.Run(0.5f);
+                Assert.Equal(2, server.Received.Count(p => p.Cmd == 522));
+                Assert.Equal(new[] { 7, 1, 3 }, server.Received.Last(p => p.Cmd == 522).Fields.Values.Select(Convert.ToInt32));
+            }
+        }
+
+        /// <summary>Below 50 in gold a desk refuses the bet: a notice, and no 522.</summary>
+        [Fact]
+        public void BetRefusedBelowFifty()
+        {
+            using (var server = LongHuDouTests.Serve("bjl-round.json"))
+            {
+                LongHuDouTests.Boot(server);
+                LongHuDouTests.EnterFromHall(23);
+                Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
+                server.Push(30523, "PBBjlDeskList", Newtonsoft.Json.Linq.JObject.Parse(@"{""deskList"":[{""type"":1,""deskId"":7,""state"":1,""time"":15,""history"":[1]}],""curr_gold"":40000}"));
+                Harness.RunUntil(() => LongHuDouTests.Text("RoomPanel/GoldText") == "40.00", 3, "the low balance");
+                Harness.Do("click Roomitem_/BtnGame");
+                Harness.RunUntil(() => Harness.Find("DeskPanel/Btnzhuang")?.GetComponent<Assets.Loader.Scripts.UI.UGUIEventTriggerListener>() != null, 5, "the desk");
+                Harness.Run(1);
+                Harness.Do("click DeskPanel/Btnzhuang");
+                Harness.Run(0.5f);
+                Assert.Contains("低于50元不能下注", Harness.Screen());
+                Assert.DoesNotContain(server.Received, p => p.Cmd == 522);
+            }
+        }
+
+        /// <summary>The desk list (520 → 30520, 523 → 30523) draws each desk's big road and counts; the rule button opens BJL's own RulePanel.</summary>
+        [Fact]
+        public void DeskListAndRules()
+        {
+            using (var server = LongHuDouTests.Serve("bjl-round.json"))
+            {
+                LongHuDouTests.Boot(server);
+                LongHuDouTests.EnterFromHall(23);
+                Harness.RunUntil(() => Harness.Find("Roomitem_[1]/RoomID_Text") != null, 10, "the desk list");
+                Assert.Equal(1, Convert.ToInt32(server.Received.First(p => p.Cmd == 523).Fields.Values.First()));
+                Assert.Equal(new[] { "无咪牌8", "庄 0", "闲 1", "和 0" }, new[] { "RoomID_Text", "m_Txts0", "m_Txts1", "m_Txts2" }.Select(n => LongHuDouTests.Text("Roomitem_[1]/" + n)));
+                var road = Harness.Find("Roomitem_").GetComponentsInChildren<Assets.Scripts.Game.BJL.UI.DLitem>()
+                    .Select(d => string.Join(",", d.Icons.Concat(d.Txts).Where(i => i.enabled && i.sprite).Select(i => i.sprite.name))).ToArray();
+                // Big road of 庄 闲 庄(pair) 和 庄: a new column on each change of side; the tie marks the cell before it.
+                Assert.Equal(new[] { "corner_circle_red", "corner_circle_blue", "corner_circle_red,corner_circle_red,lzt_item_dl1", "" }, road.Take(4));
+                Harness.Run(0.5f);
+                Harness.Do("click RoomPanel/BtnRule");
+                Harness.RunUntil(() => Harness.Component<Assets.Scripts.Game.BJL.UI.RulePanel>() != null, 3, "BJL's rule panel");
             }
         }
     }

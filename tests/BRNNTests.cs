@@ -7,7 +7,7 @@ namespace Tests
     public class BRNNTests
     {
         /// <summary>Ready (1000 → 30300), a bet (401 → 30301, others' 30316), the result 30307 with the banker's and own pay-outs.</summary>
-        [Fact(Skip = LongHuDouTests.NeedsRuntime)]
+        [Fact]
         public void BullRound()
         {
             using (var server = LongHuDouTests.Serve("brnn-round.json"))
@@ -40,6 +40,30 @@ namespace Tests
                 Harness.RunUntil(() => Harness.Screen().Contains("nickName [Text \"甲\"]"), 5, "the list rows");
                 Assert.Contains(server.Received, p => p.Cmd == 409);
                 Assert.Null(Harness.Component<Assets.Scripts.Game.LongHuDou.Manger.LHDManger>());
+            }
+        }
+
+        /// <summary>Banker application (during settlement): below 50000 gold the table says so and sends nothing; with enough gold 402 goes out.</summary>
+        [Fact]
+        public void BankerApplication()
+        {
+            using (var server = LongHuDouTests.Serve("brnn-round.json"))
+            {
+                LongHuDouTests.Boot(server);
+                LongHuDouTests.EnterFromHall(2);
+                Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the BRNN table");
+                var result = (Newtonsoft.Json.Linq.JObject)Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText("scenarios/brnn-round.json")).SelectToken("tcp[3].send[2].fields");
+                server.Push(30307, "PBNiu100Result", result);
+                Harness.RunUntil(() => Harness.Find("DeskPanel/ShangZhuang").GetComponent<UnityEngine.UI.Button>().enabled, 3, "the banker button");
+                Harness.Do("click DeskPanel/ShangZhuang");
+                Harness.Run(0.5f);
+                Assert.Contains("需要50000金币才能上庄", Harness.Screen());
+                Assert.DoesNotContain(server.Received, p => p.Cmd == 402);
+                result.SelectToken("calc_base.self_info")["gold"] = 60000000;
+                server.Push(30307, "PBNiu100Result", result);
+                Harness.RunUntil(() => Assets.Scripts.Core.UI.GameSingle<Assets.Scripts.Game.BRNN.Ui.GameUIManager>.Instance.ThisMoney == 60000, 3, "the new balance");
+                Harness.Do("click DeskPanel/ShangZhuang");
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 402), 3, "the banker request");
             }
         }
     }

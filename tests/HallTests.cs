@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using Assets.Scripts.Core.Register;
+using Assets.Scripts.Core.UI;
 using Assets.Scripts.Module.EldatoHall.HallErJiUi;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using Assets.Scripts.Module.EldatoHall.Ui;
@@ -24,17 +26,14 @@ namespace Tests
         }
 
         /// <summary>Launcher → login → the lobby with its game cells.</summary>
-        internal static void Lobby(StandInServer server)
+        internal static void Lobby(StandInServer server, bool games = true)
         {
             UGUITool.LastDoubleText = null;
             Harness.Boot("Main", server.Host + ":" + server.Port);
             Harness.RunUntil(() => Harness.Component<CustomHallPanel>() != null, 30, "the lobby");
-            // The prefab's layout: the category template is child 0 of the left column, and the cell template carries GameItem2.
-            var hall = Harness.Component<CustomHallPanel>();
-            if (hall.leftBtnTemplte.transform.parent == hall.transform)
-                hall.leftBtnTemplte.transform.SetParent(hall.panelLeftPanel.transform, false);
-            if (hall.gameH5Item.GetComponent<GameItem2>() == null) hall.gameH5Item.AddComponent<GameItem2>();
             Harness.RunUntil(() => Text("EldatoTopRight/TextMoeney") != "", 3, "the lobby's widgets");
+            if (games) Harness.RunUntil(() => Harness.Find("ScrollViewGameList/MyGrid/28") != null, 5, "the card games");
+            Harness.Run(0.1f);   // the new cells' Start
         }
 
         internal static string Text(string path) { return Harness.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
@@ -49,13 +48,14 @@ namespace Tests
             using (var server = Serve())
             {
                 Lobby(server);
-                Harness.RunUntil(() => Harness.Find("ScrollViewGameList/MyGrid/28") != null, 5, "the card games");
                 Assert.Equal("10001", Text("TopLeft/TextUserId"));
                 Assert.Equal("0", Text("TopLeft/TextVipLevel"));
                 Assert.Equal("100.00", Text("EldatoTopRight/TextMoeney"));
                 Assert.NotNull(Harness.Find("ScrollViewGameList/MyGrid/13"));
                 Assert.True(Got(server, "/api/gamelist/get_game_list_big?"));
                 Assert.True(Got(server, "get_game_list_small?") && Got(server, "game_type=5"));
+                Harness.Do("click MyGrid/28/ImageBg");   // status 11: not open yet
+                Assert.True(Shows("敬请期待"));
 
                 Harness.Do("click panelLeftPanel/3");
                 Harness.RunUntil(() => Harness.Find("ScrollViewGameList/MyGrid/3_301") != null, 5, "the third-party game");
@@ -110,7 +110,7 @@ namespace Tests
         {
             using (var server = Serve(s => s.Http.First(r => r.Path == "/api/gamelist/get_game_list_big").Json = "not a list"))
             {
-                Lobby(server);
+                Lobby(server, false);
                 Harness.RunUntil(() => Shows("解析大类数据失败，请重试"), 5, "the retry prompt");
                 Assert.Null(Harness.Find("panelLeftPanel/5"));
             }
@@ -216,7 +216,6 @@ namespace Tests
                 Harness.Do("click PersonalInfoPanel/VipButton");
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.EldatoPersonInfo.Ui.VipPanel>() != null, 3, "the VIP panel");
                 var vip = Harness.Component<Assets.Scripts.Module.EldatoPersonInfo.Ui.VipPanel>();
-                vip.VipScrollView.ViewItem.AddComponent<Assets.Scripts.Module.EldatoPersonalInfo.Ui.VipItem>();   // the prefab's row
                 Harness.Run(0.5f);
                 Assert.Equal("30", Text("VipPanel/vipMoeny"));   // vip 0, nothing topped up
                 Assert.Equal("0/30", Text("VipPanel/expText"));
@@ -297,6 +296,169 @@ namespace Tests
                 Harness.RunUntil(() => Shows("提交成功"), 3, "the feedback reply");
                 Assert.Single(server.HttpRequests, r => r.Contains("/chat/api.php/feedback/submit?uid=10001&content="));
             }
+        }
+
+        [Fact]
+        public void ActivityTabsSwitchThePicture()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.Do("click EldatoTopRight/Activity");
+                Harness.Run(0.5f);
+                var activity = Harness.Component<Assets.Scripts.Module.EldatoActivity.Ui.ActivityPanel>();
+                Harness.Do("click ActivityPanel/btnList2");
+                Assert.Equal("btnPressedSpriteList2", activity.btnList[2].image.sprite.name);
+                Assert.Equal("btnNorSpriteList0", activity.btnList[0].image.sprite.name);
+                Assert.NotNull(Harness.Find("ActivityPanel/contentList2"));
+                Assert.Null(Harness.Find("ActivityPanel/contentList0"));
+            }
+        }
+
+        [Fact]
+        public void RedPacketTaskListsClaimsAndTheRewardPushShowsItsPopup()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                AlwaySingle<ModuleControl>.Instance.JumpModule(HallModuleType.Task);   // the lobby's task button
+                Harness.RunUntil(() => Shows("龙虎大战"), 5, "the red packet");
+                Harness.Run(0.3f);
+                var row = Harness.Find("TaskScrollView/MyGrid/ViewItem(Clone)").GetComponent<TaskItem>();
+                Assert.Equal("5.00", row.TextMoney.text);
+                Assert.Equal("5/5", row.TextPross.text);   // five helpers: ready to claim
+                Harness.Do("click TaskScrollView/MyGrid/ViewItem(Clone)/BtnLingQu");
+                Harness.RunUntil(() => Shows("领取成功"), 3, "the claim reply");
+                Assert.True(Got(server, "/api/redpacket/draw?uid=10001&rid=7&"));
+
+                server.Push(36101, "PBLong", Newtonsoft.Json.Linq.JObject.Parse("{\"value\": 2500}"));
+                Harness.RunUntil(() => Shows("2.50元"), 3, "the reward popup");
+                Assert.NotNull(Harness.Component<Assets.Scripts.Module.Task.Ui.TaskGameShow>());
+            }
+        }
+
+        [Fact]
+        public void ThirdPartyGameLogsInAndShowsItsPageInTheH5Scene()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                Harness.Do("click panelLeftPanel/3");
+                Harness.RunUntil(() => Harness.Find("MyGrid/3_301/ImageBg") != null, 5, "the third-party game");
+                Harness.Do("click MyGrid/3_301/ImageBg");
+                Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.GameH5.GameH5Panel>()?.webView?.Url != null, 5, "the game's page");
+                Assert.Equal("H5", SceneManager.GetActiveScene().name);
+                var web = Harness.Component<Assets.Scripts.Module.GameH5.GameH5Panel>().webView;
+                Assert.Equal("http://127.0.0.1:" + server.Port + "/h5/slot.html", web.Url);
+                Assert.True(web.Visible);
+                Assert.True(Got(server, "/api/game/login_third_games?") && Got(server, "game_type=3&game_code=301"));
+                Assert.Contains("301", UnityEngine.PlayerPrefs.GetString("lastSubGame"));
+            }
+        }
+
+        [Fact]
+        public void ThirdPartyGameWithNoGoldOffersTheTopUpInstead()
+        {
+            using (var server = Serve(s => s.Tcp.First(r => r.Matches(901)).Send[0].Fields["role"]["gold"] = 0))
+            {
+                Lobby(server);
+                Harness.Do("click panelLeftPanel/3");
+                Harness.RunUntil(() => Harness.Find("MyGrid/3_301/ImageBg") != null, 5, "the third-party game");
+                Harness.Do("click MyGrid/3_301/ImageBg");
+                Harness.RunUntil(() => Shows("当前金币为0，是否立刻充值？"), 3, "the top-up prompt");
+                Assert.False(Got(server, "login_third_games"));
+            }
+        }
+
+        [Fact]
+        public void RulePageOpensInTheWebPanelAndCloses()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                AlwaySingle<ModuleControl>.Instance.JumpModule(HallModuleType.Task);
+                Harness.Run(0.3f);
+                Harness.Do("click TaskPanel/Rule");
+                Harness.Run(0.3f);
+                var page = Harness.Component<Assets.Scripts.Module.H5Panel>();
+                Assert.Equal("http://127.0.0.1:" + server.Port + "/game/rule/hb.html", page._webView.Url);
+                Assert.True(page._webView.Visible);
+                Harness.Do("click H5Panel/BtnX");
+                Harness.Run(0.5f);
+                Assert.Null(Harness.Component<Assets.Scripts.Module.H5Panel>());
+            }
+        }
+
+        [Fact]
+        public void LobbyHandlesTheServersPushes()
+        {
+            using (var server = Serve(s => ((Newtonsoft.Json.Linq.JArray)s.Tcp.First(r => r.Matches(905)).Send[0].Fields["MailList"]).RemoveAt(1)))   // only read mail
+            {
+                Lobby(server);
+                Harness.Run(0.3f);
+                Assert.Null(Harness.Find("EldatoTopRight/MailDot"));   // nothing unread
+                Push(server, 31900, "PBIntMail", "{value: 1}");
+                Harness.RunUntil(() => Harness.Find("EldatoTopRight/MailDot") != null, 3, "the mail dot");
+
+                Push(server, 30914, "PBPairLong", "{key: 90000, value: 10000}");   // bank: gold, safe box
+                Harness.RunUntil(() => Text("EldatoTopRight/TextYinHang") == "10.00", 3, "the bank amount");
+                Assert.Equal("90.00", Text("EldatoTopRight/TextMoeney"));
+                Assert.True(Shows("请查看保险箱余额"));
+
+                Push(server, 31901, "PBPairLongToMoney", "{key: 120000, value: 30000}");   // top-up arrived
+                Harness.RunUntil(() => Text("EldatoTopRight/TextMoeney") == "120.00", 3, "the topped-up gold");
+                Assert.NotNull(Harness.Component<Assets.Scripts.Module.Hall.Ui.JiangLiPanel>());
+
+                Push(server, 30909, "PBChangeHeadFream", "{headindex: 5, freamindex: 2}");
+                Harness.RunUntil(() => Harness.Find("TopLeft/HeadFrame").GetComponent<UnityEngine.UI.Image>().sprite.name == "frame_2", 3, "the new frame");
+                Assert.Equal("icon_5", Harness.Find("TopLeft/HeadImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
+
+                Push(server, 30103, "PBBindPhone", "{errorcode: 500, errorString: '验证码错误'}");
+                Harness.RunUntil(() => Shows("验证码错误"), 3, "the bind error");
+                Assert.NotNull(Harness.Find("EldatoTopRight/ZhuCe"));   // still offered
+                Push(server, 30103, "PBBindPhone", "{errorcode: 200, errorString: '13812345678'}");
+                Harness.RunUntil(() => Shows("绑定成功"), 3, "the bind");
+                Assert.Null(Harness.Find("EldatoTopRight/ZhuCe"));
+                Assert.Equal("13812345678", Assets.Scripts.Module.Common.Manager.CommonManager.UserData.phoneNo);
+            }
+        }
+
+        static void Push(StandInServer server, int cmd, string packet, string fields) { server.Push(cmd, packet, Newtonsoft.Json.Linq.JObject.Parse(fields)); }
+
+        [Fact]
+        public void BatteryLevelAndLostNetworkComeThroughTheDevice()
+        {
+            using (var server = Serve())
+            {
+                Lobby(server);
+                var levels = new System.Collections.Generic.List<string>();
+                UnityEngine.Application.platform = UnityEngine.RuntimePlatform.Android;   // the battery is read from the Android activity
+                try
+                {
+                    var phone = GameSingle<Assets.Scripts.Module.PhoneState.PhoneStateManager>.Instance;   // as a game desk does
+                    phone.Register();
+                    phone.UpdateBatteryEvent += levels.Add;
+                    Harness.RunUntil(() => levels.Count >= 2, 3, "two battery polls");
+                    Assert.Equal(((int)(UnityEngine.SystemInfo.batteryLevel * 100)).ToString(), levels[0]);
+                }
+                finally { UnityEngine.Application.platform = UnityEngine.RuntimePlatform.LinuxPlayer; }
+
+                UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.NotReachable;
+                try { Harness.RunUntil(() => Shows("网络连接失败，是否尝试重新连接？"), 3, "the lost network prompt"); }
+                finally { UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork; }
+                Harness.Run(0.2f);
+                Harness.Do("click MessagePanel/BtnOk");
+                Harness.RunUntil(() => server.Log.Any(l => l.StartsWith("tcp#2 <- 901")), 6, "the lobby connection again");   // after the client's 2 s wait
+            }
+        }
+
+        [Fact]
+        public void MailTitleFollowsTheMailTypeAndFallsBackOnShortText()
+        {
+            var recharge = Assets.Scripts.Module.EldatoGongGao.Mananger.EldatoGongGaoMananger.GetTitleAndText(new Assets.Scripts.PacketMail { MailId = 2, TextString = "50" });
+            Assert.Equal(new[] { "充值到账", "您充值50元已经到账，祝你游戏愉快" }, recharge);
+            var custom = Assets.Scripts.Module.EldatoGongGao.Mananger.EldatoGongGaoMananger.GetTitleAndText(new Assets.Scripts.PacketMail { MailId = 4, TextString = "only a title" });
+            Assert.Equal(new[] { "邮件标题获取失败", "邮件数据获取失败" }, custom);
         }
     }
 }

@@ -6,10 +6,6 @@ using Assets.Scripts.Module.EldatoHall.Mananger;
 using GameServer;
 using LuaFramework;
 using Newtonsoft.Json.Linq;
-using System.Collections.Generic;
-using Assets.Scripts.Game.LongHuDou.UI.LongHuDouBG;
-using Assets.Scripts.Game.LongHuDou.UI.LHDPlayer;
-using UnityEngine.StandIn;
 using Xunit;
 
 namespace Tests
@@ -28,64 +24,9 @@ namespace Tests
             return server;
         }
 
-        /// <summary>What the table prefabs carry in their serialized lists (the field initializers leave them empty).</summary>
-        public static void Shape(UnityEngine.Component c)
-        {
-            Func<string, UnityEngine.GameObject> child = n => c.transform.Find(n).gameObject;
-            Func<string, List<UnityEngine.UI.Text>> texts = n => Enumerable.Range(0, 3).Select(i => child(n + i).transform.Find("Text").GetComponent<UnityEngine.UI.Text>()).ToList();
-            if (new[] { "DLitem", "DyzYyXlItem", "PZLitem", "ZPLitem" }.Contains(c.GetType().Name))
-                foreach (var f in c.GetType().GetFields().Where(f => f.FieldType.IsArray)) // a road column is six cells (two rows for DyzYyXlItem)
-                {
-                    var t = f.FieldType.GetElementType();
-                    var cells = Array.CreateInstance(t, c.GetType().Name == "DyzYyXlItem" ? 12 : 6);
-                    for (int i = 0; i < cells.Length; i++) cells.SetValue(child(f.Name + i).GetComponent(t), i);
-                    f.SetValue(c, cells);
-                }
-            var bg = c as LongHuDouBGPanel;
-            if (bg != null)
-            {
-                bg.BetsRegion = new[] { "Bg", "Long", "He", "Hu" }.Select(n => { var g = child(n); g.GetComponent<UnityEngine.Animation>(); g.GetComponent<UnityEngine.UI.Image>(); return g; }).ToList();
-                bg.ChipMoneyText = texts("Sum"); bg.H_ChipMoneyText = texts("HSum");
-            }
-            var desk = c as Assets.Scripts.Game.BRNN.Ui.DeskPanel;
-            if (desk != null)
-            {
-                desk.BetsRegion = Enumerable.Range(1, 4).Select(i => child(i.ToString())).ToList();
-                desk.ShangZhuang.transform.Find("Lock");
-            }
-            var chips = c.GetType().GetField("Chiplist"); // chip buttons are made at runtime (BRNN, BJL)
-            if (chips != null)
-            {
-                foreach (var old in (List<BetItem>)chips.GetValue(c)) UnityEngine.Object.DestroyImmediate(old.gameObject);
-                chips.SetValue(c, new List<BetItem>());
-            }
-            var bjlDesk = c as Assets.Scripts.Game.BJL.UI.DeskPanel;
-            if (bjlDesk != null) bjlDesk.BetsRegion = Enumerable.Range(1, 5).Select(i => child("Area" + i)).ToList();
-            var cards = c as Assets.Scripts.Game.BJL.UI.Settlementitem;
-            if (cards != null)
-                foreach (var img in new[] { cards.xianimg, cards.zhuangimg }) img.transform.Find("Text").GetComponent<UnityEngine.UI.Text>();
-            var pp = c as LHDPlayerPanel;
-            if (pp != null)
-            {
-                pp.ChipMoneyText = texts("Own"); pp.H_ChipMoneyText = texts("HOwn");
-                foreach (var old in pp.m_LHDPlayerInfo) UnityEngine.Object.DestroyImmediate(old.gameObject);
-                pp.m_LHDPlayerInfo = Enumerable.Range(0, 8).Select(i =>
-                {
-                    var seat = child("Seat" + i);
-                    seat.transform.SetParent(new UnityEngine.GameObject(i.ToString()).transform);
-                    seat.transform.parent.SetParent(c.transform);
-                    var info = seat.GetComponent<LHDPlayerInfo>();
-                    if (i == 6) info.Money = null; // the shared "others" seat shows no balance
-                    return info;
-                }).ToArray();
-            }
-        }
-
         public static void Boot(StandInServer server)
         {
             Harness.Boot("Main", server.Host + ":" + server.Port);
-            var added = Host.PlaceholderAdded;
-            Host.PlaceholderAdded = c => { added?.Invoke(c); Shape(c); };
         }
 
         /// <summary>From the hall, as a game icon does: fetch the game's files, then join its room (cmd 100).</summary>
@@ -102,12 +43,10 @@ namespace Tests
             hall.JumpHallErJiRoom(game);
         }
 
-        public const string NeedsRuntime = "needs the engine stand-in items games1 asked for in tools/stub_requests.txt (bundle TextAsset chip table, RectTransform on UI graphics, mask named MaskCollider)";
-
         public static string Text(string path) { return Harness.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
 
         /// <summary>Join (1000 → 30300: countdown, seats, history), a chip and an area (401), own bet 30301, others' 30303, settlement 30313.</summary>
-        [Fact(Skip = NeedsRuntime)]
+        [Fact]
         public void DragonTigerRound()
         {
             using (var server = Serve("lhd-round.json"))
@@ -128,7 +67,7 @@ namespace Tests
         }
 
         /// <summary>Rebet at the next round's start sends the last round's own bets again, as table chips (401 with the chip id).</summary>
-        [Fact(Skip = NeedsRuntime)]
+        [Fact]
         public void RebetRepeatsLastRound()
         {
             using (var server = Serve("lhd-round.json"))
@@ -148,8 +87,27 @@ namespace Tests
             }
         }
 
+        /// <summary>Side screens: the "others" seat opens the online list (409 → 30317), Sound the settings, the leave button sends 915.</summary>
+        [Fact]
+        public void OnlineListSettingsAndLeave()
+        {
+            using (var server = Serve("lhd-round.json"))
+            {
+                Boot(server);
+                EnterFromHall(13);
+                Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
+                Harness.Do("click Seat6/HeadImg");
+                Harness.RunUntil(() => Harness.Screen().Contains("nickName [Text \"甲\"]"), 5, "the online list");
+                Assert.Contains(server.Received, p => p.Cmd == 409);
+                Harness.Do("click LongHuDouBGPanel/Sound");
+                Harness.RunUntil(() => Harness.Component<Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel.LHDSettingPanel>() != null, 3, "the settings");
+                Harness.Do("click LongHuDouBGPanel/ElectricQuantity");
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 915), 3, "the exit request");
+            }
+        }
+
         /// <summary>With less than 50 in gold the table refuses a bet: a notice, and no 401 reaches the server.</summary>
-        [Fact(Skip = NeedsRuntime)]
+        [Fact]
         public void BetRefusedBelowFifty()
         {
             using (var server = Serve("lhd-poor.json"))
@@ -165,7 +123,7 @@ namespace Tests
         }
 
         /// <summary>Red-Black is game 15 on the same table: its own prefabs, and 30315 shows both hands.</summary>
-        [Fact(Skip = NeedsRuntime)]
+        [Fact]
         public void RedBlackRound()
         {
             using (var server = Serve("lhd-hh.json"))

@@ -6,13 +6,35 @@ namespace Player
 {
     public static partial class PlaceholderParts
     {
-        /// <summary>The fishing seats, the BlackJack table's card rows and button row, and the poker card's total box.</summary>
+        /// <summary>The fishing seats and colliders, the BlackJack table's card rows and button row, and the poker card's total box.</summary>
         static void Games3Prefabs()
         {
             // Four seats in seat order; PlayerItem.Seat (1..4) is prefab data that every seat lookup compares.
             Prefab<Assets.Scripts.Game.Fishing.Player.PlayerPanel>(p =>
             {
                 for (int i = 0; i < 4; i++) p.PlayerList[i].Seat = i + 1;
+            });
+            // LockedFish is set at run time (the fish a seat locks), not a part of the seat.
+            Prefab<Assets.Scripts.Game.Fishing.Player.PlayerItem>(i =>
+            {
+                UnityEngine.Object.DestroyImmediate(i.LockedFish.gameObject);
+                i.LockedFish = null;
+            });
+            // A fish carries a box collider the size of its art; a bullet a small trigger box (its hits come from the contact).
+            // (the fish's own box, which Awake takes; not a child box).
+            Prefab<Assets.Scripts.Game.Fishing.Fish.View.FishView>(f =>
+            {
+                UnityEngine.Object.DestroyImmediate(f._boxCollider2D.gameObject);
+                f._boxCollider2D = f.GetComponent<UnityEngine.BoxCollider2D>();
+                f._boxCollider2D.size = new UnityEngine.Vector2(160, 90);
+            });
+            Prefab<Assets.Scripts.Game.Fishing.Bullet.View.BulletView>(b =>
+            {
+                UnityEngine.Object.DestroyImmediate(b.LockFishView.gameObject);   // set at run time
+                b.LockFishView = null;
+                var box = b.GetComponent<UnityEngine.BoxCollider2D>();
+                box.isTrigger = true;
+                box.size = new UnityEngine.Vector2(20, 20);
             });
             Row<BlackJackCardPanel, CardItem>();
             // The action row has four buttons (every SetBtn passes four texts and actions).

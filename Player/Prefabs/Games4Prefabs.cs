@@ -25,8 +25,9 @@ namespace Player
                 foreach (var n in new[] { v.UpView, v.DownView, v.LeftView, v.RightView }) if (n != null) Object.DestroyImmediate(n.gameObject);
                 v.UpView = v.DownView = v.LeftView = v.RightView = null;
             });
-            // The reveal count-down sits in its own frame.
+            // The reveal count-down and the red-packet pot sit in their own frames.
             Prefab<LiangPanel>(p => Box(p.timerText));
+            Prefab<Assets.Scripts.Game.QHB.UI.QHBPlayerPanel>(p => Box(p.AllMoney));
             // CSDGameMain instantiates Game/CSD/Prefabs/CSDGameRoot just before it opens this panel; that
             // prefab carries the controller on its root, the state animations and five reels.
             Prefab<CSDPlayerPanel>(p =>

@@ -1,5 +1,7 @@
 using Assets.Scripts.Module.EldatoHall.HallUi;
 using Assets.Scripts.Module.EldatoHall.Ui;
+using Assets.Scripts.Module.EldatoPersonInfo.Ui;
+using Assets.Scripts.Module.EldatoPersonalInfo.Ui;
 using Assets.Scripts.Module.Hall.Ui;
 
 namespace Player
@@ -18,6 +20,14 @@ namespace Player
                 Part<EldatoLeftDown>(p, "EldatoLeftDown");
                 Part<HallBigHornPanel>(p, "HallBigHornPanel");
             });
+            // The category buttons' template is child 0 of its own column; the H5 cell template carries GameItem2.
+            Prefab<CustomHallPanel>(p =>
+            {
+                p.leftBtnTemplte.transform.SetParent(p.panelLeftPanel.transform, false);
+                p.gameH5Item.GetComponent<GameItem2>();
+            });
+            Row<VipPanel, VipItem>();
+            Row<TaskPanel, TaskItem>();
         }
     }
 }

@@ -256,8 +256,9 @@ namespace Assets.Scripts.Module.EldatoHall.Mananger {
         protected override void OnReset()
         {
 #pragma warning disable CS0618 // 类型或成员已过时
-            AlwaySingle<NetWorkManager>.Instance.removeEventListener("LoginHallSeverStait", LoginHallSeverStait);
+            AlwaySingle<LoginManager>.Instance.removeEventListener("LoginSuccess", LoginHallSeverStait);
 #pragma warning restore CS0618 // 类型或成员已过时
+            AlwaySingle<EventManager>.Instance.RemoveVoEventListener<PBRename>(OnRename);
             AlwaySingle<EventManager>.Instance.RemoveVoEventListener<BackExitGame>(OnBackExitGame);
             AlwaySingle<EventManager>.Instance.RemoveVoEventListener<PBGameEnterGameRs>(OnBackEnterGame);
             AlwaySingle<EventManager>.Instance.RemoveVoEventListener<PBChangeHeadFream>(OnBackChangeHeadFream);
