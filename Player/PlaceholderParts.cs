@@ -27,6 +27,17 @@ namespace Player
         /// <summary>Lays out T's prefab when T lands on a placeholder.</summary>
         static void Prefab<T>(Action<T> layout) where T : Component { _layouts[typeof(T)] = c => layout((T)c); }
 
+        static readonly Dictionary<string, Action<GameObject>> _assets = new Dictionary<string, Action<GameObject>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>Lays out an instance of the prefab at this load path (e.g. "Game/QHB/Prefabs/QHBGameRoot"), for prefabs no code puts a component on.</summary>
+        static void PrefabAt(string path, Action<GameObject> layout) { _assets[path] = layout; }
+
+        public static void Instantiated(string path, GameObject clone)
+        {
+            Action<GameObject> layout;
+            if (_assets.TryGetValue(path, out layout)) layout(clone);
+        }
+
         /// <summary>The list row (a concrete subclass of an abstract component) that the owner's prefab carries.</summary>
         static void Row<TOwner, TRow>() { _rows[typeof(TOwner)] = typeof(TRow); }
 

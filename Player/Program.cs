@@ -75,6 +75,7 @@ namespace Player
             Host.SceneBuilder = SceneTable.Build;
             Host.ResolveAbstract = PlaceholderParts.Resolve;
             Host.PlaceholderAdded = PlaceholderParts.Added;
+            Host.PlaceholderInstantiated = PlaceholderParts.Instantiated;
             Debug.Log("[player] scene " + scene + ", server " + server + ", data " + Application.persistentDataPath);
             Host.LoadSceneNow(scene);
         }

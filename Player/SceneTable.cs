@@ -50,6 +50,8 @@ namespace Player
                 Debug.LogWarning("[player] scene '" + scene + "' has no entry in the scene table");
                 return;
             }
+            // A UI scene carries its EventSystem.
+            new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule));
             foreach (var t in entries)
                 new GameObject(t.Name).AddComponent(t);
         }

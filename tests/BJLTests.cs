@@ -13,7 +13,7 @@ namespace Tests
             using (var server = LongHuDouTests.Serve("bjl-round.json"))
             {
                 LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(23);
+                LongHuDouTests.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/RoomID_Text") != null, 10, "the desk list");
                 Assert.Equal("无咪牌7", LongHuDouTests.Text("Roomitem_/RoomID_Text"));
                 Assert.Equal("庄 3", LongHuDouTests.Text("Roomitem_/m_Txts0"));
@@ -41,7 +41,7 @@ namespace Tests
             using (var server = LongHuDouTests.Serve("bjl-round.json"))
             {
                 LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(23);
+                LongHuDouTests.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
                 Harness.Run(0.5f);
                 Harness.Do("click Roomitem_/BtnGame");
@@ -66,7 +66,7 @@ namespace Tests
             using (var server = LongHuDouTests.Serve("bjl-round.json"))
             {
                 LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(23);
+                LongHuDouTests.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
                 server.Push(30523, "PBBjlDeskList", Newtonsoft.Json.Linq.JObject.Parse(@"{""deskList"":[{""type"":1,""deskId"":7,""state"":1,""time"":15,""history"":[1]}],""curr_gold"":40000}"));
                 Harness.RunUntil(() => LongHuDouTests.Text("RoomPanel/GoldText") == "40.00", 3, "the low balance");
@@ -80,6 +80,30 @@ namespace Tests
             }
         }
 
+        /// <summary>Batch mode (523 with 2): lobby cards per desk; a bet from a card goes to that card's desk (522).</summary>
+        [Fact]
+        public void BatchBetFromLobbyCard()
+        {
+            using (var server = LongHuDouTests.Serve("bjl-round.json"))
+            {
+                LongHuDouTests.Boot(server);
+                LongHuDouTests.EnterFromHall(server, 23);
+                Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
+                Harness.Run(0.5f);
+                Harness.Do("click RoomPanel/BtnPiliang");
+                Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 523) == 2, 3, "the batch list request");
+                Assert.Equal(2, Convert.ToInt32(server.Received.Last(p => p.Cmd == 523).Fields.Values.First()));
+                server.Push(30523, "PBBjlDeskList", Newtonsoft.Json.Linq.JObject.Parse(@"{""deskList"":[{""type"":2,""deskId"":7,""state"":1,""time"":15,""history"":[1]},{""type"":2,""deskId"":8,""state"":1,""time"":15,""history"":[3]}],""curr_gold"":100000}"));
+                Harness.RunUntil(() => Harness.Find("Piliangitem_[1]/RoomID_Text") != null && Harness.Find("ChipParent/New Game Object[2]/10") != null, 5, "the batch cards");
+                Assert.Equal("批量8", LongHuDouTests.Text("Piliangitem_[1]/RoomID_Text"));
+                Harness.Run(0.5f);
+                Harness.Do("click ChipParent/New Game Object[2]/10");
+                Harness.Do("click Piliangitem_[1]/3");
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 522), 3, "the bet");
+                Assert.Equal(new[] { 8, 3, 3 }, server.Received.First(p => p.Cmd == 522).Fields.Values.Select(Convert.ToInt32));
+            }
+        }
+
         /// <summary>The desk list (520 → 30520, 523 → 30523) draws each desk's big road and counts; the rule button opens BJL's own RulePanel.</summary>
         [Fact]
         public void DeskListAndRules()
@@ -87,7 +111,7 @@ namespace Tests
             using (var server = LongHuDouTests.Serve("bjl-round.json"))
             {
                 LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(23);
+                LongHuDouTests.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_[1]/RoomID_Text") != null, 10, "the desk list");
                 Assert.Equal(1, Convert.ToInt32(server.Received.First(p => p.Cmd == 523).Fields.Values.First()));
                 Assert.Equal(new[] { "无咪牌8", "庄 0", "闲 1", "和 0" }, new[] { "RoomID_Text", "m_Txts0", "m_Txts1", "m_Txts2" }.Select(n => LongHuDouTests.Text("Roomitem_[1]/" + n)));

@@ -13,7 +13,7 @@ namespace Tests
             using (var server = LongHuDouTests.Serve("brnn-round.json"))
             {
                 LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(2);
+                LongHuDouTests.EnterFromHall(server, 2);
                 Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the betting countdown");
                 Assert.Equal("系统", LongHuDouTests.Text("PlayerPanel/player0/name"));
                 Harness.Do("click ChipParent/New Game Object[1]/10");
@@ -34,7 +34,7 @@ namespace Tests
             using (var server = LongHuDouTests.Serve("brnn-round.json"))
             {
                 LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(2);
+                LongHuDouTests.EnterFromHall(server, 2);
                 Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the BRNN table");
                 Harness.Do("click PlayerPanel/otherPlayer");
                 Harness.RunUntil(() => Harness.Screen().Contains("nickName [Text \"甲\"]"), 5, "the list rows");
@@ -50,7 +50,7 @@ namespace Tests
             using (var server = LongHuDouTests.Serve("brnn-round.json"))
             {
                 LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(2);
+                LongHuDouTests.EnterFromHall(server, 2);
                 Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the BRNN table");
                 var result = (Newtonsoft.Json.Linq.JObject)Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText("scenarios/brnn-round.json")).SelectToken("tcp[3].send[2].fields");
                 server.Push(30307, "PBNiu100Result", result);

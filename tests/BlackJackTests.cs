@@ -96,5 +96,25 @@ namespace Tests
                 Assert.Equal(2, Cards(0));
             }
         }
+        [Fact]
+        public void SplitAPairThenHitTheFirstHand()
+        {
+            using (var server = Table())
+            {
+                server.Push(35003, "PBSynChipInfo", new JObject { ["pos"] = 1, ["value"] = 1000 });
+                server.Push(35004, "Assets.Scripts.Game.BlackJack.PBSynDealCard", JObject.Parse(Deal.Replace("261,515", "261,517") + "}"));
+                Harness.RunUntil(() => GameEntry.Text("btn0/0") == "分牌", 5, "the split button");
+                GameEntry.Click("btn0");
+                GameEntry.Sent(server, 1304);
+                server.Push(35007, "PBSynsplitCard", JObject.Parse(@"{""handcards"":[{""pos"":1,""handCards"":[261,259],""chip"":1000,""split"":true},
+                    {""pos"":1,""sort"":1,""handCards"":[517,260],""chip"":1000,""split"":true}],""next"":{""key"":1},""second"":10}"));
+                var first = Harness.Component<BlackJackCardPanel>().SynsplitCardView[0];
+                Harness.RunUntil(() => first.ListData.Count == 2 && GameEntry.Text("btn2/0") == "加牌", 5, "the two hands, my first hand's turn");
+                Assert.Equal(0, Cards(0));
+                server.Push(35005, "PBSynAddCard", JObject.Parse(@"{""handcard"":{""pos"":1,""handCards"":[261,259,262],""chip"":1000,""split"":true},""next"":{""key"":1},""second"":10}"));
+                Harness.RunUntil(() => first.ListData.Count(c => c.gameObject.activeInHierarchy) == 3, 5, "the first hand's third card");
+                Assert.Equal(2, Harness.Component<BlackJackCardPanel>().SynsplitCardView[1].ListData.Count);
+            }
+        }
     }
 }

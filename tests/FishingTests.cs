@@ -2,10 +2,13 @@ using System.Linq;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Core.Register;
 using Assets.Scripts.Game.Fishing.Fish.Mananger;
+using Assets.Scripts.Game.Fishing.Player;
 using Assets.Scripts.Game.Fishing.Ui;
+using Assets.Scripts.Module.EldatoChongZhi.Ui;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using GameServer;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -15,7 +18,7 @@ namespace Tests
         const string Bot = @"{""player_info"":{""roleId"":20002,""nick_name"":""机器人"",""gold"":50000,""vip_level"":1},""pos"":2}";
 
         /// <summary>From the hall into room 51: the 30401 snapshot seats me (seat 1) with fish 7, then fish 8 is born.</summary>
-        public static StandInServer Room()
+        static StandInServer Room()
         {
             var server = GameEntry.Serve("fish-room.json");
             GameEntry.Enter(server, 5, "Fishing");
@@ -74,6 +77,79 @@ namespace Tests
                 Assert.Equal(HallModuleType.EldatoDuiHuan, AlwaySingle<EldatoHallManager>.Instance.JumpToPanel);
                 // 30915 Success 200: the hall asks to go back (902).
                 GameEntry.Sent(server, 902);
+            }
+        }
+
+        [Fact]
+        public void TapFiresAndTheHitPaysOut()
+        {
+            using (var server = Room())
+            {
+                Input.Tap(new Vector2(987, 375));   // right of the gun, at fish 7
+                GameEntry.Sent(server, 501);
+                var shot = server.Received.First(p => p.Cmd == 501);
+                Assert.Equal(100, shot.Fields["bullet_id"]);
+                Assert.Equal(1, shot.Fields["times"]);
+                Assert.Equal("99.900", GameEntry.Text("PlayerList0/GoldText"));
+                GameEntry.Sent(server, 502);
+                var hit = server.Received.First(p => p.Cmd == 502);
+                Assert.Equal(7, hit.Fields["fish_id"]);
+                Assert.Equal(100, hit.Fields["bullet_id"]);
+                Assert.Equal(0, hit.Fields["robot_id"]);
+                Harness.RunUntil(() => GameEntry.Text("PlayerList0/GoldText") == "100.100", 6, "the payout");
+                Assert.Equal("+0.200元", GameEntry.Text("PlayerList0/GetGoldText"));
+                Assert.False(GameSingle<FishMananger>.Instance.FishIdList.ContainsKey(7));
+            }
+        }
+
+        [Fact]
+        public void TooLittleGoldOpensTheTopUpInsteadOfFiring()
+        {
+            using (var server = Room())
+            {
+                // A hit result carries the seat's gold: 0.05 left, under one 0.1 shot.
+                server.Push(30403, "PBHitRes", JObject.Parse(@"{""fish_id"":7,""player_id"":10001,""bullet_id"":100,""cur_gold"":50}"));
+                Harness.RunUntil(() => GameSingle<FishGameManager>.Instance.PlayerItem[0].NowPlayerGold == 50, 5, "the new balance");
+                Input.Tap(new Vector2(987, 375));
+                Harness.RunUntil(() => AlwaySingle<NuiManager>.Instance.GetStaticPanel<ChongZhiPanel>(typeof(ChongZhiPanel)) != null, 5, "the top-up panel");
+                Harness.Run(0.3f);
+                Assert.DoesNotContain(server.Received, p => p.Cmd == 501);
+            }
+        }
+
+        [Fact]
+        public void BetMultiplierSetsTheShotCostAndTwentyBulletsFlyAtMost()
+        {
+            using (var server = Room())
+            {
+                Harness.Do("click PlayerList0/AddBulletCost");
+                Assert.Equal("<color=#598C3DFF>0.200</color>", GameEntry.Text("PlayerList0/BulletCostText"));
+                for (int i = 0; i < 21; i++)
+                {
+                    Input.Tap(new Vector2(40, 375));   // to the left, where no fish swims
+                    Harness.Run(0.17f);
+                }
+                Harness.Run(0.3f);
+                var shots = server.Received.Where(p => p.Cmd == 501).ToList();
+                Assert.Equal(20, shots.Count);
+                Assert.All(shots, p => Assert.Equal(2, p.Fields["times"]));
+                Assert.Equal(119, shots.Last().Fields["bullet_id"]);
+                Assert.Equal("96.000", GameEntry.Text("PlayerList0/GoldText"));
+            }
+        }
+
+        [Fact]
+        public void LockTakesTheTappedFishAndAutoFireKeepsShooting()
+        {
+            using (var server = Room())
+            {
+                Harness.Do("click PlayerPanel/LockBtn");
+                Input.Tap(new Vector2(987, 375));   // on fish 7
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 501 && (bool)p.Fields["focus"]), 5, "a locked shot");
+                Assert.Equal(7, server.Received.First(p => p.Cmd == 501 && (bool)p.Fields["focus"]).Fields["fish_id"]);
+                Harness.Do("click PlayerPanel/LockBtn");
+                Harness.Do("click PlayerPanel/AutoShootBtn");
+                Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 501 && !(bool)p.Fields["focus"]) >= 3, 5, "auto-fire");
             }
         }
     }

@@ -42,6 +42,15 @@ namespace Tests
 
         internal static bool Got(StandInServer server, string request) { return server.HttpRequests.Any(r => r.Contains(request)); }
 
+        /// <summary>Clicks a game cell not downloaded yet (the click fetches its files), then again to play it.</summary>
+        static void OpenGame(StandInServer server, string id, string name)
+        {
+            Harness.Do("click MyGrid/" + id + "/ImageBg");
+            Harness.RunUntil(() => Got(server, "/update/game/" + name + "/stand-in.txt"), 5, "the " + name + " download");
+            Harness.Run(0.5f);
+            Harness.Do("click MyGrid/" + id + "/ImageBg");
+        }
+
         [Fact]
         public void LobbyShowsMoneyIdVipCategoriesAndTheirGames()
         {
@@ -71,11 +80,7 @@ namespace Tests
             using (var server = Serve(s => s.Tcp.Add(new TcpRule { On = 902, Send = { new Reply { Cmd = 30902, Packet = "PBBeginSucc", Fields = s.Tcp.First(r => r.Matches(901)).Send[0].Fields } } })))
             {
                 Lobby(server);
-                Harness.RunUntil(() => Harness.Find("MyGrid/13/ImageBg") != null, 5, "the LHD cell");
-                Harness.Do("click MyGrid/13/ImageBg");   // not yet downloaded: fetches the game's files
-                Harness.RunUntil(() => Got(server, "/update/game/lhd/stand-in.txt"), 5, "the LHD download");
-                Harness.Run(0.5f);
-                Harness.Do("click MyGrid/13/ImageBg");   // one room: joins at once
+                OpenGame(server, "13", "lhd");   // one room: joins at once
                 Harness.RunUntil(() => SceneManager.GetActiveScene().name == "LHD", 5, "the LHD scene");
                 Assert.Contains(server.Received, p => p.Cmd == 100 && (int)p.Fields["game_type"] == 13 && (int)p.Fields["room_type"] == 1);
 
@@ -92,11 +97,7 @@ namespace Tests
             using (var server = Serve())
             {
                 Lobby(server);
-                Harness.RunUntil(() => Harness.Find("MyGrid/17/ImageBg") != null, 5, "the DDZ cell");
-                Harness.Do("click MyGrid/17/ImageBg");
-                Harness.RunUntil(() => Got(server, "/update/game/ddz/stand-in.txt"), 5, "the DDZ download");
-                Harness.Run(0.5f);
-                Harness.Do("click MyGrid/17/ImageBg");   // two rooms: the room panel
+                OpenGame(server, "17", "ddz");   // two rooms: the room panel
                 Harness.RunUntil(() => UnityEngine.Object.FindObjectsOfType<RoomItem>().Length == 2, 5, "the two rooms");
                 Harness.Run(0.5f);
                 UnityEngine.Object.FindObjectsOfType<RoomItem>().OrderBy(r => r.transform.GetSiblingIndex()).Last().BtnJoin.onClick.Invoke();   // the 1000 yuan room
@@ -122,11 +123,7 @@ namespace Tests
             using (var server = Serve(s => { var f = s.Tcp.First(r => r.Matches(100)).Send[0].Fields; f["code"] = 500; f["error"] = "房间已满"; }))
             {
                 Lobby(server);
-                Harness.RunUntil(() => Harness.Find("MyGrid/13/ImageBg") != null, 5, "the LHD cell");
-                Harness.Do("click MyGrid/13/ImageBg");
-                Harness.RunUntil(() => Got(server, "/update/game/lhd/stand-in.txt"), 5, "the LHD download");
-                Harness.Run(0.5f);
-                Harness.Do("click MyGrid/13/ImageBg");
+                OpenGame(server, "13", "lhd");
                 Harness.RunUntil(() => Shows("房间已满"), 3, "the server's error");
                 Assert.Equal("Hall", SceneManager.GetActiveScene().name);
             }
@@ -138,11 +135,12 @@ namespace Tests
             using (var server = Serve())
             {
                 Lobby(server);
-                Harness.Run(0.5f);
                 Harness.Do("click TopLeft/PersonalBtn");
                 Harness.RunUntil(() => Harness.Find("PersonalInfoPanel/UserIdText") != null && Text("PersonalInfoPanel/UserIdText") != "", 3, "the personal info");
                 Assert.Equal("10001", Text("PersonalInfoPanel/UserIdText"));
                 Assert.Equal("100.00", Text("PersonalInfoPanel/GoldText"));
+                Harness.Do("click PersonalInfoPanel/CopyIdBtn");
+                Assert.Equal("10001", UnityEngine.GUIUtility.systemCopyBuffer);
                 Harness.Do("click EditorNameButton");
                 Harness.Run(0.5f);
                 Harness.Do("click RenamePanel/submitButton");   // nothing typed yet
@@ -161,7 +159,6 @@ namespace Tests
             using (var server = Serve())
             {
                 Lobby(server);
-                Harness.Run(0.5f);
                 Harness.Do("click TopLeft/PersonalBtn");
                 Harness.Run(0.5f);
                 Harness.Do("click RegisteredButton");
@@ -190,7 +187,6 @@ namespace Tests
             using (var server = Serve())
             {
                 Lobby(server);
-                Harness.Run(0.5f);
                 Harness.Do("click TopLeft/PersonalBtn");
                 Harness.Run(0.5f);
                 Harness.Do("click PersonalInfoPanel/HeadButton");
@@ -210,7 +206,6 @@ namespace Tests
             using (var server = Serve())
             {
                 Lobby(server);
-                Harness.Run(0.5f);
                 Harness.Do("click TopLeft/PersonalBtn");
                 Harness.Run(0.5f);
                 Harness.Do("click PersonalInfoPanel/VipButton");
@@ -229,7 +224,6 @@ namespace Tests
             using (var server = Serve())
             {
                 Lobby(server);
-                Harness.Run(0.5f);
                 EldatoHallManager.Instance.JumpRePasswordPanel();   // the login's account panel "forgot password"
                 Harness.Run(0.5f);
                 Harness.Do("type PhoneNoText 13812345678");
@@ -253,7 +247,6 @@ namespace Tests
             using (var server = Serve())
             {
                 Lobby(server);
-                Harness.Run(0.5f);
                 Assets.Scripts.Module.Login.Mananger.LoginManager.Instance.OpenLoginByPhone();
                 Harness.Run(0.5f);
                 Harness.Do("type LoginByPhone/PhoneNoText 13812345678");
@@ -327,6 +320,14 @@ namespace Tests
                 var row = Harness.Find("TaskScrollView/MyGrid/ViewItem(Clone)").GetComponent<TaskItem>();
                 Assert.Equal("5.00", row.TextMoney.text);
                 Assert.Equal("5/5", row.TextPross.text);   // five helpers: ready to claim
+                Harness.Do("click TaskPanel/BtnHelp");   // help a friend's red packet with their code
+                Harness.Run(0.3f);
+                Harness.Do("type TaskZhuLiPanel/FriendInputField 4321");
+                Harness.Do("click TaskZhuLiPanel/BtnStart");
+                Harness.RunUntil(() => Shows("助力码不存在"), 3, "the help reply");
+                Assert.True(Got(server, "/api/redpacket/help?uid=10001&code=4321&"));
+                Assert.NotNull(Harness.Component<Assets.Scripts.Module.Task.Ui.TaskZhuLiPanel>());   // stays open unless 200
+                Harness.Do("click TaskZhuLiPanel/BtnX");
                 Harness.Do("click TaskScrollView/MyGrid/ViewItem(Clone)/BtnLingQu");
                 Harness.RunUntil(() => Shows("领取成功"), 3, "the claim reply");
                 Assert.True(Got(server, "/api/redpacket/draw?uid=10001&rid=7&"));
@@ -338,7 +339,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ThirdPartyGameLogsInAndShowsItsPageInTheH5Scene()
+        public void ThirdPartyGameShowsItsPageInTheH5SceneAndLeavesAfterTheWait()
         {
             using (var server = Serve())
             {
@@ -353,6 +354,14 @@ namespace Tests
                 Assert.True(web.Visible);
                 Assert.True(Got(server, "/api/game/login_third_games?") && Got(server, "game_type=3&game_code=301"));
                 Assert.Contains("301", UnityEngine.PlayerPrefs.GetString("lastSubGame"));
+
+                Harness.Run(0.3f);
+                Harness.Do("click GameH5Panel/back");   // too soon after entering
+                Assert.True(Shows("后才能退出"));
+                Harness.Run(Assets.Scripts.Module.GameH5.GameH5Manager.Instance.enterGameCD);
+                Harness.Do("click GameH5Panel/back");
+                Harness.RunUntil(() => SceneManager.GetActiveScene().name == "Hall", 5, "the hall again");
+                Assert.True(Got(server, "/api/game/login_out_third_games?") && server.HttpRequests.Last(r => r.Contains("login_out")).Contains("game_type=3&game_code=301"));
             }
         }
 
@@ -395,7 +404,6 @@ namespace Tests
             using (var server = Serve(s => ((Newtonsoft.Json.Linq.JArray)s.Tcp.First(r => r.Matches(905)).Send[0].Fields["MailList"]).RemoveAt(1)))   // only read mail
             {
                 Lobby(server);
-                Harness.Run(0.3f);
                 Assert.Null(Harness.Find("EldatoTopRight/MailDot"));   // nothing unread
                 Push(server, 31900, "PBIntMail", "{value: 1}");
                 Harness.RunUntil(() => Harness.Find("EldatoTopRight/MailDot") != null, 3, "the mail dot");

@@ -1,10 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using Assets.Scripts.Core.UI;
-using Assets.Scripts.Module.EldatoHall.Mananger;
 using GameServer;
-using LuaFramework;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -29,18 +26,13 @@ namespace Tests
             Harness.Boot("Main", server.Host + ":" + server.Port);
         }
 
-        /// <summary>From the hall, as a game icon does: fetch the game's files, then join its room (cmd 100).</summary>
-        public static void EnterFromHall(int gameId)
+        /// <summary>From the hall: the game's icon (a first press fetches the game's files, the next joins its room, cmd 100).</summary>
+        public static void EnterFromHall(StandInServer server, int gameId)
         {
-            Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.EldatoHall.Ui.EldatoHallPanel>() != null, 30, "the hall");
-            var hall = AlwaySingle<EldatoHallManager>.Instance;
-            var game = hall.GameLists.First(x => x.id == gameId);
-            bool? done = null;
-            var hotfix = AppFacade.Instance.GetManager<HotfixManager>("HotfixManager");
-            hotfix.StartHotfix(gameId, p => { }, ok => { done = ok; if (ok) hotfix.SetLocalVersion(hotfix.GetVersionData(gameId), hotfix.GetVersionData(gameId).Version); });
-            Harness.RunUntil(() => done != null, 10, "the game's files");
-            Assert.True(done);
-            hall.JumpHallErJiRoom(game);
+            var icon = "MyGrid/" + gameId + "/ImageBg";
+            Harness.RunUntil(() => Harness.Find(icon) != null, 30, "the hall's game list");
+            Harness.RunUntil(() => { if (Harness.Find(icon) != null) Harness.Do("click " + icon); Harness.Run(0.5f); return server.Received.Any(p => p.Cmd == 100); }, 10, "the join request");
+            Assert.Equal(gameId, Convert.ToInt32(server.Received.First(p => p.Cmd == 100).Fields["game_type"]));
         }
 
         public static string Text(string path) { return Harness.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
@@ -52,7 +44,7 @@ namespace Tests
             using (var server = Serve("lhd-round.json"))
             {
                 Boot(server);
-                EnterFromHall(13);
+                EnterFromHall(server, 13);
                 Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
                 Assert.Equal("甲", Text("LHDPlayerPanel/0/Seat0/Name"));
                 Assert.Equal("100.00", Text("7/Seat7/Money"));
@@ -73,7 +65,7 @@ namespace Tests
             using (var server = Serve("lhd-round.json"))
             {
                 Boot(server);
-                EnterFromHall(13);
+                EnterFromHall(server, 13);
                 Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
                 Harness.Do("click Content/New Game Object[1]/10");
                 Harness.Do("click LongHuDouBGPanel/Long");
@@ -94,7 +86,7 @@ namespace Tests
             using (var server = Serve("lhd-round.json"))
             {
                 Boot(server);
-                EnterFromHall(13);
+                EnterFromHall(server, 13);
                 Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
                 Harness.Do("click Seat6/HeadImg");
                 Harness.RunUntil(() => Harness.Screen().Contains("nickName [Text \"甲\"]"), 5, "the online list");
@@ -106,6 +98,26 @@ namespace Tests
             }
         }
 
+        /// <summary>History roads from the room's history (1 dragon, 3 tiger, 2 tie): shares without ties, and a big road
+        /// that starts a column on each change of side and marks a tie on the cell before it.</summary>
+        [Fact]
+        public void HistoryRoads()
+        {
+            using (var server = Serve("lhd-round.json"))
+            {
+                Boot(server);
+                EnterFromHall(server, 13);
+                Harness.RunUntil(() => Harness.Find("HisScrGrid") != null && Harness.Find("HisScrGrid").transform.childCount == 4, 10, "the history strip");
+                Harness.Run(0.5f);
+                Harness.Do("click LHDHistroyScrollPanel/OpenHisBtn");
+                Harness.RunUntil(() => Harness.Find("LHDHistroyPanel/LongProbability") != null && Text("LHDHistroyPanel/LongProbability") != "", 3, "the history panel");
+                Assert.Equal(new[] { "67%", "33%" }, new[] { "LongProbability", "HuProbability" }.Select(n => Text("LHDHistroyPanel/" + n)));
+                var road = Harness.Find("LHDHistroyPanel/DLContent").GetComponentsInChildren<Assets.Scripts.Game.LongHuDou.DLitem>().Take(4)
+                    .Select(d => string.Join(",", d.Icons.Where(i => i.sprite).Select(i => i.sprite.name).Concat(d.Txts.Select(t => t.text).Where(t => t != "")))).ToArray();
+                Assert.Equal(new[] { "corner_circle_blue", "corner_circle_red,1", "corner_circle_blue", "" }, road);
+            }
+        }
+
         /// <summary>With less than 50 in gold the table refuses a bet: a notice, and no 401 reaches the server.</summary>
         [Fact]
         public void BetRefusedBelowFifty()
@@ -113,7 +125,7 @@ namespace Tests
             using (var server = Serve("lhd-poor.json"))
             {
                 Boot(server);
-                EnterFromHall(13);
+                EnterFromHall(server, 13);
                 Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
                 Harness.Do("click LongHuDouBGPanel/Long");
                 Harness.Run(1);
@@ -129,12 +141,14 @@ namespace Tests
             using (var server = Serve("lhd-hh.json"))
             {
                 Boot(server);
-                EnterFromHall(15);
+                EnterFromHall(server, 15);
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Game.LongHuDou.UI.ShowCard.HHShowCardPanel>() != null, 10, "the Red-Black table");
                 Assert.Null(Harness.Component<Assets.Scripts.Game.LongHuDou.UI.ShowCard.LHDShowCardPanel>());
                 Func<string, string> sprite = n => { var i = Harness.Find("HHShowCardPanel/" + n).GetComponent<UnityEngine.UI.Image>(); return i.sprite ? i.sprite.name : ""; };
                 Harness.RunUntil(() => sprite("HeiBrand") == "card_type_6", 8, "both hands");
                 Assert.Equal("card_type_1", sprite("HongBrand"));
+                Harness.RunUntil(() => Harness.Find("WinOrLose/2")?.GetComponent<UnityEngine.UI.Image>().sprite != null, 10, "the strip's third result");
+                Assert.Equal(new[] { "black_point", "red_point", "black_point" }, Enumerable.Range(0, 3).Select(i => Harness.Find("WinOrLose/" + i).GetComponent<UnityEngine.UI.Image>().sprite.name));
             }
         }
     }

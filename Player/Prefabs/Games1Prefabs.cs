@@ -32,10 +32,25 @@ namespace Player
                     return seat;
                 }).ToArray();
             });
+            // Red-Black's strip: the last 20 results as dots and the last 7 hand types.
+            Prefab<Assets.Scripts.Game.LongHuDou.UI.LHDHistroy.HHHistroyScrollPanel>(p =>
+            {
+                foreach (var old in p.m_HHWinOrLoseDic) UnityEngine.Object.DestroyImmediate(old.gameObject);
+                foreach (var old in p.m_ResultDic) UnityEngine.Object.DestroyImmediate(old.gameObject);
+                p.m_HHWinOrLoseDic = Enumerable.Range(0, 20).Select(i => Part<Assets.Scripts.Game.LongHuDou.HHWinOrLose>(p, "WinOrLose/" + i)).ToList();
+                p.m_ResultDic = Enumerable.Range(0, 7).Select(i => Part<Assets.Scripts.Game.LongHuDou.HHResult>(p, "Result/" + i)).ToList();
+            });
             // BRNN's four areas are named by their number (DeskPanel.Bets parses the name).
             Prefab<Assets.Scripts.Game.BRNN.Ui.DeskPanel>(p => p.BetsRegion = Enumerable.Range(1, 4).Select(i => Part<RectTransform>(p, i.ToString()).gameObject).ToList());
             // Baccarat's five areas (pos 1..5).
             Prefab<Assets.Scripts.Game.BJL.UI.DeskPanel>(p => p.BetsRegion = Enumerable.Range(1, 5).Select(i => Part<RectTransform>(p, "Area" + i).gameObject).ToList());
+            // A batch card: its own-bet labels sit in boxes of their own (InitText hides the box), its five bet
+            // buttons are named by area (1 banker, 2 tie, 3 player, 4 player pair, 5 banker pair).
+            Prefab<Assets.Scripts.Game.BJL.UI.Piliangitem>(p =>
+            {
+                foreach (var t in new[] { p.this_xiandui_text, p.this_xian_text, p.this_he_text, p.this_zhuangdui_text, p.this_zhuang_text }) Box(t);
+                p.Buttons = Enumerable.Range(1, 5).Select(i => Part<RectTransform>(p, i.ToString()).gameObject).ToArray();
+            });
             // The chip buttons are made at run time.
             Prefab<Assets.Scripts.Game.BRNN.Ui.ChipPanel>(p => p.Chiplist = NoChips(p.Chiplist));
             Prefab<Assets.Scripts.Game.BJL.UI.ChipPanel>(p => p.Chiplist = NoChips(p.Chiplist));
@@ -67,8 +82,10 @@ namespace Player
             foreach (var f in c.GetType().GetFields().Where(f => f.FieldType.IsArray))
             {
                 var t = f.FieldType.GetElementType();
+                var filled = (Array)f.GetValue(c);
                 var cells = Array.CreateInstance(t, c.GetType().Name == "DyzYyXlItem" ? 12 : 6);
                 for (int i = 0; i < cells.Length; i++) cells.SetValue(c.transform.Find(f.Name + i).gameObject.GetComponent(t), i);
+                for (int i = cells.Length; i < filled.Length; i++) UnityEngine.Object.DestroyImmediate(((Component)filled.GetValue(i)).gameObject);
                 f.SetValue(c, cells);
             }
         }

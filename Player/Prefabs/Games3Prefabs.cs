@@ -20,13 +20,14 @@ namespace Player
                 UnityEngine.Object.DestroyImmediate(i.LockedFish.gameObject);
                 i.LockedFish = null;
             });
-            // A fish carries a box collider the size of its art; a bullet a small trigger box (its hits come from the contact).
-            // (the fish's own box, which Awake takes; not a child box).
+            // A fish carries its own box (the one Awake takes, not a child box) the size of its art, and a kinematic
+            // Rigidbody2D; a bullet carries a small trigger box, whose contact with a fish is the hit.
             Prefab<Assets.Scripts.Game.Fishing.Fish.View.FishView>(f =>
             {
                 UnityEngine.Object.DestroyImmediate(f._boxCollider2D.gameObject);
                 f._boxCollider2D = f.GetComponent<UnityEngine.BoxCollider2D>();
                 f._boxCollider2D.size = new UnityEngine.Vector2(160, 90);
+                f.GetComponent<UnityEngine.Rigidbody2D>().isKinematic = true;
             });
             Prefab<Assets.Scripts.Game.Fishing.Bullet.View.BulletView>(b =>
             {

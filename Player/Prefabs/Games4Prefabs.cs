@@ -1,5 +1,4 @@
 using Assets.Scripts.Game.CSD.Manager;
-using Assets.Scripts.Game.CSD.UI;
 using Assets.Scripts.Game.NNCommon;
 using Assets.Scripts.Game.TGPD.View;
 using Assets.Scripts.Module.Common.Ui.BaseScrollView;
@@ -28,11 +27,9 @@ namespace Player
             // The reveal count-down and the red-packet pot sit in their own frames.
             Prefab<LiangPanel>(p => Box(p.timerText));
             Prefab<Assets.Scripts.Game.QHB.UI.QHBPlayerPanel>(p => Box(p.AllMoney));
-            // CSDGameMain instantiates Game/CSD/Prefabs/CSDGameRoot just before it opens this panel; that
-            // prefab carries the controller on its root, the state animations and five reels.
-            Prefab<CSDPlayerPanel>(p =>
+            // The game roots carry their GameSingle controllers: CSD's with the state animations and five reels.
+            PrefabAt("Game/CSD/Prefabs/CSDGameRoot", root =>
             {
-                var root = GameObject.Find("CSDGameRoot");
                 root.SetActive(false);
                 for (int i = 0; i < 5; i++)
                 {
@@ -46,6 +43,7 @@ namespace Player
                 Clip(c.GameStart);
                 root.SetActive(true);
             });
+            PrefabAt("Game/QHB/Prefabs/QHBGameRoot", root => root.AddComponent<Assets.Scripts.Game.QHB.Manager.QHBGameController>());
         }
 
         static void Clip(Animation a) { a.clip = new AnimationClip { name = a.name }; }

@@ -44,6 +44,7 @@ namespace UnityEngine
                 o = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
             }
             else o = Host.BlankAsset(type == typeof(Object) ? typeof(GameObject) : type, Path.GetFileName(path));
+            if (o is GameObject go) Host.AssetPaths[go] = path;
             _cache[key] = o;
             return o;
         }
@@ -136,6 +137,7 @@ namespace UnityEngine
                 o = f != null ? new TextAsset(File.ReadAllBytes(f)) { name = name } : new TextAsset("") { name = name };
             }
             else o = Host.BlankAsset(type, name);
+            if (o is GameObject go) Host.AssetPaths[go] = _dataDir + "/" + name;
             _assets[key] = o;
             return o;
         }

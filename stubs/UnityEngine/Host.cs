@@ -85,6 +85,10 @@ namespace UnityEngine.StandIn
             if (!mb._destroyed && mb._enabled && mb.gameObject != null && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable", null);
         }
 
+        /// <summary>Where each placeholder prefab was loaded from (Resources path, or bundle folder/name).</summary>
+        internal static readonly Dictionary<GameObject, string> AssetPaths = new Dictionary<GameObject, string>();
+        /// <summary>Called when a placeholder prefab is instantiated, with its load path: the Player adds what the prefab carries.</summary>
+        public static Action<string, GameObject> PlaceholderInstantiated;
         /// <summary>Called when a component lands on a placeholder, before its Awake: the Player adds the parts its prefab carries.</summary>
         public static Action<Component> PlaceholderAdded;
         /// <summary>Which concrete component a placeholder carries when asked for an abstract one (set by the Player).</summary>
@@ -243,6 +247,8 @@ namespace UnityEngine.StandIn
                 if (kv.Key is Component sc && !(sc is Transform)) CopyFields(sc, kv.Value, map);
             if (parent != null) clone.transform.SetParent(parent, worldStays);
             else { clone._isAsset = false; MarkScene(clone); RegisterRoot(clone); }
+            string assetPath;
+            if (src._placeholder && AssetPaths.TryGetValue(src, out assetPath)) PlaceholderInstantiated?.Invoke(assetPath, clone);
             var before = new HashSet<GameObject>();
             ActivationChanged(clone, before);
             if (comp != null) return map[comp];
@@ -602,7 +608,7 @@ namespace UnityEngine.StandIn
             return new Rect(centre - size / 2, size);
         }
 
-        /// <summary>Each fixed step: overlapping 2D colliders (one a trigger) get OnTriggerEnter2D/Stay2D/Exit2D.</summary>
+        /// <summary>Each fixed step: overlapping 2D colliders (one a trigger, one with a Rigidbody2D) get OnTriggerEnter2D/Stay2D.</summary>
         static void Triggers()
         {
             _colliders.RemoveAll(c => c._destroyed);
@@ -614,6 +620,7 @@ namespace UnityEngine.StandIn
                 for (int j = i + 1; j < cols.Length; j++)
                 {
                     if (!(cols[i].isTrigger || cols[j].isTrigger) || !boxes[i].Overlaps(boxes[j])) continue;
+                    if (cols[i].GetComponentInParent<Rigidbody2D>() == null && cols[j].GetComponentInParent<Rigidbody2D>() == null) continue;
                     long key = ((long)cols[i].GetInstanceID() << 32) | (uint)cols[j].GetInstanceID();
                     now.Add(key);
                     string msg = _contacts.Contains(key) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
@@ -632,8 +639,8 @@ namespace UnityEngine.StandIn
         /// <summary>A tap: OnMouseDown on the scripts of the 2D collider under the point.</summary>
         static void MouseDown(Vector3 screen)
         {
-            var cam = Camera.main;
-            Vector2 world = cam != null ? (Vector2)cam.ScreenToWorldPoint(screen) : (Vector2)screen;
+            // The UI canvas: the screen centre at 0,0, one unit a pixel (as RectTransformUtility maps it).
+            var world = new Vector2(screen.x - Screen.width / 2f, screen.y - Screen.height / 2f);
             var hit = _colliders.FirstOrDefault(c => !c._destroyed && c._enabled && c.gameObject.activeInHierarchy && Box(c).Contains(world));
             if (hit != null) Send(hit.gameObject, "OnMouseDown", null);
         }

@@ -596,7 +596,8 @@ namespace Assets.Scripts.Game.MPQZ
                     else
                     {
                         num = 1;
-                        // The view is rebuilt with the whole hand, five backs.
+                        // The view is rebuilt with the whole hand, five backs; the four already
+                        // dealt are drawn at once.
                         for (int j = 0; j < 5; j++)
                         datas.Add(new CardItemData
                         {
@@ -604,18 +605,18 @@ namespace Assets.Scripts.Game.MPQZ
                             num = 1,
                             player = i,
                             isLiang = false,
-                            isPlayAnim = false,
+                            isPlayAnim = j < 4,
                             size = size
                         });
                     }
                 }
                 else if (packet.handCard[i].handCards.Length > 4)
                 {
-                    // RefreshPrefabs replaces the rows, so the view gets the whole hand; the deal
-                    // animation gets only the fifth card.
+                    // RefreshPrefabs replaces the rows, so the view gets the whole hand (the four
+                    // already dealt drawn at once); the deal animation gets only the fifth card.
                     for (int j = 0; j < 4; j++)
                     {
-                        datas.Add(new CardItemData { value = packet.handCard[i].handCards[j], num = j, player = i, isLiang = packet.handCard[i].roleInfo.value == myStation, isPlayAnim = false, size = size });
+                        datas.Add(new CardItemData { value = packet.handCard[i].handCards[j], num = j, player = i, isLiang = packet.handCard[i].roleInfo.value == myStation, isPlayAnim = true, size = size });
                     }
                     datas.Add(new CardItemData
                         {

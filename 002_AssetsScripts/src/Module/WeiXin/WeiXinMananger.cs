@@ -214,9 +214,9 @@ namespace Assets.Scripts.Module.WeiXin
 
         public void CopyToPhone(String copyString, String promptInformation)
         {
-            // jo is set only in Init on Android, so on other platforms this and every later jo
-            // call throws.
-            jo.Call("Clipboard", copyString);
+            // jo is set only in Init on Android; elsewhere the copy goes to the engine's clipboard
+            // (every later jo call still throws off Android).
+            if (jo != null) jo.Call("Clipboard", copyString); else GUIUtility.systemCopyBuffer = copyString;
             if (promptInformation != null)
             {
                 UGUITool.ShowMessageLog(promptInformation);

@@ -1,0 +1,122 @@
+using System.Linq;
+using Assets.Scripts.Core.UI;
+using Assets.Scripts.Game.TGPD.Mananger;
+using Assets.Scripts.Game.TGPD.View;
+using Assets.Scripts.Module.EldatoHall.Mananger;
+using Assets.Scripts.Module.EldatoHall.Ui;
+using GameServer;
+using LuaFramework;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Goes from the start to a game's scene the way the hall does: the game's update
+    /// (GameItem.OnUpDate's HotfixManager call), then the game button (JumpHallErJiRoom → 100 → 31100).</summary>
+    public static class GameDoor
+    {
+        public static void Enter(StandInServer server, int gameId, string scene)
+        {
+            Harness.Boot("Main", server.Host + ":" + server.Port);
+            Harness.RunUntil(() => Harness.Component<EldatoHallPanel>() != null, 30, "the hall panel");
+            bool? done = null;
+            var hotfix = AppFacade.Instance.GetManager<HotfixManager>("HotfixManager");
+            hotfix.StartHotfix(gameId, p => { }, ok => { hotfix.SetLocalVersion(hotfix.GetVersionData(gameId), hotfix.GetVersionData(gameId).Version); done = ok; });
+            Harness.RunUntil(() => done != null, 10, "the game's update");
+            var hall = AlwaySingle<EldatoHallManager>.Instance;
+            hall.JumpHallErJiRoom(hall.GameLists.First(g => g.id == gameId));
+            Harness.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == scene, 10, "the " + scene + " scene");
+        }
+
+        public static string Text(string path) { return Harness.Find(path).GetComponent<Text>().text; }
+    }
+
+    public class TGPDTests
+    {
+        static StandInServer Enter(string scenario)
+        {
+            var server = LoginTests.Serve(scenario);
+            GameDoor.Enter(server, 45, "TGPD");
+            Harness.RunUntil(() => NuiManager.Instance.GetStaticPanel<TGPanel>(typeof(TGPanel)) != null, 5, "the TGPD panel");
+            Harness.Run(0.3f);
+            return server;
+        }
+
+        static int Candies() { return Object.FindObjectsOfType<TGView>().Length; }
+
+        [Fact]
+        public void APaidRoundPlaysTheBoardItsClearAndTheWin()
+        {
+            using (var server = Enter("tgpd-round.json"))
+            {
+                Harness.Do("click TGPanel/BtnStart");
+                Harness.RunUntil(() => Candies() == 16, 5, "the 4x4 board");
+                Assert.Contains(server.Received, p => p.Cmd == 221 && (long)p.Fields["#1"] == 1000);
+                Harness.RunUntil(() => GameDoor.Text("Left/XiaoHuiText") == "X3", 5, "the cleared wave");
+                Assert.Equal("2", GameDoor.Text("Left/AddFen"));
+                Harness.RunUntil(() => GameDoor.Text("Right/TextCf") == "2.50", 6, "the wealth after the round");
+                Assert.Equal("2", GameDoor.Text("Right/TextWin"));
+                Assert.Null(NuiManager.Instance.GetStaticPanel<TGFreePanel>(typeof(TGFreePanel)));
+            }
+        }
+
+        [Fact]
+        public void AStakeAboveTheGoldHeldIsRefused()
+        {
+            using (var server = Enter("tgpd-round.json"))
+            {
+                Harness.Do("click Right/LeftTouZhu");
+                Harness.Do("click Right/LeftTouZhu");
+                Assert.Equal("3000", GameDoor.Text("Right/TextNumber"));
+                Harness.Do("click TGPanel/BtnStart");
+                Harness.Run(0.5f);
+                Assert.Contains("财富不足", Harness.Screen());
+                Assert.DoesNotContain(server.Received, p => p.Cmd == 221);
+            }
+        }
+
+        [Fact]
+        public void ClearingAFreeCandyOpensTheFreeRounds()
+        {
+            using (var server = Enter("tgpd-free.json"))
+            {
+                Harness.Do("click TGPanel/BtnStart");
+                Harness.RunUntil(() => NuiManager.Instance.GetStaticPanel<TGFreePanel>(typeof(TGFreePanel)) != null, 8, "the free-round panel");
+                Assert.Equal("1", NuiManager.Instance.GetStaticPanel<TGFreePanel>(typeof(TGFreePanel)).ShuZiText.text);
+                var panel = NuiManager.Instance.GetStaticPanel<TGPanel>(typeof(TGPanel));
+                Harness.RunUntil(() => panel.FreeNumber.text == "1" && panel.FreeNumber.gameObject.activeInHierarchy, 5, "the free-round count");
+            }
+        }
+
+        [Fact]
+        public void AutoPlayStartsRoundAfterRoundUntilStopped()
+        {
+            using (var server = Enter("tgpd-round.json"))
+            {
+                Harness.Do("click TGPanel/BtnGjNormal");
+                Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 221) == 2, 9, "the second automatic round");
+                Harness.Do("click TGPanel/BtnGjing");
+                Harness.Run(6);
+                Assert.Equal(2, server.Received.Count(p => p.Cmd == 221));
+            }
+        }
+
+        [Fact]
+        public void TheRulesOpenAndLeavingAsksFirst()
+        {
+            using (var server = Enter("tgpd-round.json"))
+            {
+                Harness.Do("click TGPanel/Help");
+                Harness.Run(0.3f);
+                Assert.NotNull(NuiManager.Instance.GetStaticPanel<TGRulePanel>(typeof(TGRulePanel)));
+                Harness.Do("click TGPanel/OutBack");
+                Harness.Run(0.3f);
+                Assert.Contains("确定退出吗", Harness.Screen());
+                Assert.DoesNotContain(server.Received, p => p.Cmd == 915);
+                Harness.Do("click MessagePanel/BtnOk");
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 915), 3, "the leave request");
+            }
+        }
+    }
+}
