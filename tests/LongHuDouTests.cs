@@ -79,20 +79,26 @@ namespace Tests
             }
         }
 
-        /// <summary>Side screens: the "others" seat opens the online list (409 → 30317), Sound the settings, the leave button sends 915.</summary>
+        /// <summary>Side screens: a seat's info card, the "others" seat's online list (409 → 30317), the settings, the rules page;
+        /// the leave button sends 915.</summary>
         [Fact]
-        public void OnlineListSettingsAndLeave()
+        public void SideScreensAndLeave()
         {
             using (var server = Serve("lhd-round.json"))
             {
                 Boot(server);
                 EnterFromHall(server, 13);
                 Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
+                Harness.Do("click Seat0/HeadImg");
+                Harness.RunUntil(() => Harness.Find("PlayerMinInfiPanel/PlayerInfoItem/Name") != null, 3, "the seat's info card");
+                Assert.Equal("甲", Text("PlayerInfoItem/Name"));
                 Harness.Do("click Seat6/HeadImg");
                 Harness.RunUntil(() => Harness.Screen().Contains("nickName [Text \"甲\"]"), 5, "the online list");
                 Assert.Contains(server.Received, p => p.Cmd == 409);
                 Harness.Do("click LongHuDouBGPanel/Sound");
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel.LHDSettingPanel>() != null, 3, "the settings");
+                Harness.Do("click LongHuDouBGPanel/Return");
+                Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.H5Panel>() != null, 3, "the rules page");
                 Harness.Do("click LongHuDouBGPanel/ElectricQuantity");
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 915), 3, "the exit request");
             }

@@ -28,6 +28,8 @@ namespace Player
                 {
                     var seat = Part<LHDPlayerInfo>(p, i + "/Seat" + i);
                     if (i == 6) seat.Money = null;
+                    UnityEngine.Object.DestroyImmediate(seat.PlayerInfo);   // the seat's info card is set at run time
+                    seat.PlayerInfo = null;
                     seat.PosIndex = i < 6 ? i + 1 : i == 6 ? 0 : -1;
                     return seat;
                 }).ToArray();
