@@ -6,7 +6,7 @@ namespace Tests
 {
     public class BJLTests
     {
-        /// <summary>Desk list (520 → 30520, 523 → 30523), a desk (216 → 30521), a bet (522 → 30522), the settlement (20521) with its road, leaving the desk (217).</summary>
+        /// <summary>Desk list (520 → 30520, 523 → 30523), a desk (216 → 30521), a bet (522 → 30522), the settlement (20521) with its road, the online list and settings, leaving the desk (217).</summary>
         [Fact]
         public void BaccaratRound()
         {
@@ -28,6 +28,10 @@ namespace Tests
                 Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/This_zhuang") == "下注10", 3, "the own bet");
                 Harness.RunUntil(() => LongHuDouTests.Text("player4/coin") == "109.50", 8, "the settlement");
                 Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/roomitem_/m_Txts0") == "庄 4", 5, "the road");
+                Harness.Do("click PlayerPanel/Other");
+                Harness.RunUntil(() => Harness.Screen().Contains("nickName [Text \"甲\"]"), 3, "the online list (524 → 30317)");
+                Harness.Do("click DeskPanel/BtnSet");
+                Harness.RunUntil(() => Harness.Component<Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel.LHDSettingPanel>() != null, 3, "the settings");
                 Harness.Do("click DeskPanel/BtnBack");
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 523) == 2, 3, "the desk list again (217 → 20217)");
                 Assert.Null(Harness.Component<Assets.Scripts.Game.BJL.UI.DeskPanel>());

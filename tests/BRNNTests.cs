@@ -66,5 +66,23 @@ namespace Tests
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 402), 3, "the banker request");
             }
         }
+
+        /// <summary>The win/lose record unpacks each history int into four areas, one byte each (1 = win).</summary>
+        [Fact]
+        public void WinLoseRecord()
+        {
+            using (var server = LongHuDouTests.Serve("brnn-round.json"))
+            {
+                LongHuDouTests.Boot(server);
+                LongHuDouTests.EnterFromHall(server, 2);
+                Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the BRNN table");
+                Harness.Do("click DeskPanel/Win_Lose");
+                Harness.RunUntil(() => Harness.Find("BRNNRecordItem1/Images3")?.GetComponent<UnityEngine.UI.Image>().sprite != null, 3, "the record");
+                Func<int, string> row = r => string.Join(",", Enumerable.Range(0, 4).Select(i => Harness.Find("BRNNRecordItem" + r + "/Images" + i).GetComponent<UnityEngine.UI.Image>().sprite.name));
+                Assert.Equal("win,lose,win,lose", row(0));   // 0x01000100
+                Assert.Equal("lose,lose,lose,lose", row(1));
+                Assert.Null(Harness.Find("BRNNRecordItem2"));   // history has two rounds
+            }
+        }
     }
 }

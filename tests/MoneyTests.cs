@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Core.UI;
-using Assets.Scripts.Module.Common.Ui.Money;
 using Assets.Scripts.Module.EldatoHall.Mananger;
 using Assets.Scripts.Module.EldatoYueRuBaiWan.Mananger;
 using GameServer;
@@ -16,7 +15,7 @@ namespace Tests
     /// <summary>Hall money: bank, cash-out, agent, ranking, top-up with its support chat, payment notice.</summary>
     public class MoneyTests
     {
-        /// <summary>Boots to the hall against scenarios/money.json, changed first by edit.</summary>
+        /// <summary>Boots to the hall against scenarios/money-hall.json, changed first by edit.</summary>
         static StandInServer Hall(Action<Scenario> edit = null)
         {
             // As under Unity's own context: xunit's would hold the test until every async void
@@ -59,6 +58,9 @@ namespace Tests
                 Assert.Contains(server.Received, p => p.Cmd == 913 && Convert.ToInt64(p.Fields["#1"]) == 50000);
                 Assert.Equal("50.00", Text("YinHangPanel/textSafeBox"));
                 Assert.Equal("50.00", Text("EldatoTopRight/TextYinHang"));
+                Harness.Do("click YinHangPanel/TiXian");
+                Shows("提取到银行成功");
+                Assert.Equal("50.50", Text("YinHangPanel/textSafeBox"));
                 Harness.Do("click YinHangPanel/BtnQuKuan");
                 Type("YinHangPanel/MyField", "50");
                 Harness.Do("click YinHangPanel/StartGameObject");
@@ -300,6 +302,9 @@ namespace Tests
                 Harness.Do("click TaskScrollView/MyGrid/ViewItem(Clone)/BtnClick");
                 Harness.RunUntil(() => Harness.Find("Content/LeftFont(Clone)/TextTxt") != null, 5, "the history (40010)");
                 Assert.Equal("您好，请问充值多少？", Text("Content/LeftFont(Clone)/TextTxt"));
+                Harness.Do("click Content/LeftImg(Clone)");
+                Harness.RunUntil(() => Harness.Find("ReceivablesPanel/QRcode_img") != null, 5, "the pay card");
+                Assert.NotNull(Harness.Find("ReceivablesPanel/QRcode_img").GetComponent<RawImage>().texture);
                 Harness.Do("click ChongZhiChatPanel/ObSend");
                 Shows("不能发送空的消息");
                 Type("ChongZhiChatPanel/FieldText", "充值100");

@@ -44,6 +44,9 @@ namespace Player
             });
             // BRNN's four areas are named by their number (DeskPanel.Bets parses the name).
             Prefab<Assets.Scripts.Game.BRNN.Ui.DeskPanel>(p => p.BetsRegion = Enumerable.Range(1, 4).Select(i => Part<RectTransform>(p, i.ToString()).gameObject).ToList());
+            // BRNN's win/lose record: six rows of four areas.
+            Prefab<Assets.Scripts.Game.BRNN.Ui.BRNNRecordPanel>(p => p.BRNNRecordItem = Keep(p.BRNNRecordItem, 6));
+            Prefab<Assets.Scripts.Game.BRNN.Ui.BRNNRecordItem>(p => p.Images = Keep(p.Images, 4));
             // Baccarat's five areas (pos 1..5).
             Prefab<Assets.Scripts.Game.BJL.UI.DeskPanel>(p => p.BetsRegion = Enumerable.Range(1, 5).Select(i => Part<RectTransform>(p, "Area" + i).gameObject).ToList());
             // A batch card: its own-bet labels sit in boxes of their own (InitText hides the box), its five bet
@@ -77,6 +80,13 @@ namespace Player
         {
             foreach (var old in filled) UnityEngine.Object.DestroyImmediate(old.gameObject);
             return new System.Collections.Generic.List<BetItem>();
+        }
+
+        /// <summary>The first n of the filled parts; the rest are not in the prefab.</summary>
+        static T[] Keep<T>(T[] filled, int n) where T : Component
+        {
+            foreach (var extra in filled.Skip(n)) UnityEngine.Object.DestroyImmediate(extra.gameObject);
+            return filled.Take(n).ToArray();
         }
 
         static void Column(Component c)

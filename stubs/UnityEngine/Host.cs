@@ -664,9 +664,9 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>Sends a message (such as OnApplicationQuit) to every live behaviour.</summary>
-        public static void Broadcast(string message)
+        public static void Broadcast(string message, object arg = null)
         {
-            foreach (var mb in _behaviours.ToArray()) if (!mb._destroyed && mb._awoken) Call(mb, message, null);
+            foreach (var mb in _behaviours.ToArray()) if (!mb._destroyed && mb._awoken) Call(mb, message, arg);
         }
     }
 

@@ -193,7 +193,13 @@ namespace UnityEngine
         public static event Action<string, string, LogType> logMessageReceived;
         public static void Quit() { Debug.Log("Application.Quit"); quitRequested = true; quitting?.Invoke(); }
         public static void Quit(int code) { Quit(); }
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
+        /// <summary>The page goes to the browser: the player loses focus, and gets it back on the next frame.</summary>
+        public static void OpenURL(string url)
+        {
+            Debug.Log("Application.OpenURL " + url);
+            Host.Broadcast("OnApplicationFocus", false);
+            Host.Schedule(0f, () => Host.Broadcast("OnApplicationFocus", true));
+        }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
         internal static void RaiseLog(string a, string b, LogType t) { logMessageReceived?.Invoke(a, b, t); }
     }
