@@ -106,7 +106,6 @@ namespace DG.Tweening
         internal Tweener(float duration, Func<Action<float, int>> setup) { Len = duration; _setup = setup; }
         internal override void Setup() { _apply = _setup(); }
         internal override void Apply(float eased, int loopIndex) { _apply?.Invoke(eased, loopIndex); }
-        internal Func<bool, Func<Action<float, int>>> Rebuild;
     }
 
     public sealed class Sequence : Tween
