@@ -6,7 +6,7 @@ namespace Tests
 {
     public class BRNNTests
     {
-        /// <summary>Ready (1000 → 30300), a bet (401 → 30301, others' 30316), the result 30307 with the banker's and own pay-outs.</summary>
+        /// <summary>Ready (1000 → 30300, the others' table chips 30303), a bet (401 → 30301, others' 30316), the result 30307 with the banker's and own pay-outs.</summary>
         [Fact]
         public void BullRound()
         {
@@ -15,6 +15,7 @@ namespace Tests
                 LongHuDouTests.Boot(server);
                 LongHuDouTests.EnterFromHall(server, 2);
                 Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the betting countdown");
+                Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/1") == "100" && LongHuDouTests.Text("DeskPanel/3") == "4", 3, "the others' chips (2 × 50, 4 × 1)");
                 Assert.Equal("系统", LongHuDouTests.Text("PlayerPanel/player0/name"));
                 Harness.Do("click ChipParent/New Game Object[1]/10");
                 Harness.Do("click DeskPanel/2");

@@ -165,7 +165,7 @@ namespace Assets.Scripts.Game.BRNN.Ui
 		{
 			for (int i = 0; i < this.player.Length; i++)
 			{
-				bool flag = this.player[i].UserID == id;
+				bool flag = id != 0 && this.player[i].UserID == id;
 				if (flag)
 				{
 					return this.player[i];
