@@ -108,6 +108,31 @@ namespace Tests
             }
         }
 
+        /// <summary>Put in the batch room by the server (30520 type 2): one list (one 523); a bet from a card (522) with others' bets on it:
+        /// the card's totals take all, the own label and balance only the own; the settlement (20521) pays out once.</summary>
+        [Fact]
+        public void BatchRoundFromTheServersBatchRoom()
+        {
+            using (var server = LongHuDouTests.Serve("bjl-batch.json"))
+            {
+                LongHuDouTests.Boot(server);
+                LongHuDouTests.EnterFromHall(server, 23);
+                Harness.RunUntil(() => Harness.Find("Piliangitem_[1]/RoomID_Text") != null && Harness.Find("ChipParent/New Game Object[2]/10") != null, 10, "the batch cards");
+                Harness.Run(0.5f);
+                Assert.Equal(1, server.Received.Count(p => p.Cmd == 523));
+                Assert.Null(Harness.Find("Piliangitem_[2]"));
+                Harness.Do("click ChipParent/New Game Object[2]/10");
+                Harness.Do("click Piliangitem_[1]/1");
+                Harness.RunUntil(() => LongHuDouTests.Text("Piliangitem_[1]/zhuang_text") == "60", 3, "the bets on the card");
+                Assert.Equal("10", LongHuDouTests.Text("Piliangitem_[1]/this_zhuang_textBox/this_zhuang_text"));
+                Assert.Null(Harness.Find("Piliangitem_[1]/this_he_textBox"));
+                Assert.Equal("190.00", LongHuDouTests.Text("RoomPanel/GoldText"));
+                Harness.RunUntil(() => LongHuDouTests.Text("RoomPanel/GoldText") != "190.00", 6, "the payout");
+                Assert.Equal("209.50", LongHuDouTests.Text("RoomPanel/GoldText"));
+                Assert.Single(UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Game.Common.BRCommon.MoneyAmtItem>());
+            }
+        }
+
         /// <summary>The desk list (520 → 30520, 523 → 30523) draws each desk's big road and counts; the rule button opens BJL's own RulePanel.</summary>
         [Fact]
         public void DeskListAndRules()

@@ -89,7 +89,7 @@ namespace Assets.Scripts.Game.BJL.Manager
                 else
                 {
                     GameUIManager.Instance.BesSum += ChipData_.Amount;
-                    GameUIManager.Instance.RoomPanel_.RoomBetsData(roomid, ChipData_.Region, ChipData_.Amount, ChipData_.IsReconnect);
+                    GameUIManager.Instance.RoomPanel_.RoomBetsData(roomid, ChipData_.Region, ChipData_.Amount, ChipData_.IsReconnect, ChipData_.Userid == CommonManager.UserId);
                 }
                 if (ChipData_.Userid == CommonManager.UserId)
                 {
@@ -351,7 +351,7 @@ namespace Assets.Scripts.Game.BJL.Manager
                     }
                     // Shows each participant's net result, losses included, taken from the first
                     // value seen for that key.
-                    ADDMoneyAmt.Instance.PlayAmt(_BJLplayeritem.transform.transform, item.Value / 1000F, 3f);
+                    ADDMoneyAmt.Instance.PlayAmt(_BJLplayeritem.transform.transform, item.Value / 1000F);
 
                 }
             }

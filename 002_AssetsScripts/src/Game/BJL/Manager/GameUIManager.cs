@@ -612,8 +612,8 @@ namespace Assets.Scripts.Game.BJL.Manager
             }
             GameDebug.LogYellow("下注返回：玩家id" + chipInfo_.roleId + "|位置|" + chipInfo_.pos + "|筹码id|" + chipInfo_.chipId + "|桌子id|" + chipInfo_.deskId + "|数量|" + chipInfo_.sum);
 
-            // Only the player's own bets are recorded for rebet.
-            if (chipInfo_.roleId != CommonManager.UserId)
+            // Only the player's own bets at a desk are recorded for rebet.
+            if (chipInfo_.roleId != CommonManager.UserId || DeskPanel_ == null)
                 return;
             #region 记录下注数据
             // IsNormalBet is cleared at settlement, so the first bet of a new round wipes the
@@ -623,8 +623,6 @@ namespace Assets.Scripts.Game.BJL.Manager
             {
                 SavedBetInfo.Clear();
             }
-            // From here on this handler dereferences DeskPanel_ without a null check, even though
-            // the branch above allows for it being null.
             DeskPanel_.IsNormalBet = true;
             if (SavedBetInfo.ContainsKey(chipInfo_.pos))
             {

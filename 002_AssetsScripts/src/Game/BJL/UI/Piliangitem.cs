@@ -884,10 +884,10 @@ namespace Assets.Scripts.Game.BJL.UI
         }
 
         /// <summary>
-        /// This is called for each bet landing on this table. Position numbers match OnBets. After
-        /// any bet, isbets is false until the next GameStart.
+        /// This is called for each bet landing on this table. Position numbers match OnBets. Others'
+        /// bets add to the totals only. After an own bet, isbets is false until the next GameStart.
         /// </summary>
-        public void SetText(int pos, int value)
+        public void SetText(int pos, int value, bool IsMine)
         {
             if (pos == 2)//和
             {
@@ -899,6 +899,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 {
                     he_text.text = (int.Parse(he_text.text) + value).ToString();
                 }
+                if (!IsMine)
+                    return;
                 this_he_text.transform.parent.setActive(true);
                 if (int.Parse(this_he_text.text) == 0)
                 {
@@ -919,6 +921,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 {
                     xian_text.text = (int.Parse(xian_text.text) + value).ToString();
                 }
+                if (!IsMine)
+                    return;
                 this_xian_text.transform.parent.setActive(true);
                 if (int.Parse(this_xian_text.text) == 0)
                 {
@@ -939,6 +943,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 {
                     xiandui_text.text = (int.Parse(xiandui_text.text) + value).ToString();
                 }
+                if (!IsMine)
+                    return;
                 this_xiandui_text.transform.parent.setActive(true);
                 if (int.Parse(this_xiandui_text.text) == 0)
                 {
@@ -959,6 +965,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 {
                     zhuang_text.text = (int.Parse(zhuang_text.text) + value).ToString();
                 }
+                if (!IsMine)
+                    return;
                 this_zhuang_text.transform.parent.setActive(true);
                 if (int.Parse(this_zhuang_text.text) == 0)
                 {
@@ -979,6 +987,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 {
                     zhuangdui_text.text = (int.Parse(zhuangdui_text.text) + value).ToString();
                 }
+                if (!IsMine)
+                    return;
                 this_zhuangdui_text.transform.parent.setActive(true);
                 if (int.Parse(this_zhuangdui_text.text) == 0)
                 {

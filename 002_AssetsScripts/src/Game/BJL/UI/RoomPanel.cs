@@ -218,7 +218,6 @@ namespace Assets.Scripts.Game.BJL.UI
             }
             else
             {
-                settoggle_2();
                 if (WMPlistdata != null)
                 {
                     foreach (var item in WMPlistdata)
@@ -231,6 +230,7 @@ namespace Assets.Scripts.Game.BJL.UI
                 // After a batch card is shown, only a switch to single is allowed.
                 IsOnWumipai = true;
                 IsOnPiliang = false;
+                settoggle_2();
                 RoomitemData_ _RoomitemData = new RoomitemData_()
                 {
                     RoomID = data.deskId,
@@ -253,18 +253,18 @@ namespace Assets.Scripts.Game.BJL.UI
             }
         }
 
-        public void RoomBetsData(int roomid, int pos, int value, bool IsReconnect)
+        public void RoomBetsData(int roomid, int pos, int value, bool IsReconnect, bool IsMine)
         {
             foreach (var item in PLlistdata)
             {
                 if (item.Value.RoomID == roomid)
                 {
-                    item.Key.GetComponent<Piliangitem>().SetText(pos, value);
+                    item.Key.GetComponent<Piliangitem>().SetText(pos, value, IsMine);
                 }
             }
-            // The bet is deducted from the balance text itself, so the text must hold a number.
+            // An own bet is deducted from the balance text itself, so the text must hold a number.
             // Reconnect replays skip the deduction so old bets are not subtracted twice.
-            if (!IsReconnect)
+            if (!IsReconnect && IsMine)
                 GoldText.text = (float.Parse(GoldText.text) - value).ToString("#0.00");
         }
 
