@@ -39,14 +39,14 @@ namespace Tests
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 850) == 2, 3, "the second play");
                 Assert.Equal(9, System.Convert.ToInt32(server.Received.Last(p => p.Cmd == 850).Fields["#1"]) & 0xFF);
 
-                server.Push(31807, "PBSynBoomResult", JObject.Parse("{'boomsResult':[{'one':10003,'two':0,'three':-2000,'Four':0},{'one':10001,'two':0,'three':2000,'Four':0}]}"));
-                server.Push(31805, "PBSynResult", JObject.Parse(@"{'result':[{'param1':10001,'param2':1,'param3':6000,'param4':0},
-                    {'param1':10002,'param2':1,'param3':-3000,'param4':0},{'param1':10003,'param2':1,'param3':-3000,'param4':2}],'countdowm':10}"));
+                server.Push(31807, "PBSynBoomResult", JObject.Parse("{'boomsResult':[{'one':10003,'two':0,'three':-2500,'Four':0},{'one':10001,'two':0,'three':2500,'Four':0}]}"));
+                server.Push(31805, "PBSynResult", JObject.Parse(@"{'result':[{'param1':10001,'param2':1,'param3':300,'param4':0},
+                    {'param1':10002,'param2':1,'param3':-100,'param4':0},{'param1':10003,'param2':1,'param3':-200,'param4':2}],'countdowm':10}"));
                 Harness.RunUntil(() => Harness.Component<SettlementPanel>() != null && Harness.Component<SettlementPanel>().win.activeSelf, 5, "the settlement");
                 var row = Harness.Component<SettlementPanel>().SettlementPlay[0].transform;
                 Harness.RunUntil(() => row.GetChild(3).GetComponent<Text>().text != "", 4, "my settlement row");
-                Assert.Equal("+6.00", row.GetChild(3).GetComponent<Text>().text);
-                Assert.Equal("108.00", ui.playerPanel.player[0].playerScore.text);   // 100 + 2 (bombs) + 6
+                Assert.Equal("+0.30", row.GetChild(3).GetComponent<Text>().text);   // a win under 1.00 is a win
+                Assert.Equal("102.80", ui.playerPanel.player[0].playerScore.text);   // 100 + 2.50 (bombs) + 0.30
             }
         }
     }

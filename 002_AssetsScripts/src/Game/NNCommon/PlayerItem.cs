@@ -412,7 +412,7 @@ namespace Assets.Scripts.Game.NNCommon
             }
         }
 
-        public void UpdataMoney(long money)
+        public void UpdataMoney(float money)
         {
             // money is added directly to the shown value, with no division by rate.
             playerScore.text = (double.Parse(playerScore.text) + money).ToString("#0.00");

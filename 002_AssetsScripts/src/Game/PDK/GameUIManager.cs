@@ -830,10 +830,10 @@ namespace Assets.Scripts.Game.PDK
             for (int i = 0; i < pBSynBoomResult.boomsResult.Length; i++)
             {
                 PlayerItem iDOutPlayer = GetIDOutPlayer(pBSynBoomResult.boomsResult[i].one);
-                // Boom payouts arrive scaled by 1000; the division is integer division, so 2500
-                // shows as 2. GetIDOutPlayer returns null for an id that is not seated.
-                GameSingle<ADDMoneyAmt>.Instance.PlayAmt(iDOutPlayer.headImg.transform, (float)(pBSynBoomResult.boomsResult[i].three / 1000), 3f);
-                iDOutPlayer.UpdataMoney(pBSynBoomResult.boomsResult[i].three / 1000);
+                // Boom payouts arrive scaled by 1000, so 2500 shows as 2.50. GetIDOutPlayer returns
+                // null for an id that is not seated.
+                GameSingle<ADDMoneyAmt>.Instance.PlayAmt(iDOutPlayer.headImg.transform, (float)(pBSynBoomResult.boomsResult[i].three / 1000F), 3f);
+                iDOutPlayer.UpdataMoney(pBSynBoomResult.boomsResult[i].three / 1000F);
             }
         }
 

@@ -97,9 +97,8 @@ namespace Assets.Scripts.Game.PDK
                 // the param4 == 4 branch below has no such check.
                 if (GameSingle<GameUIManager>.Instance.GetIDOutPlayer(nn.param1))
                 {
-                    // param3 is scaled by 1000 for display; this division truncates if param3 is
-                    // integral, e.g. 1500 becomes 1 while the rows below show 1.50.
-                    GameSingle<GameUIManager>.Instance.GetIDOutPlayer(nn.param1).UpdataMoney(nn.param3 / 1000);
+                    // param3 is scaled by 1000 for display, e.g. 1500 becomes 1.50 as in the rows below.
+                    GameSingle<GameUIManager>.Instance.GetIDOutPlayer(nn.param1).UpdataMoney(nn.param3 / 1000F);
                 }
                 // Because this branch comes first, a local player with param4 == 4 gets the marker
                 // on the avatar and never reaches case 4 of the switch, so Img_Beiguanle is not
@@ -191,10 +190,7 @@ namespace Assets.Scripts.Game.PDK
                     SettlementPlay[0].transform.GetChild(0).GetComponent<Text>().text = CommonManager.UserData.nick;
                     SettlementPlay[0].transform.GetChild(1).GetComponent<Text>().text = (AlwaySingle<EldatoHallManager>.Instance.LastSelectRoomType.bottomNote / 1000.00).ToString("#0.00");
                     SettlementPlay[0].transform.GetChild(2).GetComponent<Text>().text = Packer.result[i].param2 + "";
-                    // Integer-scaled check: with integral param3, a win under 1000 (e.g. 500)
-                    // plays the lose sound and shows the lose flag while the text reads 0.50
-                    // without "+".
-                    if (Packer.result[i].param3 / 1000 > 0)
+                    if (Packer.result[i].param3 / 1000F > 0)
                     {
                         win.SetActive(true);
                         lose.SetActive(false);
@@ -226,7 +222,7 @@ namespace Assets.Scripts.Game.PDK
                     }
                     SettlementPlay[play].transform.GetChild(1).GetComponent<Text>().text = (AlwaySingle<EldatoHallManager>.Instance.LastSelectRoomType.bottomNote / 1000.00).ToString("#0.00");
                     SettlementPlay[play].transform.GetChild(2).GetComponent<Text>().text = Packer.result[i].param2 + "";
-                    if (Packer.result[i].param3 / 1000 > 0)
+                    if (Packer.result[i].param3 / 1000F > 0)
                     {
 
                         SettlementPlay[play].transform.GetChild(3).GetComponent<Text>().text = "+" + (Packer.result[i].param3 / 1000.00).ToString("#0.00");
