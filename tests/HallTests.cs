@@ -468,5 +468,29 @@ namespace Tests
             var custom = Assets.Scripts.Module.EldatoGongGao.Mananger.EldatoGongGaoMananger.GetTitleAndText(new Assets.Scripts.PacketMail { MailId = 4, TextString = "only a title" });
             Assert.Equal(new[] { "邮件标题获取失败", "邮件数据获取失败" }, custom);
         }
+
+        /// <summary>A new guest (first login, vip 0, 0.05 in gold) gets the guide: its first hint, whose close shows the second;
+        /// the first game click (two rooms) then shows the room hint and stores step 2.</summary>
+        [Fact]
+        public void NewGuestsGuideLeadsFromTheFirstHintToTheRoomHint()
+        {
+            using (var server = Serve(s => { var f = s.Tcp.First(r => r.Matches(901)).Send[0].Fields; f["fristLogin"] = 1; f["role"]["gold"] = 50; }))
+            {
+                Lobby(server);
+                Harness.RunUntil(() => Harness.Find("YinDaoPanel/BtnX") != null, 3, "the guide's first hint");
+                Harness.Run(0.2f);
+                Harness.Do("click YinDaoPanel/BtnX");
+                Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.EldatoYueRuBaiWan.Ui.YinDaoPanel2>() != null, 3, "the game hint");
+                Harness.Do("click MyGrid/17/ImageBg");
+                Harness.RunUntil(() => Got(server, "/update/game/ddz/stand-in.txt"), 5, "the ddz download");
+                Harness.Run(0.5f);
+                Harness.Do("click MyGrid/17/ImageBg");
+                Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.EldatoYueRuBaiWan.Ui.YinDaoPanel3>() != null, 3, "the room hint");
+                Assert.NotNull(Harness.Component<EldatoHalErJiPanel>());
+                Assert.Equal(2, UnityEngine.PlayerPrefs.GetInt(Assets.Scripts.Module.EldatoYueRuBaiWan.Mananger.YueRuMananger.MyYinDaoStateKey));
+                Harness.Run(0.2f);
+                Assert.Null(Harness.Component<Assets.Scripts.Module.EldatoYueRuBaiWan.Ui.YinDaoPanel2>());
+            }
+        }
     }
 }

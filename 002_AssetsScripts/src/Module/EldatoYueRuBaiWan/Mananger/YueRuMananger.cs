@@ -133,6 +133,7 @@ namespace Assets.Scripts.Module.EldatoYueRuBaiWan.Mananger
             PlayerPrefs.SetInt(MyYinDaoStateKey, (int)YinDaoState.Splite);
             PlayerPrefs.Save();
             Debug.Log("引导Step： " + MyYinDaoState.ToString());
+            AlwaySingle<NuiManager>.Instance.AddStaticPanel<YinDaoPanel>(typeof(YinDaoPanel));
         }
 
         /// <summary>
