@@ -46,7 +46,9 @@ namespace Assets.Scripts.Core.UI
 
         protected abstract void Init();
 
-        protected abstract void OnReset();
+        protected virtual void OnReset()
+        {
+        }
 
         /// <summary>
         /// 游戏开始, runs from Start, before the first Update

@@ -66,6 +66,7 @@ namespace Assets.Scripts.Game.QZNN
 
         protected override void OnReset()
         {
+            base.OnReset();
             EventManager.Instance.RemoveVoEventListener<PBMPQZEnterGameRs>(SetDeskInfo);
             EventManager.Instance.RemoveVoEventListener<QiangTimer>(QiangZhuang);
             EventManager.Instance.RemoveVoEventListener<PBSynBanker>(QiangZhuangResult);
