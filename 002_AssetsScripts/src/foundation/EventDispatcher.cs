@@ -9,16 +9,10 @@ namespace foundation
     /// </summary>
     public class EventDispatcher : IEventDispatcher
     {
-        /// <summary>
-        /// 派发时写入 EventX.target 的对象
-        /// </summary>
-        private IEventDispatcher target;
-
         private Dictionary<string, Signal> mEventListeners;
 
         public EventDispatcher(IEventDispatcher target)
         {
-            this.target = target;
         }
 
         /// <summary>
@@ -79,7 +73,6 @@ namespace foundation
             {
                 return false;
             }
-            e.target = target;
             signal.dispatch(e);
             return true;
         }

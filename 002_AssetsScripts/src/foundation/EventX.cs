@@ -15,21 +15,10 @@ namespace foundation
         /// </summary>
         public object mData;
 
-        /// <summary>
-        /// 是否冒泡
-        /// </summary>
-        public bool bubbles;
-
-        /// <summary>
-        /// 派发者, 由 EventDispatcher 在派发时设置
-        /// </summary>
-        public object target;
-
         public EventX(string type, object data = null, bool bubbles = false)
         {
             this.type = type;
             this.mData = data;
-            this.bubbles = bubbles;
         }
 
         /// <summary>

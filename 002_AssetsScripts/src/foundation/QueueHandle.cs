@@ -82,29 +82,24 @@ namespace foundation
             dispatching = true;
             var node = firstNode;
             var list = getSignalNodeList();
-            try {
-                while (node != null) {
-                    if (node.active == 1) {
-                        node.action(e);
-                    }
-                    list.Add(node);
-                    node = node.next;
+            while (node != null) {
+                if (node.active == 1) {
+                    node.action(e);
                 }
-            } finally {
-                // Settled even when a listener throws, so later adds and removes are not left in
-                // the dispatching state.
-                dispatching = false;
-                var lens = list.Count;
-                for (int i = 0; i < lens; i++) {
-                    var item = list[i];
-                    if (item.active == 0) {
-                        _remove(item, item.action);
-                    } else if (item.active == 2) {
-                        item.active = 1;
-                    }
-                }
-                recycle(list);
+                list.Add(node);
+                node = node.next;
             }
+            dispatching = false;
+            var lens = list.Count;
+            for (int i = 0; i < lens; i++) {
+                var item = list[i];
+                if (item.active == 0) {
+                    _remove(item, item.action);
+                } else if (item.active == 2) {
+                    item.active = 1;
+                }
+            }
+            recycle(list);
         }
 
         /// <summary>
@@ -142,15 +137,6 @@ namespace foundation
             return _remove(n, value);
         }
 
-        public bool hasHandle(System.Action<T> value)
-        {
-            if (maping == null) {
-                return false;
-            }
-            SignalNode<T> n = null;
-            return maping.TryGetValue(value, out n) && n != null;
-        }
-
         protected bool _remove(SignalNode<T> t, System.Action<T> value)
         {
             var pre = t.pre;
@@ -173,29 +159,6 @@ namespace foundation
             }
             len--;
             return true;
-        }
-
-        /// <summary>
-        /// 清除监听器
-        /// </summary>
-        public void _clear()
-        {
-            if (firstNode == null) {
-                return;
-            }
-            var node = firstNode;
-            while (node != null) {
-                var next = node.next;
-                node.action = null;
-                if (nodePool.Count >= MAX) {
-                    break;
-                }
-                nodePool.Push(node);
-                node = next;
-            }
-            maping = null;
-            firstNode = lastNode = null;
-            len = 0;
         }
     }
 }
