@@ -14,9 +14,10 @@ namespace Tests
         /// <summary>From the hall to the betting phase (35001 snapshot, then 35002 opens the bets).</summary>
         static StandInServer Table()
         {
-            var server = GameEntry.Serve("bj-round.json");
-            GameEntry.Enter(server, 47, "BlackJack");
-            Harness.RunUntil(() => GameEntry.Text("btn0/0") == "最小注1", 10, "the bet buttons");
+            var server = Harness.Serve("bj-round.json");
+            Harness.Boot(server);
+            Harness.EnterFromHall(server, 47);
+            Harness.RunUntil(() => Harness.Text("btn0/0") == "最小注1", 10, "the bet buttons");
             return server;
         }
 
@@ -30,23 +31,23 @@ namespace Tests
         {
             using (var server = Table())
             {
-                GameEntry.Click("btn0");
-                GameEntry.Sent(server, 1301);
+                Harness.Click("btn0");
+                Harness.Sent(server, 1301);
                 Assert.Equal(1000L, server.Received.Last(p => p.Cmd == 1301).Fields["#1"]);
-                Harness.RunUntil(() => GameEntry.Text("btn2/0") == "加牌", 5, "my turn after the deal");
+                Harness.RunUntil(() => Harness.Text("btn2/0") == "加牌", 5, "my turn after the deal");
                 Assert.Equal(2, Cards(0));
-                Assert.Equal("99.00", GameEntry.Text("player0/money"));
-                GameEntry.Click("btn2");
-                GameEntry.Sent(server, 1302);
+                Assert.Equal("99.00", Harness.Text("player0/money"));
+                Harness.Click("btn2");
+                Harness.Sent(server, 1302);
                 Assert.Equal(0L, server.Received.Last(p => p.Cmd == 1302).Fields["#1"]);
-                Harness.RunUntil(() => Cards(0) == 3 && GameEntry.Text("btn1/0") == "停牌", 5, "the third card");
-                GameEntry.Click("btn1");
-                GameEntry.Sent(server, 1305);
+                Harness.RunUntil(() => Cards(0) == 3 && Harness.Text("btn1/0") == "停牌", 5, "the third card");
+                Harness.Click("btn1");
+                Harness.Sent(server, 1305);
                 server.Push(35011, "PBSynBankCard", new JObject { ["bankercards"] = 775 });
-                Harness.RunUntil(() => Harness.Screen().Contains("[Text \"17\"]"), 5, "the banker's 17");
+                Harness.Shows("[Text \"17\"]");
                 server.Push(35010, "PBBJSynResult", JObject.Parse(@"{""playercards"":[{""pos"":1,""handCards"":[261,515,259],""result"":2}],
                     ""result"":[{""one"":1,""two"":2,""three"":2000},{""one"":2,""two"":0,""three"":-2000}],""second"":5}"));
-                Harness.RunUntil(() => GameEntry.Text("player0/money") == "101", 5, "the payout");
+                Harness.RunUntil(() => Harness.Text("player0/money") == "101", 5, "the payout");
                 Assert.Contains("[Image Win]", Harness.Screen());
             }
         }
@@ -58,9 +59,9 @@ namespace Tests
             {
                 server.Push(35003, "PBSynChipInfo", new JObject { ["pos"] = 1, ["value"] = 1000 });
                 server.Push(35004, "Assets.Scripts.Game.BlackJack.PBSynDealCard", JObject.Parse(Deal + @",""protect"":true}"));
-                Harness.RunUntil(() => GameEntry.Text("btn2/0") == "是", 5, "the insurance question");
-                GameEntry.Click("btn2");
-                GameEntry.Sent(server, 1306);
+                Harness.RunUntil(() => Harness.Text("btn2/0") == "是", 5, "the insurance question");
+                Harness.Click("btn2");
+                Harness.Sent(server, 1306);
                 Assert.Equal(1L, server.Received.Last(p => p.Cmd == 1306).Fields["#1"]);
             }
         }
@@ -72,10 +73,10 @@ namespace Tests
             {
                 server.Push(35001, "PBBJEnterGameRs", JObject.Parse(@"{""role"":[{""roleId"":10001,""nick_name"":""玩家10001"",""gold"":5000}],
                     ""deskState"":2,""infos"":[{""roleInfo"":{""key"":10001,""value"":1}}],""second"":8}"));
-                Harness.RunUntil(() => GameEntry.Text("player0/money") == "5.00", 5, "the snapshot");
+                Harness.RunUntil(() => Harness.Text("player0/money") == "5.00", 5, "the snapshot");
                 Harness.Run(0.3f);
-                Assert.Equal("最小注1", GameEntry.Text("btn0/0"));
-                Assert.Equal("", GameEntry.Text("btn1/0"));
+                Assert.Equal("最小注1", Harness.Text("btn0/0"));
+                Assert.Equal("", Harness.Text("btn1/0"));
                 Harness.Do("click btn1");
                 Harness.Run(0.3f);
                 Assert.DoesNotContain(server.Received, p => p.Cmd == 1301);
@@ -87,8 +88,8 @@ namespace Tests
         {
             using (var server = Table())
             {
-                GameEntry.Click("btn0");
-                Harness.RunUntil(() => GameEntry.Text("btn2/0") == "加牌", 5, "the deal");
+                Harness.Click("btn0");
+                Harness.RunUntil(() => Harness.Text("btn2/0") == "加牌", 5, "the deal");
                 server.Push(35001, "PBBJEnterGameRs", JObject.Parse(@"{""role"":[{""roleId"":10001,""nick_name"":""玩家10001"",""gold"":99000}],""deskState"":3,
                     ""infos"":[{""roleInfo"":{""key"":10001,""value"":1},""handCards"":[{""pos"":1,""handCards"":[261,515],""chip"":1000}],""totalChip"":1000}],
                     ""current"":{""key"":1},""bankCards"":[266],""second"":8}"));
@@ -103,13 +104,13 @@ namespace Tests
             {
                 server.Push(35003, "PBSynChipInfo", new JObject { ["pos"] = 1, ["value"] = 1000 });
                 server.Push(35004, "Assets.Scripts.Game.BlackJack.PBSynDealCard", JObject.Parse(Deal.Replace("261,515", "261,517") + "}"));
-                Harness.RunUntil(() => GameEntry.Text("btn0/0") == "分牌", 5, "the split button");
-                GameEntry.Click("btn0");
-                GameEntry.Sent(server, 1304);
+                Harness.RunUntil(() => Harness.Text("btn0/0") == "分牌", 5, "the split button");
+                Harness.Click("btn0");
+                Harness.Sent(server, 1304);
                 server.Push(35007, "PBSynsplitCard", JObject.Parse(@"{""handcards"":[{""pos"":1,""handCards"":[261,259],""chip"":1000,""split"":true},
                     {""pos"":1,""sort"":1,""handCards"":[517,260],""chip"":1000,""split"":true}],""next"":{""key"":1},""second"":10}"));
                 var first = Harness.Component<BlackJackCardPanel>().SynsplitCardView[0];
-                Harness.RunUntil(() => first.ListData.Count == 2 && GameEntry.Text("btn2/0") == "加牌", 5, "the two hands, my first hand's turn");
+                Harness.RunUntil(() => first.ListData.Count == 2 && Harness.Text("btn2/0") == "加牌", 5, "the two hands, my first hand's turn");
                 Assert.Equal(0, Cards(0));
                 server.Push(35005, "PBSynAddCard", JObject.Parse(@"{""handcard"":{""pos"":1,""handCards"":[261,259,262],""chip"":1000,""split"":true},""next"":{""key"":1},""second"":10}"));
                 Harness.RunUntil(() => first.ListData.Count(c => c.gameObject.activeInHierarchy) == 3, 5, "the first hand's third card");

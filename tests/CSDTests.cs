@@ -12,8 +12,9 @@ namespace Tests
         /// <summary>Enters CSD from the hall.</summary>
         static GameServer.StandInServer Enter(string scenario)
         {
-            var server = LoginTests.Serve(scenario);
-            GameDoor.Enter(server, 42, "CSD");
+            var server = Harness.Serve(scenario);
+            Harness.Boot(server);
+            Harness.EnterFromHall(server, 42);
             Harness.Run(0.5f);
             return server;
         }
@@ -34,9 +35,9 @@ namespace Tests
             using (var server = Enter("csd-spin.json"))
             {
                 Harness.Do("click CSDPlayerPanel/StartGameButton");
-                Harness.RunUntil(() => GameDoor.Text("CSDPlayerPanel/WinGold") == "1.50", 10, "the win");
+                Harness.RunUntil(() => Harness.Text("CSDPlayerPanel/WinGold") == "1.50", 10, "the win");
                 Assert.Contains(server.Received, p => p.Cmd == 841 && (int)p.Fields["money"] == 500);
-                Assert.Equal("101.00", GameDoor.Text("CSDPlayerPanel/PlayerGold"));
+                Assert.Equal("101.00", Harness.Text("CSDPlayerPanel/PlayerGold"));
                 var reel1 = GameObject.Find("CSDGameRoot").transform.Find("Reels/Reel1/MyGrid");
                 Assert.Equal(new[] { "item_nml_0", "item_nml_1", "item_nml_10" },
                     Enumerable.Range(3, 3).Select(i => reel1.GetChild(i).Find("Item").GetComponent<Image>().sprite.name));
@@ -60,14 +61,14 @@ namespace Tests
             using (var server = Enter("csd-spin.json"))
             {
                 Harness.Do("click CSDPlayerPanel/AddCostButton");
-                Assert.Equal("1", GameDoor.Text("CSDPlayerPanel/MoneyCost"));
+                Assert.Equal("1", Harness.Text("CSDPlayerPanel/MoneyCost"));
                 Harness.Do("click CSDPlayerPanel/StartGameButton");
                 Harness.Do("click CSDPlayerPanel/AddCostButton");
-                Assert.Equal("1", GameDoor.Text("CSDPlayerPanel/MoneyCost"));
+                Assert.Equal("1", Harness.Text("CSDPlayerPanel/MoneyCost"));
                 Harness.RunUntil(() => Harness.Find("CSDPlayerPanel/AddCostButton").GetComponent<Button>().interactable, 10, "the spin's end");
                 Assert.Contains(server.Received, p => p.Cmd == 841 && (int)p.Fields["money"] == 1000);
                 Harness.Do("click CSDPlayerPanel/AddCostButton");
-                Assert.Equal("2", GameDoor.Text("CSDPlayerPanel/MoneyCost"));
+                Assert.Equal("2", Harness.Text("CSDPlayerPanel/MoneyCost"));
             }
         }
 
@@ -77,12 +78,12 @@ namespace Tests
             using (var server = Enter("csd-spin.json"))
             {
                 Harness.Do("click CSDPlayerPanel/ReduceCostButton");
-                Assert.Equal("3000", GameDoor.Text("CSDPlayerPanel/MoneyCost"));
+                Assert.Equal("3000", Harness.Text("CSDPlayerPanel/MoneyCost"));
                 Harness.Do("click CSDPlayerPanel/StartGameButton");
                 Harness.Run(0.5f);
                 Assert.Contains("余额不足", Harness.Screen());
                 Assert.DoesNotContain(server.Received, p => p.Cmd == 841);
-                Assert.Equal("100.00", GameDoor.Text("CSDPlayerPanel/PlayerGold"));
+                Assert.Equal("100.00", Harness.Text("CSDPlayerPanel/PlayerGold"));
             }
         }
 
@@ -93,8 +94,8 @@ namespace Tests
             {
                 Harness.Do("click CSDPlayerPanel/AddSpeedButton");
                 Harness.Do("click CSDPlayerPanel/StartGameButton");
-                Harness.RunUntil(() => GameDoor.Text("CSDPlayerPanel/PlayerGold") == "102.50", 14, "the free spins' total");
-                Assert.Equal("3.00", GameDoor.Text("CSDPlayerPanel/WinGold"));
+                Harness.RunUntil(() => Harness.Text("CSDPlayerPanel/PlayerGold") == "102.50", 14, "the free spins' total");
+                Assert.Equal("3.00", Harness.Text("CSDPlayerPanel/WinGold"));
             }
         }
     }

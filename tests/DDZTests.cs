@@ -6,12 +6,8 @@ using Assets.Scripts.Game.Card;
 using Assets.Scripts.Game.DDZ.Manager;
 using Assets.Scripts.Game.DDZ.UI;
 using Assets.Scripts.Game.DDZPDKCommon;
-using Assets.Scripts.Module.EldatoHall.Mananger;
-using Assets.Scripts.Module.EldatoHall.Ui;
 using GameServer;
-using LuaFramework;
 using Newtonsoft.Json.Linq;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine;
 using Xunit;
@@ -27,31 +23,32 @@ namespace Tests
         [Fact]
         public void RoundFromTheHallBidsPlaysPassesSettlesAndLeaves()
         {
-            using (var server = GameTables.Serve("ddz-round.json", 17, "ddz"))
+            using (var server = Harness.Serve("ddz-round.json"))
             {
-                GameTables.Enter(server, 17, "DDZ");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 17);
                 Harness.RunUntil(() => GameTables.Slot(BtnType.BT_RATE3) != null, 5, "the bid buttons");
                 Assert.Equal(17, GameTables.Hand().Count);
-                GameTables.Tap(GameTables.Slot(BtnType.BT_RATE3).yellowBtn);
+                Harness.Click(GameTables.Slot(BtnType.BT_RATE3).yellowBtn);
                 Harness.RunUntil(() => GameTables.Slot(BtnType.BT_PLAY) != null && GameTables.Hand().Count == 20, 8, "the landlord's lead");
                 Assert.Contains(server.Received, p => p.Cmd == 851 && System.Convert.ToInt32(p.Fields["#1"]) == 3);
                 Assert.Equal(new[] { 1297, 1296, 2, 1, 13 }, GameTables.Hand().Take(5).Select(c => c.GetCardTex));
 
-                GameTables.Tap(GameTables.Hand().Last().gameObject);
-                GameTables.Tap(GameTables.Slot(BtnType.BT_PLAY).yellowBtn);
+                Harness.Click(GameTables.Hand().Last().gameObject);
+                Harness.Click(GameTables.Slot(BtnType.BT_PLAY).yellowBtn);
                 Harness.RunUntil(() => GameTables.Slot(BtnType.BT_PASS) != null, 5, "the turn after right's 8");
                 Assert.Equal(19, GameTables.Hand().Count);
                 Assert.Equal("16", GameSingle<DDZManager>.Instance.playerPanel_.player[2].CardText.text);
 
                 var panel = Harness.Component<CardPanel>();
                 var four = GameTables.Hand().First(c => c.GetValue == 4);
-                GameTables.Tap(four.gameObject);
+                Harness.Click(four.gameObject);
                 Assert.False(panel.IsOutCard());          // a 4 does not beat the 8: Play is greyed
-                GameTables.Tap(four.gameObject);
-                GameTables.Tap(GameTables.Slot(BtnType.BT_TIP_YELLOW).yellowBtn);
+                Harness.Click(four.gameObject);
+                Harness.Click(GameTables.Slot(BtnType.BT_TIP_YELLOW).yellowBtn);
                 Assert.Equal(new[] { 265 }, panel.SelectCard().Select(c => c.GetCardTex));
                 Assert.True(panel.IsOutCard());
-                GameTables.Tap(GameTables.Slot(BtnType.BT_PASS).yellowBtn);
+                Harness.Click(GameTables.Slot(BtnType.BT_PASS).yellowBtn);
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 850) == 2, 3, "the pass");
                 Assert.Empty(server.Received.Last(p => p.Cmd == 850).Fields);
 
@@ -67,9 +64,10 @@ namespace Tests
         [Fact]
         public void FarmerDoublesThenAutoPlayIsSetAndCancelled()
         {
-            using (var server = GameTables.Serve("ddz-round.json", 17, "ddz"))
+            using (var server = Harness.Serve("ddz-round.json"))
             {
-                GameTables.Enter(server, 17, "DDZ");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 17);
                 Harness.RunUntil(() => GameTables.Slot(BtnType.BT_RATE3) != null, 5, "the deal");
                 var desk = Harness.Component<DeskPanel>();
                 var counter = desk.cardCount.transform;
@@ -80,21 +78,21 @@ namespace Tests
                 server.Push(31860, "PBSynDutyChange", JObject.Parse("{'surplusCard':[265,266,522],'dutys':{'pbList':[{'key':10003,'value':1},{'key':10001,'value':0},{'key':10002,'value':0}]},'selfCards':[],'lordcoin':3}"));
                 server.Push(31859, "PBPairInt", JObject.Parse("{'key':3,'value':10}"));
                 Harness.RunUntil(() => GameTables.Slot(BtnType.BT_DOUBLE) != null && GameTables.Slot(BtnType.BT_NO_DOUBLE) != null, 3, "the double buttons");
-                GameTables.Tap(GameTables.Slot(BtnType.BT_DOUBLE).blueBtn);
+                Harness.Click(GameTables.Slot(BtnType.BT_DOUBLE).blueBtn);
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 852), 3, "double (852)");
                 Assert.Equal(2, System.Convert.ToInt32(server.Received.Last(p => p.Cmd == 852).Fields["#1"]));
                 server.Push(31853, "PBFourLong", JObject.Parse("{'param1':10001,'param2':1,'param3':2,'param4':0}"));
                 var beishu = GameSingle<DDZManager>.Instance.playerPanel_.player[0].Beishu;
                 Harness.RunUntil(() => beishu.text == "6", 3, "my multiplier 3 x 2");
 
-                GameTables.Tap(desk.Entrust);
+                Harness.Click(desk.Entrust);
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 853), 3, "auto-play on");
                 Assert.Equal(1, System.Convert.ToInt32(server.Received.Last(p => p.Cmd == 853).Fields["#1"]));
                 server.Push(31861, "PBThreeLongInt", JObject.Parse("{'one':0,'two':1,'three':1}"));
                 var me = GameSingle<DDZManager>.Instance.playerPanel_.player[0].ShowEffectItem_;
                 Harness.RunUntil(() => GameSingle<DDZManager>.Instance.IsTuoguan && me.ThisTuoguan_OBJ.activeSelf, 3, "the auto-play badge");
 
-                GameTables.Tap(desk.Entrust);
+                Harness.Click(desk.Entrust);
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 853) == 2, 3, "auto-play off");
                 Assert.Equal(0, System.Convert.ToInt32(server.Received.Last(p => p.Cmd == 853).Fields["#1"]));
                 server.Push(31861, "PBThreeLongInt", JObject.Parse("{'one':0,'two':1,'three':0}"));
@@ -103,10 +101,10 @@ namespace Tests
         }
     }
 
-    /// <summary>Enters a card table the way the hall does: the game's download, then its room (100 → 31100 → the scene).</summary>
+    /// <summary>The DDZ/PDK card table's button rows and hand.</summary>
     public static class GameTables
     {
-        /// <summary>login.json with the game in the module list and the room list, plus the game's own rules.</summary>
+        /// <summary>Kept for the PDK tests' own branch: login.json with the game in the module list and the room list, plus the game's own rules.</summary>
         public static StandInServer Serve(string scenario, int gameId, string module, int roomType = 1)
         {
             var s = Scenario.Load(Path.Combine("scenarios", "login.json"));
@@ -126,27 +124,11 @@ namespace Tests
             return server;
         }
 
-        /// <summary>Boots to the hall, downloads the game as its hall item does, then joins its one room.</summary>
-        public static void Enter(StandInServer server, int gameId, string scene)
-        {
-            Harness.Boot("Main", server.Host + ":" + server.Port);
-            Harness.RunUntil(() => Harness.Component<EldatoHallPanel>() != null, 30, "the hall");
-            var hotfix = AppFacade.Instance.GetManager<HotfixManager>("HotfixManager");
-            bool done = false;
-            hotfix.StartHotfix(gameId, null, ok => { var v = hotfix.GetVersionData(gameId); hotfix.SetLocalVersion(v, v.Version); done = ok; });
-            Harness.RunUntil(() => done, 10, "the game's download");
-            var hall = AlwaySingle<EldatoHallManager>.Instance;
-            hall.JumpHallErJiRoom(hall.GetGameByGameID(gameId));
-            Harness.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == scene, 10, "the " + scene + " scene");
-        }
+        /// <summary>Kept for the PDK tests' own branch (as Harness.EnterFromHall).</summary>
+        public static void Enter(StandInServer server, int gameId, string scene) { Harness.Boot(server); Harness.EnterFromHall(server, gameId); }
 
-        /// <summary>Presses what is at the object as the Player's click does, a few frames on (a new row subscribes in its Start).</summary>
-        public static void Tap(GameObject go)
-        {
-            Harness.Run(0.1f);
-            var ev = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = go };
-            ExecuteEvents.Execute(go, ev, ExecuteEvents.pointerClickHandler);
-        }
+        /// <summary>Kept for the PDK tests' own branch (as Harness.Click).</summary>
+        public static void Tap(GameObject go) { Harness.Click(go); }
 
         /// <summary>The shown slot of a DDZ/PDK button row with this state.</summary>
         public static TimerItem Slot(BtnType state)

@@ -16,14 +16,15 @@ namespace Tests
 
         static void MyTurn(GameServer.StandInServer server)
         {
-            GameTables.Enter(server, 46, "DZPK");
+            Harness.Boot(server);
+            Harness.EnterFromHall(server, 46);
             Harness.RunUntil(() => Ui("FollowCoinButton") != null && Ui("FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn (34006): call 0.40");
         }
 
         [Fact]
         public void HandFromTheHallRaisesWithinTheGoldHeldAndShowsDown()
         {
-            using (var server = GameTables.Serve("dzpk-round.json", 46, "dzpk", 301))
+            using (var server = Harness.Serve("dzpk-round.json"))
             {
                 MyTurn(server);
                 Assert.NotNull(Ui("AddCoinButton"));
@@ -55,7 +56,7 @@ namespace Tests
         [Fact]
         public void ReconnectReloadsTheTableThenTheServerRemovesThePlayer()
         {
-            using (var server = GameTables.Serve("dzpk-round.json", 46, "dzpk", 301))
+            using (var server = Harness.Serve("dzpk-round.json"))
             {
                 MyTurn(server);
                 // 31100 on the table's socket is a reconnection: the table scene reloads and asks for the snapshot again.
@@ -65,7 +66,7 @@ namespace Tests
                 Harness.RunUntil(() => Ui("FollowCoinButton") != null && Ui("FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn again");
                 server.Push(34007, "PBDZPKQuitGame");
                 Harness.RunUntil(() => Harness.Component<DZPKQuitGameByServer>() != null, 3, "the removal panel");
-                GameTables.Tap(Harness.Component<DZPKQuitGameByServer>().SureButton);
+                Harness.Click(Harness.Component<DZPKQuitGameByServer>().SureButton);
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 915), 3, "leave (915)");
             }
         }

@@ -20,8 +20,9 @@ namespace Tests
         /// <summary>From the hall into room 51: the 30401 snapshot seats me (seat 1) with fish 7, then fish 8 is born.</summary>
         static StandInServer Room()
         {
-            var server = GameEntry.Serve("fish-room.json");
-            GameEntry.Enter(server, 5, "Fishing");
+            var server = Harness.Serve("fish-room.json");
+            Harness.Boot(server);
+            Harness.EnterFromHall(server, 5);
             Harness.RunUntil(() => GameSingle<FishMananger>.Instance.FishIdList.Count == 2, 10, "the fish");
             return server;
         }
@@ -31,13 +32,13 @@ namespace Tests
         {
             using (var server = Room())
             {
-                Assert.Equal("玩家10001", GameEntry.Text("PlayerList0/NameText"));
-                Assert.Equal("100.000", GameEntry.Text("PlayerList0/GoldText"));
+                Assert.Equal("玩家10001", Harness.Text("PlayerList0/NameText"));
+                Assert.Equal("100.000", Harness.Text("PlayerList0/GoldText"));
                 server.Push(30406, "PBCaptrueFishPlayerInfo", JObject.Parse(Bot));
-                Harness.RunUntil(() => GameEntry.Text("PlayerList1/NameText") == "机器人", 5, "the second player");
-                Assert.Equal("50.000", GameEntry.Text("PlayerList1/GoldText"));
+                Harness.RunUntil(() => Harness.Text("PlayerList1/NameText") == "机器人", 5, "the second player");
+                Assert.Equal("50.000", Harness.Text("PlayerList1/GoldText"));
                 server.Push(30407, "PlayerExit", new JObject { ["playerid"] = 20002 });
-                Harness.RunUntil(() => GameEntry.Shown("PlayerList1/WaitPanel"), 5, "the empty seat");
+                Harness.RunUntil(() => Harness.Find("PlayerList1/WaitPanel") != null, 5, "the empty seat");
                 server.Push(30405, "FishNil");
                 Harness.RunUntil(() => AlwaySingle<NuiManager>.Instance.GetStaticPanel<FishYuChaoPanel>(typeof(FishYuChaoPanel)) != null, 5, "the tide banner");
                 Harness.RunUntil(() => !GameSingle<FishMananger>.Instance.FishIdList.ContainsKey(8), 5, "the off-screen fish to go");
@@ -50,15 +51,15 @@ namespace Tests
             using (var server = Room())
             {
                 server.Push(30406, "PBCaptrueFishPlayerInfo", JObject.Parse(Bot));
-                Harness.RunUntil(() => GameEntry.Text("PlayerList1/NameText") == "机器人", 5, "the bot's seat");
+                Harness.RunUntil(() => Harness.Text("PlayerList1/NameText") == "机器人", 5, "the bot's seat");
                 server.Push(30400, "PBControl", new JObject { ["playerId"] = 20002, ["action_id"] = 2, ["bomb_times"] = 2 });
-                GameEntry.Sent(server, 501);
+                Harness.Sent(server, 501);
                 var shot = server.Received.First(p => p.Cmd == 501);
                 Assert.Equal(20002L, shot.Fields["robot_id"]);
                 Assert.Equal(true, shot.Fields["focus"]);
                 Assert.Equal(7, shot.Fields["fish_id"]);
                 // The server's echo (30402) spawns the bot's bullet, which follows fish 7; its hit is reported for the bot.
-                GameEntry.Sent(server, 502);
+                Harness.Sent(server, 502);
                 var hit = server.Received.First(p => p.Cmd == 502);
                 Assert.Equal(7, hit.Fields["fish_id"]);
                 Assert.Equal(200, hit.Fields["bullet_id"]);
@@ -71,12 +72,12 @@ namespace Tests
         {
             using (var server = Room())
             {
-                GameEntry.Click("GameTotalPanel/ExChangeButton");
-                GameEntry.Click("MessagePanel/BtnOk");
-                GameEntry.Sent(server, 915);
+                Harness.Click("GameTotalPanel/ExChangeButton");
+                Harness.Click("MessagePanel/BtnOk");
+                Harness.Sent(server, 915);
                 Assert.Equal(HallModuleType.EldatoDuiHuan, AlwaySingle<EldatoHallManager>.Instance.JumpToPanel);
                 // 30915 Success 200: the hall asks to go back (902).
-                GameEntry.Sent(server, 902);
+                Harness.Sent(server, 902);
             }
         }
 
@@ -86,18 +87,18 @@ namespace Tests
             using (var server = Room())
             {
                 Input.Tap(new Vector2(987, 375));   // right of the gun, at fish 7
-                GameEntry.Sent(server, 501);
+                Harness.Sent(server, 501);
                 var shot = server.Received.First(p => p.Cmd == 501);
                 Assert.Equal(100, shot.Fields["bullet_id"]);
                 Assert.Equal(1, shot.Fields["times"]);
-                Assert.Equal("99.900", GameEntry.Text("PlayerList0/GoldText"));
-                GameEntry.Sent(server, 502);
+                Assert.Equal("99.900", Harness.Text("PlayerList0/GoldText"));
+                Harness.Sent(server, 502);
                 var hit = server.Received.First(p => p.Cmd == 502);
                 Assert.Equal(7, hit.Fields["fish_id"]);
                 Assert.Equal(100, hit.Fields["bullet_id"]);
                 Assert.Equal(0, hit.Fields["robot_id"]);
-                Harness.RunUntil(() => GameEntry.Text("PlayerList0/GoldText") == "100.100", 6, "the payout");
-                Assert.Equal("+0.200元", GameEntry.Text("PlayerList0/GetGoldText"));
+                Harness.RunUntil(() => Harness.Text("PlayerList0/GoldText") == "100.100", 6, "the payout");
+                Assert.Equal("+0.200元", Harness.Text("PlayerList0/GetGoldText"));
                 Assert.False(GameSingle<FishMananger>.Instance.FishIdList.ContainsKey(7));
             }
         }
@@ -123,7 +124,7 @@ namespace Tests
             using (var server = Room())
             {
                 Harness.Do("click PlayerList0/AddBulletCost");
-                Assert.Equal("<color=#598C3DFF>0.200</color>", GameEntry.Text("PlayerList0/BulletCostText"));
+                Assert.Equal("<color=#598C3DFF>0.200</color>", Harness.Text("PlayerList0/BulletCostText"));
                 for (int i = 0; i < 21; i++)
                 {
                     Input.Tap(new Vector2(40, 375));   // to the left, where no fish swims
@@ -134,7 +135,7 @@ namespace Tests
                 Assert.Equal(20, shots.Count);
                 Assert.All(shots, p => Assert.Equal(2, p.Fields["times"]));
                 Assert.Equal(119, shots.Last().Fields["bullet_id"]);
-                Assert.Equal("96.000", GameEntry.Text("PlayerList0/GoldText"));
+                Assert.Equal("96.000", Harness.Text("PlayerList0/GoldText"));
             }
         }
 

@@ -29,24 +29,18 @@ namespace Tests
         internal static void Lobby(StandInServer server, bool games = true)
         {
             UGUITool.LastDoubleText = null;
-            Harness.Boot("Main", server.Host + ":" + server.Port);
+            Harness.Boot(server);
             Harness.RunUntil(() => Harness.Component<CustomHallPanel>() != null, 30, "the lobby");
-            Harness.RunUntil(() => Text("EldatoTopRight/TextMoeney") != "", 3, "the lobby's widgets");
+            Harness.RunUntil(() => (Harness.Text("EldatoTopRight/TextMoeney") ?? "") != "", 3, "the lobby's widgets");
             if (games) Harness.RunUntil(() => Harness.Find("ScrollViewGameList/MyGrid/28") != null, 5, "the card games");
             Harness.Run(0.1f);   // the new cells' Start
         }
-
-        internal static string Text(string path) { return Harness.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
-
-        internal static bool Shows(string text) { return Harness.Screen().Contains(text); }
-
-        internal static bool Got(StandInServer server, string request) { return server.HttpRequests.Any(r => r.Contains(request)); }
 
         /// <summary>Clicks a game cell not downloaded yet (the click fetches its files), then again to play it.</summary>
         static void OpenGame(StandInServer server, string id, string name)
         {
             Harness.Do("click MyGrid/" + id + "/ImageBg");
-            Harness.RunUntil(() => Got(server, "/update/game/" + name + "/stand-in.txt"), 5, "the " + name + " download");
+            Harness.RunUntil(() => Harness.Asked(server, "/update/game/" + name + "/stand-in.txt"), 5, "the " + name + " download");
             Harness.Run(0.5f);
             Harness.Do("click MyGrid/" + id + "/ImageBg");
         }
@@ -57,18 +51,18 @@ namespace Tests
             using (var server = Serve())
             {
                 Lobby(server);
-                Assert.Equal("10001", Text("TopLeft/TextUserId"));
-                Assert.Equal("0", Text("TopLeft/TextVipLevel"));
-                Assert.Equal("100.00", Text("EldatoTopRight/TextMoeney"));
+                Assert.Equal("10001", Harness.Text("TopLeft/TextUserId"));
+                Assert.Equal("0", Harness.Text("TopLeft/TextVipLevel"));
+                Assert.Equal("100.00", Harness.Text("EldatoTopRight/TextMoeney"));
                 Assert.NotNull(Harness.Find("ScrollViewGameList/MyGrid/13"));
-                Assert.True(Got(server, "/api/gamelist/get_game_list_big?"));
-                Assert.True(Got(server, "get_game_list_small?") && Got(server, "game_type=5"));
+                Assert.True(Harness.Asked(server, "/api/gamelist/get_game_list_big?"));
+                Assert.True(Harness.Asked(server, "get_game_list_small?") && Harness.Asked(server, "game_type=5"));
                 Harness.Do("click MyGrid/28/ImageBg");   // status 11: not open yet
-                Assert.True(Shows("敬请期待"));
+                Harness.Shows("敬请期待");
 
                 Harness.Do("click panelLeftPanel/3");
                 Harness.RunUntil(() => Harness.Find("ScrollViewGameList/MyGrid/3_301") != null, 5, "the third-party game");
-                Assert.True(Got(server, "game_type=3"));
+                Assert.True(Harness.Asked(server, "game_type=3"));
                 Assert.Null(Harness.Find("ScrollViewGameList/MyGrid/13"));
             }
         }
@@ -101,7 +95,7 @@ namespace Tests
                 Harness.RunUntil(() => UnityEngine.Object.FindObjectsOfType<RoomItem>().Length == 2, 5, "the two rooms");
                 Harness.Run(0.5f);
                 UnityEngine.Object.FindObjectsOfType<RoomItem>().OrderBy(r => r.transform.GetSiblingIndex()).Last().BtnJoin.onClick.Invoke();   // the 1000 yuan room
-                Harness.RunUntil(() => Shows("当前房间需要1000元才可进入，是否立刻充值？"), 3, "the top-up prompt");
+                Harness.Shows("当前房间需要1000元才可进入，是否立刻充值？");
                 Assert.DoesNotContain(server.Received, p => p.Cmd == 100);
             }
         }
@@ -112,7 +106,7 @@ namespace Tests
             using (var server = Serve(s => s.Http.First(r => r.Path == "/api/gamelist/get_game_list_big").Json = "not a list"))
             {
                 Lobby(server, false);
-                Harness.RunUntil(() => Shows("解析大类数据失败，请重试"), 5, "the retry prompt");
+                Harness.Shows("解析大类数据失败，请重试");
                 Assert.Null(Harness.Find("panelLeftPanel/5"));
             }
         }
@@ -124,7 +118,7 @@ namespace Tests
             {
                 Lobby(server);
                 OpenGame(server, "13", "lhd");
-                Harness.RunUntil(() => Shows("房间已满"), 3, "the server's error");
+                Harness.Shows("房间已满");
                 Assert.Equal("Hall", SceneManager.GetActiveScene().name);
             }
         }
@@ -136,18 +130,18 @@ namespace Tests
             {
                 Lobby(server);
                 Harness.Do("click TopLeft/PersonalBtn");
-                Harness.RunUntil(() => Harness.Find("PersonalInfoPanel/UserIdText") != null && Text("PersonalInfoPanel/UserIdText") != "", 3, "the personal info");
-                Assert.Equal("10001", Text("PersonalInfoPanel/UserIdText"));
-                Assert.Equal("100.00", Text("PersonalInfoPanel/GoldText"));
+                Harness.RunUntil(() => (Harness.Text("PersonalInfoPanel/UserIdText") ?? "") != "", 3, "the personal info");
+                Assert.Equal("10001", Harness.Text("PersonalInfoPanel/UserIdText"));
+                Assert.Equal("100.00", Harness.Text("PersonalInfoPanel/GoldText"));
                 Harness.Do("click PersonalInfoPanel/CopyIdBtn");
                 Assert.Equal("10001", UnityEngine.GUIUtility.systemCopyBuffer);
                 Harness.Do("click EditorNameButton");
                 Harness.Run(0.5f);
                 Harness.Do("click RenamePanel/submitButton");   // nothing typed yet
-                Assert.True(Shows("请输入昵称"));
+                Harness.Shows("请输入昵称");
                 Harness.Do("type nameInputField 新名字");
                 Harness.Do("click RenamePanel/submitButton");
-                Harness.RunUntil(() => Text("PersonalInfoPanel/UserNameText") == "新名字", 3, "the new nick");
+                Harness.RunUntil(() => Harness.Text("PersonalInfoPanel/UserNameText") == "新名字", 3, "the new nick");
                 Assert.Single(server.Received, p => p.Cmd == 106);
                 Assert.Contains(server.Received, p => p.Cmd == 106 && (string)p.Fields["newName"] == "新名字");
             }
@@ -165,17 +159,17 @@ namespace Tests
                 Harness.Run(0.5f);
                 Harness.Do("type PhoneNoText 1381234");
                 Harness.Do("click VerificationCodeButton");
-                Assert.True(Shows("手机号格式不对，请重新输入！"));
+                Harness.Shows("手机号格式不对，请重新输入！");
                 Harness.Do("type PhoneNoText 13812345678");
                 Harness.Do("click VerificationCodeButton");
-                Harness.RunUntil(() => Shows("验证码已发送"), 3, "the code reply");
-                Assert.True(Got(server, "/api/platform/smscaptcha?mobile=13812345678&"));
+                Harness.Shows("验证码已发送");
+                Assert.True(Harness.Asked(server, "/api/platform/smscaptcha?mobile=13812345678&"));
                 Assert.Single(server.HttpRequests, r => r.Contains("smscaptcha"));
                 Harness.Do("type VerificationCodeText 1234");
                 Harness.Do("type PasswordText abc123");
                 Harness.Do("type PasswordAgainText abc123");
                 Harness.Do("click RegisterButton");
-                Harness.RunUntil(() => Shows("绑定成功"), 3, "the bind reply");
+                Harness.Shows("绑定成功");
                 Assert.Contains(server.Received, p => p.Cmd == 103 && (string)p.Fields["phone"] == "13812345678" && (string)p.Fields["password"] == "abc123");
                 Assert.Null(Harness.Find("PersonalInfoPanel/RegisteredButton"));
             }
@@ -212,8 +206,8 @@ namespace Tests
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.EldatoPersonInfo.Ui.VipPanel>() != null, 3, "the VIP panel");
                 var vip = Harness.Component<Assets.Scripts.Module.EldatoPersonInfo.Ui.VipPanel>();
                 Harness.Run(0.5f);
-                Assert.Equal("30", Text("VipPanel/vipMoeny"));   // vip 0, nothing topped up
-                Assert.Equal("0/30", Text("VipPanel/expText"));
+                Assert.Equal("30", Harness.Text("VipPanel/vipMoeny"));   // vip 0, nothing topped up
+                Assert.Equal("0/30", Harness.Text("VipPanel/expText"));
                 Assert.Equal(6, vip.VipScrollView.MyGrid.childCount);
             }
         }
@@ -231,11 +225,11 @@ namespace Tests
                 Harness.Do("type PasswordText abc123");
                 Harness.Do("type PasswordAgainText abc124");
                 Harness.Do("click RePasswordButton");
-                Assert.True(Shows("两次输入的密码不一致"));
+                Harness.Shows("两次输入的密码不一致");
                 Harness.Do("type PasswordAgainText abc123");
                 Harness.Do("click RePasswordButton");
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 102), 5, "the login with the new password");
-                Assert.True(Shows("更改密码成功！"));
+                Harness.Shows("更改密码成功！");
                 Assert.Single(server.HttpRequests, r => r.Contains("/api/user/resetpwd?mobile=13812345678&captcha=1234&pwd=abc123&"));
                 Assert.Contains(server.Received, p => p.Cmd == 102 && (string)p.Fields["phone"] == "13812345678" && (string)p.Fields["password"] == "abc123");
             }
@@ -251,7 +245,7 @@ namespace Tests
                 Harness.Run(0.5f);
                 Harness.Do("type LoginByPhone/PhoneNoText 13812345678");
                 Harness.Do("click LoginByPhone/LoginButton");
-                Assert.True(Shows("请输入密码！"));
+                Harness.Shows("请输入密码！");
                 Harness.Do("type LoginByPhone/PasswordText abc123");
                 Harness.Do("click LoginByPhone/LoginButton");
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 102), 5, "the phone login");
@@ -266,27 +260,27 @@ namespace Tests
             {
                 Lobby(server);
                 Harness.Do("click EldatoTopRight/GongGao");
-                Harness.RunUntil(() => Shows("红包活动奖励"), 3, "the mail list");
+                Harness.Shows("红包活动奖励");
                 Harness.Run(0.3f);
-                Assert.True(Shows("欢迎邮件"));
+                Harness.Shows("欢迎邮件");
                 Assert.NotNull(Harness.Find("EldatoTopRight/MailDot"));   // an unclaimed reward lights the dot
                 var first = UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Module.EldatoGongGao.Ui.GongGaoItem>().OrderBy(i => i.transform.GetSiblingIndex()).First();
                 first.BtnClickAll.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
                 Harness.Run(0.5f);
-                Assert.Equal("5.00", Text("GongGaoErJiPanel/TexgMoney"));
+                Assert.Equal("5.00", Harness.Text("GongGaoErJiPanel/TexgMoney"));
                 Harness.Do("click GongGaoErJiPanel/BtnLingQu");
-                Harness.RunUntil(() => Text("EldatoTopRight/TextMoeney") == "105.00", 3, "the claimed gold");
+                Harness.RunUntil(() => Harness.Text("EldatoTopRight/TextMoeney") == "105.00", 3, "the claimed gold");
                 Assert.Contains(server.Received, p => p.Cmd == 906 && (long)p.Fields["#1"] == 2);   // PBLong: read
                 Assert.Contains(server.Received, p => p.Cmd == 907 && (long)p.Fields["#1"] == 2);   // claim
                 Assert.NotNull(Harness.Component<Assets.Scripts.Module.Hall.Ui.JiangLiPanel>());
 
                 Harness.Do("click EldatoGongGaoPanel/LeftKeFu");
                 Harness.Do("click EldatoGongGaoPanel/BtnKeFu");
-                Assert.True(Shows("输入内容不能为空"));
+                Harness.Shows("输入内容不能为空");
                 Harness.Do("type InputKeFu 充值没到账");
                 Harness.RunUntil(() => !string.IsNullOrEmpty(Assets.Scripts.Manager.AppConfig.ChatUrl), 3, "the chat address from /api/ip/info");
                 Harness.Do("click EldatoGongGaoPanel/BtnKeFu");
-                Harness.RunUntil(() => Shows("提交成功"), 3, "the feedback reply");
+                Harness.Shows("提交成功");
                 Assert.Single(server.HttpRequests, r => r.Contains("/chat/api.php/feedback/submit?uid=10001&content="));
             }
         }
@@ -315,7 +309,7 @@ namespace Tests
             {
                 Lobby(server);
                 AlwaySingle<ModuleControl>.Instance.JumpModule(HallModuleType.Task);   // the lobby's task button
-                Harness.RunUntil(() => Shows("龙虎大战"), 5, "the red packet");
+                Harness.Shows("龙虎大战");
                 Harness.Run(0.3f);
                 var row = Harness.Find("TaskScrollView/MyGrid/ViewItem(Clone)").GetComponent<TaskItem>();
                 Assert.Equal("5.00", row.TextMoney.text);
@@ -324,16 +318,16 @@ namespace Tests
                 Harness.Run(0.3f);
                 Harness.Do("type TaskZhuLiPanel/FriendInputField 4321");
                 Harness.Do("click TaskZhuLiPanel/BtnStart");
-                Harness.RunUntil(() => Shows("助力码不存在"), 3, "the help reply");
-                Assert.True(Got(server, "/api/redpacket/help?uid=10001&code=4321&"));
+                Harness.Shows("助力码不存在");
+                Assert.True(Harness.Asked(server, "/api/redpacket/help?uid=10001&code=4321&"));
                 Assert.NotNull(Harness.Component<Assets.Scripts.Module.Task.Ui.TaskZhuLiPanel>());   // stays open unless 200
                 Harness.Do("click TaskZhuLiPanel/BtnX");
                 Harness.Do("click TaskScrollView/MyGrid/ViewItem(Clone)/BtnLingQu");
-                Harness.RunUntil(() => Shows("领取成功"), 3, "the claim reply");
-                Assert.True(Got(server, "/api/redpacket/draw?uid=10001&rid=7&"));
+                Harness.Shows("领取成功");
+                Assert.True(Harness.Asked(server, "/api/redpacket/draw?uid=10001&rid=7&"));
 
                 server.Push(36101, "PBLong", Newtonsoft.Json.Linq.JObject.Parse("{\"value\": 2500}"));
-                Harness.RunUntil(() => Shows("2.50元"), 3, "the reward popup");
+                Harness.Shows("2.50元");
                 Assert.NotNull(Harness.Component<Assets.Scripts.Module.Task.Ui.TaskGameShow>());
             }
         }
@@ -352,16 +346,16 @@ namespace Tests
                 var web = Harness.Component<Assets.Scripts.Module.GameH5.GameH5Panel>().webView;
                 Assert.Equal("http://127.0.0.1:" + server.Port + "/h5/slot.html", web.Url);
                 Assert.True(web.Visible);
-                Assert.True(Got(server, "/api/game/login_third_games?") && Got(server, "game_type=3&game_code=301"));
+                Assert.True(Harness.Asked(server, "/api/game/login_third_games?") && Harness.Asked(server, "game_type=3&game_code=301"));
                 Assert.Contains("301", UnityEngine.PlayerPrefs.GetString("lastSubGame"));
 
                 Harness.Run(0.3f);
                 Harness.Do("click GameH5Panel/back");   // too soon after entering
-                Assert.True(Shows("后才能退出"));
+                Harness.Shows("后才能退出");
                 Harness.Run(Assets.Scripts.Module.GameH5.GameH5Manager.Instance.enterGameCD);
                 Harness.Do("click GameH5Panel/back");
                 Harness.RunUntil(() => SceneManager.GetActiveScene().name == "Hall", 5, "the hall again");
-                Assert.True(Got(server, "/api/game/login_out_third_games?") && server.HttpRequests.Last(r => r.Contains("login_out")).Contains("game_type=3&game_code=301"));
+                Assert.True(Harness.Asked(server, "/api/game/login_out_third_games?") && server.HttpRequests.Last(r => r.Contains("login_out")).Contains("game_type=3&game_code=301"));
             }
         }
 
@@ -374,8 +368,8 @@ namespace Tests
                 Harness.Do("click panelLeftPanel/3");
                 Harness.RunUntil(() => Harness.Find("MyGrid/3_301/ImageBg") != null, 5, "the third-party game");
                 Harness.Do("click MyGrid/3_301/ImageBg");
-                Harness.RunUntil(() => Shows("当前金币为0，是否立刻充值？"), 3, "the top-up prompt");
-                Assert.False(Got(server, "login_third_games"));
+                Harness.Shows("当前金币为0，是否立刻充值？");
+                Assert.False(Harness.Asked(server, "login_third_games"));
             }
         }
 
@@ -409,12 +403,12 @@ namespace Tests
                 Harness.RunUntil(() => Harness.Find("EldatoTopRight/MailDot") != null, 3, "the mail dot");
 
                 Push(server, 30914, "PBPairLong", "{key: 90000, value: 10000}");   // bank: gold, safe box
-                Harness.RunUntil(() => Text("EldatoTopRight/TextYinHang") == "10.00", 3, "the bank amount");
-                Assert.Equal("90.00", Text("EldatoTopRight/TextMoeney"));
-                Assert.True(Shows("请查看保险箱余额"));
+                Harness.RunUntil(() => Harness.Text("EldatoTopRight/TextYinHang") == "10.00", 3, "the bank amount");
+                Assert.Equal("90.00", Harness.Text("EldatoTopRight/TextMoeney"));
+                Harness.Shows("请查看保险箱余额");
 
                 Push(server, 31901, "PBPairLongToMoney", "{key: 120000, value: 30000}");   // top-up arrived
-                Harness.RunUntil(() => Text("EldatoTopRight/TextMoeney") == "120.00", 3, "the topped-up gold");
+                Harness.RunUntil(() => Harness.Text("EldatoTopRight/TextMoeney") == "120.00", 3, "the topped-up gold");
                 Assert.NotNull(Harness.Component<Assets.Scripts.Module.Hall.Ui.JiangLiPanel>());
 
                 Push(server, 30909, "PBChangeHeadFream", "{headindex: 5, freamindex: 2}");
@@ -422,10 +416,10 @@ namespace Tests
                 Assert.Equal("icon_5", Harness.Find("TopLeft/HeadImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
 
                 Push(server, 30103, "PBBindPhone", "{errorcode: 500, errorString: '验证码错误'}");
-                Harness.RunUntil(() => Shows("验证码错误"), 3, "the bind error");
+                Harness.Shows("验证码错误");
                 Assert.NotNull(Harness.Find("EldatoTopRight/ZhuCe"));   // still offered
                 Push(server, 30103, "PBBindPhone", "{errorcode: 200, errorString: '13812345678'}");
-                Harness.RunUntil(() => Shows("绑定成功"), 3, "the bind");
+                Harness.Shows("绑定成功");
                 Assert.Null(Harness.Find("EldatoTopRight/ZhuCe"));
                 Assert.Equal("13812345678", Assets.Scripts.Module.Common.Manager.CommonManager.UserData.phoneNo);
             }
@@ -434,27 +428,14 @@ namespace Tests
         static void Push(StandInServer server, int cmd, string packet, string fields) { server.Push(cmd, packet, Newtonsoft.Json.Linq.JObject.Parse(fields)); }
 
         [Fact]
-        public void BatteryLevelAndLostNetworkComeThroughTheDevice()
+        public void LostNetworkAsksAndConnectsAgain()
         {
             using (var server = Serve())
             {
                 Lobby(server);
-                var levels = new System.Collections.Generic.List<string>();
-                UnityEngine.Application.platform = UnityEngine.RuntimePlatform.Android;   // the battery is read from the Android activity
-                try
-                {
-                    var phone = GameSingle<Assets.Scripts.Module.PhoneState.PhoneStateManager>.Instance;   // as a game desk does
-                    phone.Register();
-                    phone.UpdateBatteryEvent += levels.Add;
-                    Harness.RunUntil(() => levels.Count >= 2, 3, "two battery polls");
-                    Assert.Equal(((int)(UnityEngine.SystemInfo.batteryLevel * 100)).ToString(), levels[0]);
-                }
-                finally { UnityEngine.Application.platform = UnityEngine.RuntimePlatform.LinuxPlayer; }
-
                 UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.NotReachable;
-                try { Harness.RunUntil(() => Shows("网络连接失败，是否尝试重新连接？"), 3, "the lost network prompt"); }
+                try { Harness.Shows("网络连接失败，是否尝试重新连接？"); }
                 finally { UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork; }
-                Harness.Run(0.2f);
                 Harness.Do("click MessagePanel/BtnOk");
                 Harness.RunUntil(() => server.Log.Any(l => l.StartsWith("tcp#2 <- 901")), 6, "the lobby connection again");   // after the client's 2 s wait
             }

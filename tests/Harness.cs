@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using GameServer;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -70,6 +72,80 @@ namespace Tests
             float wait;
             Player.Program.Command(command, Console.Out, out wait);
             if (wait > 0) Run(wait);
+        }
+
+        /// <summary>The hall (scenarios/lhd-hall.json: launcher, login, games 2, 13, 15, 23) with a game's rules in front;
+        /// the fields of the game's own 901 reply (its game list, its role) take the place of the hall's.</summary>
+        public static StandInServer Serve(string game)
+        {
+            var hall = Scenario.Load(Path.Combine("scenarios", "lhd-hall.json"));
+            var g = Scenario.Load(Path.Combine("scenarios", game));
+            var begin = hall.Tcp.First(t => t.Matches(901)).Send[0].Fields;
+            foreach (var r in g.Tcp.Where(r => r.Matches(901)).ToList())
+            {
+                foreach (var p in r.Send[0].Fields.Properties()) begin[p.Name] = p.Value;
+                g.Tcp.Remove(r);
+            }
+            hall.Http.InsertRange(0, g.Http);
+            hall.Tcp.InsertRange(0, g.Tcp);
+            var server = new StandInServer(hall);
+            server.Start();
+            return server;
+        }
+
+        public static void Boot(StandInServer server) { Boot("Main", server.Host + ":" + server.Port); }
+
+        /// <summary>From the hall, the game's icon as a player presses it: a first press fetches the game's files, the next
+        /// joins its room (cmd 100); then the game's scene.</summary>
+        public static void EnterFromHall(StandInServer server, int gameId)
+        {
+            var icon = "MyGrid/" + gameId + "/ImageBg";
+            RunUntil(() => Find(icon) != null, 30, "the hall's game list");
+            RunUntil(() => { if (Find(icon) != null) Do("click " + icon); Run(0.5f); return server.Received.Any(p => p.Cmd == 100); }, 10, "the join request");
+            Assert.Equal(gameId, Convert.ToInt32(server.Received.First(p => p.Cmd == 100).Fields["game_type"]));
+            RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Hall", 15, "the game's scene");
+        }
+
+        /// <summary>Runs until the server has got cmd count times.</summary>
+        public static void Sent(StandInServer server, int cmd, int count = 1)
+        {
+            RunUntil(() => server.Received.Count(p => p.Cmd == cmd) >= count, 5, "cmd " + cmd);
+        }
+
+        /// <summary>Whether the client has asked the server for a URL holding this text.</summary>
+        public static bool Asked(StandInServer server, string request) { return server.HttpRequests.Any(r => r.Contains(request)); }
+
+        /// <summary>The text shown at the path, or null while nothing is there.</summary>
+        public static string Text(string path)
+        {
+            var go = Find(path);
+            return go == null ? null : go.GetComponent<UnityEngine.UI.Text>().text;
+        }
+
+        /// <summary>Runs until the screen shows the text, then a few frames more so a new panel's Start has wired its buttons.</summary>
+        public static void Shows(string text, float seconds = 8)
+        {
+            RunUntil(() => Screen().Contains(text), seconds, "\"" + text + "\"");
+            Run(0.2f);
+        }
+
+        /// <summary>Clicks the path once it is shown and its panel has opened (listeners are added as it opens).</summary>
+        public static void Click(string path)
+        {
+            RunUntil(() => Find(path) != null, 5, path);
+            Run(0.3f);
+            Do("click " + path);
+        }
+
+        /// <summary>Presses this object as the Player's click does, a few frames on (rows of one list share their path,
+        /// and a new row subscribes in its Start).</summary>
+        public static void Click(GameObject go)
+        {
+            Run(0.1f);
+            var ev = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = go };
+            ExecuteEvents.Execute(go, ev, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(go, ev, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(go, ev, ExecuteEvents.pointerClickHandler);
         }
     }
 }

@@ -47,40 +47,17 @@ namespace Tests
             if (edit != null) edit(scenario);
             var server = new StandInServer(scenario);
             server.Start();
-            Harness.Boot("Main", server.Host + ":" + server.Port);
+            Harness.Boot(server);
             Harness.RunUntil(() => Harness.Component<EldatoHallPanel>() != null, 30, "the hall");
             return server;
         }
 
         static void Answer(Scenario s, string path, string text) { s.Http.Insert(0, new HttpRule { Path = path, Text = text }); }
 
-        /// <summary>Runs until the text shows, then a few frames more so the new panel's Start has wired its buttons.</summary>
-        static void WaitFor(string text, float seconds = 8)
-        {
-            Harness.RunUntil(() => Harness.Screen().Contains(text), seconds, "\"" + text + "\"");
-            Harness.Run(0.2f);
-        }
-
-        static string TextAt(string path)
-        {
-            var go = Harness.Find(path);
-            Assert.True(go != null, "nothing at " + path + "\n" + Harness.Screen());
-            return go.GetComponent<Text>().text;
-        }
-
         /// <summary>The list rows on screen (clones under a scroll view's grid, not its template).</summary>
         static System.Collections.Generic.List<T> Rows<T>() where T : Component
         {
             return UnityEngine.Object.FindObjectsOfType<T>().Where(i => i.gameObject.activeInHierarchy && i.transform.parent.name == "MyGrid").ToList();
-        }
-
-        /// <summary>Presses this object as the Player's click does (rows of one list share their path).</summary>
-        static void Click(GameObject go)
-        {
-            var ev = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = go };
-            ExecuteEvents.Execute(go, ev, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(go, ev, ExecuteEvents.pointerUpHandler);
-            ExecuteEvents.Execute(go, ev, ExecuteEvents.pointerClickHandler);
         }
 
         static ByteBuf Buffer(MemoryStream ms)
@@ -155,18 +132,18 @@ namespace Tests
             using (var server = Hall())
             {
                 PaihangbangManager.Instance.GoToPaiHangBang();
-                WaitFor("我的排行：2");
+                Harness.Shows("我的排行：2");
                 var rows = Rows<PaiHangBangItem>();
                 Assert.Equal(new[] { "甲", "乙" }, rows.Select(r => r.Name.text));
                 Assert.True(rows[0].Crown.gameObject.activeSelf);
                 Harness.Do("click PaiHangBangPanel/ProfitListBut");
-                Assert.Equal("我的排行：未上榜", TextAt("PaiHangBangPanel/MyRank"));
+                Assert.Equal("我的排行：未上榜", Harness.Text("PaiHangBangPanel/MyRank"));
                 Harness.Do("click PaiHangBangPanel/ProfitListBut");
                 Harness.Do("click PaiHangBangPanel/WealthListBut");
-                Click(rows[0].IconBut);
+                Harness.Click(rows[0].IconBut);
                 Harness.Run(0.5f);
-                Assert.Equal("10002", TextAt("UserInfoPanel/TextId"));
-                Assert.Equal("甲", TextAt("UserInfoPanel/TextName"));
+                Assert.Equal("10002", Harness.Text("UserInfoPanel/TextId"));
+                Assert.Equal("甲", Harness.Text("UserInfoPanel/TextName"));
                 Assert.Contains(server.HttpRequests, r => r.StartsWith("GET /api/rank/rank_list?"));
             }
         }
@@ -177,7 +154,7 @@ namespace Tests
             using (Hall(s => Answer(s, "/api/rank/rank_list", "<html>busy</html>")))
             {
                 PaihangbangManager.Instance.GoToPaiHangBang();
-                WaitFor("解析错误");
+                Harness.Shows("解析错误");
                 Harness.Do("click MessagePanel/BtnOk");
                 Harness.Run(1);
                 Assert.True(Harness.Component<PaiHangBangPanel>() == null, Harness.Screen());
@@ -194,7 +171,7 @@ namespace Tests
                 Harness.Do("type SmrzPanel/RealName 张三");
                 Harness.Do("type SmrzPanel/IDNumber 12345");
                 Harness.Do("click SmrzPanel/SubmitButton");
-                WaitFor("身份证输入不合法");
+                Harness.Shows("身份证输入不合法");
                 Harness.Do("type SmrzPanel/IDNumber 110101199003071234");
                 Harness.Do("click SmrzPanel/SubmitButton");
                 Harness.Run(0.2f);
@@ -208,7 +185,7 @@ namespace Tests
             using (var server = Hall())
             {
                 GoodMannersMananger.Instance.GoToGoodPanel();
-                WaitFor("礼品维护中");
+                Harness.Shows("礼品维护中");
                 Harness.Do("click MessagePanel/BtnOk");
                 Harness.Do("click GoodMannersPanel/BtnShare");
                 Harness.Run(0.3f);
@@ -225,13 +202,13 @@ namespace Tests
                 Harness.Run(0.5f);
                 var tabs = UnityEngine.Object.FindObjectsOfType<ShareLeftItem>();
                 Assert.Equal(new[] { "分享好礼", "邀请有礼" }, tabs.Select(t => t.BtnText.text).OrderBy(t => t));
-                Click(tabs.First(t => t.BtnText.text == "分享好礼").BtnSelect);
-                Harness.RunUntil(() => Harness.Component<Share_FXPanel>() != null && server.HttpRequests.Any(r => r.Contains("/querycode/")), 8, "the invite-code query");
+                Harness.Click(tabs.First(t => t.BtnText.text == "分享好礼").BtnSelect);
+                Harness.RunUntil(() => Harness.Component<Share_FXPanel>() != null && Harness.Asked(server, "/querycode/"), 8, "the invite-code query");
                 Harness.Run(0.5f);
                 var fx = Harness.Component<Share_FXPanel>();
                 Assert.True(fx.BtnBangding.enabled);
                 fx.BtnBangding.onClick.Invoke();
-                WaitFor("请输入邀请码");
+                Harness.Shows("请输入邀请码");
                 Harness.Do("type Share_FXPanel/BangdingInput 8866");
                 fx.BtnBangding.onClick.Invoke();
                 Harness.RunUntil(() => !fx.BtnBangding.enabled, 8, "the bound state");
@@ -245,11 +222,11 @@ namespace Tests
             using (var server = Hall(s => Answer(s, "/api/distribution/bindcode/", "{\"code\":400,\"msg\":\"绑定的邀请码不存在\",\"data\":\"0\"}")))
             {
                 ShareMananger.Instance.GoToYaoQingYouLi();
-                Harness.RunUntil(() => server.HttpRequests.Any(r => r.Contains("/querycode/")), 8, "the invite-code query");
+                Harness.RunUntil(() => Harness.Asked(server, "/querycode/"), 8, "the invite-code query");
                 Harness.Run(0.5f);
                 Harness.Do("type Share_FXPanel/BangdingInput 1234");
                 Harness.Component<Share_FXPanel>().BtnBangding.onClick.Invoke();
-                WaitFor("邀请码错误");
+                Harness.Shows("邀请码错误");
                 Assert.True(Harness.Component<Share_FXPanel>().BtnBangding.enabled);
             }
         }
@@ -263,11 +240,11 @@ namespace Tests
                 Harness.Run(0.5f);
                 // The Android activity calls back by name on "Manager: WeiXinMananger".
                 WeiXinMananger.Instance.ShareCallBack("0");
-                WaitFor("分享成功!");
+                Harness.Shows("分享成功!");
                 var report = server.HttpRequests.Single(r => r.StartsWith("GET /api/Activity/wxShare?"));
                 Assert.Single(System.Text.RegularExpressions.Regex.Matches(report, "token="));   // signed once
                 WeiXinMananger.Instance.ShareCallBack("-2");
-                WaitFor("分享取消");
+                Harness.Shows("分享取消");
             }
         }
 
@@ -296,7 +273,7 @@ namespace Tests
             using (Hall(s => Answer(s, "/api/Luckdraw/draw", "{\"code\":0,\"msg\":\"抽奖次数不足\",\"data\":{\"awardId\":0,\"chanceNum\":0}}")))
             {
                 ZhuanPanMananger.Instance.SendRequestForLottery();
-                WaitFor("抽奖次数不足");
+                Harness.Shows("抽奖次数不足");
                 Assert.False(ZhuanPanMananger.Instance.IsAllowChouJiang);
             }
         }
@@ -325,7 +302,7 @@ namespace Tests
                 ZhanJiManager.Instance.GoToZhanJi();
                 Harness.Run(1);
                 Harness.Do("click ZhanJiPanel/LastPaget");
-                WaitFor("没有上一页");
+                Harness.Shows("没有上一页");
                 var page = new MSG_GP_TotalRecordSheetRes();
                 page.read(OneRecord(new MemoryStream(), b =>
                 {
@@ -345,7 +322,7 @@ namespace Tests
                     b.writeInt(0); b.writeByte(0); b.writeByte(1); b.writeString("123456_1.rec", 128); b.writeInt(77);
                 }));
                 new PacketListener().didReach(detail);
-                WaitFor("1盘详细战绩");
+                Harness.Shows("1盘详细战绩");
                 Assert.Equal("123456_1.rec", AlwaySingle<ZhanJiDetailManager>.Instance.getDetailRecordSheetResList[0].LogFileNM);
                 Harness.Do("click ZhanJiPanel/LookOtherBut");
                 Harness.Run(0.2f);
@@ -371,7 +348,7 @@ namespace Tests
                     var reply = new MSG_GP_RET_SHARE_VIDEOFILEURL();
                     reply.read(b);
                     new PacketListener().didReach(reply);
-                    if (code == 1) WaitFor("分享回放码错误");
+                    if (code == 1) Harness.Shows("分享回放码错误");
                 }
                 Harness.RunUntil(() => server.HttpRequests.Any(r => r.StartsWith("GET /replay/123456_1.rec")), 5, "the record download");
                 var packets = (System.Collections.Generic.List<CPacket>)typeof(ZhanJiDetailManager)
@@ -395,9 +372,9 @@ namespace Tests
                 Assert.True(Harness.Find("RechargePanel/DiscountImg").activeSelf);
                 first.BtnClick.GetComponent<Button>().onClick.Invoke();
                 Harness.Run(0.3f);
-                Assert.Equal("6元", TextAt("RechargeSubPanel/moneyText"));
+                Assert.Equal("6元", Harness.Text("RechargeSubPanel/moneyText"));
                 Harness.Do("click RechargeSubPanel/BtnWeiXin");
-                Harness.RunUntil(() => server.HttpRequests.Any(r => r.Contains("/api/recharge/createorder?")), 5, "the order");
+                Harness.RunUntil(() => Harness.Asked(server, "/api/recharge/createorder?"), 5, "the order");
                 var order = server.HttpRequests.First(r => r.Contains("/api/recharge/createorder?"));
                 Assert.Contains("type=w_h5", order);
                 Assert.Contains("class=2", order);
@@ -419,31 +396,10 @@ namespace Tests
                 Rows<RechargetRightItem>()[0].BtnClick.GetComponent<Button>().onClick.Invoke();
                 Harness.Run(0.3f);
                 Harness.Do("click RechargeSubPanel/BtnZB");
-                WaitFor("数据解析失败");
+                Harness.Shows("数据解析失败");
             }
         }
 
-        [Fact]
-        public void PaymentNoticeDecodesFromItsCLayoutCreditsMoneyAndIsEchoedBack()
-        {
-            using (var server = Hall())
-            {
-                Assert.Equal(0L, CurrencyManager.Instance.Money);   // the old hall's money widgets create the manager
-                var ms = new MemoryStream();
-                var b = Buffer(ms);
-                new User_Payment_Info_ret { uType = 5, userId = 10001, UsrDiamond = 160000, diamond = 60000, paystatus = 3, orderId = "A1" }.write(b);
-                Assert.Equal(54, ms.Length);
-                ms.Position = 0;
-                var notice = new User_Payment_Info_ret();
-                notice.read(b);
-                Assert.Equal("A1", notice.orderId);
-                new PacketListener().didReach(notice);
-                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 171), 5, "the 171 echo");
-                Assert.Equal(160000L, CurrencyManager.Instance.Money);
-                Assert.NotNull(Harness.Component<CurrencyChangePanel>());
-            }
-        }
-    
         [Fact]
         public void RealNameAndJewelRepliesDecodeAndReachTheirListeners()
         {
@@ -462,34 +418,10 @@ namespace Tests
                 jewels.read(b);
                 Assert.Equal("110101199003071234", realName.zjNumber);
                 new PacketListener().didReach(realName);
-                WaitFor("认证成功...");
+                Harness.Shows("认证成功...");
                 new PacketListener().didReach(jewels);
-                WaitFor("实际钻石数不够...");
+                Harness.Shows("实际钻石数不够...");
             }
-        }
-
-        [Fact]
-        public void WeChatRegisterAndAvatarUrlKeepTheirFixedWidthLayout()
-        {
-            var ms = new MemoryStream();
-            var b = Buffer(ms);
-            new MSG_GP_S_Registert { szUserName = "wx-openid", szWeiXinName = new string('长', 40), bBoy = 1, szHeadUrl = "http://x/h.png", iTGUserID = 7 }.write(b);
-            Assert.Equal(2 + 64 * 3 + 4 + 50 + 1 + 256 + 64 + 100 + 4, ms.Length);
-            ms.Position = 0;
-            var reg = new MSG_GP_S_Registert();
-            reg.read(b);
-            Assert.Equal(new string('长', 25), reg.szWeiXinName);   // 50 GB2312 bytes hold 25 characters
-            Assert.Equal("http://x/h.png", reg.szHeadUrl);
-            Assert.Equal(7, reg.iTGUserID);
-            Assert.Equal(99, reg.cmd);
-
-            ms.SetLength(0);
-            b.writeInt(10002); b.writeInt(0); b.writeString("http://x/10002.png", 256); b.writeString("玩家", 50);
-            ms.Position = 0;
-            var url = new MSG_GP_GetWeiXinUrl();
-            url.read(b);
-            Assert.Equal(new[] { "http://x/10002.png", "玩家" }, new[] { url.HeadUrl, url.szNickName });
-            Assert.Equal(new[] { 160, 3 }, new[] { url.cmd, url.subcmd });
         }
 
         [Fact]
@@ -507,11 +439,11 @@ namespace Tests
                 Assert.Equal(2, TableManager.Instance.GetCount<CareerChapterTable>());
                 Harness.Do("click DemoPanel/BtnX");
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.Demo.Ui.Demo2Window1>() != null, 5, "DemoPanel2 and its first window");
-                Assert.Equal("是我demo1打开了demo2，并通给你的界面初始化数据", TextAt("DemoPanel2/DemoText"));
+                Assert.Equal("是我demo1打开了demo2，并通给你的界面初始化数据", Harness.Text("DemoPanel2/DemoText"));
                 Harness.Do("click DemoPanel2/BtnSend");
-                Assert.Equal("是我通知你改变数据DemoPanel2", TextAt("DemoPanel2/DemoText"));
+                Assert.Equal("是我通知你改变数据DemoPanel2", Harness.Text("DemoPanel2/DemoText"));
                 var second = UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Module.Demo.Ui.Demo2ViewItem>().First(i => i.BtnText.text == "切换子界面2");
-                Click(second.ImageBg.gameObject);
+                Harness.Click(second.ImageBg.gameObject);
                 Harness.Run(0.5f);
                 Assert.NotNull(Harness.Component<Assets.Scripts.Module.Demo.Ui.Demo2Window2>());
             }

@@ -27,11 +27,9 @@ namespace Tests
             return server;
         }
 
-        static void Boot(StandInServer server) { Harness.Boot("Main", server.Host + ":" + server.Port); }
-
         static void ToHall(StandInServer server)
         {
-            Boot(server);
+            Harness.Boot(server);
             InHall();
         }
 
@@ -78,7 +76,7 @@ namespace Tests
                 Json = JObject.Parse("{\"status\":1,\"service_status\":2,\"service_info\":\"停服维护，预计10点开放\"}")
             })))
             {
-                Boot(server);
+                Harness.Boot(server);
                 Harness.RunUntil(() => Launcher("BgText/Text") == "停服维护，预计10点开放", 10, "the maintenance text");
                 Assert.NotNull(Launcher("Grid/RightX"));
                 Assert.Equal(0, Count(server, "/api/module/info"));
@@ -93,8 +91,9 @@ namespace Tests
         {
             using (var server = Serve(s => s.Http.Insert(0, new HttpRule { Path = "/web_new.json", Once = true, Status = 500, Text = "down" })))
             {
-                Boot(server);
+                Harness.Boot(server);
                 Harness.RunUntil(() => (Launcher("BgText/Text") ?? "").Contains("预服务器链接失败"), 10, "the config failure dialog");
+                Assert.NotNull(Launcher("Grid/RightX"));
                 Assert.Equal(0, Count(server, "/api/interfaceinfo/info"));
                 Harness.Do("click Canvas/MessagePanel/Grid/LeftOk");
                 Harness.RunUntil(() => Count(server, "/api/interfaceinfo/info") == 1, 5, "the interface request after retry");
@@ -111,7 +110,7 @@ namespace Tests
         {
             using (var server = Serve(LoginStat(2)))
             {
-                Boot(server);
+                Harness.Boot(server);
                 Harness.RunUntil(() => Box("账号已经被封禁") != null, 10, "the banned message");
                 Harness.Run(0.5f);
                 Assert.DoesNotContain(server.Received, p => p.Cmd == 901);
@@ -124,7 +123,7 @@ namespace Tests
         {
             using (var server = Serve(LoginStat(4)))
             {
-                Boot(server);
+                Harness.Boot(server);
                 Harness.RunUntil(() => Box("账号密码错误") != null, 10, "the wrong password message");
                 Harness.Run(0.3f);
                 Harness.Do("click MessagePanel/MessagePanel/BtnOk");

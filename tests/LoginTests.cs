@@ -20,7 +20,7 @@ namespace Tests
         {
             using (var server = Serve("login.json"))
             {
-                Harness.Boot("Main", server.Host + ":" + server.Port);
+                Harness.Boot(server);
                 Harness.RunUntil(() => Harness.Component<EldatoHallPanel>() != null, 30, "the hall panel");
                 var paths = server.HttpRequests.Select(r => r.Split(' ')[1].Split('?')[0]).ToList();
                 Assert.Equal(new[] { "/web_new.json", "/api/interfaceinfo/info", "/api/module/info" }, paths.Take(3));

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using GameServer;
 using Newtonsoft.Json.Linq;
@@ -9,51 +8,32 @@ namespace Tests
 {
     public class LongHuDouTests
     {
-        /// <summary>The hall scenario (launcher, login, a game list with 2, 13, 15, 23) with one game's rules in front.</summary>
-        public static StandInServer Serve(string game)
-        {
-            var hall = JObject.Parse(File.ReadAllText(Path.Combine("scenarios", "lhd-hall.json")));
-            var g = JObject.Parse(File.ReadAllText(Path.Combine("scenarios", game)));
-            foreach (var key in new[] { "http", "tcp" })
-                if (g[key] != null) foreach (var r in ((JArray)g[key]).Reverse()) ((JArray)hall[key]).AddFirst(r);
-            var server = new StandInServer(Scenario.Parse(hall.ToString()));
-            server.Start();
-            return server;
-        }
+        /// <summary>Kept for the BRNN and BJL tests' own branches: Harness's Serve, Boot, EnterFromHall and Text.</summary>
+        public static StandInServer Serve(string game) { return Harness.Serve(game); }
 
-        public static void Boot(StandInServer server)
-        {
-            Harness.Boot("Main", server.Host + ":" + server.Port);
-        }
+        public static void Boot(StandInServer server) { Harness.Boot(server); }
 
-        /// <summary>From the hall: the game's icon (a first press fetches the game's files, the next joins its room, cmd 100).</summary>
-        public static void EnterFromHall(StandInServer server, int gameId)
-        {
-            var icon = "MyGrid/" + gameId + "/ImageBg";
-            Harness.RunUntil(() => Harness.Find(icon) != null, 30, "the hall's game list");
-            Harness.RunUntil(() => { if (Harness.Find(icon) != null) Harness.Do("click " + icon); Harness.Run(0.5f); return server.Received.Any(p => p.Cmd == 100); }, 10, "the join request");
-            Assert.Equal(gameId, Convert.ToInt32(server.Received.First(p => p.Cmd == 100).Fields["game_type"]));
-        }
+        public static void EnterFromHall(StandInServer server, int gameId) { Harness.EnterFromHall(server, gameId); }
 
-        public static string Text(string path) { return Harness.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
+        public static string Text(string path) { return Harness.Text(path); }
 
         /// <summary>Join (1000 → 30300: countdown, seats, history), a chip and an area (401), own bet 30301, others' 30303, settlement 30313.</summary>
         [Fact]
         public void DragonTigerRound()
         {
-            using (var server = Serve("lhd-round.json"))
+            using (var server = Harness.Serve("lhd-round.json"))
             {
-                Boot(server);
-                EnterFromHall(server, 13);
-                Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
-                Assert.Equal("甲", Text("LHDPlayerPanel/0/Seat0/Name"));
-                Assert.Equal("100.00", Text("7/Seat7/Money"));
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 13);
+                Harness.RunUntil(() => (Harness.Text("LongHuDouBGPanel/ShowRemain_time") ?? "") != "", 10, "the table's countdown");
+                Assert.Equal("甲", Harness.Text("LHDPlayerPanel/0/Seat0/Name"));
+                Assert.Equal("100.00", Harness.Text("7/Seat7/Money"));
                 Harness.Do("click Content/New Game Object[1]/10");
                 Harness.Do("click LongHuDouBGPanel/Long");
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 401), 3, "the bet");
                 Assert.Equal(new object[] { 1, 2 }, server.Received.First(p => p.Cmd == 401).Fields.Values.Select(v => (object)Convert.ToInt32(v)));
-                Harness.RunUntil(() => Text("7/Seat7/Money") == "110.00", 8, "the settlement");
-                Assert.Equal("+10元", Text("Seat7/AddMoney"));
+                Harness.RunUntil(() => Harness.Text("7/Seat7/Money") == "110.00", 8, "the settlement");
+                Assert.Equal("+10元", Harness.Text("Seat7/AddMoney"));
                 Assert.Equal(5, Harness.Find("HisScrGrid").transform.childCount);
             }
         }
@@ -62,11 +42,11 @@ namespace Tests
         [Fact]
         public void RebetRepeatsLastRound()
         {
-            using (var server = Serve("lhd-round.json"))
+            using (var server = Harness.Serve("lhd-round.json"))
             {
-                Boot(server);
-                EnterFromHall(server, 13);
-                Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 13);
+                Harness.RunUntil(() => (Harness.Text("LongHuDouBGPanel/ShowRemain_time") ?? "") != "", 10, "the table's countdown");
                 Harness.Do("click Content/New Game Object[1]/10");
                 Harness.Do("click LongHuDouBGPanel/Long");
                 Harness.RunUntil(() => Harness.Find("HisScrGrid").transform.childCount == 5, 8, "the settlement");
@@ -84,16 +64,16 @@ namespace Tests
         [Fact]
         public void SideScreensAndLeave()
         {
-            using (var server = Serve("lhd-round.json"))
+            using (var server = Harness.Serve("lhd-round.json"))
             {
-                Boot(server);
-                EnterFromHall(server, 13);
-                Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 13);
+                Harness.RunUntil(() => (Harness.Text("LongHuDouBGPanel/ShowRemain_time") ?? "") != "", 10, "the table's countdown");
                 Harness.Do("click Seat0/HeadImg");
                 Harness.RunUntil(() => Harness.Find("PlayerMinInfiPanel/PlayerInfoItem/Name") != null, 3, "the seat's info card");
-                Assert.Equal("甲", Text("PlayerInfoItem/Name"));
+                Assert.Equal("甲", Harness.Text("PlayerInfoItem/Name"));
                 Harness.Do("click Seat6/HeadImg");
-                Harness.RunUntil(() => Harness.Screen().Contains("nickName [Text \"甲\"]"), 5, "the online list");
+                Harness.Shows("nickName [Text \"甲\"]");
                 Assert.Contains(server.Received, p => p.Cmd == 409);
                 Harness.Do("click LongHuDouBGPanel/Sound");
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel.LHDSettingPanel>() != null, 3, "the settings");
@@ -109,15 +89,15 @@ namespace Tests
         [Fact]
         public void HistoryRoads()
         {
-            using (var server = Serve("lhd-round.json"))
+            using (var server = Harness.Serve("lhd-round.json"))
             {
-                Boot(server);
-                EnterFromHall(server, 13);
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 13);
                 Harness.RunUntil(() => Harness.Find("HisScrGrid") != null && Harness.Find("HisScrGrid").transform.childCount == 4, 10, "the history strip");
                 Harness.Run(0.5f);
                 Harness.Do("click LHDHistroyScrollPanel/OpenHisBtn");
-                Harness.RunUntil(() => Harness.Find("LHDHistroyPanel/LongProbability") != null && Text("LHDHistroyPanel/LongProbability") != "", 3, "the history panel");
-                Assert.Equal(new[] { "67%", "33%" }, new[] { "LongProbability", "HuProbability" }.Select(n => Text("LHDHistroyPanel/" + n)));
+                Harness.RunUntil(() => (Harness.Text("LHDHistroyPanel/LongProbability") ?? "") != "", 3, "the history panel");
+                Assert.Equal(new[] { "67%", "33%" }, new[] { "LongProbability", "HuProbability" }.Select(n => Harness.Text("LHDHistroyPanel/" + n)));
                 var road = Harness.Find("LHDHistroyPanel/DLContent").GetComponentsInChildren<Assets.Scripts.Game.LongHuDou.DLitem>().Take(4)
                     .Select(d => string.Join(",", d.Icons.Where(i => i.sprite).Select(i => i.sprite.name).Concat(d.Txts.Select(t => t.text).Where(t => t != "")))).ToArray();
                 Assert.Equal(new[] { "corner_circle_blue", "corner_circle_red,1", "corner_circle_blue", "" }, road);
@@ -128,11 +108,11 @@ namespace Tests
         [Fact]
         public void BetRefusedBelowFifty()
         {
-            using (var server = Serve("lhd-poor.json"))
+            using (var server = Harness.Serve("lhd-poor.json"))
             {
-                Boot(server);
-                EnterFromHall(server, 13);
-                Harness.RunUntil(() => Harness.Find("LongHuDouBGPanel/ShowRemain_time") != null && Text("LongHuDouBGPanel/ShowRemain_time") != "", 10, "the table's countdown");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 13);
+                Harness.RunUntil(() => (Harness.Text("LongHuDouBGPanel/ShowRemain_time") ?? "") != "", 10, "the table's countdown");
                 Harness.Do("click LongHuDouBGPanel/Long");
                 Harness.Run(1);
                 Assert.Contains("少于50元不能下注", Harness.Screen());
@@ -144,10 +124,10 @@ namespace Tests
         [Fact]
         public void RedBlackRound()
         {
-            using (var server = Serve("lhd-hh.json"))
+            using (var server = Harness.Serve("lhd-hh.json"))
             {
-                Boot(server);
-                EnterFromHall(server, 15);
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 15);
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Game.LongHuDou.UI.ShowCard.HHShowCardPanel>() != null, 10, "the Red-Black table");
                 Assert.Null(Harness.Component<Assets.Scripts.Game.LongHuDou.UI.ShowCard.LHDShowCardPanel>());
                 Func<string, string> sprite = n => { var i = Harness.Find("HHShowCardPanel/" + n).GetComponent<UnityEngine.UI.Image>(); return i.sprite ? i.sprite.name : ""; };

@@ -25,7 +25,7 @@ namespace Tests
             edit?.Invoke(scenario);
             var server = new StandInServer(scenario);
             server.Start();
-            Harness.Boot("Main", server.Host + ":" + server.Port);
+            Harness.Boot(server);
             Harness.RunUntil(() => Harness.Find("EldatoRightDown/Rank") != null, 30, "the hall");
             Harness.Run(0.5f);
             return server;
@@ -34,12 +34,6 @@ namespace Tests
         static void Answer(Scenario s, string path, string json) { s.Http.Insert(0, new HttpRule { Path = path, Json = JToken.Parse(json) }); }
 
         static JObject Role(Scenario s) { return (JObject)s.Tcp.First(r => r.Matches(901)).Send[0].Fields["role"]; }
-
-        static string Text(string path) { return Harness.Find(path).GetComponent<Text>().text; }
-
-        static void Shows(string text, string what = null) { Harness.RunUntil(() => Harness.Screen().Contains("\"" + text + "\""), 5, what ?? text); }
-
-        static bool Asked(StandInServer server, string request) { return server.HttpRequests.Any(r => r.Contains(request)); }
 
         static void Type(string path, string text) { Harness.Do("type " + path + " " + text); }
 
@@ -50,23 +44,23 @@ namespace Tests
             {
                 Harness.Do("click EldatoRightDown/BaoXianXiang");
                 Harness.RunUntil(() => Harness.Find("YinHangPanel/BtnZhuanZhang") != null, 5, "the transfer tab (ifshow_transfer)");
-                Assert.Equal("500", Text("YinHangPanel/TextSy"));
-                Assert.StartsWith("00:59:", Text("YinHangPanel/TextTime"));
+                Assert.Equal("500", Harness.Text("YinHangPanel/TextSy"));
+                Assert.StartsWith("00:59:", Harness.Text("YinHangPanel/TextTime"));
                 Type("YinHangPanel/MyField", "50");
                 Harness.Do("click YinHangPanel/StartGameObject");
-                Shows("请查看保险箱余额");
+                Harness.Shows("请查看保险箱余额");
                 Assert.Contains(server.Received, p => p.Cmd == 913 && Convert.ToInt64(p.Fields["#1"]) == 50000);
-                Assert.Equal("50.00", Text("YinHangPanel/textSafeBox"));
-                Assert.Equal("50.00", Text("EldatoTopRight/TextYinHang"));
+                Assert.Equal("50.00", Harness.Text("YinHangPanel/textSafeBox"));
+                Assert.Equal("50.00", Harness.Text("EldatoTopRight/TextYinHang"));
                 Harness.Do("click YinHangPanel/TiXian");
-                Shows("提取到银行成功");
-                Assert.Equal("50.50", Text("YinHangPanel/textSafeBox"));
+                Harness.Shows("提取到银行成功");
+                Assert.Equal("50.50", Harness.Text("YinHangPanel/textSafeBox"));
                 Harness.Do("click YinHangPanel/BtnQuKuan");
                 Type("YinHangPanel/MyField", "50");
                 Harness.Do("click YinHangPanel/StartGameObject");
-                Harness.RunUntil(() => Text("YinHangPanel/textSafeBox") == "0.00", 5, "the withdrawal");
+                Harness.RunUntil(() => Harness.Text("YinHangPanel/textSafeBox") == "0.00", 5, "the withdrawal");
                 Assert.Contains(server.Received, p => p.Cmd == 914 && Convert.ToInt64(p.Fields["#1"]) == 50000);
-                Assert.Equal("100.00", Text("EldatoTopRight/TextMoeney"));
+                Assert.Equal("100.00", Harness.Text("EldatoTopRight/TextMoeney"));
             }
         }
 
@@ -78,7 +72,7 @@ namespace Tests
                 Harness.Do("click EldatoRightDown/BaoXianXiang");
                 Harness.Run(0.5f);
                 Harness.Do("click YinHangPanel/StartGameObject");
-                Shows("存取金额过小");
+                Harness.Shows("存取金额过小");
                 Type("YinHangPanel/MyField", "999");
                 Assert.Equal("100.00", Harness.Find("YinHangPanel/MyField").GetComponent<InputField>().text);
                 Harness.Run(0.5f);
@@ -102,11 +96,11 @@ namespace Tests
                 Type("YinHangPanel/inputPassword", "111111");
                 Type("YinHangPanel/inputToAmount", "50");
                 Harness.Do("click YinHangPanel/btnStartZZ");
-                Shows("转出金币数不能大于保险箱金币数");
+                Harness.Shows("转出金币数不能大于保险箱金币数");
                 Type("YinHangPanel/inputToAmount", "20");
                 Harness.Do("click YinHangPanel/btnStartZZ");
-                Shows("银行密码错误");
-                Assert.True(Asked(server, "/api/transfer/bank_transfer?uid=10001&system=ios&tag=com.game.client&v=100&password=111111&target_uid=20002&transfer_amount=20&"));
+                Harness.Shows("银行密码错误");
+                Assert.True(Harness.Asked(server, "/api/transfer/bank_transfer?uid=10001&system=ios&tag=com.game.client&v=100&password=111111&target_uid=20002&transfer_amount=20&"));
                 Assert.Single(server.HttpRequests, r => r.Contains("bank_transfer"));
             }
         }
@@ -120,12 +114,12 @@ namespace Tests
                 Harness.Run(0.3f);
                 Harness.Do("click YinHangPanel/BtnXiuGai");
                 Harness.Do("click modifyBankPasswordPanel/BtnSure");
-                Shows("密码不能为空");
+                Harness.Shows("密码不能为空");
                 Type("modifyBankPasswordPanel/InputOldPassword", "111111");
                 Type("modifyBankPasswordPanel/InputNewPassword", "222222");
                 Harness.Do("click modifyBankPasswordPanel/BtnSure");
-                Shows("修改成功");
-                Assert.True(Asked(server, "old_password=111111&new_password=222222"));
+                Harness.Shows("修改成功");
+                Assert.True(Harness.Asked(server, "old_password=111111&new_password=222222"));
                 Assert.Null(Harness.Find("YinHangPanel/modifyBankPasswordPanel"));
             }
         }
@@ -137,20 +131,20 @@ namespace Tests
             {
                 Harness.Do("click EldatoRightDown/YueHuan");
                 Harness.RunUntil(() => Harness.Find("YueHuanPanel/alipay") != null, 5, "the channels (bindquery)");
-                Assert.Equal("80.00", Text("YueHuanPanel/txtAvailable"));
-                Assert.Equal("支付宝账号:", Text("AccountRow/Label"));
+                Assert.Equal("80.00", Harness.Text("YueHuanPanel/txtAvailable"));
+                Assert.Equal("支付宝账号:", Harness.Text("AccountRow/Label"));
                 Harness.Do("click YueHuanPanel/btnBindAccount");
                 Type("yueHuanBind/InputAccount", "a@b.c");
                 Type("yueHuanBind/NameRow/InputName", "ZhangSan");
                 Harness.Do("click yueHuanBind/BtnSure");
-                Shows("绑定成功");
-                Assert.True(Asked(server, "/api/extractnew2/bind?uid=10001&system=ios&tag=com.game.client&v=100&type=alipay&accounts=a@b.c&name=ZhangSan"));
+                Harness.Shows("绑定成功");
+                Assert.True(Harness.Asked(server, "/api/extractnew2/bind?uid=10001&system=ios&tag=com.game.client&v=100&type=alipay&accounts=a@b.c&name=ZhangSan"));
                 Assert.Equal("a@b.c", Harness.Find("AccountRow/inputAccount").GetComponent<InputField>().text);
                 Assert.Null(Harness.Find("YueHuanPanel/btnBindAccount"));
                 Type("YueHuanPanel/inputAmount", "50");
                 Harness.Do("click YueHuanPanel/BtnStart");
-                Shows("提现申请已提交");
-                Assert.True(Asked(server, "/api/extractnew2/daifu?uid=10001&cash=50&payment=alipay&"));
+                Harness.Shows("提现申请已提交");
+                Assert.True(Harness.Asked(server, "/api/extractnew2/daifu?uid=10001&cash=50&payment=alipay&"));
             }
         }
 
@@ -163,11 +157,11 @@ namespace Tests
                 Harness.RunUntil(() => Harness.Find("YueHuanPanel/alipay") != null, 5, "the channels");
                 Type("YueHuanPanel/inputAmount", "5");
                 Harness.Do("click YueHuanPanel/BtnStart");
-                Shows("提现最小金额不足10元");
+                Harness.Shows("提现最小金额不足10元");
                 Type("YueHuanPanel/inputAmount", "95");
                 Harness.Do("click YueHuanPanel/BtnStart");
-                Shows("提现后剩余金额不能少于6元");
-                Assert.False(Asked(server, "daifu"));
+                Harness.Shows("提现后剩余金额不能少于6元");
+                Assert.False(Harness.Asked(server, "daifu"));
             }
         }
 
@@ -180,14 +174,14 @@ namespace Tests
                 Harness.Run(0.3f);
                 Harness.Do("click PersonalInfoPanel/AlipayBindBtn");
                 Harness.Run(0.3f);
-                Assert.Equal("绑定支付宝", Text("DuiHuanBdPanel/TextTitle"));
+                Assert.Equal("绑定支付宝", Harness.Text("DuiHuanBdPanel/TextTitle"));
                 Type("DuiHuanBdPanel/FieldRight1", "a@b.c");
                 Type("DuiHuanBdPanel/FieldRight2", "ZhangSan");
                 Harness.Do("click DuiHuanBdPanel/BtnSure");
-                Shows("绑定成功");
-                Assert.True(Asked(server, "/api/extract/bind?uid=10001&type=1&accounts=a@b.c&name=ZhangSan"));
+                Harness.Shows("绑定成功");
+                Assert.True(Harness.Asked(server, "/api/extract/bind?uid=10001&type=1&accounts=a@b.c&name=ZhangSan"));
                 Harness.RunUntil(() => Harness.Find("DuiHuanBdPanel/TextTitle") == null, 5, "the dialog to close");
-                Harness.RunUntil(() => Asked(server, "/api/extractnew2/bindquery"), 5, "the bound accounts re-read");
+                Harness.RunUntil(() => Harness.Asked(server, "/api/extractnew2/bindquery"), 5, "the bound accounts re-read");
             }
         }
 
@@ -197,26 +191,26 @@ namespace Tests
             using (var server = Hall())
             {
                 Harness.Do("click EldatoLeftDown/YueRuBaiWan");
-                Harness.RunUntil(() => Text("YueRuBaiWanPanel/txt_page_index") == "1 / 3", 5, "the performance pages");
-                Assert.Equal("10001", Text("YueRuBaiWanPanel/txt_myID"));
-                Assert.Equal("12.50", Text("YueRuBaiWanPanel/txt_yesterdayCommission"));
+                Harness.RunUntil(() => Harness.Text("YueRuBaiWanPanel/txt_page_index") == "1 / 3", 5, "the performance pages");
+                Assert.Equal("10001", Harness.Text("YueRuBaiWanPanel/txt_myID"));
+                Assert.Equal("12.50", Harness.Text("YueRuBaiWanPanel/txt_yesterdayCommission"));
                 Assert.Equal(2, AlwaySingle<YueRuMananger>.Instance.MyList.list.Length);
                 Harness.Do("click YueRuBaiWanPanel/btnPrevPage");
-                Harness.RunUntil(() => Asked(server, "cur_page=2&"), 5, "page 2");
-                Assert.Equal("2 / 3", Text("YueRuBaiWanPanel/txt_page_index"));
+                Harness.RunUntil(() => Harness.Asked(server, "cur_page=2&"), 5, "page 2");
+                Assert.Equal("2 / 3", Harness.Text("YueRuBaiWanPanel/txt_page_index"));
                 Harness.Do("click YueRuBaiWanPanel/btn_getCommision");
-                Shows("佣金已领取");
+                Harness.Shows("佣金已领取");
                 Harness.Do("click YueRuBaiWanPanel/btnShowBindPanel");
                 Type("YueRuBaiWanPanel/inputParentId", "777");
                 Type("YueRuBaiWanPanel/inputParentIdConfirm", "778");
                 Harness.Do("click YueRuBaiWanPanel/btnBindParent");
-                Shows("两次输入的上级id不一致");
-                Assert.False(Asked(server, "get_bind_superior"));
+                Harness.Shows("两次输入的上级id不一致");
+                Assert.False(Harness.Asked(server, "get_bind_superior"));
                 Type("YueRuBaiWanPanel/inputParentIdConfirm", "777");
                 Harness.Do("click YueRuBaiWanPanel/btnBindParent");
-                Shows("绑定上级成功");
-                Assert.True(Asked(server, "/api/unlimited7/get_bind_superior?superiorid=777&"));
-                Assert.Equal("777", Text("YueRuBaiWanPanel/txt_superiorRecommendationID"));
+                Harness.Shows("绑定上级成功");
+                Assert.True(Harness.Asked(server, "/api/unlimited7/get_bind_superior?superiorid=777&"));
+                Assert.Equal("777", Harness.Text("YueRuBaiWanPanel/txt_superiorRecommendationID"));
                 Assert.Null(Harness.Find("YueRuBaiWanPanel/btnShowBindPanel"));
             }
         }
@@ -246,8 +240,8 @@ namespace Tests
             {
                 Harness.Do("click EldatoRightDown/Rank");
                 Harness.RunUntil(() => Harness.Find("RightScrollView/MyGrid/ViewItem(Clone)/TextId") != null, 5, "a ranking row");
-                Assert.Equal("丙", Text("RightScrollView/MyGrid/ViewItem(Clone)/TextId"));
-                Assert.Equal("12.35", Text("RightScrollView/MyGrid/ViewItem(Clone)/TextValue"));
+                Assert.Equal("丙", Harness.Text("RightScrollView/MyGrid/ViewItem(Clone)/TextId"));
+                Assert.Equal("12.35", Harness.Text("RightScrollView/MyGrid/ViewItem(Clone)/TextValue"));
                 Harness.Do("click EldatoPaiHangPanel/BtnYesterday");
                 Harness.Run(0.2f);
                 var rows = Harness.Find("RightScrollView/MyGrid").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf)
@@ -271,18 +265,18 @@ namespace Tests
                     Harness.Do("click EldatoRightDown/ChongZhi");
                     Harness.RunUntil(() => Harness.Find("ChongZhiPanel/alipay") != null, 5, "the pay types (goodsnew2)");
                     Harness.Do("click ChongZhiPanel/btnSecondEmptyJumpThird");
-                    Assert.Equal("10元 - 5000元", Text("LimitsRow/txtThirdAmountLimits"));
+                    Assert.Equal("10元 - 5000元", Harness.Text("LimitsRow/txtThirdAmountLimits"));
                     Harness.Do("click ChongZhiPanel/btnStart2");
-                    Shows("错误的支付金额");
+                    Harness.Shows("错误的支付金额");
                     Assert.Empty(opened);
                     Type("ChongZhiPanel/thirdMoneyInput", "100");
                     Harness.Do("click ChongZhiPanel/btnStart2");
                     Assert.Contains("/api/rechargenew2/ordernew2?uid=10001&system=ios&tag=com.game.client&v=100&type=alipay&channel=3&channelName=ali3&anyMoney=100&", Assert.Single(opened));
                     Harness.Run(0.5f);
-                    Assert.Equal("100.00", Text("EldatoTopRight/TextMoeney"));
+                    Assert.Equal("100.00", Harness.Text("EldatoTopRight/TextMoeney"));
                     server.Push(31901, "PBPairLongToMoney", JObject.Parse("{'key':200000,'value':100000}"));
-                    Harness.RunUntil(() => Text("EldatoTopRight/TextMoeney") == "200.00", 5, "the gold push");
-                    Assert.Equal("100.00", Text("JiangLiPanel/TextMoney"));
+                    Harness.RunUntil(() => Harness.Text("EldatoTopRight/TextMoeney") == "200.00", 5, "the gold push");
+                    Assert.Equal("100.00", Harness.Text("JiangLiPanel/TextMoney"));
                 }
                 finally { UnityEngine.Debug.Sink = sink; Debug.unityLogger.logEnabled = logging; }
             }
@@ -297,16 +291,16 @@ namespace Tests
                 Harness.Run(0.3f);
                 Harness.Do("click ChongZhiPanel/BtnChat");
                 Harness.RunUntil(() => Harness.Find("TaskScrollView/MyGrid/ViewItem(Clone)/BtnClick") != null, 5, "the recent contacts (40040)");
-                Assert.Equal("客服小美", Text("TaskScrollView/MyGrid/ViewItem(Clone)/ChatName"));
+                Assert.Equal("客服小美", Harness.Text("TaskScrollView/MyGrid/ViewItem(Clone)/ChatName"));
                 Harness.Run(0.3f);
                 Harness.Do("click TaskScrollView/MyGrid/ViewItem(Clone)/BtnClick");
                 Harness.RunUntil(() => Harness.Find("Content/LeftFont(Clone)/TextTxt") != null, 5, "the history (40010)");
-                Assert.Equal("您好，请问充值多少？", Text("Content/LeftFont(Clone)/TextTxt"));
+                Assert.Equal("您好，请问充值多少？", Harness.Text("Content/LeftFont(Clone)/TextTxt"));
                 Harness.Do("click Content/LeftImg(Clone)");
                 Harness.RunUntil(() => Harness.Find("ReceivablesPanel/QRcode_img") != null, 5, "the pay card");
                 Assert.NotNull(Harness.Find("ReceivablesPanel/QRcode_img").GetComponent<RawImage>().texture);
                 Harness.Do("click ChongZhiChatPanel/ObSend");
-                Shows("不能发送空的消息");
+                Harness.Shows("不能发送空的消息");
                 Type("ChongZhiChatPanel/FieldText", "充值100");
                 Harness.Do("click ChongZhiChatPanel/ObSend");
                 Harness.RunUntil(() => Harness.Find("Content/RightFont(Clone)/TextTxt") != null, 5, "the echo (40020)");
@@ -330,7 +324,7 @@ namespace Tests
                 notice.paystatus = 3;
                 new PacketListener().didReach(notice);
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 171), 5, "the echo (171)");
-                Assert.Equal("50000 金币", Text("CurrencyChangePanel/TextNumber"));
+                Assert.Equal("50000 金币", Harness.Text("CurrencyChangePanel/TextNumber"));
                 Assert.NotNull(Harness.Find("CurrencyChangePanel/Moeny"));
                 Assert.Equal(150000L, currency.Money);
             }

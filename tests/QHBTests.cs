@@ -12,8 +12,9 @@ namespace Tests
     {
         static StandInServer Enter()
         {
-            var server = LoginTests.Serve("qhb-round.json");
-            GameDoor.Enter(server, 43, "QHB");
+            var server = Harness.Serve("qhb-round.json");
+            Harness.Boot(server);
+            Harness.EnterFromHall(server, 43);
             Harness.RunUntil(() => Panel() != null, 5, "the player panel");
             Harness.Run(0.2f);
             return server;
@@ -42,7 +43,7 @@ namespace Tests
             using (var server = Enter())
             {
                 Harness.Do("click QHBPlayerPanel/OnliieButton");
-                Harness.RunUntil(() => Harness.Screen().Contains("[OnlineItem]"), 5, "the online list");
+                Harness.Shows("[OnlineItem]");
                 Assert.Contains(server.Received, p => p.Cmd == 409);
                 var list = Harness.Screen().Substring(Harness.Screen().IndexOf("[OnlinePanel]"));
                 Assert.Contains("NameText [Text \"玩家10001\"]", list);

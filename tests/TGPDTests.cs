@@ -2,42 +2,25 @@ using System.Linq;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.TGPD.Mananger;
 using Assets.Scripts.Game.TGPD.View;
-using Assets.Scripts.Module.EldatoHall.Mananger;
-using Assets.Scripts.Module.EldatoHall.Ui;
 using GameServer;
-using LuaFramework;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>Goes from the start to a game's scene the way the hall does: the game's update
-    /// (GameItem.OnUpDate's HotfixManager call), then the game button (JumpHallErJiRoom → 100 → 31100).</summary>
+    /// <summary>Kept for the NN tests' own branch: enters as Harness.EnterFromHall does.</summary>
     public static class GameDoor
     {
-        public static void Enter(StandInServer server, int gameId, string scene)
-        {
-            Harness.Boot("Main", server.Host + ":" + server.Port);
-            Harness.RunUntil(() => Harness.Component<EldatoHallPanel>() != null, 30, "the hall panel");
-            bool? done = null;
-            var hotfix = AppFacade.Instance.GetManager<HotfixManager>("HotfixManager");
-            hotfix.StartHotfix(gameId, p => { }, ok => { hotfix.SetLocalVersion(hotfix.GetVersionData(gameId), hotfix.GetVersionData(gameId).Version); done = ok; });
-            Harness.RunUntil(() => done != null, 10, "the game's update");
-            var hall = AlwaySingle<EldatoHallManager>.Instance;
-            hall.JumpHallErJiRoom(hall.GameLists.First(g => g.id == gameId));
-            Harness.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == scene, 10, "the " + scene + " scene");
-        }
-
-        public static string Text(string path) { return Harness.Find(path).GetComponent<Text>().text; }
+        public static void Enter(StandInServer server, int gameId, string scene) { Harness.Boot(server); Harness.EnterFromHall(server, gameId); }
     }
 
     public class TGPDTests
     {
         static StandInServer Enter(string scenario)
         {
-            var server = LoginTests.Serve(scenario);
-            GameDoor.Enter(server, 45, "TGPD");
+            var server = Harness.Serve(scenario);
+            Harness.Boot(server);
+            Harness.EnterFromHall(server, 45);
             Harness.RunUntil(() => NuiManager.Instance.GetStaticPanel<TGPanel>(typeof(TGPanel)) != null, 5, "the TGPD panel");
             Harness.Run(0.3f);
             return server;
@@ -53,10 +36,10 @@ namespace Tests
                 Harness.Do("click TGPanel/BtnStart");
                 Harness.RunUntil(() => Candies() == 16, 5, "the 4x4 board");
                 Assert.Contains(server.Received, p => p.Cmd == 221 && (long)p.Fields["#1"] == 1000);
-                Harness.RunUntil(() => GameDoor.Text("Left/XiaoHuiText") == "X3", 5, "the cleared wave");
-                Assert.Equal("2", GameDoor.Text("Left/AddFen"));
-                Harness.RunUntil(() => GameDoor.Text("Right/TextCf") == "2.50", 6, "the wealth after the round");
-                Assert.Equal("2", GameDoor.Text("Right/TextWin"));
+                Harness.RunUntil(() => Harness.Text("Left/XiaoHuiText") == "X3", 5, "the cleared wave");
+                Assert.Equal("2", Harness.Text("Left/AddFen"));
+                Harness.RunUntil(() => Harness.Text("Right/TextCf") == "2.50", 6, "the wealth after the round");
+                Assert.Equal("2", Harness.Text("Right/TextWin"));
                 Assert.Null(NuiManager.Instance.GetStaticPanel<TGFreePanel>(typeof(TGFreePanel)));
             }
         }
@@ -68,7 +51,7 @@ namespace Tests
             {
                 Harness.Do("click Right/LeftTouZhu");
                 Harness.Do("click Right/LeftTouZhu");
-                Assert.Equal("3000", GameDoor.Text("Right/TextNumber"));
+                Assert.Equal("3000", Harness.Text("Right/TextNumber"));
                 Harness.Do("click TGPanel/BtnStart");
                 Harness.Run(0.5f);
                 Assert.Contains("财富不足", Harness.Screen());

@@ -14,9 +14,10 @@ namespace Tests
         [Fact]
         public void HandFromTheHallFollowsLooksIsComparedAndEnds()
         {
-            using (var server = GameTables.Serve("zjh-round.json", 44, "zjh"))
+            using (var server = Harness.Serve("zjh-round.json"))
             {
-                GameTables.Enter(server, 44, "Zjh");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 44);
                 // I sit at seat 1 (view 0). 31301 gives seat 3 the first turn: mine shows fold and follow-to-end only.
                 Harness.RunUntil(() => Harness.Component<ZjhPanel>() != null && Harness.Component<ZjhPanel>().QiPai.activeSelf, 5, "the start");
                 var ui = Harness.Component<ZjhPanel>();
@@ -25,7 +26,7 @@ namespace Tests
 
                 server.Push(31351, "SynOptRs", JObject.Parse("{'opt':{'one':3,'two':5,'three':1000},'curOptPos':1,'curRound':1,'canOpt':[{'key':5,'value':1000},{'key':6,'value':2000},{'key':4,'value':0}]}"));
                 Harness.RunUntil(() => ui.GenZhu.activeSelf && ui.JiaZu2.activeSelf && ui.QuanYa.activeSelf, 3, "my turn");
-                GameTables.Tap(ui.GenZhu);
+                Harness.Click(ui.GenZhu);
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 351), 3, "follow (351 key 5)");
                 Assert.Equal(5, Key(server.Received.Last(p => p.Cmd == 351)));
 
@@ -33,7 +34,7 @@ namespace Tests
                 var me = Harness.Component<ZjhPlayerPanel>().player[0];
                 Harness.RunUntil(() => ui.KanPai.activeSelf && !ui.GenZhu.activeSelf, 3, "the look button from round 2");
                 Assert.Equal("98.00", me.playerScore.text);   // 100 - 1 ante - 1 follow
-                GameTables.Tap(ui.KanPai);
+                Harness.Click(ui.KanPai);
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 351) == 2, 3, "look (351 key 2)");
                 Assert.Equal(2, Key(server.Received.Last(p => p.Cmd == 351)));
                 server.Push(31354, "PBLookCardRs", JObject.Parse("{'result':{'roleInfo':{'key':10001,'value':1},'handCards':[14,13,12],'cardType':3}}"));
@@ -42,8 +43,8 @@ namespace Tests
 
                 server.Push(31351, "SynOptRs", JObject.Parse("{'opt':{'one':3,'two':5,'three':1000},'curOptPos':1,'curRound':2,'canOpt':[{'key':3,'value':0},{'key':5,'value':1000}]}"));
                 Harness.RunUntil(() => ui.BiPai.activeSelf, 3, "the compare button");
-                GameTables.Tap(ui.BiPai);
-                GameTables.Tap(Harness.Component<ZjhMoneyPanel>().NodeImagesTimer[2].gameObject);   // pick seat 3's ring (view 2)
+                Harness.Click(ui.BiPai);
+                Harness.Click(Harness.Component<ZjhMoneyPanel>().NodeImagesTimer[2].gameObject);   // pick seat 3's ring (view 2)
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 351) == 3, 3, "compare (351 key 3)");
                 Assert.Equal(new[] { 3, 3 }, server.Received.Last(p => p.Cmd == 351).Fields.Values.Select(v => System.Convert.ToInt32(v)));
                 server.Push(31353, "OptCompCard", JObject.Parse("{'compInfo':{'pbList':[{'key':1,'value':1},{'key':3,'value':0}]},'mainPos':1}"));
@@ -58,7 +59,7 @@ namespace Tests
                 var seats = Harness.Component<ZjhPlayerPanel>().player;
                 Harness.RunUntil(() => !seats[1].gameObject.activeSelf, 3, "seat 2 gone");
                 Assert.True(seats[2].gameObject.activeSelf);
-                GameTables.Tap(ui.Back);
+                Harness.Click(ui.Back);
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 915), 3, "leave (915)");
             }
         }
