@@ -463,7 +463,7 @@ namespace Tests
                 Harness.Do("click YinDaoPanel/BtnX");
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.EldatoYueRuBaiWan.Ui.YinDaoPanel2>() != null, 3, "the game hint");
                 Harness.Do("click MyGrid/17/ImageBg");
-                Harness.RunUntil(() => Got(server, "/update/game/ddz/stand-in.txt"), 5, "the ddz download");
+                Harness.RunUntil(() => Harness.Asked(server, "/update/game/ddz/stand-in.txt"), 5, "the ddz download");
                 Harness.Run(0.5f);
                 Harness.Do("click MyGrid/17/ImageBg");
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Module.EldatoYueRuBaiWan.Ui.YinDaoPanel3>() != null, 3, "the room hint");
