@@ -22,6 +22,11 @@ namespace Assets.Code.NetWork
 
 		private object eventLock = new object();
 		private bool connectedReached;
+		/// <summary>
+		/// Set on the main thread once the connect callback has run: Tcp creates its packet queues
+		/// before it connects, so packets are read only from then on.
+		/// </summary>
+		private bool up;
 		private List<string> errors = new List<string>();
 		/// <summary>
 		/// Set once the disconnect callback has run; later errors of the same link are dropped.
@@ -47,6 +52,7 @@ namespace Assets.Code.NetWork
 				errors.Clear();
 				lost = false;
 			}
+			up = false;
 			tcp = AppConfig.IsCdn == 1 ? (ITcp)new WsTcp() : new Tcp();
 			tcp.init(ip, port, this);
 		}
@@ -77,13 +83,20 @@ namespace Assets.Code.NetWork
 				}
 				errors.Clear();
 			}
-			if (connectedNow && connectedCallback != null)
-				connectedCallback();
+			if (connectedNow)
+			{
+				up = true;
+				if (connectedCallback != null)
+					connectedCallback();
+			}
 
-			FastArray<CPacket> packets = link.getPackets();
-			// A handler may dispose or restart this link; its remaining packets are then dropped.
-			for (int i = 0; i < packets.length && tcp == link; i++)
-				packetListener.didReach(packets.get(i));
+			if (up)
+			{
+				FastArray<CPacket> packets = link.getPackets();
+				// A handler may dispose or restart this link; its remaining packets are then dropped.
+				for (int i = 0; i < packets.length && tcp == link; i++)
+					packetListener.didReach(packets.get(i));
+			}
 
 			if (errorMsgs != null && tcp == link && disconnectedCallback != null)
 				disconnectedCallback(errorMsgs);

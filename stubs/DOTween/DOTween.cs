@@ -242,7 +242,7 @@ namespace DG.Tweening
 
         public static Sequence Sequence() { return Add(new Sequence()); }
 
-        static bool Matches(Tween t, object targetOrId) { return Equals(t.target, targetOrId) || Equals(t.id, targetOrId) || (targetOrId is string s && t.stringId == s); }
+        static bool Matches(Tween t, object targetOrId) { return targetOrId != null && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId) || (targetOrId is string s && t.stringId == s)); }
         public static int Kill(object targetOrId, bool complete = false)
         {
             int n = 0;
