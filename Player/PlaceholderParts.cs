@@ -72,6 +72,8 @@ namespace Player
         /// </summary>
         public static Type Resolve(GameObject go, Type abstractType)
         {
+            // A prefab that carries its own script (a panel's mask, a row) carries no other one.
+            if (go.GetComponents<MonoBehaviour>().Any(c => c.GetType().Assembly == abstractType.Assembly)) return null;
             Type[] candidates;
             if (!_subclasses.TryGetValue(abstractType, out candidates))
                 _subclasses[abstractType] = candidates = abstractType.Assembly.GetTypes()

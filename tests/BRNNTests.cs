@@ -23,7 +23,7 @@ namespace Tests
                 Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/2") == "10", 3, "the own bet on the table");
                 Harness.RunUntil(() => LongHuDouTests.Text("BRNNWin_LosePanel/My_WinText") == "+10.00元", 14, "the result panel");
                 Assert.Equal("-10.00元", LongHuDouTests.Text("player0/ReduceMoney"));
-                Assert.Equal("+10.00元", LongHuDouTests.Text("player1/AddMoney"));
+                Assert.Equal("+10.00元", LongHuDouTests.Text("MyPlayerItem/AddMoney"));
             }
         }
 

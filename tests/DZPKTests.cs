@@ -17,7 +17,7 @@ namespace Tests
         static void MyTurn(GameServer.StandInServer server)
         {
             GameTables.Enter(server, 46, "DZPK");
-            Harness.RunUntil(() => Ui("FollowCoinButton") != null && Ui("FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn (34006): call 0.40");
+            Harness.RunUntil(() => Ui("DownButtonMyTurnGameObject/FollowCoinButton") != null && Ui("DownButtonMyTurnGameObject/FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn (34006): call 0.40");
         }
 
         [Fact]
@@ -26,9 +26,9 @@ namespace Tests
             using (var server = GameTables.Serve("dzpk-round.json", 46, "dzpk", 301))
             {
                 MyTurn(server);
-                Assert.NotNull(Ui("AddCoinButton"));
-                Assert.NotNull(Ui("DropButton"));
-                Harness.Do("click DZPKGameUiPanel/AddCoinButton");
+                Assert.NotNull(Ui("DownButtonMyTurnGameObject/AddCoinButton"));
+                Assert.NotNull(Ui("DownButtonMyTurnGameObject/DropButton"));
+                Harness.Do("click DownButtonMyTurnGameObject/AddCoinButton");
                 // 100.00 held: the 200 and 400 presets are refused, 100 is allowed.
                 Assert.Equal(new[] { true, true, true, false, false }, Enumerable.Range(0, 5).Select(i => Ui("AddCoinButtons" + i).GetComponent<Button>().interactable));
                 Harness.Do("click DZPKGameUiPanel/AddCoinButtons0");
@@ -62,7 +62,7 @@ namespace Tests
                 server.Push(31100, "PBGameEnterGameRs", JObject.Parse("{'code':200,'error':'','game_type':46,'room_type':301}"));
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 1000) == 2, 5, "the snapshot asked again");
                 Assert.Equal("DZPK", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-                Harness.RunUntil(() => Ui("FollowCoinButton") != null && Ui("FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn again");
+                Harness.RunUntil(() => Ui("DownButtonMyTurnGameObject/FollowCoinButton") != null && Ui("DownButtonMyTurnGameObject/FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn again");
                 server.Push(34007, "PBDZPKQuitGame");
                 Harness.RunUntil(() => Harness.Component<DZPKQuitGameByServer>() != null, 3, "the removal panel");
                 GameTables.Tap(Harness.Component<DZPKQuitGameByServer>().SureButton);

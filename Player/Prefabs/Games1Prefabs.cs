@@ -42,6 +42,8 @@ namespace Player
                 p.m_HHWinOrLoseDic = Enumerable.Range(0, 20).Select(i => Part<Assets.Scripts.Game.LongHuDou.HHWinOrLose>(p, "WinOrLose/" + i)).ToList();
                 p.m_ResultDic = Enumerable.Range(0, 7).Select(i => Part<Assets.Scripts.Game.LongHuDou.HHResult>(p, "Result/" + i)).ToList();
             });
+            // BRNN's own seat (player[1], after the banker's) is the one named MyPlayerItem.
+            Prefab<Assets.Scripts.Game.BRNN.Ui.PlayerPanel>(p => p.player[1].gameObject.name = "MyPlayerItem");
             // BRNN's four areas are named by their number (DeskPanel.Bets parses the name).
             Prefab<Assets.Scripts.Game.BRNN.Ui.DeskPanel>(p => p.BetsRegion = Enumerable.Range(1, 4).Select(i => Part<RectTransform>(p, i.ToString()).gameObject).ToList());
             // BRNN's win/lose record: six rows of four areas.

@@ -14,11 +14,14 @@ namespace Player
             {
                 for (int i = 0; i < 4; i++) p.PlayerList[i].Seat = i + 1;
             });
-            // LockedFish is set at run time (the fish a seat locks), not a part of the seat.
+            // LockedFish is set at run time (the fish a seat locks), not a part of the seat. The seat's info card
+            // and its gun-change button start hidden.
             Prefab<Assets.Scripts.Game.Fishing.Player.PlayerItem>(i =>
             {
                 UnityEngine.Object.DestroyImmediate(i.LockedFish.gameObject);
                 i.LockedFish = null;
+                i.PlayerInfo.SetActive(false);
+                i.ChangeGunType.gameObject.SetActive(false);
             });
             // A fish carries its own box (the one Awake takes, not a child box) the size of its art, and a kinematic
             // Rigidbody2D; a bullet carries a small trigger box, whose contact with a fish is the hit.

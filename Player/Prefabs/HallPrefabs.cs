@@ -27,6 +27,14 @@ namespace Player
                 p.gameH5Item.GetComponent<GameItem2>();
             });
             Row<VipPanel, VipItem>();
+            // The VIP table's scroll view pages its rows: vipScrollView there, its content (and the ScrollRect's) the grid.
+            Prefab<VipPanel>(p =>
+            {
+                var pager = p.VipScrollView.GetComponent<vipScrollView>();
+                UnityEngine.Object.DestroyImmediate(pager.content.gameObject);
+                pager.content = (UnityEngine.RectTransform)p.VipScrollView.MyGrid;
+                pager.GetComponent<UnityEngine.UI.ScrollRect>().content = pager.content;
+            });
             Row<TaskPanel, TaskItem>();
         }
     }

@@ -11,6 +11,8 @@ namespace Player
         {
             Prefab<RechargePanel>(p => Part<RechargetRightItem>(p, "RechargeRightScrollView/ViewItem"));
             Row<ZhanJiPanel, ZhanJiItem>();
+            // The test scene's list holds ViewDemeItem data, which no row class reads: its row is the blank one.
+            Row<Assets.Scripts.Module.Demo.Ui.DemoPanel, Assets.Scripts.Game.LongHuDou.UI.LHDPlayerHundredInfoPanel.LHDPlayerHundredInfoItem>();
         }
     }
 }

@@ -120,13 +120,11 @@ namespace UnityEngine.StandIn
             var c = (Component)Activator.CreateInstance(type, true);
             go.AttachNew(c);
             if (c is Collider2D col) _colliders.Add(col);
-            if (go._placeholder) { FillSerialized(c); PlaceholderAdded?.Invoke(c); }
+            // Listed before the parts a placeholder fills in for it, so it starts before them (a prefab's root first).
             var mb = c as MonoBehaviour;
-            if (mb != null)
-            {
-                _behaviours.Add(mb);
-                if (go.activeInHierarchy) Awaken(mb);
-            }
+            if (mb != null) _behaviours.Add(mb);
+            if (go._placeholder) { FillSerialized(c); PlaceholderAdded?.Invoke(c); }
+            if (mb != null && go.activeInHierarchy) Awaken(mb);
             return c;
         }
 
@@ -155,6 +153,13 @@ namespace UnityEngine.StandIn
             return go;
         }
         public static bool IsPlaceholder(GameObject go) { return go != null && go._placeholder; }
+        /// <summary>Marks a placeholder prefab as laid out: it has all its children, so Find under it makes up none.</summary>
+        public static void LayOut(GameObject go) { go._laidOut = true; }
+        internal static bool LaidOut(Transform t)
+        {
+            for (; t != null; t = t._parent) if (t.gameObject._laidOut) return true;
+            return false;
+        }
 
         [ThreadStatic] static int _fillDepth;
         const int ArrayAssets = 64, ArrayObjects = 10;
@@ -259,7 +264,7 @@ namespace UnityEngine.StandIn
         {
             var go = new GameObject(src.name, true, src.transform is RectTransform)
             {
-                _placeholder = src._placeholder, _activeSelf = src._activeSelf, tag = src.tag, layer = src.layer
+                _placeholder = src._placeholder, _laidOut = src._laidOut, _activeSelf = src._activeSelf, tag = src.tag, layer = src.layer
             };
             map[src] = go; map[src.transform] = go.transform;
             var st = src.transform; var dt = go.transform;

@@ -47,7 +47,9 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject._dontDestroy = true;
+            if (go == null) return;
+            if (go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else go._dontDestroy = true;
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, false); }
@@ -94,6 +96,7 @@ namespace UnityEngine
         internal bool _dontDestroy;
         internal bool _isAsset;        // a prefab/asset: not in a scene, no messages
         internal bool _placeholder;    // stands for missing art: Find/GetComponent answer with new parts
+        internal bool _laidOut;        // a placeholder whose children are all there: Find under it makes up none
         internal Transform _transform;
         public string tag = "Untagged";
         public int layer;

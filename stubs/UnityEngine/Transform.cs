@@ -71,7 +71,7 @@ namespace UnityEngine
                 foreach (var c in t._children) if (!c._destroyed && c.name == part) { next = c; break; }
                 if (next == null)
                 {
-                    if (!t.gameObject._placeholder) return null;
+                    if (!t.gameObject._placeholder || Host.LaidOut(t)) return null;
                     next = Host.NewPlaceholder(part, t).transform;
                 }
                 t = next;
