@@ -18,7 +18,7 @@ namespace Tests
         {
             Harness.Boot(server);
             Harness.EnterFromHall(server, 46);
-            Harness.RunUntil(() => Ui("FollowCoinButton") != null && Ui("FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn (34006): call 0.40");
+            Harness.RunUntil(() => Ui("DownButtonMyTurnGameObject/FollowCoinButton") != null && Ui("DownButtonMyTurnGameObject/FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn (34006): call 0.40");
         }
 
         [Fact]
@@ -27,9 +27,9 @@ namespace Tests
             using (var server = Harness.Serve("dzpk-round.json"))
             {
                 MyTurn(server);
-                Assert.NotNull(Ui("AddCoinButton"));
-                Assert.NotNull(Ui("DropButton"));
-                Harness.Do("click DZPKGameUiPanel/AddCoinButton");
+                Assert.NotNull(Ui("DownButtonMyTurnGameObject/AddCoinButton"));
+                Assert.NotNull(Ui("DownButtonMyTurnGameObject/DropButton"));
+                Harness.Do("click DownButtonMyTurnGameObject/AddCoinButton");
                 // 100.00 held: the 200 and 400 presets are refused, 100 is allowed.
                 Assert.Equal(new[] { true, true, true, false, false }, Enumerable.Range(0, 5).Select(i => Ui("AddCoinButtons" + i).GetComponent<Button>().interactable));
                 Harness.Do("click DZPKGameUiPanel/AddCoinButtons0");
@@ -63,7 +63,7 @@ namespace Tests
                 server.Push(31100, "PBGameEnterGameRs", JObject.Parse("{'code':200,'error':'','game_type':46,'room_type':301}"));
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 1000) == 2, 5, "the snapshot asked again");
                 Assert.Equal("DZPK", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-                Harness.RunUntil(() => Ui("FollowCoinButton") != null && Ui("FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn again");
+                Harness.RunUntil(() => Ui("DownButtonMyTurnGameObject/FollowCoinButton") != null && Ui("DownButtonMyTurnGameObject/FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn again");
                 server.Push(34007, "PBDZPKQuitGame");
                 Harness.RunUntil(() => Harness.Component<DZPKQuitGameByServer>() != null, 3, "the removal panel");
                 Harness.Click(Harness.Component<DZPKQuitGameByServer>().SureButton);
