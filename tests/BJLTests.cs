@@ -10,13 +10,13 @@ namespace Tests
         [Fact]
         public void BaccaratRound()
         {
-            using (var server = LongHuDouTests.Serve("bjl-round.json"))
+            using (var server = Harness.Serve("bjl-round.json"))
             {
-                LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(server, 23);
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/RoomID_Text") != null, 10, "the desk list");
-                Assert.Equal("无咪牌7", LongHuDouTests.Text("Roomitem_/RoomID_Text"));
-                Assert.Equal("庄 3", LongHuDouTests.Text("Roomitem_/m_Txts0"));
+                Assert.Equal("无咪牌7", Harness.Text("Roomitem_/RoomID_Text"));
+                Assert.Equal("庄 3", Harness.Text("Roomitem_/m_Txts0"));
                 Harness.Run(0.5f);
                 Harness.Do("click Roomitem_/BtnGame");
                 Harness.RunUntil(() => Harness.Find("DeskPanel/Btnzhuang")?.GetComponent<Assets.Loader.Scripts.UI.UGUIEventTriggerListener>() != null, 5, "the desk");
@@ -25,11 +25,11 @@ namespace Tests
                 Harness.Do("click DeskPanel/Btnzhuang");
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 522), 3, "the bet");
                 Assert.Equal(new[] { 7, 1, 3 }, server.Received.First(p => p.Cmd == 522).Fields.Values.Select(Convert.ToInt32));
-                Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/This_zhuang") == "下注10", 3, "the own bet");
-                Harness.RunUntil(() => LongHuDouTests.Text("player4/coin") == "109.50", 8, "the settlement");
-                Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/roomitem_/m_Txts0") == "庄 4", 5, "the road");
+                Harness.RunUntil(() => Harness.Text("DeskPanel/This_zhuang") == "下注10", 3, "the own bet");
+                Harness.RunUntil(() => Harness.Text("player4/coin") == "109.50", 8, "the settlement");
+                Harness.RunUntil(() => Harness.Text("DeskPanel/roomitem_/m_Txts0") == "庄 4", 5, "the road");
                 Harness.Do("click PlayerPanel/Other");
-                Harness.RunUntil(() => Harness.Screen().Contains("nickName [Text \"甲\"]"), 3, "the online list (524 → 30317)");
+                Harness.Shows("nickName [Text \"甲\"]", 3);   // the online list (524 → 30317)
                 Harness.Do("click DeskPanel/BtnSet");
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel.LHDSettingPanel>() != null, 3, "the settings");
                 Harness.Do("click DeskPanel/BtnBack");
@@ -42,10 +42,10 @@ namespace Tests
         [Fact]
         public void RebetRepeatsOwnBetsOnly()
         {
-            using (var server = LongHuDouTests.Serve("bjl-round.json"))
+            using (var server = Harness.Serve("bjl-round.json"))
             {
-                LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(server, 23);
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
                 Harness.Run(0.5f);
                 Harness.Do("click Roomitem_/BtnGame");
@@ -53,7 +53,7 @@ namespace Tests
                 Harness.Run(1);
                 Harness.Do("click ChipParent/New Game Object[2]/10");
                 Harness.Do("click DeskPanel/Btnzhuang");
-                Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/roomitem_/m_Txts0") == "庄 4", 8, "the next round");
+                Harness.RunUntil(() => Harness.Text("DeskPanel/roomitem_/m_Txts0") == "庄 4", 8, "the next round");
                 Harness.RunUntil(() => Harness.Find("DeskPanel/RebetBtn").GetComponent<UnityEngine.UI.Button>().enabled, 3, "the rebet button");
                 Harness.Do("click DeskPanel/RebetBtn");
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 522) == 2, 3, "the repeated bet");
@@ -67,13 +67,13 @@ namespace Tests
         [Fact]
         public void BetRefusedBelowFifty()
         {
-            using (var server = LongHuDouTests.Serve("bjl-round.json"))
+            using (var server = Harness.Serve("bjl-round.json"))
             {
-                LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(server, 23);
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
                 server.Push(30523, "PBBjlDeskList", Newtonsoft.Json.Linq.JObject.Parse(@"{""deskList"":[{""type"":1,""deskId"":7,""state"":1,""time"":15,""history"":[1]}],""curr_gold"":40000}"));
-                Harness.RunUntil(() => LongHuDouTests.Text("RoomPanel/GoldText") == "40.00", 3, "the low balance");
+                Harness.RunUntil(() => Harness.Text("RoomPanel/GoldText") == "40.00", 3, "the low balance");
                 Harness.Do("click Roomitem_/BtnGame");
                 Harness.RunUntil(() => Harness.Find("DeskPanel/Btnzhuang")?.GetComponent<Assets.Loader.Scripts.UI.UGUIEventTriggerListener>() != null, 5, "the desk");
                 Harness.Run(1);
@@ -88,10 +88,10 @@ namespace Tests
         [Fact]
         public void BatchBetFromLobbyCard()
         {
-            using (var server = LongHuDouTests.Serve("bjl-round.json"))
+            using (var server = Harness.Serve("bjl-round.json"))
             {
-                LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(server, 23);
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
                 Harness.Run(0.5f);
                 Harness.Do("click RoomPanel/BtnPiliang");
@@ -99,7 +99,7 @@ namespace Tests
                 Assert.Equal(2, Convert.ToInt32(server.Received.Last(p => p.Cmd == 523).Fields.Values.First()));
                 server.Push(30523, "PBBjlDeskList", Newtonsoft.Json.Linq.JObject.Parse(@"{""deskList"":[{""type"":2,""deskId"":7,""state"":1,""time"":15,""history"":[1]},{""type"":2,""deskId"":8,""state"":1,""time"":15,""history"":[3]}],""curr_gold"":100000}"));
                 Harness.RunUntil(() => Harness.Find("Piliangitem_[1]/RoomID_Text") != null && Harness.Find("ChipParent/New Game Object[2]/10") != null, 5, "the batch cards");
-                Assert.Equal("批量8", LongHuDouTests.Text("Piliangitem_[1]/RoomID_Text"));
+                Assert.Equal("批量8", Harness.Text("Piliangitem_[1]/RoomID_Text"));
                 Harness.Run(0.5f);
                 Harness.Do("click ChipParent/New Game Object[2]/10");
                 Harness.Do("click Piliangitem_[1]/3");
@@ -113,22 +113,22 @@ namespace Tests
         [Fact]
         public void BatchRoundFromTheServersBatchRoom()
         {
-            using (var server = LongHuDouTests.Serve("bjl-batch.json"))
+            using (var server = Harness.Serve("bjl-batch.json"))
             {
-                LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(server, 23);
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Piliangitem_[1]/RoomID_Text") != null && Harness.Find("ChipParent/New Game Object[2]/10") != null, 10, "the batch cards");
                 Harness.Run(0.5f);
                 Assert.Equal(1, server.Received.Count(p => p.Cmd == 523));
                 Assert.Null(Harness.Find("Piliangitem_[2]"));
                 Harness.Do("click ChipParent/New Game Object[2]/10");
                 Harness.Do("click Piliangitem_[1]/1");
-                Harness.RunUntil(() => LongHuDouTests.Text("Piliangitem_[1]/zhuang_text") == "60", 3, "the bets on the card");
-                Assert.Equal("10", LongHuDouTests.Text("Piliangitem_[1]/this_zhuang_textBox/this_zhuang_text"));
+                Harness.RunUntil(() => Harness.Text("Piliangitem_[1]/zhuang_text") == "60", 3, "the bets on the card");
+                Assert.Equal("10", Harness.Text("Piliangitem_[1]/this_zhuang_textBox/this_zhuang_text"));
                 Assert.Null(Harness.Find("Piliangitem_[1]/this_he_textBox"));
-                Assert.Equal("190.00", LongHuDouTests.Text("RoomPanel/GoldText"));
-                Harness.RunUntil(() => LongHuDouTests.Text("RoomPanel/GoldText") != "190.00", 6, "the payout");
-                Assert.Equal("209.50", LongHuDouTests.Text("RoomPanel/GoldText"));
+                Assert.Equal("190.00", Harness.Text("RoomPanel/GoldText"));
+                Harness.RunUntil(() => Harness.Text("RoomPanel/GoldText") != "190.00", 6, "the payout");
+                Assert.Equal("209.50", Harness.Text("RoomPanel/GoldText"));
                 Assert.Single(UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Game.Common.BRCommon.MoneyAmtItem>());
             }
         }
@@ -137,13 +137,13 @@ namespace Tests
         [Fact]
         public void DeskListAndRules()
         {
-            using (var server = LongHuDouTests.Serve("bjl-round.json"))
+            using (var server = Harness.Serve("bjl-round.json"))
             {
-                LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(server, 23);
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_[1]/RoomID_Text") != null, 10, "the desk list");
                 Assert.Equal(1, Convert.ToInt32(server.Received.First(p => p.Cmd == 523).Fields.Values.First()));
-                Assert.Equal(new[] { "无咪牌8", "庄 0", "闲 1", "和 0" }, new[] { "RoomID_Text", "m_Txts0", "m_Txts1", "m_Txts2" }.Select(n => LongHuDouTests.Text("Roomitem_[1]/" + n)));
+                Assert.Equal(new[] { "无咪牌8", "庄 0", "闲 1", "和 0" }, new[] { "RoomID_Text", "m_Txts0", "m_Txts1", "m_Txts2" }.Select(n => Harness.Text("Roomitem_[1]/" + n)));
                 var road = Harness.Find("Roomitem_").GetComponentsInChildren<Assets.Scripts.Game.BJL.UI.DLitem>()
                     .Select(d => string.Join(",", d.Icons.Concat(d.Txts).Where(i => i.enabled && i.sprite).Select(i => i.sprite.name))).ToArray();
                 // Big road of 庄 闲 庄(pair) 和 庄: a new column on each change of side; the tie marks the cell before it.

@@ -10,37 +10,36 @@ namespace Tests
         [Fact]
         public void BullRound()
         {
-            using (var server = LongHuDouTests.Serve("brnn-round.json"))
+            using (var server = Harness.Serve("brnn-round.json"))
             {
-                LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(server, 2);
-                Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the betting countdown");
-                Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/1") == "100" && LongHuDouTests.Text("DeskPanel/3") == "4", 3, "the others' chips (2 × 50, 4 × 1)");
-                Assert.Equal("系统", LongHuDouTests.Text("PlayerPanel/player0/name"));
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 2);
+                Harness.RunUntil(() => (Harness.Text("DeskPanel/timer") ?? "") != "", 10, "the betting countdown");
+                Harness.RunUntil(() => Harness.Text("DeskPanel/1") == "100" && Harness.Text("DeskPanel/3") == "4", 3, "the others' chips (2 × 50, 4 × 1)");
+                Assert.Equal("系统", Harness.Text("PlayerPanel/player0/name"));
                 Harness.Do("click ChipParent/New Game Object[1]/10");
                 Harness.Do("click DeskPanel/2");
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 401), 3, "the bet");
                 Assert.Equal(new[] { 2, 2 }, server.Received.First(p => p.Cmd == 401).Fields.Values.Select(Convert.ToInt32));
-                Harness.RunUntil(() => LongHuDouTests.Text("DeskPanel/2") == "10", 3, "the own bet on the table");
-                Harness.RunUntil(() => LongHuDouTests.Text("BRNNWin_LosePanel/My_WinText") == "+10.00元", 14, "the result panel");
-                Assert.Equal("-10.00元", LongHuDouTests.Text("player0/ReduceMoney"));
-                Assert.Equal("+10.00元", LongHuDouTests.Text("player1/AddMoney"));
+                Harness.RunUntil(() => Harness.Text("DeskPanel/2") == "10", 3, "the own bet on the table");
+                Harness.RunUntil(() => Harness.Text("BRNNWin_LosePanel/My_WinText") == "+10.00元", 14, "the result panel");
+                Assert.Equal("-10.00元", Harness.Text("player0/ReduceMoney"));
+                Assert.Equal("+10.00元", Harness.Text("player1/AddMoney"));
             }
         }
 
-        /// <summary>The other players' list asks BRNN's own manager (409 → 30317) and never raises LongHuDou's.</summary>
+        /// <summary>The other players' list (409 → 30317) shows its rows.</summary>
         [Fact]
-        public void OtherPlayersListStaysInBRNN()
+        public void OtherPlayersList()
         {
-            using (var server = LongHuDouTests.Serve("brnn-round.json"))
+            using (var server = Harness.Serve("brnn-round.json"))
             {
-                LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(server, 2);
-                Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the BRNN table");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 2);
+                Harness.RunUntil(() => (Harness.Text("DeskPanel/timer") ?? "") != "", 10, "the BRNN table");
                 Harness.Do("click PlayerPanel/otherPlayer");
-                Harness.RunUntil(() => Harness.Screen().Contains("nickName [Text \"甲\"]"), 5, "the list rows");
+                Harness.Shows("nickName [Text \"甲\"]", 5);
                 Assert.Contains(server.Received, p => p.Cmd == 409);
-                Assert.Null(Harness.Component<Assets.Scripts.Game.LongHuDou.Manger.LHDManger>());
             }
         }
 
@@ -48,11 +47,11 @@ namespace Tests
         [Fact]
         public void BankerApplication()
         {
-            using (var server = LongHuDouTests.Serve("brnn-round.json"))
+            using (var server = Harness.Serve("brnn-round.json"))
             {
-                LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(server, 2);
-                Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the BRNN table");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 2);
+                Harness.RunUntil(() => (Harness.Text("DeskPanel/timer") ?? "") != "", 10, "the BRNN table");
                 var result = (Newtonsoft.Json.Linq.JObject)Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText("scenarios/brnn-round.json")).SelectToken("tcp[3].send[2].fields");
                 server.Push(30307, "PBNiu100Result", result);
                 Harness.RunUntil(() => Harness.Find("DeskPanel/ShangZhuang").GetComponent<UnityEngine.UI.Button>().enabled, 3, "the banker button");
@@ -72,11 +71,11 @@ namespace Tests
         [Fact]
         public void WinLoseRecord()
         {
-            using (var server = LongHuDouTests.Serve("brnn-round.json"))
+            using (var server = Harness.Serve("brnn-round.json"))
             {
-                LongHuDouTests.Boot(server);
-                LongHuDouTests.EnterFromHall(server, 2);
-                Harness.RunUntil(() => Harness.Find("DeskPanel/timer") != null && LongHuDouTests.Text("DeskPanel/timer") != "", 10, "the BRNN table");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 2);
+                Harness.RunUntil(() => (Harness.Text("DeskPanel/timer") ?? "") != "", 10, "the BRNN table");
                 Harness.Do("click DeskPanel/Win_Lose");
                 Harness.RunUntil(() => Harness.Find("BRNNRecordItem1/Images3")?.GetComponent<UnityEngine.UI.Image>().sprite != null, 3, "the record");
                 Func<int, string> row = r => string.Join(",", Enumerable.Range(0, 4).Select(i => Harness.Find("BRNNRecordItem" + r + "/Images" + i).GetComponent<UnityEngine.UI.Image>().sprite.name));

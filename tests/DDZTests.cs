@@ -1,15 +1,12 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.Core.UI;
 using Assets.Scripts.Game.Card;
 using Assets.Scripts.Game.DDZ.Manager;
 using Assets.Scripts.Game.DDZ.UI;
 using Assets.Scripts.Game.DDZPDKCommon;
-using GameServer;
 using Newtonsoft.Json.Linq;
 using UnityEngine.UI;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -104,32 +101,6 @@ namespace Tests
     /// <summary>The DDZ/PDK card table's button rows and hand.</summary>
     public static class GameTables
     {
-        /// <summary>Kept for the PDK tests' own branch: login.json with the game in the module list and the room list, plus the game's own rules.</summary>
-        public static StandInServer Serve(string scenario, int gameId, string module, int roomType = 1)
-        {
-            var s = Scenario.Load(Path.Combine("scenarios", "login.json"));
-            var game = Scenario.Load(Path.Combine("scenarios", scenario));
-            var modules = (JArray)s.Http.First(r => r.Path == "/api/module/info").Json;
-            if (!modules.Any(m => (int)m["Id"] == gameId))
-                modules.Add(new JObject { ["Id"] = gameId, ["Name"] = module, ["Version"] = 1, ["FilePath"] = module + "/files.txt" });
-            var games = (JArray)s.Tcp.First(r => r.Matches(901)).Send[0].Fields["game"];
-            games.Where(g => (int)g["id"] == gameId).ToList().ForEach(g => g.Remove());
-            games.Add(JObject.Parse("{'id':" + gameId + ",'type':2,'status':1,'weight':4,'room':[{'roomType':" + roomType + ",'goldMin':1000,'goldMax':0," +
-                "'bottomNote':1000,'status':1,'recharge':0,'ip':'{host}','port':'{port}','topNote':0}]}"));
-            s.Http.InsertRange(0, game.Http);
-            s.Http.Insert(0, new HttpRule { Path = "/update/" + module + "/files.txt", Text = "game/" + module + "/stand-in.txt|0|1\n" });
-            s.Tcp.AddRange(game.Tcp);
-            var server = new StandInServer(s);
-            server.Start();
-            return server;
-        }
-
-        /// <summary>Kept for the PDK tests' own branch (as Harness.EnterFromHall).</summary>
-        public static void Enter(StandInServer server, int gameId, string scene) { Harness.Boot(server); Harness.EnterFromHall(server, gameId); }
-
-        /// <summary>Kept for the PDK tests' own branch (as Harness.Click).</summary>
-        public static void Tap(GameObject go) { Harness.Click(go); }
-
         /// <summary>The shown slot of a DDZ/PDK button row with this state.</summary>
         public static TimerItem Slot(BtnType state)
         {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GameServer;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -8,15 +7,6 @@ namespace Tests
 {
     public class LongHuDouTests
     {
-        /// <summary>Kept for the BRNN and BJL tests' own branches: Harness's Serve, Boot, EnterFromHall and Text.</summary>
-        public static StandInServer Serve(string game) { return Harness.Serve(game); }
-
-        public static void Boot(StandInServer server) { Harness.Boot(server); }
-
-        public static void EnterFromHall(StandInServer server, int gameId) { Harness.EnterFromHall(server, gameId); }
-
-        public static string Text(string path) { return Harness.Text(path); }
-
         /// <summary>Join (1000 → 30300: countdown, seats, history), a chip and an area (401), own bet 30301, others' 30303, settlement 30313.</summary>
         [Fact]
         public void DragonTigerRound()

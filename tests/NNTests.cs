@@ -4,29 +4,19 @@ using Assets.Scripts.Game.Card;
 using Assets.Scripts.Game.NNCommon;
 using GameServer;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Tests
 {
     public class NNTests
     {
-        /// <summary>A press on that object, as the Player's `click` does (for list rows that share one name).</summary>
-        internal static void Click(GameObject go)
-        {
-            var ev = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = go };
-            ExecuteEvents.Execute(go, ev, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(go, ev, ExecuteEvents.pointerUpHandler);
-            ExecuteEvents.Execute(go, ev, ExecuteEvents.pointerClickHandler);
-        }
-
         /// <summary>Taps the multiple m on the open grab/bet panel once it is live.</summary>
         static void Choose(int m)
         {
             System.Func<MultipleItem> item = () => Object.FindObjectsOfType<MultipleItem>().FirstOrDefault(i => i.itemData != null && i.itemData.multiple == m);
             Harness.RunUntil(() => item() != null, 8, "the multiple " + m);
             Harness.Run(0.2f);
-            Click(item().gameObject);
+            Harness.Click(item().gameObject);
         }
 
         static T Panel<T>() where T : NBasePanel { return NuiManager.Instance.GetStaticPanel<T>(typeof(T)); }
@@ -38,26 +28,27 @@ namespace Tests
             Choose(10);
             Harness.RunUntil(() => Panel<LiangPanel>() != null, 8, "the reveal panel");
             Assert.Equal(5, Panel<CardPanel>().CardView[0].ListData.Count);
-            Harness.RunUntil(() => Harness.Screen().Contains("cardValue_1_5") && Harness.Screen().Contains("cardValue_1_1"), 3, "my whole hand face up");
-            Harness.Run(0.2f);
+            Harness.Shows("cardValue_1_5", 3);
+            Harness.Shows("cardValue_1_1", 3);
             Harness.RunUntil(() => Panel<LiangPanel>().LiangButton.activeInHierarchy, 4, "the reveal button");
-            Click(Panel<LiangPanel>().LiangButton);
-            Harness.RunUntil(() => Harness.Screen().Contains("cow_10"), 5, "the hands shown");
+            Harness.Click(Panel<LiangPanel>().LiangButton);
+            Harness.Shows("cow_10", 5);
             var pushed = server.Received.Where(p => p.Cmd == 601 || p.Cmd == 602 || p.Cmd == 603).Select(p => p.Cmd + ":" + (p.Fields.ContainsKey("#1") ? p.Fields["#1"] : "")).ToArray();
             Assert.Equal(new[] { "601:1", "602:10", "603:" }, pushed);
             var cards = Panel<CardPanel>().CardView[5].GetComponentsInChildren<CardItem>();
             Assert.Equal(5, cards.Length);
             Assert.Contains("cow_7", Harness.Screen());
-            Harness.RunUntil(() => Harness.Screen().Contains("playerScore [Text \"110\"]"), 6, "the settlement");
+            Harness.Shows("playerScore [Text \"110\"]", 6);
             Assert.Contains("playerScore [Text \"90\"]", Harness.Screen());
         }
 
         [Fact]
         public void GrabBankerRoundFromTheHall()
         {
-            using (var server = LoginTests.Serve("nn-qznn.json"))
+            using (var server = Harness.Serve("nn-qznn.json"))
             {
-                GameDoor.Enter(server, 41, "QZNN");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 41);
                 PlayRound(server);
             }
         }
@@ -65,9 +56,10 @@ namespace Tests
         [Fact]
         public void OpenCardRoundDealsFourCardsThenTheFifth()
         {
-            using (var server = LoginTests.Serve("nn-mpqz.json"))
+            using (var server = Harness.Serve("nn-mpqz.json"))
             {
-                GameDoor.Enter(server, 40, "NN");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 40);
                 Harness.RunUntil(() => Panel<CardPanel>() != null && Panel<CardPanel>().CardView[0].ListData.Count == 4, 8, "the four cards");
                 PlayRound(server);
             }
@@ -76,9 +68,10 @@ namespace Tests
         [Fact]
         public void NoTapOnTheGrabClockMeansNoGrab()
         {
-            using (var server = LoginTests.Serve("nn-qznn.json"))
+            using (var server = Harness.Serve("nn-qznn.json"))
             {
-                GameDoor.Enter(server, 41, "QZNN");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 41);
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 601), 10, "the grab clock's end");
                 Assert.Equal(0L, System.Convert.ToInt64(server.Received.First(p => p.Cmd == 601).Fields["#1"]));
             }

@@ -14,28 +14,29 @@ namespace Tests
         [Fact]
         public void RoundFromTheHallWithAutoPlayBombPayOutsAndSettlement()
         {
-            using (var server = GameTables.Serve("pdk-round.json", 28, "pdk"))
+            using (var server = Harness.Serve("pdk-round.json"))
             {
-                GameTables.Enter(server, 28, "PDK");
+                Harness.Boot(server);
+                Harness.EnterFromHall(server, 28);
                 Harness.RunUntil(() => GameTables.Slot(BtnType.BT_PLAY) != null, 5, "my lead after the deal");
                 Assert.Equal(16, GameTables.Hand().Count);
                 Assert.NotNull(GameTables.Slot(BtnType.BT_CARDFIRST));
                 var ui = GameSingle<GameUIManager>.Instance;
 
-                GameTables.Tap(Harness.Component<DeskPanel>().Tuoguan);
+                Harness.Click(Harness.Component<DeskPanel>().Tuoguan);
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 853), 3, "auto-play (853)");
                 server.Push(31861, "PBThreeLongInt", JObject.Parse("{'one':0,'two':1,'three':1}"));
                 Harness.RunUntil(() => ui.IsTuoguan && ui.playerPanel.player[0].ShowEffectItem_.ThisTuoguan_OBJ.activeSelf, 3, "the auto-play badge");
 
-                GameTables.Tap(GameTables.Hand().Last().gameObject);
-                GameTables.Tap(GameTables.Slot(BtnType.BT_PLAY).yellowBtn);
+                Harness.Click(GameTables.Hand().Last().gameObject);
+                Harness.Click(GameTables.Slot(BtnType.BT_PLAY).yellowBtn);
                 // 31804 ×3: my 3, right's 8, left passes (an empty play); my turn comes back with the hint chosen.
                 Harness.RunUntil(() => GameTables.Slot(BtnType.BT_TIP_BLUE) != null, 5, "my turn after the pass");
                 Assert.True(ui.playerPanel.player[1].ShowEffectItem_.DoNot_img.activeSelf);
                 var panel = Harness.Component<CardPanel>();
                 Assert.Equal(new[] { 9 }, panel.SelectCard().Select(c => c.GetValue));
                 Assert.Null(GameTables.Slot(BtnType.BT_NOMORE));
-                GameTables.Tap(GameTables.Slot(BtnType.BT_PLAY).yellowBtn);
+                Harness.Click(GameTables.Slot(BtnType.BT_PLAY).yellowBtn);
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 850) == 2, 3, "the second play");
                 Assert.Equal(9, System.Convert.ToInt32(server.Received.Last(p => p.Cmd == 850).Fields["#1"]) & 0xFF);
 

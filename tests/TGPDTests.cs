@@ -8,12 +8,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Kept for the NN tests' own branch: enters as Harness.EnterFromHall does.</summary>
-    public static class GameDoor
-    {
-        public static void Enter(StandInServer server, int gameId, string scene) { Harness.Boot(server); Harness.EnterFromHall(server, gameId); }
-    }
-
     public class TGPDTests
     {
         static StandInServer Enter(string scenario)
