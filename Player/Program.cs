@@ -72,6 +72,8 @@ namespace Player
             Directory.CreateDirectory(Application.persistentDataPath);
             PlayerPrefs.Reload();
             Assets.Scripts.Manager.AppConfig.PreperUrl = new[] { "http://" + server + "/web_new.json" };
+            Assets.Scripts.Manager.AppConfig.WebUrlList = new System.Collections.Generic.List<string> { "http://" + server };
+            Assets.Scripts.Manager.AppConfig.PhpUrl = "http://" + server + "/";
             Host.SceneBuilder = SceneTable.Build;
             Host.ResolveAbstract = PlaceholderParts.Resolve;
             Host.PlaceholderAdded = PlaceholderParts.Added;
