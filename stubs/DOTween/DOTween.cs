@@ -25,8 +25,6 @@ namespace DG.Tweening
     public delegate void TweenCallback<in T>(T value);
     public enum LoopType { Restart, Yoyo, Incremental }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-    public enum UpdateType { Normal, Late, Fixed, Manual }
-    public enum ScrambleMode { None, All, Uppercase, Lowercase, Numerals, Custom }
     public enum Ease
     {
         Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InQuart, OutQuart, InOutQuart,
@@ -45,8 +43,7 @@ namespace DG.Tweening
         public object id;
         public string stringId;
         public float timeScale = 1;
-        public bool isBackwards;
-        public TweenCallback onComplete, onUpdate, onKill, onStart, onPlay, onPause, onRewind, onStepComplete;
+        public TweenCallback onComplete, onUpdate, onKill, onStart, onPlay, onPause, onRewind;
 
         internal abstract void Setup();
         internal abstract void Apply(float eased, int loopIndex);
@@ -122,7 +119,6 @@ namespace DG.Tweening
             _lastAppend = at;
             Len = Math.Max(Len, at + t.Delay + t.Len * Math.Max(1, t.Loops));
         }
-        internal float LastAppendAt { get { return _lastAppend; } }
         internal override void Setup() { }
         internal override void Apply(float eased, int loopIndex)
         {
@@ -148,8 +144,7 @@ namespace DG.Tweening
         static readonly List<Tween> _tweens = new List<Tween>();
         static GameObject _host;
         public static Ease defaultEaseType = Ease.OutQuad;
-        public static bool defaultAutoPlay = true, defaultAutoKill = true, useSafeMode = true;
-        public static LoopType defaultLoopType = LoopType.Restart;
+        public static bool defaultAutoKill = true;
 
         internal static T Add<T>(T t) where T : Tween
         {
@@ -177,9 +172,6 @@ namespace DG.Tweening
             }
         }
 
-        public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null) { return null; }
-        public static void SetTweensCapacity(int tweenersCapacity, int sequencesCapacity) { }
-
         static Tweener Make<T>(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
         {
             Tweener tw = null;
@@ -188,7 +180,6 @@ namespace DG.Tweening
                 T start = getter(), end = endValue;
                 if (tw.Relative) end = add(start, end);
                 if (tw.IsFrom) { var s = start; start = end; end = s; }
-                T span = default(T);
                 return (e, loop) =>
                 {
                     T s0 = start, e0 = end;
@@ -206,18 +197,6 @@ namespace DG.Tweening
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             return Make(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b);
-        }
-        public static Tweener To(DOGetter<double> getter, DOSetter<double> setter, double endValue, float duration)
-        {
-            return Make(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b);
-        }
-        public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
-        {
-            return Make(getter, setter, endValue, duration, (a, b, t) => (int)Math.Round(a + (b - a) * (double)t), (a, b) => a + b);
-        }
-        public static Tweener To(DOGetter<long> getter, DOSetter<long> setter, long endValue, float duration)
-        {
-            return Make(getter, setter, endValue, duration, (a, b, t) => (long)Math.Round(a + (b - a) * (double)t), (a, b) => a + b);
         }
         public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
         {
@@ -259,15 +238,8 @@ namespace DG.Tweening
         }
         public static int Pause(object targetOrId) { int n = 0; foreach (var t in _tweens) if (Matches(t, targetOrId)) { t.Playing = false; n++; } return n; }
         public static int Play(object targetOrId) { int n = 0; foreach (var t in _tweens) if (Matches(t, targetOrId)) { t.Playing = true; n++; } return n; }
-        public static int Restart(object targetOrId) { int n = 0; foreach (var t in _tweens) if (Matches(t, targetOrId)) { t.Restart(); n++; } return n; }
-        public static int Complete(object targetOrId) { int n = 0; foreach (var t in _tweens.ToArray()) if (Matches(t, targetOrId)) { t.Complete(); n++; } return n; }
-        public static bool IsTweening(object targetOrId) { return _tweens.Any(t => Matches(t, targetOrId) && t.Playing && !t.Ended); }
-        public static int TotalPlayingTweens() { return _tweens.Count(t => t.Playing && !t.Ended); }
-        public static List<Tween> TweensByTarget(object target) { return _tweens.Where(t => Equals(t.target, target)).ToList(); }
         public static void Clear(bool destroy = false) { _tweens.Clear(); }
     }
-    public interface IDOTweenInit { }
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
 
     static class Eases
     {
@@ -329,57 +301,23 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.EaseKind = ease == Ease.Unset ? DOTween.defaultEaseType : ease; return t; }
         public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { return t.SetEase(ease); }
-        public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween { t.EaseKind = Ease.Linear; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.Loops = loops == 0 ? 1 : loops; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.LoopKind = loopType; return t.SetLoops(loops); }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.Delay = delay; return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { return t; }
-        public static T SetUpdate<T>(this T t, UpdateType updateType) where T : Tween { return t; }
-        public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate) where T : Tween { return t; }
-        public static T SetAutoKill<T>(this T t) where T : Tween { t.AutoKill = true; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween { t.AutoKill = autoKillOnCompletion; return t; }
-        public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
-        public static T SetRelative<T>(this T t) where T : Tween { t.Relative = true; return t; }
-        public static T SetRelative<T>(this T t, bool isRelative) where T : Tween { t.Relative = isRelative; return t; }
-        public static T SetSpeedBased<T>(this T t) where T : Tween { return t; }
-        public static T SetRecyclable<T>(this T t, bool recyclable) where T : Tween { return t; }
-        public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween { if (t.target == null) t.target = gameObject; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
-        public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { t.onPlay = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
         public static Tweener From(this Tweener t) { t.IsFrom = true; return t; }
-        public static Tweener From(this Tweener t, bool isRelative) { t.IsFrom = true; t.Relative = isRelative; return t; }
 
         public static Sequence Append(this Sequence s, Tween t) { s.Add(s.Len, t); return s; }
-        public static Sequence Join(this Sequence s, Tween t) { s.Add(s.LastAppendAt, t); return s; }
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Add(atPosition, t); return s; }
-        public static Sequence Prepend(this Sequence s, Tween t)
-        {
-            float shift = t.Delay + t.Len * Math.Max(1, t.Loops);
-            for (int i = 0; i < s.Items.Count; i++) s.Items[i] = new KeyValuePair<float, Tween>(s.Items[i].Key + shift, s.Items[i].Value);
-            s.Add(0, t);
-            return s;
-        }
         public static Sequence AppendInterval(this Sequence s, float interval) { s.Len += interval; return s; }
-        public static Sequence PrependInterval(this Sequence s, float interval)
-        {
-            for (int i = 0; i < s.Items.Count; i++) s.Items[i] = new KeyValuePair<float, Tween>(s.Items[i].Key + interval, s.Items[i].Value);
-            s.Len += interval; return s;
-        }
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { s.Callbacks.Add(new KeyValuePair<float, TweenCallback>(s.Len, callback)); return s; }
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { s.Callbacks.Add(new KeyValuePair<float, TweenCallback>(atPosition, callback)); s.Len = Math.Max(s.Len, atPosition); return s; }
-        public static Sequence PrependCallback(this Sequence s, TweenCallback callback) { s.Callbacks.Add(new KeyValuePair<float, TweenCallback>(0, callback)); return s; }
     }
 
     public static class TweenExtensions
     {
         public static T Play<T>(this T t) where T : Tween { t.Playing = true; t.onPlay?.Invoke(); return t; }
         public static T Pause<T>(this T t) where T : Tween { t.Playing = false; t.onPause?.Invoke(); return t; }
-        public static void TogglePause(this Tween t) { t.Playing = !t.Playing; }
         public static void Kill(this Tween t, bool complete = false)
         {
             if (t == null || t.Killed) return;
@@ -395,16 +333,6 @@ namespace DG.Tweening
             t.Seek(t.Pos);
             t.Finish();
         }
-        public static void Complete(this Tween t, bool withCallbacks) { t.Complete(); }
-        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1)
-        {
-            if (t.Killed) return;
-            t.Reset();
-            if (changeDelayTo >= 0) t.Delay = changeDelayTo;
-            if (!includeDelay) t.DelayElapsed = t.Delay;
-            if (t.Started) t.Seek(0);
-            t.Playing = true;
-        }
         public static void Rewind(this Tween t, bool includeDelay = true)
         {
             if (t.Killed) return;
@@ -413,18 +341,6 @@ namespace DG.Tweening
             t.Playing = false;
             t.onRewind?.Invoke();
         }
-        public static void PlayForward(this Tween t) { t.isBackwards = false; t.Playing = true; }
-        public static void PlayBackwards(this Tween t) { t.isBackwards = true; t.Rewind(); }
-        public static void Goto(this Tween t, float to, bool andPlay = false) { t.Pos = to; t.Seek(to); t.Playing = andPlay; }
-        public static bool IsPlaying(this Tween t) { return t != null && !t.Killed && t.Playing && !t.Ended; }
-        public static bool IsActive(this Tween t) { return t != null && !t.Killed; }
-        public static bool IsComplete(this Tween t) { return t.Ended; }
-        public static float Duration(this Tween t, bool includeLoops = true) { return includeLoops && t.Loops > 0 ? t.Len * t.Loops : t.Len; }
-        public static float Elapsed(this Tween t, bool includeLoops = true) { return t.Pos; }
-        public static float ElapsedPercentage(this Tween t, bool includeLoops = true) { return t.Len <= 0 ? 1 : t.Pos / t.Duration(includeLoops); }
-        public static int CompletedLoops(this Tween t) { return t.Len <= 0 ? 0 : (int)(t.Pos / t.Len); }
-        public static YieldInstruction WaitForCompletion(this Tween t) { return new WaitForTween(t); }
-        public static Tweener ChangeEndValue(this Tweener t, object newEndValue, bool snapStartValue = false) { return t; }
     }
 
     /// <summary>Lets a coroutine wait for a tween to end.</summary>

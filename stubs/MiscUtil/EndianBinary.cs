@@ -26,7 +26,6 @@ namespace MiscUtil.Conversion
         }
     }
     public sealed class LittleEndianBitConverter : EndianBitConverter { public override bool IsLittleEndian { get { return true; } } }
-    public sealed class BigEndianBitConverter : EndianBitConverter { public override bool IsLittleEndian { get { return false; } } }
 }
 
 namespace MiscUtil.IO
@@ -37,22 +36,16 @@ namespace MiscUtil.IO
         public EndianBinaryWriter(EndianBitConverter bitConverter, Stream stream) { _c = bitConverter; BaseStream = stream; }
         public EndianBinaryWriter(EndianBitConverter bitConverter, Stream stream, Encoding encoding) : this(bitConverter, stream) { }
         public Stream BaseStream { get; private set; }
-        public EndianBitConverter BitConverter { get { return _c; } }
         void Put(long v, int size) { var b = _c.GetBytes(v, size); BaseStream.Write(b, 0, size); }
         public void Write(bool value) { BaseStream.WriteByte(value ? (byte)1 : (byte)0); }
         public void Write(byte value) { BaseStream.WriteByte(value); }
-        public void Write(sbyte value) { BaseStream.WriteByte((byte)value); }
         public void Write(short value) { Put(value, 2); }
-        public void Write(ushort value) { Put(value, 2); }
         public void Write(int value) { Put(value, 4); }
         public void Write(uint value) { Put(value, 4); }
         public void Write(long value) { Put(value, 8); }
-        public void Write(ulong value) { Put((long)value, 8); }
         public void Write(float value) { Put(System.BitConverter.ToInt32(System.BitConverter.GetBytes(value), 0), 4); }
-        public void Write(double value) { Put(System.BitConverter.DoubleToInt64Bits(value), 8); }
         public void Write(byte[] value) { BaseStream.Write(value, 0, value.Length); }
         public void Write(byte[] value, int offset, int count) { BaseStream.Write(value, offset, count); }
-        public void Flush() { BaseStream.Flush(); }
         public void Close() { Dispose(); }
         public void Dispose() { }
     }
@@ -63,7 +56,6 @@ namespace MiscUtil.IO
         public EndianBinaryReader(EndianBitConverter bitConverter, Stream stream) { _c = bitConverter; BaseStream = stream; }
         public EndianBinaryReader(EndianBitConverter bitConverter, Stream stream, Encoding encoding) : this(bitConverter, stream) { }
         public Stream BaseStream { get; private set; }
-        public EndianBitConverter BitConverter { get { return _c; } }
         byte[] Take(int n)
         {
             var b = new byte[n];
@@ -79,15 +71,11 @@ namespace MiscUtil.IO
         long Get(int size) { return _c.ToValue(Take(size), size); }
         public bool ReadBoolean() { return Take(1)[0] != 0; }
         public byte ReadByte() { return Take(1)[0]; }
-        public sbyte ReadSByte() { return (sbyte)Take(1)[0]; }
         public short ReadInt16() { return (short)Get(2); }
         public ushort ReadUInt16() { return (ushort)Get(2); }
         public int ReadInt32() { return (int)Get(4); }
-        public uint ReadUInt32() { return (uint)Get(4); }
         public long ReadInt64() { return Get(8); }
-        public ulong ReadUInt64() { return (ulong)Get(8); }
         public float ReadSingle() { return System.BitConverter.ToSingle(System.BitConverter.GetBytes((int)Get(4)), 0); }
-        public double ReadDouble() { return System.BitConverter.Int64BitsToDouble(Get(8)); }
         public byte[] ReadBytes(int count)
         {
             var b = new byte[count];
@@ -96,7 +84,6 @@ namespace MiscUtil.IO
             if (got < count) Array.Resize(ref b, got);
             return b;
         }
-        public int Read(byte[] buffer, int index, int count) { return BaseStream.Read(buffer, index, count); }
         public void Close() { Dispose(); }
         public void Dispose() { }
     }

@@ -21,7 +21,6 @@ namespace io.openinstall.unity
         public void Init() { }
         public void RegisterWakeupHandler(Action<OpenInstallData> wakeupFinish) { }
         public void GetInstall(int seconds, Action<OpenInstallData> installFinish) { installFinish?.Invoke(null); }
-        public void ReportRegister() { }
     }
 }
 
@@ -43,10 +42,8 @@ public static class NativeGallery
 
 public struct UniWebViewMessage
 {
-    public string RawMessage, Scheme, Path;
-    public System.Collections.Generic.Dictionary<string, string> Args;
 }
-public class UniWebViewNativeResultPayload { public string resultCode = "0"; public string data = ""; public string identifier = ""; }
+public class UniWebViewNativeResultPayload { public string resultCode = "0"; public string data = ""; }
 public class UniWebViewEmbeddedToolbar
 {
     public void SetButtonTextColor(Color c) { }
@@ -56,54 +53,36 @@ public class UniWebViewEmbeddedToolbar
     public void SetBackgroundColor(Color c) { }
     public void SetDoneButtonText(string t) { }
     public void SetTitleText(string t) { }
-    public void Show() { }
-    public void Hide() { }
 }
 /// <summary>A native web view needs a device: this one keeps the URL and frame it is given and raises no page events.</summary>
 public class UniWebView : MonoBehaviour
 {
     public delegate void PageStartedDelegate(UniWebView webView, string url);
     public delegate void PageFinishedDelegate(UniWebView webView, int statusCode, string url);
-    public delegate void PageErrorReceivedDelegate(UniWebView webView, int errorCode, string errorMessage);
     public delegate void MessageReceivedDelegate(UniWebView webView, UniWebViewMessage message);
     public delegate bool ShouldCloseDelegate(UniWebView webView);
     public delegate void OrientationChangedDelegate(UniWebView webView, ScreenOrientation orientation);
     public event PageStartedDelegate OnPageStarted;
     public event PageFinishedDelegate OnPageFinished;
-    public event PageErrorReceivedDelegate OnPageErrorReceived;
     public event MessageReceivedDelegate OnMessageReceived;
     public event ShouldCloseDelegate OnShouldClose;
     public event OrientationChangedDelegate OnOrientationChanged;
     public Rect Frame { get; set; }
-    public RectTransform ReferenceRectTransform { get; set; }
     public string Url { get; private set; }
     public bool Visible { get; private set; }
     public UniWebViewEmbeddedToolbar EmbeddedToolbar { get; } = new UniWebViewEmbeddedToolbar();
     public void Load(string url, bool skipEncoding = false, string readAccessURL = null) { Url = url; Debug.Log("UniWebView.Load " + url); }
-    public void LoadHTMLString(string html, string baseUrl, bool skipEncoding = false) { }
     public bool Show(bool fade = false, int edge = 0, float duration = 0.4f, Action completionHandler = null) { Visible = true; completionHandler?.Invoke(); return true; }
     public bool Hide(bool fade = false, int edge = 0, float duration = 0.4f, Action completionHandler = null) { Visible = false; completionHandler?.Invoke(); return true; }
     public void Stop() { }
-    public void Reload() { }
     public void CleanCache() { }
-    public void SetBackButtonEnabled(bool enabled) { }
-    public void SetShowToolbar(bool show, bool animated = false, bool onlyForCurrentPage = false, bool adjustInset = false) { }
-    public void SetZoomEnabled(bool enabled) { }
-    public void AddUrlScheme(string scheme) { }
-    public void UpdateFrame() { }
     public void EvaluateJavaScript(string jsString, Action<UniWebViewNativeResultPayload> completionHandler = null) { completionHandler?.Invoke(new UniWebViewNativeResultPayload()); }
-    public void AddJavaScript(string jsString, Action<UniWebViewNativeResultPayload> completionHandler = null) { completionHandler?.Invoke(new UniWebViewNativeResultPayload()); }
-    public static void SetAllowAutoPlay(bool flag) { }
-    public static void SetAllowInlinePlay(bool flag) { }
-    public static void SetWebContentsDebuggingEnabled(bool enabled) { }
-    public static void ClearCookies() { }
 }
 
 namespace Vuplex.WebView
 {
     public class EventArgs<T> : EventArgs { public readonly T Value; public EventArgs(T value) { Value = value; } }
     public class LoadFailedEventArgs : EventArgs { public readonly string Url; public LoadFailedEventArgs(string url) { Url = url; } }
-    public class ProgressChangedEventArgs : EventArgs { public float Progress; }
     public interface IWebView
     {
         bool IsInitialized { get; }
@@ -131,12 +110,8 @@ namespace Vuplex.WebView
         readonly StandInWebView _view = new StandInWebView();
         public IWebView WebView { get { return _view; } }
         public bool Visible { get; set; } = true;
-        public string InitialUrl;
         public event EventHandler Initialized;
         public Task WaitUntilInitialized() { return Task.FromResult(true); }
-        public void Destroy() { UnityEngine.Object.Destroy(gameObject); }
-        public static CanvasWebViewPrefab Instantiate() { return new GameObject("CanvasWebViewPrefab").AddComponent<CanvasWebViewPrefab>(); }
-        public static CanvasWebViewPrefab Instantiate(string url) { var p = Instantiate(); p.InitialUrl = url; return p; }
     }
 }
 
@@ -144,12 +119,10 @@ namespace Vuplex.WebView
 public class vp_Timer
 {
     public delegate void Callback();
-    public delegate void ArgCallback(object args);
     public class Handle
     {
         internal bool Cancelled;
         public bool Active { get; internal set; }
-        public void Cancel() { Cancelled = true; Active = false; }
     }
     class Runner : MonoBehaviour { }
     static Runner _runner;
@@ -172,7 +145,6 @@ public class vp_Timer
         h.Active = false;
         callback();
     }
-    public static void CancelAll() { if (_runner != null) _runner.StopAllCoroutines(); }
 }
 
 namespace QRCoder

@@ -11,7 +11,6 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        public int GetPersistentEventCount() { return 0; }
         public abstract int ListenerCount { get; }
     }
 
@@ -28,18 +27,12 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> _l = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { _l.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { _l.Remove(call); }
-        public void RemoveAllListeners() { _l.Clear(); }
         public void Invoke(T0 a0) { foreach (var a in _l.ToArray()) a(a0); }
         public override int ListenerCount { get { return _l.Count; } }
     }
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         readonly List<UnityAction<T0, T1>> _l = new List<UnityAction<T0, T1>>();
-        public void AddListener(UnityAction<T0, T1> call) { _l.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { _l.Remove(call); }
-        public void RemoveAllListeners() { _l.Clear(); }
-        public void Invoke(T0 a0, T1 a1) { foreach (var a in _l.ToArray()) a(a0, a1); }
         public override int ListenerCount { get { return _l.Count; } }
     }
 }

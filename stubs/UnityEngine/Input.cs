@@ -18,47 +18,30 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId; public Vector2 position, deltaPosition, rawPosition; public TouchPhase phase; public float deltaTime; public int tapCount;
+        public Vector2 position; public TouchPhase phase;
     }
-    public enum IMECompositionMode { Auto, On, Off }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
         static int _downFrame = -1;
         public static Vector3 mousePosition;
-        public static Vector2 mouseScrollDelta;
-        public static bool multiTouchEnabled = true;
-        public static bool touchSupported { get { return false; } }
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
         public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }
-        public static bool anyKey { get { return false; } }
-        public static bool anyKeyDown { get { return Fresh && _down.Count > 0; } }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
         public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.LandscapeLeft; } }
-        public static IMECompositionMode imeCompositionMode;
-        public static string inputString { get { return ""; } }
 
         /// <summary>Presses a key for the next frame (used by the Player's typed input).</summary>
         public static void PressKey(KeyCode key) { if (!Fresh) _down.Clear(); _down.Add(key); _downFrame = Host.Frame + 1; }
         static bool Fresh { get { return Host.Frame == _downFrame; } }
 
         public static bool GetKeyDown(KeyCode key) { return Fresh && _down.Contains(key); }
-        public static bool GetKeyDown(string name) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
-        public static bool GetKey(string name) { return false; }
         internal static int TapFrame = -1;
         /// <summary>A tap at a screen point: mouse button 0 goes down on the next frame and up on the one after (the Player's `tap`).</summary>
         public static void Tap(Vector2 screen) { mousePosition = screen; TapFrame = Host.Frame + 1; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && Host.Frame == TapFrame; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && Host.Frame == TapFrame + 1; }
         public static bool GetMouseButton(int button) { return button == 0 && Host.Frame == TapFrame; }
-        public static bool GetButtonDown(string name) { return false; }
-        public static bool GetButton(string name) { return false; }
-        public static float GetAxis(string name) { return 0; }
-        public static float GetAxisRaw(string name) { return 0; }
     }
 }
 
@@ -71,9 +54,5 @@ namespace UnityEngine
         static readonly Event _current = new Event();
         public static Event current { get { return _current; } }
         public EventType type = EventType.Layout;
-        public Vector2 mousePosition;
-        public KeyCode keyCode;
-        public int button, clickCount;
-        public void Use() { type = EventType.Used; }
     }
 }

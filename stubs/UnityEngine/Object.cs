@@ -9,7 +9,6 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -17,7 +16,6 @@ namespace UnityEngine
         readonly int _id = ++_nextId;
         internal bool _destroyed;
         string _name;
-        public HideFlags hideFlags;
 
         public virtual string name { get { return _name; } set { _name = value; } }
         public int GetInstanceID() { return _id; }
@@ -43,7 +41,6 @@ namespace UnityEngine
             else Host.QueueDestroy(obj);
         }
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Host.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -54,7 +51,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, false); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Host.Clone(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Host.Clone(original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var o = (T)Host.Clone(original, null, false);
@@ -62,16 +58,6 @@ namespace UnityEngine
             if (tr != null) { tr.position = position; tr.rotation = rotation; }
             return o;
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var o = (T)Host.Clone(original, parent, false);
-            var tr = (o as GameObject)?.transform ?? (o as Component)?.transform;
-            if (tr != null) { tr.position = position; tr.rotation = rotation; }
-            return o;
-        }
-        public static Object Instantiate(Object original) { return Host.Clone(original, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Host.Clone(original, parent, false); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate<Object>(original, position, rotation); }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
@@ -134,8 +120,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public bool isStatic;
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
         public void SetActive(bool value)
         {
@@ -159,14 +143,7 @@ namespace UnityEngine
             }
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in _components) if (!c._destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { return _components.Where(c => !c._destroyed).OfType<T>().ToArray(); }
-        public Component[] GetComponents(Type type) { return _components.Where(c => !c._destroyed && type.IsInstanceOfType(c)).ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
         {
@@ -174,7 +151,6 @@ namespace UnityEngine
             if (r.Length > 0) return r[0];
             return _placeholder ? GetComponent<T>() : default(T);
         }
-        public Component GetComponentInChildren(Type type) { return (Component)GetComponentsInChildren(type, false).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
         internal object[] GetComponentsInChildren(Type type, bool includeInactive)
@@ -196,19 +172,6 @@ namespace UnityEngine
                 foreach (var c in t.gameObject._components) if (!c._destroyed && c is T tc) return tc;
             return default(T);
         }
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            for (var t = _transform; t != null; t = t.parent)
-                foreach (var c in t.gameObject._components) if (!c._destroyed && c is T tc) list.Add(tc);
-            return list.ToArray();
-        }
-
-        public bool CompareTag(string t) { return tag == t; }
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value) { foreach (var c in _components.ToArray()) Host.Call(c, methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value); }
         public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
         public void BroadcastMessage(string methodName, object value)
         {
@@ -216,20 +179,7 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) { return Host.FindInScene(name); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return Host.AllSceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Host.AllSceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
-
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Component : Object
     {
@@ -241,20 +191,10 @@ namespace UnityEngine
         public bool CompareTag(string t) { return _gameObject.tag == t; }
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return _gameObject.TryGetComponent(out component); }
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return _gameObject.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() { return _gameObject.GetComponentsInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return _gameObject.GetComponentsInParent<T>(includeInactive); }
-        public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
         public void BroadcastMessage(string methodName) { _gameObject.BroadcastMessage(methodName); }
     }
 
@@ -278,7 +218,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool _awoken, _started;
-        public bool useGUILayout;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -295,13 +234,7 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Host.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return Host.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
         public static void print(object message) { Debug.Log(message); }
-    }
-
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject { return Activator.CreateInstance<T>(); }
     }
 }

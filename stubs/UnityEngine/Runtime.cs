@@ -62,7 +62,6 @@ namespace UnityEngine
         float _progress;
         bool _done;
         public bool allowSceneActivation = true;
-        public int priority;
         public event Action<AsyncOperation> completed;
         public float progress { get { return _progress; } }
         public bool isDone { get { return _done; } }
@@ -90,18 +89,12 @@ namespace UnityEngine
     {
         static readonly Stopwatch _clock = Stopwatch.StartNew();
         static float _time, _last;
-        public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static float maximumDeltaTime = 0.3333333f;
         public static float time { get { return _time; } }
-        public static float unscaledTime { get { return _time; } }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedTime { get { return _time; } }
-        public static float timeSinceLevelLoad { get { return _time; } }
         public static float realtimeSinceStartup { get { return (float)_clock.Elapsed.TotalSeconds; } }
-        public static int frameCount { get { return Host.Frame; } }
         internal static void Advance()
         {
             float now = realtimeSinceStartup;
@@ -123,8 +116,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static ILogger unityLogger = new Logger();
-        public static ILogger logger { get { return unityLogger; } }
-        public static bool isDebugBuild = true;
         /// <summary>Where log lines go; the Player prints them to standard output.</summary>
         public static Action<LogType, string> Sink = (t, s) => Console.WriteLine(s);
         static void Write(LogType t, object m)
@@ -133,24 +124,9 @@ namespace UnityEngine
             Sink(t, (t == LogType.Log ? "" : "[" + t + "] ") + (m == null ? "Null" : m.ToString()));
         }
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception e) { Write(LogType.Exception, e); }
-        public static void LogException(Exception e, Object context) { Write(LogType.Exception, e); }
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-        public static void DrawRay(Vector3 a, Vector3 b) { }
-        public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
-        public static void Break() { }
     }
 
     public enum RuntimePlatform
@@ -160,39 +136,26 @@ namespace UnityEngine
     }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
     public static class Application
     {
         /// <summary>Set by the Player: where data files (Resources/, StreamingAssets/) ship.</summary>
         public static string contentRoot = ".";
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-player");
-        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
         public static string streamingAssetsPath { get { return Path.Combine(contentRoot, "StreamingAssets"); } }
         public static string dataPath { get { return contentRoot; } }
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string version = "1.0.0";
         public static string identifier = "com.game.client";
-        public static string bundleIdentifier { get { return identifier; } }
-        public static string productName = "Game";
-        public static string companyName = "";
-        public static string unityVersion = "2019.4.0f1";
         public static int targetFrameRate = 60;
         public static bool runInBackground;
-        public static bool isPlaying = true;
-        public static bool isEditor = false;
-        public static bool isMobilePlatform { get { return false; } }
         public static ThreadPriority backgroundLoadingPriority = ThreadPriority.Normal;
-        public static SystemLanguage systemLanguage = SystemLanguage.ChineseSimplified;
         public static string loadedLevelName { get { return Host.SceneName; } }
-        public static string absoluteURL = "";
         /// <summary>Set when the program asked to quit; the Player stops then.</summary>
         public static bool quitRequested;
         public static event Action quitting;
-        public static event Action<string, string, LogType> logMessageReceived;
         public static void Quit() { Debug.Log("Application.Quit"); quitRequested = true; quitting?.Invoke(); }
-        public static void Quit(int code) { Quit(); }
         /// <summary>The page goes to the browser: the player loses focus, and gets it back on the next frame.</summary>
         public static void OpenURL(string url)
         {
@@ -200,40 +163,22 @@ namespace UnityEngine
             Host.Broadcast("OnApplicationFocus", false);
             Host.Schedule(0f, () => Host.Broadcast("OnApplicationFocus", true));
         }
-        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        internal static void RaiseLog(string a, string b, LogType t) { logMessageReceived?.Invoke(a, b, t); }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
     public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
-    public struct Resolution { public int width, height, refreshRate; }
     public static class Screen
     {
         public static int sleepTimeout;
         public static int width = 1334, height = 750;
-        public static float dpi = 160;
-        public static bool fullScreen;
         public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static bool autorotateToPortrait, autorotateToPortraitUpsideDown;
     }
-
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
     public static class SystemInfo
     {
         public static string deviceModel = "Linux stand-in";
-        public static string deviceName = Environment.MachineName;
         public static string deviceUniqueIdentifier = "standin-" + Environment.MachineName;
-        public static string operatingSystem = "Linux";
-        public static DeviceType deviceType = DeviceType.Desktop;
-        public static int systemMemorySize = 4096;
-        public static int graphicsMemorySize = 1024;
-        public static string graphicsDeviceName = "none";
-        public static int processorCount = Environment.ProcessorCount;
-        public static float batteryLevel = 1f;
     }
 
     public static class PlayerPrefs
@@ -303,23 +248,16 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random _r = new System.Random();
-        public static void InitState(int seed) { _r = new System.Random(seed); }
-        public static int seed { set { InitState(value); } }
         public static float value { get { return (float)_r.NextDouble(); } }
         public static int Range(int min, int max) { return max <= min ? min : _r.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)_r.NextDouble() * (max - min); }
         public static Vector2 insideUnitCircle { get { var a = Range(0f, 6.2831853f); var r = (float)Math.Sqrt(value); return new Vector2((float)Math.Cos(a) * r, (float)Math.Sin(a) * r); } }
-        public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int l) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -328,18 +266,8 @@ namespace UnityEngine
         public RequireComponent(Type a, Type b) { Types = new[] { a, b }; }
     }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } public AddComponentMenu(string menu, int order) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteAlways : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Enum | AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Interface | AttributeTargets.Delegate)]
-    public sealed class Preserve : Attribute { }
 }
 
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
 }

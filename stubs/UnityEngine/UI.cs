@@ -10,8 +10,7 @@ namespace UnityEngine.UI
 {
     public struct UIVertex
     {
-        public Vector3 position, normal; public Vector4 tangent; public Color32 color; public Vector2 uv0, uv1, uv2, uv3;
-        public static UIVertex simpleVert { get { return new UIVertex { color = new Color32(255, 255, 255, 255) }; } }
+        public Vector3 position; public Color32 color;
     }
     public class VertexHelper : IDisposable
     {
@@ -24,14 +23,8 @@ namespace UnityEngine.UI
         public void Clear() { _verts.Clear(); _indices.Clear(); }
         public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = _verts[i]; }
         public void SetUIVertex(UIVertex vertex, int i) { _verts[i] = vertex; }
-        public void AddVert(UIVertex v) { _verts.Add(v); }
-        public void AddVert(Vector3 position, Color32 color, Vector2 uv0) { _verts.Add(new UIVertex { position = position, color = color, uv0 = uv0 }); }
-        public void AddTriangle(int a, int b, int c) { _indices.Add(a); _indices.Add(b); _indices.Add(c); }
-        public void AddUIVertexQuad(UIVertex[] verts) { int s = _verts.Count; _verts.AddRange(verts); AddTriangle(s, s + 1, s + 2); AddTriangle(s + 2, s + 3, s); }
-        public void AddUIVertexStream(List<UIVertex> verts, List<int> indices) { _verts.AddRange(verts); _indices.AddRange(indices); }
         public void AddUIVertexTriangleStream(List<UIVertex> verts) { int s = _verts.Count; _verts.AddRange(verts); for (int i = 0; i < verts.Count; i++) _indices.Add(s + i); }
         public void GetUIVertexStream(List<UIVertex> stream) { stream.Clear(); foreach (var i in _indices) stream.Add(_verts[i]); }
-        public void FillMesh(Mesh mesh) { }
         public void Dispose() { }
     }
     public interface IMeshModifier { void ModifyMesh(VertexHelper verts); }
@@ -44,57 +37,27 @@ namespace UnityEngine.UI
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         static Material s_Default;
         public virtual Material material { get { return m_Material ?? defaultMaterial; } set { m_Material = value; } }
-        public virtual Material materialForRendering { get { return material; } }
         public virtual Material defaultMaterial { get { return s_Default ?? (s_Default = new Material(Shader.Find("UI/Default"))); } }
         public virtual Texture mainTexture { get { return null; } }
         public bool raycastTarget = true;
-        public int depth { get { return 0; } }
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
         public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
         public RectTransform rectTransform { get { return transform as RectTransform ?? gameObject.AddComponent<RectTransform>(); } }
-        public virtual void SetAllDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public virtual void SetMaterialDirty() { }
-        public virtual void SetLayoutDirty() { }
         public virtual void SetNativeSize() { }
-        public virtual void Rebuild(CanvasUpdate update) { }
-        protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
-        public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return raycastTarget && isActiveAndEnabled; }
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { m_Color = targetColor; }
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha, bool useRGB) { m_Color = targetColor; }
         public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { canvasRenderer.SetAlpha(alpha); }
     }
-    public enum CanvasUpdate { Prelayout, Layout, PostLayout, PreRender, LatePreRender, MaxUpdateValue }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
-        public bool isMaskingGraphic;
-        public virtual void RecalculateClipping() { }
-        public virtual void RecalculateMasking() { }
-        public virtual Material GetModifiedMaterial(Material baseMaterial) { return baseMaterial; }
     }
 
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-        public enum OriginHorizontal { Left, Right }
-        public enum OriginVertical { Bottom, Top }
-        public enum Origin90 { BottomLeft, TopLeft, TopRight, BottomRight }
-        public enum Origin180 { Bottom, Left, Top, Right }
-        public enum Origin360 { Bottom, Right, Top, Left }
         [SerializeField] Sprite m_Sprite;
         float _fill = 1f;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-        public Sprite overrideSprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Type type;
-        public FillMethod fillMethod = FillMethod.Radial360;
-        public int fillOrigin;
-        public bool fillClockwise = true, fillCenter = true, preserveAspect, useSpriteMesh;
         public float fillAmount { get { return _fill; } set { _fill = Mathf.Clamp01(value); } }
-        public float alphaHitTestMinimumThreshold;
-        public float pixelsPerUnitMultiplier = 1;
         public override Texture mainTexture { get { return m_Sprite != null ? m_Sprite.texture : null; } }
         public override void SetNativeSize() { if (m_Sprite != null) rectTransform.sizeDelta = m_Sprite.rect.size; }
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) { return true; }
@@ -102,14 +65,10 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         public Texture texture;
-        public Rect uvRect = new Rect(0, 0, 1, 1);
         public override Texture mainTexture { get { return texture; } }
     }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
     public class Text : MaskableGraphic
     {
@@ -117,32 +76,9 @@ namespace UnityEngine.UI
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
         public Font font;
         public int fontSize = 14;
-        public FontStyle fontStyle;
         public TextAnchor alignment;
-        public bool supportRichText = true, resizeTextForBestFit, alignByGeometry;
-        public int resizeTextMinSize = 10, resizeTextMaxSize = 40;
-        public float lineSpacing = 1;
-        public HorizontalWrapMode horizontalOverflow;
-        public VerticalWrapMode verticalOverflow;
-        public float preferredWidth { get { return (m_Text ?? "").Length * fontSize * 0.6f; } }
-        public float preferredHeight { get { return fontSize * 1.2f * (1 + (m_Text ?? "").Count(c => c == '\n')); } }
-        public TextGenerator cachedTextGenerator { get { return new TextGenerator(); } }
-        public float pixelsPerUnit { get { return 1; } }
     }
-    public class TextGenerator { public int characterCount; public int lineCount = 1; }
-
-    public struct ColorBlock
-    {
-        public Color normalColor, highlightedColor, pressedColor, selectedColor, disabledColor; public float colorMultiplier, fadeDuration;
-        public static ColorBlock defaultColorBlock { get { return new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.gray, selectedColor = Color.white, disabledColor = Color.gray, colorMultiplier = 1, fadeDuration = 0.1f }; } }
-    }
-    public struct SpriteState { public Sprite highlightedSprite, pressedSprite, selectedSprite, disabledSprite; }
-    public struct Navigation
-    {
-        public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
-        public Mode mode;
-        public static Navigation defaultNavigation { get { return new Navigation { mode = Mode.Automatic }; } }
-    }
+    public struct SpriteState { public Sprite pressedSprite; }
 
     [RequireComponent(typeof(RectTransform))]
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
@@ -153,21 +89,16 @@ namespace UnityEngine.UI
         public Graphic targetGraphic;
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
         public Transition transition = Transition.ColorTint;
-        public ColorBlock colors = ColorBlock.defaultColorBlock;
         public SpriteState spriteState;
-        public Navigation navigation = Navigation.defaultNavigation;
-        public Animator animator { get { return GetComponent<Animator>(); } }
         /// <summary>As when a Selectable is added in the editor: its target graphic is the Image on its own object.</summary>
         protected override void Awake() { if (targetGraphic == null && StandIn.Host.IsPlaceholder(gameObject)) targetGraphic = GetComponent<Image>(); }
         public virtual bool IsInteractable() { return m_Interactable && isActiveAndEnabled; }
-        public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
         public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }
         public virtual void OnSelect(BaseEventData eventData) { }
         public virtual void OnDeselect(BaseEventData eventData) { }
-        protected virtual void DoStateTransition(int state, bool instant) { }
     }
 
     public class Button : Selectable, IPointerClickHandler, ISubmitHandler
@@ -187,22 +118,13 @@ namespace UnityEngine.UI
         internal void Register(Toggle t) { if (!_toggles.Contains(t)) _toggles.Add(t); }
         internal void Unregister(Toggle t) { _toggles.Remove(t); }
         internal void NotifyToggleOn(Toggle t) { foreach (var o in _toggles.ToArray()) if (o != t && o.isOn) o.isOn = false; }
-        public bool AnyTogglesOn() { return _toggles.Any(t => t.isOn); }
-        public IEnumerable<Toggle> ActiveToggles() { return _toggles.Where(t => t.isOn); }
-        public void SetAllTogglesOff() { foreach (var t in _toggles.ToArray()) t.isOn = false; }
-        public void SetAllTogglesOff(bool sendCallback) { SetAllTogglesOff(); }
-        public void RegisterToggle(Toggle t) { Register(t); }
-        public void UnregisterToggle(Toggle t) { Unregister(t); }
-        public void NotifyToggleOn(Toggle t, bool sendCallback) { NotifyToggleOn(t); }
     }
 
     public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
     {
-        public enum ToggleTransition { None, Fade }
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
         ToggleGroup m_Group;
-        public ToggleTransition toggleTransition = ToggleTransition.Fade;
         public Graphic graphic;
         public ToggleEvent onValueChanged = new ToggleEvent();
         public ToggleGroup group
@@ -216,7 +138,6 @@ namespace UnityEngine.UI
             }
         }
         public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
-        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
         void Set(bool value, bool send)
         {
             if (m_IsOn == value) return;
@@ -237,21 +158,13 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable, IDragHandler, IInitializePotentialDragHandler
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         float m_Value;
         public float minValue, maxValue = 1;
         public bool wholeNumbers;
-        public Direction direction;
-        public RectTransform fillRect, handleRect;
+        public RectTransform fillRect;
         public SliderEvent onValueChanged = new SliderEvent();
         public float value { get { return m_Value; } set { Set(value, true); } }
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(minValue, maxValue) ? 0 : Mathf.InverseLerp(minValue, maxValue, value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
-        public void SetValueWithoutNotify(float v) { Set(v, false); }
         void Set(float v, bool send)
         {
             v = Mathf.Clamp(v, minValue, maxValue);
@@ -266,13 +179,8 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         [Serializable] public class ScrollEvent : UnityEvent<float> { }
         float m_Value;
-        public float size = 0.2f;
-        public int numberOfSteps;
-        public Direction direction;
-        public RectTransform handleRect;
         public ScrollEvent onValueChanged = new ScrollEvent();
         public float value { get { return m_Value; } set { var v = Mathf.Clamp01(value); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); } }
     }
@@ -280,60 +188,36 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler, IInitializePotentialDragHandler
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
-        public enum ScrollbarVisibility { Permanent, AutoHide, AutoHideAndExpandViewport }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         Vector2 m_Normalized = new Vector2(0, 1);
-        public RectTransform content, viewport;
+        public RectTransform content;
         public bool horizontal = true, vertical = true, inertia = true;
-        public MovementType movementType = MovementType.Elastic;
-        public float elasticity = 0.1f, decelerationRate = 0.135f, scrollSensitivity = 1;
-        public Scrollbar horizontalScrollbar, verticalScrollbar;
-        public ScrollbarVisibility horizontalScrollbarVisibility, verticalScrollbarVisibility;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-        public Vector2 velocity;
         public Vector2 normalizedPosition { get { return m_Normalized; } set { if (m_Normalized == value) return; m_Normalized = value; onValueChanged.Invoke(value); } }
         public float horizontalNormalizedPosition { get { return m_Normalized.x; } set { normalizedPosition = new Vector2(value, m_Normalized.y); } }
         public float verticalNormalizedPosition { get { return m_Normalized.y; } set { normalizedPosition = new Vector2(m_Normalized.x, value); } }
-        public void StopMovement() { velocity = Vector2.zero; }
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnEndDrag(PointerEventData eventData) { }
         public virtual void OnScroll(PointerEventData data) { }
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) { }
-        public virtual void Rebuild(CanvasUpdate executing) { }
     }
 
     public class InputField : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        public enum InputType { Standard, AutoCorrect, Password }
-        public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
-        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class EndEditEvent : UnityEvent<string> { }
-        public delegate char OnValidateInput(string text, int charIndex, char addedChar);
         [SerializeField] protected string m_Text = "";
         public Text textComponent;
-        public Graphic placeholder;
         public ContentType contentType;
-        public InputType inputType;
-        public TouchScreenKeyboardType keyboardType;
-        public CharacterValidation characterValidation;
-        public LineType lineType;
         public int characterLimit;
         public char asteriskChar = '*';
-        public bool readOnly, shouldHideMobileInput, isFocused;
-        public int caretPosition, selectionAnchorPosition, selectionFocusPosition;
-        public Color caretColor, selectionColor;
-        public OnValidateInput onValidateInput;
+        public bool isFocused;
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
         public SubmitEvent onSubmit = new SubmitEvent();
-        public OnChangeEvent onValueChange { get { return onValueChanged; } set { onValueChanged = value; } }
         public string text { get { return m_Text; } set { Set(value, true); } }
-        public void SetTextWithoutNotify(string v) { Set(v, false); }
         void Set(string v, bool send)
         {
             v = v ?? "";
@@ -347,13 +231,10 @@ namespace UnityEngine.UI
         public void TypeText(string v) { ActivateInputField(); text = v; DeactivateInputField(); onEndEdit.Invoke(m_Text); }
         public void ActivateInputField() { isFocused = true; }
         public void DeactivateInputField() { isFocused = false; }
-        public void ForceLabelUpdate() { }
-        public void MoveTextEnd(bool shift) { }
         public virtual void OnPointerClick(PointerEventData eventData) { ActivateInputField(); }
         public virtual void OnSubmit(BaseEventData eventData) { onSubmit.Invoke(m_Text); }
         public virtual void OnUpdateSelected(BaseEventData eventData) { }
     }
-    public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
 
     public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler
     {
@@ -365,17 +246,13 @@ namespace UnityEngine.UI
             public OptionData(Sprite image) { this.image = image; }
             public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
         }
-        public class OptionDataList { public List<OptionData> options = new List<OptionData>(); }
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
         int m_Value;
         List<OptionData> _options = new List<OptionData>();
-        public RectTransform template;
         public Text captionText, itemText;
-        public Image captionImage, itemImage;
+        public Image captionImage;
         public DropdownEvent onValueChanged = new DropdownEvent();
-        public List<OptionData> options { get { return _options; } set { _options = value; RefreshShownValue(); } }
         public int value { get { return m_Value; } set { Set(value, true); } }
-        public void SetValueWithoutNotify(int v) { Set(v, false); }
         void Set(int v, bool send)
         {
             if (_options.Count > 0) v = Mathf.Clamp(v, 0, _options.Count - 1);
@@ -389,12 +266,7 @@ namespace UnityEngine.UI
             if (captionText != null) captionText.text = _options.Count > 0 && m_Value < _options.Count ? _options[m_Value].text : "";
             if (captionImage != null && _options.Count > m_Value) captionImage.sprite = _options[m_Value].image;
         }
-        public void AddOptions(List<OptionData> o) { _options.AddRange(o); RefreshShownValue(); }
-        public void AddOptions(List<string> o) { _options.AddRange(o.Select(s => new OptionData(s))); RefreshShownValue(); }
-        public void AddOptions(List<Sprite> o) { _options.AddRange(o.Select(s => new OptionData(s))); RefreshShownValue(); }
-        public void ClearOptions() { _options.Clear(); m_Value = 0; RefreshShownValue(); }
         public void Show() { }
-        public void Hide() { }
         public virtual void OnPointerClick(PointerEventData eventData) { Show(); }
         public virtual void OnSubmit(BaseEventData eventData) { Show(); }
     }
@@ -402,62 +274,30 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : UIBehaviour
     {
-        public RectOffset padding = new RectOffset();
-        public TextAnchor childAlignment;
-        public virtual void CalculateLayoutInputHorizontal() { }
-        public virtual void CalculateLayoutInputVertical() { }
         public virtual void SetLayoutHorizontal() { }
-        public virtual void SetLayoutVertical() { }
-        public float preferredWidth { get { return 0; } }
-        public float preferredHeight { get { return 0; } }
     }
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
         public float spacing;
-        public bool childForceExpandWidth = true, childForceExpandHeight = true, childControlWidth, childControlHeight, childScaleWidth, childScaleHeight;
-        public bool reverseArrangement;
     }
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
-        public enum Axis { Horizontal, Vertical }
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
         public Vector2 cellSize = new Vector2(100, 100), spacing;
-        public Corner startCorner; public Axis startAxis; public Constraint constraint; public int constraintCount = 2;
     }
     public class ContentSizeFitter : UIBehaviour
     {
         public enum FitMode { Unconstrained, MinSize, PreferredSize }
         public FitMode horizontalFit, verticalFit;
-        public virtual void SetLayoutHorizontal() { }
-        public virtual void SetLayoutVertical() { }
-    }
-    public class LayoutElement : UIBehaviour
-    {
-        public bool ignoreLayout;
-        public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
-        public int layoutPriority = 1;
     }
     public static class LayoutRebuilder
     {
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
     }
-    public static class LayoutUtility
-    {
-        public static float GetPreferredWidth(RectTransform rect) { var t = rect.GetComponent<Text>(); return t != null ? t.preferredWidth : rect.sizeDelta.x; }
-        public static float GetPreferredHeight(RectTransform rect) { var t = rect.GetComponent<Text>(); return t != null ? t.preferredHeight : rect.sizeDelta.y; }
-    }
-    public class Mask : UIBehaviour { public bool showMaskGraphic = true; public Graphic graphic { get { return GetComponent<Graphic>(); } } }
-    public class RectMask2D : UIBehaviour { public Vector4 padding; public Vector2Int softness; }
 
     public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
     {
-        protected Graphic graphic { get { return GetComponent<Graphic>(); } }
         public abstract void ModifyMesh(VertexHelper vh);
-        public virtual void ModifyMesh(Mesh mesh) { }
     }
     public class Shadow : BaseMeshEffect
     {
@@ -465,7 +305,6 @@ namespace UnityEngine.UI
         [SerializeField] Vector2 m_EffectDistance = new Vector2(1, -1);
         public Color effectColor { get { return m_EffectColor; } set { m_EffectColor = value; } }
         public Vector2 effectDistance { get { return m_EffectDistance; } set { m_EffectDistance = value; } }
-        public bool useGraphicAlpha = true;
         public override void ModifyMesh(VertexHelper vh) { }
         protected void ApplyShadow(List<UIVertex> verts, Color32 color, int start, int end, float x, float y)
         {
@@ -477,23 +316,13 @@ namespace UnityEngine.UI
         }
     }
     public class Outline : Shadow { }
-    public class PositionAsUV1 : BaseMeshEffect { public override void ModifyMesh(VertexHelper vh) { } }
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
-        public ScaleMode uiScaleMode;
-        public ScreenMatchMode screenMatchMode;
-        public Vector2 referenceResolution = new Vector2(1334, 750);
-        public float matchWidthOrHeight, scaleFactor = 1, referencePixelsPerUnit = 100;
+        public float scaleFactor = 1;
     }
     public class GraphicRaycaster : BaseRaycaster
     {
-        public enum BlockingObjects { None, TwoD, ThreeD, All }
-        public bool ignoreReversedGraphics = true;
-        public BlockingObjects blockingObjects;
-        public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
     }
 }
 
@@ -505,7 +334,5 @@ namespace UnityEngine
         public int left, right, top, bottom;
         public RectOffset() { }
         public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-        public int horizontal { get { return left + right; } }
-        public int vertical { get { return top + bottom; } }
     }
 }

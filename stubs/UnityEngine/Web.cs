@@ -84,10 +84,6 @@ namespace UnityEngine
     {
         readonly List<KeyValuePair<string, string>> _fields = new List<KeyValuePair<string, string>>();
         public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
-        public void AddField(string fieldName, string value) { _fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public void AddBinaryData(string fieldName, byte[] contents) { AddField(fieldName, Convert.ToBase64String(contents)); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { AddBinaryData(fieldName, contents); }
         public byte[] data
         {
             get
@@ -117,26 +113,14 @@ namespace UnityEngine
         public bool isDone { get { return _job.Done; } }
         public string url { get { return _url; } }
         public float progress { get { return _job.Progress; } }
-        public float uploadProgress { get { return _job.Progress; } }
         public int bytesDownloaded { get { return _job.Done ? _job.Body.Length : 0; } }
         public string error { get { return _job.Done ? _job.Error : null; } }
         public byte[] bytes { get { return _job.Done ? _job.Body : new byte[0]; } }
         public string text { get { return _job.Done ? Encoding.UTF8.GetString(_job.Body) : ""; } }
-        public Dictionary<string, string> responseHeaders { get { return _job.Headers; } }
         public Texture2D texture { get { if (_texture == null) { _texture = new Texture2D(2, 2); _texture.LoadImage(bytes); } return _texture; } }
-        public Texture2D textureNonReadable { get { return texture; } }
         public AssetBundle assetBundle { get { return _bundle ?? (_bundle = AssetBundle.LoadFromFile(_url)); } }
-        public AudioClip GetAudioClip() { return (AudioClip)Host.BlankAsset(typeof(AudioClip), _url); }
-        public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(); }
-        public AudioClip GetAudioClip(bool threeD, bool stream, AudioType type) { return GetAudioClip(); }
-        public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
         public void Dispose() { }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-        public static string EscapeURL(string s, Encoding e) { return EscapeURL(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
     }
-    public enum AudioType { UNKNOWN = 0, MPEG = 13, OGGVORBIS = 14, WAV = 20 }
 }
 
 namespace UnityEngine.Networking
@@ -146,32 +130,21 @@ namespace UnityEngine.Networking
         internal HttpJob Job;
         public virtual byte[] data { get { return Job != null && Job.Done ? Job.Body : null; } }
         public virtual string text { get { var d = data; return d == null ? null : Encoding.UTF8.GetString(d); } }
-        public bool isDone { get { return Job != null && Job.Done; } }
         public void Dispose() { }
     }
     public sealed class DownloadHandlerBuffer : DownloadHandler { }
-    public sealed class DownloadHandlerTexture : DownloadHandler
-    {
-        public DownloadHandlerTexture() { }
-        public DownloadHandlerTexture(bool readable) { }
-        public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(data); return t; } }
-        public static Texture2D GetContent(UnityWebRequest www) { return ((DownloadHandlerTexture)www.downloadHandler).texture; }
-    }
     public sealed class DownloadHandlerFile : DownloadHandler
     {
         readonly string _path;
         public DownloadHandlerFile(string path) { _path = path; }
-        public bool removeFileOnAbort;
         internal void Save() { if (Job.Body != null && Job.Error == null) { Directory.CreateDirectory(Path.GetDirectoryName(_path)); File.WriteAllBytes(_path, Job.Body); } }
     }
     public sealed class DownloadHandlerAssetBundle : DownloadHandler
     {
         readonly string _url;
         public DownloadHandlerAssetBundle(string url, uint crc) { _url = url; }
-        public AssetBundle assetBundle { get { return AssetBundle.LoadFromFile(_url); } }
-        public static AssetBundle GetContent(UnityWebRequest www) { return AssetBundle.LoadFromFile(www.url); }
     }
-    public class UploadHandler : IDisposable { internal byte[] Data; public string contentType; public byte[] data { get { return Data; } } public void Dispose() { } }
+    public class UploadHandler : IDisposable { internal byte[] Data; public byte[] data { get { return Data; } } public void Dispose() { } }
     public sealed class UploadHandlerRaw : UploadHandler { public UploadHandlerRaw(byte[] data) { Data = data; } }
 
     public sealed class UnityWebRequestAsyncOperation : AsyncOperation
@@ -182,14 +155,11 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
-        public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST";
         readonly Dictionary<string, string> _headers = new Dictionary<string, string>();
         HttpJob _job;
         public string url;
         public string method = "GET";
         public int timeout;
-        public bool chunkedTransfer, useHttpContinue = true, disposeDownloadHandlerOnDispose = true;
-        public int redirectLimit = 32;
         public DownloadHandler downloadHandler;
         public UploadHandler uploadHandler;
 
@@ -199,32 +169,6 @@ namespace UnityEngine.Networking
         public UnityWebRequest(string url, string method, DownloadHandler dh, UploadHandler uh) { this.url = url; this.method = method; downloadHandler = dh; uploadHandler = uh; }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null); }
-        public static UnityWebRequest Post(string uri, WWWForm form)
-        {
-            var r = new UnityWebRequest(uri, "POST", new DownloadHandlerBuffer(), new UploadHandlerRaw(form.data));
-            r.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
-            return r;
-        }
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var r = new UnityWebRequest(uri, "POST", new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(postData ?? "")));
-            r.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
-            return r;
-        }
-        public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields)
-        {
-            var f = new WWWForm();
-            foreach (var kv in formFields) f.AddField(kv.Key, kv.Value);
-            return Post(uri, f);
-        }
-        public static UnityWebRequest Put(string uri, byte[] body) { return new UnityWebRequest(uri, "PUT", new DownloadHandlerBuffer(), new UploadHandlerRaw(body)); }
-        public static UnityWebRequest Head(string uri) { return new UnityWebRequest(uri, "HEAD", new DownloadHandlerBuffer(), null); }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
-
-        public void SetRequestHeader(string name, string value) { _headers[name] = value; }
-        public string GetResponseHeader(string name) { string v; return _job != null && _job.Headers.TryGetValue(name.ToUpperInvariant(), out v) ? v : null; }
-        public Dictionary<string, string> GetResponseHeaders() { return _job?.Headers; }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -237,16 +181,7 @@ namespace UnityEngine.Networking
             Host.Operations.Add(op);
             return op;
         }
-        public UnityWebRequestAsyncOperation Send() { return SendWebRequest(); }
-        public void Abort() { }
-        public bool isDone { get { return _job != null && _job.Done; } }
         public string error { get { return _job != null && _job.Done ? _job.Error : null; } }
-        public long responseCode { get { return _job != null && _job.Done ? _job.Status : -1; } }
-        public float downloadProgress { get { return _job == null ? 0 : _job.Progress; } }
-        public float uploadProgress { get { return downloadProgress; } }
-        public ulong downloadedBytes { get { return _job != null && _job.Done ? (ulong)_job.Body.Length : 0; } }
-        public bool isNetworkError { get { return result == Result.ConnectionError; } }
-        public bool isHttpError { get { return result == Result.ProtocolError; } }
         public Result result
         {
             get
@@ -258,16 +193,5 @@ namespace UnityEngine.Networking
             }
         }
         public void Dispose() { }
-    }
-
-    public static class UnityWebRequestTexture
-    {
-        public static UnityWebRequest GetTexture(string uri) { return new UnityWebRequest(uri, "GET", new DownloadHandlerTexture(), null); }
-        public static UnityWebRequest GetTexture(string uri, bool nonReadable) { return GetTexture(uri); }
-    }
-    public static class UnityWebRequestAssetBundle
-    {
-        public static UnityWebRequest GetAssetBundle(string uri) { return new UnityWebRequest(uri, "GET", new DownloadHandlerAssetBundle(uri, 0), null); }
-        public static UnityWebRequest GetAssetBundle(string uri, uint crc) { return GetAssetBundle(uri); }
     }
 }

@@ -47,17 +47,13 @@ namespace XLua
             _script = new Script(CoreModules.Preset_Default);
             _script.Options.ScriptLoader = new Loader(this);
         }
-        public Table Global { get { return _script.Globals; } }
         public void AddLoader(CustomLoader loader) { _loaders.Add(loader); }
         public object[] DoString(string chunk, string chunkName = "chunk", object env = null)
         {
             var r = _script.DoString(chunk, null, chunkName);
             return r.IsNil() ? new object[0] : new[] { r.ToObject() };
         }
-        public object[] DoString(byte[] chunk, string chunkName = "chunk", object env = null) { return DoString(System.Text.Encoding.UTF8.GetString(chunk), chunkName, env); }
         public void Tick() { }
-        public void GC() { }
-        public void FullGc() { }
         public void Dispose() { }
 
         internal byte[] Find(string name)
@@ -90,5 +86,4 @@ namespace XLua
 /// <summary>XLua's example hot-fix calculator type, named by a delegate the game declares.</summary>
 public class HotfixCalc
 {
-    public int Add(int a, int b) { return a + b; }
 }
