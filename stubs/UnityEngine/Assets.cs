@@ -64,6 +64,8 @@ namespace UnityEngine
         }
 
         public static T Load<T>(string path) where T : Object { return (T)LoadImpl(path, typeof(T)); }
+        /// <summary>MoonSharp's script loader calls this by reflection when it finds the engine.</summary>
+        public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
         public static void UnloadAsset(Object assetToUnload) { }
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
     }
