@@ -10,10 +10,8 @@ namespace Tests
         [Fact]
         public void BaccaratRound()
         {
-            using (var server = Harness.Serve("bjl-round.json"))
+            using (var server = Harness.Enter("bjl-round.json", 23))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/RoomID_Text") != null, 10, "the desk list");
                 Assert.Equal("无咪牌7", Harness.Text("Roomitem_/RoomID_Text"));
                 Assert.Equal("庄 3", Harness.Text("Roomitem_/m_Txts0"));
@@ -42,10 +40,8 @@ namespace Tests
         [Fact]
         public void RebetRepeatsOwnBetsOnly()
         {
-            using (var server = Harness.Serve("bjl-round.json"))
+            using (var server = Harness.Enter("bjl-round.json", 23))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
                 Harness.Run(0.5f);
                 Harness.Do("click Roomitem_/BtnGame");
@@ -67,10 +63,8 @@ namespace Tests
         [Fact]
         public void BetRefusedBelowFifty()
         {
-            using (var server = Harness.Serve("bjl-round.json"))
+            using (var server = Harness.Enter("bjl-round.json", 23))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
                 server.Push(30523, "PBBjlDeskList", Newtonsoft.Json.Linq.JObject.Parse(@"{""deskList"":[{""type"":1,""deskId"":7,""state"":1,""time"":15,""history"":[1]}],""curr_gold"":40000}"));
                 Harness.RunUntil(() => Harness.Text("RoomPanel/GoldText") == "40.00", 3, "the low balance");
@@ -88,10 +82,8 @@ namespace Tests
         [Fact]
         public void BatchBetFromLobbyCard()
         {
-            using (var server = Harness.Serve("bjl-round.json"))
+            using (var server = Harness.Enter("bjl-round.json", 23))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
                 Harness.Run(0.5f);
                 Harness.Do("click RoomPanel/BtnPiliang");
@@ -113,10 +105,8 @@ namespace Tests
         [Fact]
         public void BatchRoundFromTheServersBatchRoom()
         {
-            using (var server = Harness.Serve("bjl-batch.json"))
+            using (var server = Harness.Enter("bjl-batch.json", 23))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Piliangitem_[1]/RoomID_Text") != null && Harness.Find("ChipParent/New Game Object[2]/10") != null, 10, "the batch cards");
                 Harness.Run(0.5f);
                 Assert.Equal(1, server.Received.Count(p => p.Cmd == 523));
@@ -137,10 +127,8 @@ namespace Tests
         [Fact]
         public void DeskListAndRules()
         {
-            using (var server = Harness.Serve("bjl-round.json"))
+            using (var server = Harness.Enter("bjl-round.json", 23))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 23);
                 Harness.RunUntil(() => Harness.Find("Roomitem_[1]/RoomID_Text") != null, 10, "the desk list");
                 Assert.Equal(1, Convert.ToInt32(server.Received.First(p => p.Cmd == 523).Fields.Values.First()));
                 Assert.Equal(new[] { "无咪牌8", "庄 0", "闲 1", "和 0" }, new[] { "RoomID_Text", "m_Txts0", "m_Txts1", "m_Txts2" }.Select(n => Harness.Text("Roomitem_[1]/" + n)));

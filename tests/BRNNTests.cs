@@ -6,15 +6,20 @@ namespace Tests
 {
     public class BRNNTests
     {
+        /// <summary>From the hall's icon to the BRNN table's betting countdown.</summary>
+        static GameServer.StandInServer Table()
+        {
+            var server = Harness.Enter("brnn-round.json", 2);
+            Harness.RunUntil(() => (Harness.Text("DeskPanel/timer") ?? "") != "", 10, "the betting countdown");
+            return server;
+        }
+
         /// <summary>Ready (1000 → 30300, the others' table chips 30303), a bet (401 → 30301, others' 30316), the result 30307 with the banker's and own pay-outs.</summary>
         [Fact]
         public void BullRound()
         {
-            using (var server = Harness.Serve("brnn-round.json"))
+            using (var server = Table())
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 2);
-                Harness.RunUntil(() => (Harness.Text("DeskPanel/timer") ?? "") != "", 10, "the betting countdown");
                 Harness.RunUntil(() => Harness.Text("DeskPanel/1") == "100" && Harness.Text("DeskPanel/3") == "4", 3, "the others' chips (2 × 50, 4 × 1)");
                 Assert.Equal("系统", Harness.Text("PlayerPanel/player0/name"));
                 Harness.Do("click ChipParent/New Game Object[1]/10");
@@ -32,11 +37,8 @@ namespace Tests
         [Fact]
         public void OtherPlayersList()
         {
-            using (var server = Harness.Serve("brnn-round.json"))
+            using (var server = Table())
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 2);
-                Harness.RunUntil(() => (Harness.Text("DeskPanel/timer") ?? "") != "", 10, "the BRNN table");
                 Harness.Do("click PlayerPanel/otherPlayer");
                 Harness.Shows("nickName [Text \"甲\"]", 5);
                 Assert.Contains(server.Received, p => p.Cmd == 409);
@@ -47,11 +49,8 @@ namespace Tests
         [Fact]
         public void BankerApplication()
         {
-            using (var server = Harness.Serve("brnn-round.json"))
+            using (var server = Table())
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 2);
-                Harness.RunUntil(() => (Harness.Text("DeskPanel/timer") ?? "") != "", 10, "the BRNN table");
                 var result = (Newtonsoft.Json.Linq.JObject)Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText("scenarios/brnn-round.json")).SelectToken("tcp[3].send[2].fields");
                 server.Push(30307, "PBNiu100Result", result);
                 Harness.RunUntil(() => Harness.Find("DeskPanel/ShangZhuang").GetComponent<UnityEngine.UI.Button>().enabled, 3, "the banker button");
@@ -71,11 +70,8 @@ namespace Tests
         [Fact]
         public void WinLoseRecord()
         {
-            using (var server = Harness.Serve("brnn-round.json"))
+            using (var server = Table())
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 2);
-                Harness.RunUntil(() => (Harness.Text("DeskPanel/timer") ?? "") != "", 10, "the BRNN table");
                 Harness.Do("click DeskPanel/Win_Lose");
                 Harness.RunUntil(() => Harness.Find("BRNNRecordItem1/Images3")?.GetComponent<UnityEngine.UI.Image>().sprite != null, 3, "the record");
                 Func<int, string> row = r => string.Join(",", Enumerable.Range(0, 4).Select(i => Harness.Find("BRNNRecordItem" + r + "/Images" + i).GetComponent<UnityEngine.UI.Image>().sprite.name));

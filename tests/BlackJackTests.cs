@@ -14,9 +14,7 @@ namespace Tests
         /// <summary>From the hall to the betting phase (35001 snapshot, then 35002 opens the bets).</summary>
         static StandInServer Table()
         {
-            var server = Harness.Serve("bj-round.json");
-            Harness.Boot(server);
-            Harness.EnterFromHall(server, 47);
+            var server = Harness.Enter("bj-round.json", 47);
             Harness.RunUntil(() => Harness.Text("btn0/0") == "最小注1", 10, "the bet buttons");
             return server;
         }

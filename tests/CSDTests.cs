@@ -12,9 +12,7 @@ namespace Tests
         /// <summary>Enters CSD from the hall.</summary>
         static GameServer.StandInServer Enter(string scenario)
         {
-            var server = Harness.Serve(scenario);
-            Harness.Boot(server);
-            Harness.EnterFromHall(server, 42);
+            var server = Harness.Enter(scenario, 42);
             Harness.Run(0.5f);
             return server;
         }

@@ -20,10 +20,8 @@ namespace Tests
         [Fact]
         public void RoundFromTheHallBidsPlaysPassesSettlesAndLeaves()
         {
-            using (var server = Harness.Serve("ddz-round.json"))
+            using (var server = Harness.Enter("ddz-round.json", 17))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 17);
                 Harness.RunUntil(() => GameTables.Slot(BtnType.BT_RATE3) != null, 5, "the bid buttons");
                 Assert.Equal(17, GameTables.Hand().Count);
                 Harness.Click(GameTables.Slot(BtnType.BT_RATE3).yellowBtn);
@@ -61,10 +59,8 @@ namespace Tests
         [Fact]
         public void FarmerDoublesThenAutoPlayIsSetAndCancelled()
         {
-            using (var server = Harness.Serve("ddz-round.json"))
+            using (var server = Harness.Enter("ddz-round.json", 17))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 17);
                 Harness.RunUntil(() => GameTables.Slot(BtnType.BT_RATE3) != null, 5, "the deal");
                 var desk = Harness.Component<DeskPanel>();
                 var counter = desk.cardCount.transform;

@@ -14,19 +14,18 @@ namespace Tests
         /// <summary>A shown object of the table panel (DZPKGameUiPanel is internal: found by its field's name, as `tree` shows it).</summary>
         static GameObject Ui(string name) { return Harness.Find("DZPKGameUiPanel/DZPKGameUiPanel/" + name); }
 
-        static void MyTurn(GameServer.StandInServer server)
+        static GameServer.StandInServer MyTurn()
         {
-            Harness.Boot(server);
-            Harness.EnterFromHall(server, 46);
+            var server = Harness.Enter("dzpk-round.json", 46);
             Harness.RunUntil(() => Ui("DownButtonMyTurnGameObject/FollowCoinButton") != null && Ui("DownButtonMyTurnGameObject/FollowCoinButton").GetComponentInChildren<Text>().text == "0.40", 6, "my turn (34006): call 0.40");
+            return server;
         }
 
         [Fact]
         public void HandFromTheHallRaisesWithinTheGoldHeldAndShowsDown()
         {
-            using (var server = Harness.Serve("dzpk-round.json"))
+            using (var server = MyTurn())
             {
-                MyTurn(server);
                 Assert.NotNull(Ui("DownButtonMyTurnGameObject/AddCoinButton"));
                 Assert.NotNull(Ui("DownButtonMyTurnGameObject/DropButton"));
                 Harness.Do("click DownButtonMyTurnGameObject/AddCoinButton");
@@ -56,9 +55,8 @@ namespace Tests
         [Fact]
         public void ReconnectReloadsTheTableThenTheServerRemovesThePlayer()
         {
-            using (var server = Harness.Serve("dzpk-round.json"))
+            using (var server = MyTurn())
             {
-                MyTurn(server);
                 // 31100 on the table's socket is a reconnection: the table scene reloads and asks for the snapshot again.
                 server.Push(31100, "PBGameEnterGameRs", JObject.Parse("{'code':200,'error':'','game_type':46,'room_type':301}"));
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 1000) == 2, 5, "the snapshot asked again");

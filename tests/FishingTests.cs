@@ -20,9 +20,7 @@ namespace Tests
         /// <summary>From the hall into room 51: the 30401 snapshot seats me (seat 1) with fish 7, then fish 8 is born.</summary>
         static StandInServer Room()
         {
-            var server = Harness.Serve("fish-room.json");
-            Harness.Boot(server);
-            Harness.EnterFromHall(server, 5);
+            var server = Harness.Enter("fish-room.json", 5);
             Harness.RunUntil(() => GameSingle<FishMananger>.Instance.FishIdList.Count == 2, 10, "the fish");
             return server;
         }

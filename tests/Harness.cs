@@ -76,7 +76,7 @@ namespace Tests
 
         /// <summary>The hall (scenarios/lhd-hall.json: launcher, login, games 2, 13, 15, 23) with a game's rules in front;
         /// the fields of the game's own 901 reply (its game list, its role) take the place of the hall's.</summary>
-        public static StandInServer Serve(string game)
+        static StandInServer Serve(string game)
         {
             var hall = Scenario.Load(Path.Combine("scenarios", "lhd-hall.json"));
             var g = Scenario.Load(Path.Combine("scenarios", game));
@@ -95,9 +95,18 @@ namespace Tests
 
         public static void Boot(StandInServer server) { Boot("Main", server.Host + ":" + server.Port); }
 
+        /// <summary>A game's scenario served after the hall's, Main booted against it, and the game entered by its hall icon.</summary>
+        public static StandInServer Enter(string game, int gameId)
+        {
+            var server = Serve(game);
+            try { Boot(server); EnterFromHall(server, gameId); }
+            catch { server.Dispose(); throw; }
+            return server;
+        }
+
         /// <summary>From the hall, the game's icon as a player presses it: a first press fetches the game's files, the next
         /// joins its room (cmd 100); then the game's scene.</summary>
-        public static void EnterFromHall(StandInServer server, int gameId)
+        static void EnterFromHall(StandInServer server, int gameId)
         {
             var icon = "MyGrid/" + gameId + "/ImageBg";
             RunUntil(() => Find(icon) != null, 30, "the hall's game list");

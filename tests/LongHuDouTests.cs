@@ -11,10 +11,8 @@ namespace Tests
         [Fact]
         public void DragonTigerRound()
         {
-            using (var server = Harness.Serve("lhd-round.json"))
+            using (var server = Harness.Enter("lhd-round.json", 13))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 13);
                 Harness.RunUntil(() => (Harness.Text("LongHuDouBGPanel/ShowRemain_time") ?? "") != "", 10, "the table's countdown");
                 Assert.Equal("甲", Harness.Text("LHDPlayerPanel/0/Seat0/Name"));
                 Assert.Equal("100.00", Harness.Text("7/Seat7/Money"));
@@ -32,10 +30,8 @@ namespace Tests
         [Fact]
         public void RebetRepeatsLastRound()
         {
-            using (var server = Harness.Serve("lhd-round.json"))
+            using (var server = Harness.Enter("lhd-round.json", 13))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 13);
                 Harness.RunUntil(() => (Harness.Text("LongHuDouBGPanel/ShowRemain_time") ?? "") != "", 10, "the table's countdown");
                 Harness.Do("click Content/New Game Object[1]/10");
                 Harness.Do("click LongHuDouBGPanel/Long");
@@ -54,10 +50,8 @@ namespace Tests
         [Fact]
         public void SideScreensAndLeave()
         {
-            using (var server = Harness.Serve("lhd-round.json"))
+            using (var server = Harness.Enter("lhd-round.json", 13))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 13);
                 Harness.RunUntil(() => (Harness.Text("LongHuDouBGPanel/ShowRemain_time") ?? "") != "", 10, "the table's countdown");
                 Harness.Do("click Seat0/HeadImg");
                 Harness.RunUntil(() => Harness.Find("PlayerMinInfiPanel/PlayerInfoItem/Name") != null, 3, "the seat's info card");
@@ -79,10 +73,8 @@ namespace Tests
         [Fact]
         public void HistoryRoads()
         {
-            using (var server = Harness.Serve("lhd-round.json"))
+            using (var server = Harness.Enter("lhd-round.json", 13))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 13);
                 Harness.RunUntil(() => Harness.Find("HisScrGrid") != null && Harness.Find("HisScrGrid").transform.childCount == 4, 10, "the history strip");
                 Harness.Run(0.5f);
                 Harness.Do("click LHDHistroyScrollPanel/OpenHisBtn");
@@ -98,10 +90,8 @@ namespace Tests
         [Fact]
         public void BetRefusedBelowFifty()
         {
-            using (var server = Harness.Serve("lhd-poor.json"))
+            using (var server = Harness.Enter("lhd-poor.json", 13))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 13);
                 Harness.RunUntil(() => (Harness.Text("LongHuDouBGPanel/ShowRemain_time") ?? "") != "", 10, "the table's countdown");
                 Harness.Do("click LongHuDouBGPanel/Long");
                 Harness.Run(1);
@@ -114,10 +104,8 @@ namespace Tests
         [Fact]
         public void RedBlackRound()
         {
-            using (var server = Harness.Serve("lhd-hh.json"))
+            using (var server = Harness.Enter("lhd-hh.json", 15))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 15);
                 Harness.RunUntil(() => Harness.Component<Assets.Scripts.Game.LongHuDou.UI.ShowCard.HHShowCardPanel>() != null, 10, "the Red-Black table");
                 Assert.Null(Harness.Component<Assets.Scripts.Game.LongHuDou.UI.ShowCard.LHDShowCardPanel>());
                 Func<string, string> sprite = n => { var i = Harness.Find("HHShowCardPanel/" + n).GetComponent<UnityEngine.UI.Image>(); return i.sprite ? i.sprite.name : ""; };

@@ -45,10 +45,8 @@ namespace Tests
         [Fact]
         public void GrabBankerRoundFromTheHall()
         {
-            using (var server = Harness.Serve("nn-qznn.json"))
+            using (var server = Harness.Enter("nn-qznn.json", 41))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 41);
                 PlayRound(server);
             }
         }
@@ -56,10 +54,8 @@ namespace Tests
         [Fact]
         public void OpenCardRoundDealsFourCardsThenTheFifth()
         {
-            using (var server = Harness.Serve("nn-mpqz.json"))
+            using (var server = Harness.Enter("nn-mpqz.json", 40))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 40);
                 Harness.RunUntil(() => Panel<CardPanel>() != null && Panel<CardPanel>().CardView[0].ListData.Count == 4, 8, "the four cards");
                 PlayRound(server);
             }
@@ -68,10 +64,8 @@ namespace Tests
         [Fact]
         public void NoTapOnTheGrabClockMeansNoGrab()
         {
-            using (var server = Harness.Serve("nn-qznn.json"))
+            using (var server = Harness.Enter("nn-qznn.json", 41))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 41);
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 601), 10, "the grab clock's end");
                 Assert.Equal(0L, System.Convert.ToInt64(server.Received.First(p => p.Cmd == 601).Fields["#1"]));
             }

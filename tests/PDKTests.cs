@@ -14,10 +14,8 @@ namespace Tests
         [Fact]
         public void RoundFromTheHallWithAutoPlayBombPayOutsAndSettlement()
         {
-            using (var server = Harness.Serve("pdk-round.json"))
+            using (var server = Harness.Enter("pdk-round.json", 28))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 28);
                 Harness.RunUntil(() => GameTables.Slot(BtnType.BT_PLAY) != null, 5, "my lead after the deal");
                 Assert.Equal(16, GameTables.Hand().Count);
                 Assert.NotNull(GameTables.Slot(BtnType.BT_CARDFIRST));

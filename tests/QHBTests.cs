@@ -12,9 +12,7 @@ namespace Tests
     {
         static StandInServer Enter()
         {
-            var server = Harness.Serve("qhb-round.json");
-            Harness.Boot(server);
-            Harness.EnterFromHall(server, 43);
+            var server = Harness.Enter("qhb-round.json", 43);
             Harness.RunUntil(() => Panel() != null, 5, "the player panel");
             Harness.Run(0.2f);
             return server;

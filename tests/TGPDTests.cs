@@ -12,9 +12,7 @@ namespace Tests
     {
         static StandInServer Enter(string scenario)
         {
-            var server = Harness.Serve(scenario);
-            Harness.Boot(server);
-            Harness.EnterFromHall(server, 45);
+            var server = Harness.Enter(scenario, 45);
             Harness.RunUntil(() => NuiManager.Instance.GetStaticPanel<TGPanel>(typeof(TGPanel)) != null, 5, "the TGPD panel");
             Harness.Run(0.3f);
             return server;

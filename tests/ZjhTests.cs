@@ -14,10 +14,8 @@ namespace Tests
         [Fact]
         public void HandFromTheHallFollowsLooksIsComparedAndEnds()
         {
-            using (var server = Harness.Serve("zjh-round.json"))
+            using (var server = Harness.Enter("zjh-round.json", 44))
             {
-                Harness.Boot(server);
-                Harness.EnterFromHall(server, 44);
                 // I sit at seat 1 (view 0). 31301 gives seat 3 the first turn: mine shows fold and follow-to-end only.
                 Harness.RunUntil(() => Harness.Component<ZjhPanel>() != null && Harness.Component<ZjhPanel>().QiPai.activeSelf, 5, "the start");
                 var ui = Harness.Component<ZjhPanel>();
