@@ -25,6 +25,8 @@ namespace Tests
                 Assert.Equal(new[] { 7, 1, 3 }, server.Received.First(p => p.Cmd == 522).Fields.Values.Select(Convert.ToInt32));
                 Harness.RunUntil(() => Harness.Text("DeskPanel/This_zhuang") == "下注10", 3, "the own bet");
                 Harness.RunUntil(() => Harness.Text("player4/coin") == "109.50", 8, "the settlement");
+                Assert.Equal("+9.50元", Harness.Text("player4/AddMoneyAmt(Clone)/AddMoney"));
+                Assert.Equal("-5.00元", Harness.Text("player0/AddMoneyAmt(Clone)/reduceMoney"));
                 Harness.RunUntil(() => Harness.Text("DeskPanel/roomitem_/m_Txts0") == "庄 4", 5, "the road");
                 Harness.Do("click PlayerPanel/Other");
                 Harness.Shows("nickName [Text \"甲\"]", 3);   // the online list (524 → 30317)

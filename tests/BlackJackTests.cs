@@ -46,6 +46,8 @@ namespace Tests
                 server.Push(35010, "PBBJSynResult", JObject.Parse(@"{""playercards"":[{""pos"":1,""handCards"":[261,515,259],""result"":2}],
                     ""result"":[{""one"":1,""two"":2,""three"":2000},{""one"":2,""two"":0,""three"":-2000}],""second"":5}"));
                 Harness.RunUntil(() => Harness.Text("player0/money") == "101", 5, "the payout");
+                Assert.Equal("+2.00元", Harness.Text("player0/headImg/AddMoneyAmt(Clone)/AddMoney"));
+                Assert.Equal("-2.00元", Harness.Text("player1/headImg/AddMoneyAmt(Clone)/reduceMoney"));
                 Assert.Contains("[Image Win]", Harness.Screen());
             }
         }

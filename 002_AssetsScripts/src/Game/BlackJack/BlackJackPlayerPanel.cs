@@ -148,7 +148,7 @@ namespace Assets.Scripts.Game.BlackJack
                 }
 
                 //播放特效
-                GameSingle<ADDMoneyAmt>.Instance.PlayAmt(player[index].headImg.transform, result[i].three / 1000f);
+                GameSingle<ADDMoneyAmt>.Instance.PlayAmt(player[index].headImg.transform, result[i].three / 1000f, 3f);
 
                 // Sound and the banner are only for the local player; a tie (two of 1) plays no sound.
                 if (index == 0)

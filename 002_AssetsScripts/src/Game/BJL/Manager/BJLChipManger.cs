@@ -351,7 +351,7 @@ namespace Assets.Scripts.Game.BJL.Manager
                     }
                     // Shows each participant's net result, losses included, taken from the first
                     // value seen for that key.
-                    ADDMoneyAmt.Instance.PlayAmt(_BJLplayeritem.transform.transform, item.Value / 1000F);
+                    ADDMoneyAmt.Instance.PlayAmt(_BJLplayeritem.transform.transform, item.Value / 1000F, 3f);
 
                 }
             }
