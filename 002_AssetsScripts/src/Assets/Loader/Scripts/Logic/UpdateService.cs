@@ -211,12 +211,11 @@ namespace Assets.Loader.Scripts.Logic
                 _fileUpdate.Add(serverScenes.FileName, serverScenes);
                 Debug.Log("缺少文件: " + serverScenes.FileName);
             }
-            // This raises OnCompleted, and LoadingServerAssetBundles then raises it again through
-            // OnCompletedService, so subscribers see two completions for an up-to-date folder.
+            // Completion for an up-to-date folder is raised once, by LoadingServerAssetBundles
+            // through OnCompletedService.
             if (_fileUpdate.Count == 0)
             {
-                if (OnCompleted != null)
-                    OnCompleted();
+                Debug.Log("本地资源已是最新");
             }
         }
 
@@ -226,12 +225,12 @@ namespace Assets.Loader.Scripts.Logic
 
             foreach (var file in files)
             {
-                // Compares the name without its extension against the recorded names; those
-                // recorded names still carry the suffix whenever the local scan produced them.
+                // Compares the name plus the suffix against the recorded names, which carry the
+                // suffix whenever the local scan produced them.
                 var filename = Path.GetFileNameWithoutExtension(file);
                 foreach (var message in _destoryMd5Name)
                 {
-                    if (filename != null && filename.Equals(message))
+                    if (filename != null && (filename + PackUtils.Suffix).Equals(message))
                     {
                         PackUtils.DeleteFile(file);
                         Debug.Log("删除不同文件: " + filename);
