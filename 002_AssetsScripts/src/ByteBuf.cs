@@ -289,6 +289,7 @@ public unsafe class ByteBuf
             writeInt(0);
             return;
         }
+        writeInt(v.Length);
         mWriter.Write(v);
     }
     public byte[] readBytes()
@@ -767,7 +768,6 @@ public unsafe class ByteBuf
 
     public bool[] NReadBoolS()//读取Bool数组
     {
-        index++;//索引下标加一
         if (leght < 1)//长度小于一说明没有信息 则跳过
         {
             index++;//索引下标加一
@@ -781,7 +781,6 @@ public unsafe class ByteBuf
         {
             if (leght < 1)//读取的信息少于一说明读完了
             {
-                index++;//索引下标加一
                 break;//跳出循环
             }
 
@@ -831,7 +830,7 @@ public unsafe class ByteBuf
             }
             ls.Add(str);//添加字符串至值数组
         }
-        index++;//索引下标加一
+        index = showIndex + 1;//索引下标加一
         if (ls.Count <= 0)//数组长度等于或小于零
         {
             return null;//返回null

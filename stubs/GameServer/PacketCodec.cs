@@ -348,9 +348,8 @@ namespace GameServer
                     else if (fields.TryGetValue("#" + pos, out v)) used.Add("#" + pos);
                 }
                 int n = b.index;
-                bool skip2 = s.Kind == FieldKind.BoolS || s.Kind == FieldKind.StringS; // these advance the index by two
-                if (v == null || v.Type == JTokenType.Null) { b.index += skip2 ? 2 : 1; continue; }
-                if (n + (s.Kind == FieldKind.BoolS ? 1 : 0) > 15 && warn != null)
+                if (v == null || v.Type == JTokenType.Null) { b.index += 1; continue; }
+                if (n > 15 && warn != null)
                     warn(t.Name + "." + (s.Name ?? "#" + pos) + " is field " + n + ": the client reads one-byte tags (fields 1..15)");
                 var items = v as JArray ?? new JArray(v);
                 switch (s.Kind)
@@ -368,12 +367,12 @@ namespace GameServer
                         b.index = n + 1;
                         break;
                     case FieldKind.BoolS:
-                        foreach (var e in items) { b.index = n + 1; b.NWriteBool(Bool(e)); }
-                        b.index = n + 2;
+                        foreach (var e in items) { b.index = n; b.NWriteBool(Bool(e)); }
+                        b.index = n + 1;
                         break;
                     case FieldKind.StringS:
                         foreach (var e in items) Delimited(b, n, Encoding.UTF8.GetBytes(Str(e)));
-                        b.index = n + 2;
+                        b.index = n + 1;
                         break;
                     case FieldKind.Object:
                         Delimited(b, n, Body(s.Child, v, warn));
