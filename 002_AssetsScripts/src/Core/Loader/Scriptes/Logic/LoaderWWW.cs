@@ -129,6 +129,8 @@ namespace Assets.Scripts.Core.Loader.Scriptes.Logic
 			}
 			_www = new WWW(url);
 			yield return _www;
+			if (_www == null)
+				yield break;
 			if(!string.IsNullOrEmpty(_www.error)) {
 				ModelsError();
 			} else {
