@@ -160,10 +160,13 @@ namespace Assets.Scripts.Core.Register
                     // EldatoYueHuan prefab folder.
                     NuiManager.Instance.AddStaticPanel<Module.EldatoYueHuan.Ui.YueHuanPanel>(typeof(Module.EldatoYueHuan.Ui.YueHuanPanel));
                     break;
-                // This opens ChongZhiPanel, which is the type registered only when the build is
-                // not external-network.
+                // This opens the recharge type that the running build registered: ChongZhiPanel2
+                // when external-network, otherwise ChongZhiPanel.
                 case HallModuleType.EldatoCharge:
-                    NuiManager.Instance.AddStaticPanel<ChongZhiPanel>(typeof(ChongZhiPanel));
+                    if (AppConst.GetExternalNetwork)
+                        NuiManager.Instance.AddStaticPanel<ChongZhiPanel2>(typeof(ChongZhiPanel2));
+                    else
+                        NuiManager.Instance.AddStaticPanel<ChongZhiPanel>(typeof(ChongZhiPanel));
                     break;
                 default:
                     break;
@@ -214,7 +217,7 @@ namespace Assets.Scripts.Core.Register
             NuiManager.Instance.RegisterPanel<Demo2Window2>(typeof(Demo2Window2), "Common/Module/Demo/Demo2Window2");
             // HuiFangPanel shares the ZhanJi prefab folder with ZhanJiPanel.
             NuiManager.Instance.RegisterPanel<HuiFangPanel>(typeof(HuiFangPanel), "Common/Module/ZhanJi/HuiFangPanel");
-            NuiManager.Instance.RegisterPanel<HuiFangPanel>(typeof(Module.EldatoYueRuBaiWan.Ui.YinDaoPanel), "Common/Module/EldatoYueRuBaiWan/YinDaoPanel");
+            NuiManager.Instance.RegisterPanel<Module.EldatoYueRuBaiWan.Ui.YinDaoPanel>(typeof(Module.EldatoYueRuBaiWan.Ui.YinDaoPanel), "Common/Module/EldatoYueRuBaiWan/YinDaoPanel");
             NuiManager.Instance.RegisterPanel<Module.EldatoYueRuBaiWan.Ui.YinDaoPanel2>(typeof(Module.EldatoYueRuBaiWan.Ui.YinDaoPanel2), "Common/Module/EldatoYueRuBaiWan/YinDaoPanel2");
             NuiManager.Instance.RegisterPanel<Module.EldatoYueRuBaiWan.Ui.YinDaoPanel3>(typeof(Module.EldatoYueRuBaiWan.Ui.YinDaoPanel3), "Common/Module/EldatoYueRuBaiWan/YinDaoPanel3");
             NuiManager.Instance.RegisterPanel<TaskPanel>(typeof(TaskPanel), "Common/Module/Task/TaskPanel");
