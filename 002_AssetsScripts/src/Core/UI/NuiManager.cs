@@ -23,6 +23,9 @@ namespace Assets.Scripts.Core.UI
         private readonly Dictionary<string, NBasePanel>
             _staticPanel = new Dictionary<string, NBasePanel>();
 
+        private readonly Dictionary<string, int> _staticOrder = new Dictionary<string, int>();
+        private int _staticCounter;
+
         private Transform _lastPanel;
 
         public void ResetRoot()
@@ -125,6 +128,7 @@ namespace Assets.Scripts.Core.UI
 
             var panelBase = CreatePanel<T>(_t, canvasDepth, boolSibling);
             _staticPanel[name] = panelBase;
+            _staticOrder[name] = ++_staticCounter;
 
             // The count is read after this panel is stored, so the first static panel lands at
             // 205, the second at 210. Reopening an existing key returns early and never moves the
@@ -156,6 +160,7 @@ namespace Assets.Scripts.Core.UI
 
             var panelBase = CreatePanel<T>(_t, canvasDepth);
             _staticPanel[name] = panelBase;
+            _staticOrder[name] = ++_staticCounter;
 
             // A depth of 0 means "not given" and falls back to the counted depth, so index 0
             // itself cannot be asked for here.
@@ -175,6 +180,7 @@ namespace Assets.Scripts.Core.UI
 
             var panelBase = CreatePanel<T>(_t, 0, boolSibling);
             _staticPanel[name] = panelBase;
+            _staticOrder[name] = ++_staticCounter;
 
             SetDepth(panelBase.gameObject, StaticDepth + _staticPanel.Count * DepthOffect);
             return panelBase as T;
@@ -200,6 +206,7 @@ namespace Assets.Scripts.Core.UI
             // Otherwise no NBaseSibling is added, and the call below receives null.
             var panelBase = CreatePanel<T>(_t, canvasDepth, parentSibling != null);
             _staticPanel[panelName] = panelBase;
+            _staticOrder[panelName] = ++_staticCounter;
 
             //同兄弟节点其他面板全部关闭
             DestroyOtherNBaseSibling(panelBase.transform.parent.GetComponent<NBaseSibling>());
@@ -242,9 +249,14 @@ namespace Assets.Scripts.Core.UI
                 return;
             }
 
-            // This relies on the dictionary giving back the most recently added entry last. That
-            // order is not guaranteed once keys have been removed and reused.
-            var item = _staticPanel.Last();
+            // The most recently added entry is picked by its recorded insertion order, since the
+            // dictionary's own order is not guaranteed once keys have been removed and reused.
+            var item = _staticPanel.OrderBy(p =>
+            {
+                int order;
+                _staticOrder.TryGetValue(p.Key, out order);
+                return order;
+            }).Last();
             item.Value.RemoveStaticPanel();
         }
 
