@@ -31,7 +31,7 @@ public class Future
 
 	/// <summary>
 	/// Runs the first target that is set, in this order: Runnable, then the call without an
-	/// argument when src is null, then c1(src). A cancelled future does nothing.
+	/// argument when it is set, then c1(src). A cancelled future does nothing.
 	/// </summary>
 	public void run()
 	{
@@ -42,8 +42,8 @@ public class Future
 			r.run();
 			return;
 		}
-		// When src is null the Call0 is used even if the future was built with a C1.
-		if (src == null)
+		// The Call0 is used only when the future was built with one.
+		if (call != null)
 		{
 			call();
 			return;
