@@ -39,12 +39,12 @@ namespace Assets.Scripts.Game.BJL.Manager
         /// <param name="roomid">区域</param>
         public void BJLChipToAear(ChipData ChipData_, int roomid, bool InsideTheRoom)
         {
-            // Each chip batch that is not a reconnect adds one to IsDrag and locks dragging. The
+            // Each chip batch that is not a reconnect adds one to IsDrag per chip and locks dragging. The
             // completion callback in MoveToArea takes one off, and dragging unlocks when IsDrag
             // gets back to 0.
             if (GameUIManager.Instance.RoomPanel_ != null && ChipData_.IsReconnect == false)
             {
-                GameUIManager.Instance.RoomPanel_.IsDrag += 1;
+                GameUIManager.Instance.RoomPanel_.IsDrag += ChipData_.Sum;
                 GameUIManager.Instance.RoomPanel_.Dragobj.enabled = false;
             }
 
@@ -310,7 +310,7 @@ namespace Assets.Scripts.Game.BJL.Manager
                 }
             }
             //筹码的移动
-            New_ChipObjs = m_ChipObjs;
+            New_ChipObjs = new List<ChipItem>(m_ChipObjs);
             //此处是筹码飞行到玩家  筹码收取
             for (int i = 0; i < m_ChipObjs.Count; i++)
             {
@@ -324,6 +324,7 @@ namespace Assets.Scripts.Game.BJL.Manager
                         // Their chips are handled in the sweep that follows.
                         if (playerpos.gameObject.name != "Other")
                         {
+                            New_ChipObjs.Remove(m_ChipObjs[i]);
                             m_ChipObjs[i].transform.DOMove(playerpos.transform.position, m_Shoutime).OnComplete(() =>
                             {
                                 GamePoolManager.Instance.IntoPool(_obj);
@@ -333,8 +334,8 @@ namespace Assets.Scripts.Game.BJL.Manager
                 }
             }
             // The delay is a little longer than the 1 s collection flight. The sweep then moves
-            // every chip still in the list, including any already heading to winners, towards
-            // Other. It also pools each chip again when that move ends.
+            // every chip not already heading to a winner towards
+            // Other. It pools each of those chips when that move ends.
             Invoke("OnCollectingChips_Other", 1.05f);
 
             #region 显示赢钱效果
