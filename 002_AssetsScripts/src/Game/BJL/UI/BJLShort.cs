@@ -41,11 +41,16 @@ namespace Assets.Scripts.Game.BJL.UI
 
             arr[_arr.Length] = IsLong ? 1 : 3;
             ShortData = shortDataTolie(arr);
-            var m_DaYanZaiDatas = GetDaData(getdayanzai(ShortData, 0));
-            var m_XiaoLuDatas = GetDaData(getdayanzai(ShortData, 1));
-            var m_YaYaDatas = GetDaData(getdayanzai(ShortData, 2));
+            var m_DaYanZaiDatas = getdayanzai(ShortData, 0);
+            var m_XiaoLuDatas = getdayanzai(ShortData, 1);
+            var m_YaYaDatas = getdayanzai(ShortData, 2);
 
-            return new[] {GetData(m_DaYanZaiDatas), GetData(m_XiaoLuDatas), GetData(m_YaYaDatas)};
+            return new[] {LastMark(m_DaYanZaiDatas), LastMark(m_XiaoLuDatas), LastMark(m_YaYaDatas)};
+        }
+
+        private static int LastMark(int[] marks)
+        {
+            return marks.Length == 0 ? 2 : marks[marks.Length - 1];
         }
 
         /// <summary>
@@ -388,12 +393,12 @@ namespace Assets.Scripts.Game.BJL.UI
                         }
                         else
                         {
-                            // First mark of a new run: 3 only when the two compared runs both have
-                            // length 1, else 1.
+                            // First mark of a new run: 3 only when the previous run and the run
+                            // 2 + lin back have the same length, else 1.
                             if (j == 0)
                             {
                                 //大眼仔询问前一对就行。
-                                if (arr[i - (1 + lin)].Length == 1 && arr[i - (2 + lin)].Length == 1)
+                                if (arr[i - 1].Length == arr[i - (2 + lin)].Length)
                                 {
                                     arrData.Add(3);
                                 }
