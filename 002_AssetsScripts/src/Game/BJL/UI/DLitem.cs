@@ -61,6 +61,7 @@ namespace Assets.Scripts.Game.BJL.UI
                     {
                         Txts[i].sprite =
                             ResourceManager.LoadABSprite(ResourcePath.BJL.Image + "lzt_item_dl" + item.Count);
+                        Txts[i].enabled = true;
                     }
                     else
                         Txts[i].enabled = false;
