@@ -321,8 +321,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 // pair digit is used only by the bead plate and by Twinkle.
                 SetData(GetNumS(_data, 1), false);
                 SetTxts(GetNumS(_data, 1));
-                StopCoroutine(Twinkle(PBBjlResult_.result));
-                StartCoroutine(Twinkle(PBBjlResult_.result, true));
+                if (m_TwinkleRoutine != null) { StopCoroutine(m_TwinkleRoutine); }
+                m_TwinkleRoutine = StartCoroutine(Twinkle(PBBjlResult_.result, true));
                 GameSingle<GameUIManager>.Instance.IsInput = true;
                 if (GameSingle<GameUIManager>.Instance.ChipPanel_ != null)
                 {
@@ -459,8 +459,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 _data[ZhanJiData_.Length] = 1;
                 SetData(GetNumS(_data, 1), true);
 
-                StopCoroutine(Twinkle(1));
-                StartCoroutine(Twinkle(1));
+                if (m_TwinkleRoutine != null) { StopCoroutine(m_TwinkleRoutine); }
+                m_TwinkleRoutine = StartCoroutine(Twinkle(1));
             }
         }
         /// <summary>
@@ -478,8 +478,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 _data[ZhanJiData_.Length] = 3;
                 SetData(GetNumS(_data, 1), true);
 
-                StopCoroutine(Twinkle(3));
-                StartCoroutine(Twinkle(3));
+                if (m_TwinkleRoutine != null) { StopCoroutine(m_TwinkleRoutine); }
+                m_TwinkleRoutine = StartCoroutine(Twinkle(3));
             }
         }
 
@@ -562,7 +562,7 @@ namespace Assets.Scripts.Game.BJL.UI
 
                     Image dui = obj.transform.GetChild(0).GetComponent<Image>();
                     int _dui = GetNum(data_[i], 2);
-                    if (_dui == 0)
+                    if (_dui <= 0)
                     {
                         dui.enabled = false;
                     }
@@ -643,6 +643,7 @@ namespace Assets.Scripts.Game.BJL.UI
             if (isOdd)
             {
                 GetGameObject(_index, path, _parent, _Dictionary).SetData(_data[count], _BJLIntData, _type, isForecast, true, true, this.implement);
+                _index++;
             }
 
             // Rows past the data are cleared with empty arrays on both sides.
@@ -722,6 +723,8 @@ namespace Assets.Scripts.Game.BJL.UI
         /// before taking a new one.
         /// </summary>
         private GameObject obj = null;
+
+        private Coroutine m_TwinkleRoutine;
 
         /// <summary>
         /// The bead blinks six half-second steps (3 seconds), visible on even steps. After a
