@@ -189,7 +189,7 @@ namespace Assets.Scripts.Game.BJL.UI
             {
                 foreach (var item in Xingxing_Dic.Values)
                 {
-                    GameObject.Destroy(item);
+                    GameObject.Destroy(item.gameObject);
                 }
                 Xingxing_Dic.Clear();
             }
