@@ -357,9 +357,9 @@ namespace Assets.Scripts.Game.BJL.UI
             // Scaling multiplies the card's current scale, so it compounds if a pooled card is
             // reused without being reset.
             go.transform.localScale=new Vector3(y* go.transform.localScale.x, y * go.transform.localScale.y,1);
-            // The container width uses the card's unscaled rect width times count, for example 540
-            // * 4 = 2160.
-            go.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2((go.GetComponent<RectTransform>().rect.width) * count, go.GetComponent<RectTransform>().rect.height);  
+            // The container width uses the card's scaled rect width times count, for example 540
+            // * 2 * 4 = 4320.
+            go.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2((go.GetComponent<RectTransform>().rect.width) * go.transform.localScale.x * count, go.GetComponent<RectTransform>().rect.height);  
         }
     }
 
