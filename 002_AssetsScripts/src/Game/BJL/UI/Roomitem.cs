@@ -46,6 +46,7 @@ namespace Assets.Scripts.Game.BJL.UI
         public Text Roomrule;
         public Text Roomstate;
         private float currentTime = 0;
+        private Coroutine m_TimeCoroutine;
 
         /// <summary>
         /// 倒计时器
@@ -127,7 +128,8 @@ namespace Assets.Scripts.Game.BJL.UI
             InitCountDown(time_);
             // The text countdown ticks in whole seconds on its own coroutine, while the slider
             // runs from Update on frame time.
-            StartCoroutine(SetTime(time_));
+            if (m_TimeCoroutine != null) StopCoroutine(m_TimeCoroutine);
+            m_TimeCoroutine = StartCoroutine(SetTime(time_));
             // The tens digit goes to DuiziData for the bead grid, and the ones digit drives every
             // grid and count. DuiziData is set first because SetData passes it on.
             DuiziData = GetNumS(data, 2);
@@ -353,7 +355,7 @@ namespace Assets.Scripts.Game.BJL.UI
                 }
                 _index++;
             }
-            if (isOdd) GetGameObject(_index, path, _parent, _Dictionary).SetData(_data[c_], data_, _type, isForecast, true, true, implement);
+            if (isOdd) GetGameObject(_index++, path, _parent, _Dictionary).SetData(_data[c_], data_, _type, isForecast, true, true, implement);
             // Items beyond the data are cleared with empty columns.
             for (int i = _index; i < _Dictionary.Count; i++)
             {
