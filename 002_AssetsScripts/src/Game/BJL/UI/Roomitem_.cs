@@ -55,6 +55,7 @@ namespace Assets.Scripts.Game.BJL.UI
 
         private bool isone = false;
         private GameObject obj;
+        private Coroutine twinkleCoroutine;
 
         public override void OnReceived(bool isMine) { }
 
@@ -78,7 +79,9 @@ namespace Assets.Scripts.Game.BJL.UI
         {
             Init();
             m_roomid = roomid;
+            BtnGame.onClick.RemoveListener(OnInput);
             BtnGame.onClick.AddListener(OnInput);
+            BtnGame.transform.GetChild(0).GetComponent<Button>().onClick.RemoveListener(OnInput);
             BtnGame.transform.GetChild(0).GetComponent<Button>().onClick.AddListener(OnInput);
 
             RoomitemData_ rd_ = (RoomitemData_)data;
@@ -162,11 +165,10 @@ namespace Assets.Scripts.Game.BJL.UI
             SetData(GetNumS(datas, 1), false);
 
             SetTxts(GetNumS(datas, 1));
-            // StopCoroutine with a freshly built enumerator does not match the running one, so an
-            // earlier blink may still be running. Twinkle guards against that by returning its
-            // previous obj to the pool first.
-            StopCoroutine(Twinkle(m_PBBjlResult.result));
-            StartCoroutine(Twinkle(m_PBBjlResult.result, true));
+            // StopCoroutine is given the handle of the running blink, so an earlier blink is
+            // stopped first. Twinkle then returns its previous obj to the pool.
+            if (twinkleCoroutine != null) StopCoroutine(twinkleCoroutine);
+            twinkleCoroutine = StartCoroutine(Twinkle(m_PBBjlResult.result, true));
             if (room)
             {
 
@@ -278,6 +280,7 @@ namespace Assets.Scripts.Game.BJL.UI
                 }
                 yield return new WaitForSeconds(1);
                 time_--;
+                Roomstate.transform.GetChild(0).GetComponent<Text>().text = time_.ToString();
             }
             if (time_ <= 0)
             {
@@ -296,14 +299,32 @@ namespace Assets.Scripts.Game.BJL.UI
         public void Init()
         {
             m_BJLShort = new BJLShort();
+            if (DL_Dictionary != null)
+            {
+                foreach (DLitem item in DL_Dictionary.Values) GameSingle<GamePoolManager>.Instance.IntoPool(item.gameObject);
+            }
+            if (DYZ_Dictionary != null)
+            {
+                foreach (DyzYyXlItem item in DYZ_Dictionary.Values) GameSingle<GamePoolManager>.Instance.IntoPool(item.gameObject);
+            }
+            if (YY_Dictionary != null)
+            {
+                foreach (DyzYyXlItem item in YY_Dictionary.Values) GameSingle<GamePoolManager>.Instance.IntoPool(item.gameObject);
+            }
+            if (XL_Dictionary != null)
+            {
+                foreach (DyzYyXlItem item in XL_Dictionary.Values) GameSingle<GamePoolManager>.Instance.IntoPool(item.gameObject);
+            }
             DL_Dictionary = new Dictionary<int, DLitem>();
             DYZ_Dictionary = new Dictionary<int, DyzYyXlItem>();
             YY_Dictionary = new Dictionary<int, DyzYyXlItem>();
             XL_Dictionary = new Dictionary<int, DyzYyXlItem>();
 
-            // Init registers these click handlers again on each RefreshChildData_ call, and the
-            // BtnGame listeners there also pile up.
+            // Each handler is removed before it is added, so repeated RefreshChildData_ calls
+            // keep a single registration.
+            UGUIEventTriggerListener.Get(ForecastLongBtn).onClick -= OnForecastLongBtn;
             UGUIEventTriggerListener.Get(ForecastLongBtn).onClick += OnForecastLongBtn;
+            UGUIEventTriggerListener.Get(ForecastHuBtn).onClick -= OnForecastHuBtn;
             UGUIEventTriggerListener.Get(ForecastHuBtn).onClick += OnForecastHuBtn;
 
             // The charts are prefilled from the pool: 24 big road columns and 12 cells for each
@@ -366,8 +387,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 if (datas != null)
                 {
                     SetData(GetNumS(datas, 1), true);
-                    StopCoroutine(Twinkle(1));
-                    StartCoroutine(Twinkle(1));
+                    if (twinkleCoroutine != null) StopCoroutine(twinkleCoroutine);
+                    twinkleCoroutine = StartCoroutine(Twinkle(1));
                 }
             }
         }
@@ -386,8 +407,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 if (datas != null)
                 {
                     SetData(GetNumS(datas, 1), true);
-                    StopCoroutine(Twinkle(3));
-                    StartCoroutine(Twinkle(3));
+                    if (twinkleCoroutine != null) StopCoroutine(twinkleCoroutine);
+                    twinkleCoroutine = StartCoroutine(Twinkle(3));
                 }
             }
         }
@@ -430,7 +451,7 @@ namespace Assets.Scripts.Game.BJL.UI
                     Image texiaoimg = obg.transform.GetChild(0).GetComponent<Image>();
 
                     int duizi = GetNum(data_[i], 2);
-                    if (duizi == 0)
+                    if (duizi <= 0)
                     {
                         texiaoimg.enabled = false;
                     }
@@ -674,7 +695,7 @@ namespace Assets.Scripts.Game.BJL.UI
         #region 工具
         /// <summary>
         /// If the requested digit is not available, -1 is returned. For example, pos 2 with a value
-        /// under 10 returns -1, and SetZPL then treats it as a pair marker.
+        /// under 10 returns -1, and SetZPL then treats it as no pair marker.
         /// </summary>
         private int GetNum(int value, int pos)
         {
