@@ -17,7 +17,7 @@ namespace Assets.Scripts.Game.BRNN.UI
         /// <summary>
         /// The name parameter is a number and is shown as its digits.
         /// </summary>
-        public void SetInfoData(Sprite frale_vip,Sprite icon_vip,long name,long money)
+        public void SetInfoData(Sprite frale_vip,Sprite icon_vip,long name,float money)
         {
             Icon_.sprite = icon_vip;
             frale_.sprite = frale_vip;

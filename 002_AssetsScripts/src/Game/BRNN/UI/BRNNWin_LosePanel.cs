@@ -297,7 +297,7 @@ namespace Assets.Scripts.Game.BRNN.UI
                         BRNNSettlementInfoitem_[i].SetInfoData(GameSingle<GameUIManager>.Instance.playerPanel.GetPlayerId(validList[i].key).head_frame.sprite,
                             GameSingle<GameUIManager>.Instance.playerPanel.GetPlayerId(validList[i].key).headImg.sprite,
                             validList[i].key,
-                            validList[i].value / 1000);
+                            validList[i].value / 1000f);
                         BRNNSettlementInfoitem_[i].gameObject.SetActive(true);
                     }
                 }
