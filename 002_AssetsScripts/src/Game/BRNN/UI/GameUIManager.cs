@@ -155,7 +155,7 @@ namespace Assets.Scripts.Game.BRNN.Ui
         public void IntData()
         {
             // Pooled chip objects are returned before the table is reset.
-            if (GameSingle<BRChipManger>.Instance.m_ChipObjs != null || EnterTheGame != 2)
+            if (GameSingle<BRChipManger>.Instance.m_ChipObjs != null && EnterTheGame != 2)
             {
                 for (int j = 0; j < GameSingle<BRChipManger>.Instance.m_ChipObjs.Count; j++)
                 {
@@ -426,11 +426,14 @@ namespace Assets.Scripts.Game.BRNN.Ui
                     StartCoroutine(deskPanel.SetTimer(remain_time - 1, $"Game/BRNN/Images/bet_text"));
                 }
             }
-            // Only the first entry of the player's own chip list is replayed here. The reconnect
+            // Every entry of the player's own chip list is replayed here. The reconnect
             // flag is set for it and for the others' totals.
             if (PBBankerRoomInfo_.chip_info.self_chip.list != null)
             {
-               SendBetsData((int)PBBankerRoomInfo_.self_info.roleId, PBBankerRoomInfo_.chip_info.self_chip.list[0].one, PBBankerRoomInfo_.chip_info.self_chip.list[0].two, PBBankerRoomInfo_.chip_info.self_chip.list[0].three, true);
+                for (int i = 0; i < PBBankerRoomInfo_.chip_info.self_chip.list.Length; i++)
+                {
+                   SendBetsData((int)PBBankerRoomInfo_.self_info.roleId, PBBankerRoomInfo_.chip_info.self_chip.list[i].one, PBBankerRoomInfo_.chip_info.self_chip.list[i].two, PBBankerRoomInfo_.chip_info.self_chip.list[i].three, true);
+                }
             }
             if (PBBankerRoomInfo_.chip_info.total_but_self.list != null)
             {
