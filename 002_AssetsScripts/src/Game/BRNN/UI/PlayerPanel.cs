@@ -293,7 +293,7 @@ namespace Assets.Scripts.Game.BRNN.Ui
 			{
 				foreach (Image x in this.Xingxing_Dic.Values)
 				{
-					UnityEngine.Object.Destroy(x);
+					UnityEngine.Object.Destroy(x.gameObject);
 				}
 				this.Xingxing_Dic.Clear();
 			}
