@@ -211,6 +211,7 @@ namespace Assets.Scripts.Game.BlackJack
                 if (cardCount == 1)
                 {
                     Tween tween = null;
+                    CardItemData cardData = data[i];
                     if (!isSplit)
                     {
                         tween = card.transform.DOLocalMove(
@@ -231,12 +232,12 @@ namespace Assets.Scripts.Game.BlackJack
                         if (!isSplit)
                         {
                             num1 = CardView[index].ListData.Count - 1;
-                            CardView[index].ListData[num1].GetComponent<CardItem>().ShowCard(data[0].value, data[0].isLiang);
+                            CardView[index].ListData[num1].GetComponent<CardItem>().ShowCard(cardData.value, cardData.isLiang);
                         }
                         else
                         {
                             num1 = SynsplitCardView[index].ListData.Count - 1;
-                            SynsplitCardView[index].ListData[num1].GetComponent<CardItem>().ShowCard(data[0].value, data[0].isLiang);
+                            SynsplitCardView[index].ListData[num1].GetComponent<CardItem>().ShowCard(cardData.value, cardData.isLiang);
                         }
 
                         // These very short scale tweens change nothing visible and serve only as
