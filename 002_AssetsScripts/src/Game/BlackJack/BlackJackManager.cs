@@ -1654,7 +1654,7 @@ namespace Assets.Scripts.Game.BlackJack
                             action[3]=null;
                         }
                         // A 21 without split is stood automatically, as in SendCard.
-                        if(myCarValue==21&&!split)
+                        if(info.handcard.pos==myStation&&myCarValue==21&&!split)
                         {
                             AlwaySingle<NetWorkManager>.Instance.SendPacket(new PBInt{cmd=1305},false);
                         }
