@@ -202,7 +202,10 @@ namespace Assets.Scripts.Game.Card
                 this.ShowCard(data1.value, data1.num, data1.player, data1.isLiang);
             this.transform.localScale = data1.size;
             if (data1.isOperate)
+            {
+                UGUIEventTriggerListener.Get(this.gameObject).onClick -= new Action<GameObject>(this.onClick);
                 UGUIEventTriggerListener.Get(this.gameObject).onClick += new Action<GameObject>(this.onClick);
+            }
         }
 
         /// <summary>
