@@ -229,6 +229,7 @@ namespace DG.Tweening
                 if (Matches(t, targetOrId)) { if (complete && !t.Ended) { t.Pos = t.Len * Math.Max(1, t.Loops); t.Seek(t.Pos); t.Finish(); } t.DoKill(); _tweens.Remove(t); n++; }
             return n;
         }
+        public static bool IsTweening(object targetOrId) { return _tweens.Any(t => Matches(t, targetOrId) && !t.Killed && t.Playing && !t.Ended); }
         public static int KillAll(bool complete = false)
         {
             int n = _tweens.Count;

@@ -32,6 +32,8 @@ namespace Assets.Scripts.Game.Common
 
         private float m_BetsTime = 0.8f;
 
+        private Dictionary<GameObject, float> m_SeatHomeX = new Dictionary<GameObject, float>();
+
         protected override void Init()
         {
 
@@ -346,7 +348,11 @@ namespace Assets.Scripts.Game.Common
                 var _GameObject = GameSingle<GameUIManager>.Instance.playerPanel.GetPlayerIdMove(usesrID);
                 if (_GameObject != null)
                 {
-                    var X = _GameObject.transform.position.x;
+                    float X;
+                    if (DOTween.IsTweening(_GameObject.transform) && m_SeatHomeX.ContainsKey(_GameObject))
+                        X = m_SeatHomeX[_GameObject];
+                    else
+                        m_SeatHomeX[_GameObject] = X = _GameObject.transform.position.x;
                     // Seats named "4" to "6" nudge left and the others right, a tenth of a second
                     // each, then return to the saved x.
                     if (_GameObject.name == "4" || _GameObject.name == "5"|| _GameObject.name == "6")
