@@ -57,6 +57,8 @@ namespace Assets.Scripts.Game.Common.DDZPDK
 
         private Tweener tween;
 
+        private Vector3? zhadanStartPos;
+
         private void Awake()
         {
             // The cancel button is found by its place in the hierarchy: child 1 of child 0 of
@@ -468,6 +470,11 @@ namespace Assets.Scripts.Game.Common.DDZPDK
         private void ShowZhadan()
         {
             Setobjpos(Zhadan_OBJ);
+            if (zhadanStartPos == null)
+            {
+                zhadanStartPos = Zhadan_OBJ.transform.GetChild(0).localPosition;
+            }
+            Zhadan_OBJ.transform.GetChild(0).localPosition = zhadanStartPos.Value;
             Zhadan_OBJ.transform.GetChild(1).gameObject.transform.localScale = Vector3.zero;
             Zhadan_OBJ.transform.GetChild(2).gameObject.transform.localScale = Vector3.zero;
             // Child 0 drops to y = 0 over 1 second while its animation plays. It is then swapped
