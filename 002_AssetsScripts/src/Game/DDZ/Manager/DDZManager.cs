@@ -1007,6 +1007,7 @@ namespace Assets.Scripts.Game.DDZ.Manager
                 {
                     _spring = PBDDZEnterGameRs_.common.three;
                 }
+                if (PBDDZEnterGameRs_.robBanker != null)
                 foreach (var item in PBDDZEnterGameRs_.robBanker)
                 {
                     // The own doubling only counts for a non-landlord who has chosen (param3
