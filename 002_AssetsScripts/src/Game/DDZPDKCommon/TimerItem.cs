@@ -80,11 +80,17 @@ namespace Assets.Scripts.Game.DDZPDKCommon
             }
         }
         /// <summary>
-        /// Starts endless looping tweens for the glow, a bob, the ears and the striker. Nothing
-        /// here stops them, and autokill is off so they stay alive.
+        /// Starts endless looping tweens for the glow, a bob, the ears and the striker. Any earlier
+        /// tweens on these targets are killed first, and autokill is off so the new ones stay alive.
         /// </summary>
         void warning()
         {
+            guang_clock.transform.DOKill();
+            guang_clock.DOKill();
+            clock.transform.DOKill();
+            left_ear.DOKill();
+            right_ear.DOKill();
+            firingPin.DOKill();
             Tweener scale = guang_clock.transform.DOScale(Vector3.one, 1).SetAutoKill(false)
                 .SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Restart);
             Tweener alfade = guang_clock.DOFade(0.2f, 1).SetAutoKill(false)
@@ -225,7 +231,7 @@ namespace Assets.Scripts.Game.DDZPDKCommon
                 List<CardItem> cards = new List<CardItem>();
                 foreach (var item in card.CardView[0].ListData)
                 {
-                    if (item.GetComponent<CardItem>().IsSelected)
+                    if (item != null && item.GetComponent<CardItem>().IsSelected)
                         cards.Add(item.GetComponent<CardItem>());
                 }
                 string cardname = "";
