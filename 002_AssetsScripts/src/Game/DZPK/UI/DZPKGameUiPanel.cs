@@ -755,9 +755,13 @@ namespace Assets.Scripts.Game.DZPK.UI
             start2.text = (GameSingle<DZPKGameController>.Instance.AddCoinMinGold / 1000f).ToString("#0.00");
             // Amounts are in thousandths of a displayed unit, so 400000 is the 400.00 preset. The
             // preset checks run only when the stack is below 400000 or the minimum raise is above
-            // it. Each branch disables the presets the stack cannot cover, for example all but the
-            // first two when the stack is between 40000 and 100000. The last branch disables them
-            // all.
+            // it. All presets are enabled first; each branch then disables the presets the stack
+            // cannot cover, for example all but the first two when the stack is between 40000 and
+            // 100000. The last branch disables them all.
+            foreach (var item in AddCoinButtons)
+            {
+                item.interactable = true;
+            }
             if (gold < 400000 || 400000 < SliderAddCoinNun)
             {
                 if (gold >= 200000 && gold < 400000 && 200000 >= SliderAddCoinNun)
