@@ -138,7 +138,7 @@ namespace Assets.Scripts.Game.ERMJ
         {
             //切换牌的颜色及使数值可点击
             button.interactable = ting;
-            isPreTing = true;
+            isPreTing = ting;
         }
 
         public void SetPreTingCancel()
