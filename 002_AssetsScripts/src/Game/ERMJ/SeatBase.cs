@@ -243,6 +243,7 @@ namespace Assets.Scripts.Game.ERMJ
             if (outCard == null)
             {
                 Debug.LogError("out card error!");
+                actionPause = false;
             }
             // 生成牌至已出牌队列
             var targetPos = hisHolder.position + new Vector3(hisCardList.Count * hisSizeX * direction, 0f, 0f);
