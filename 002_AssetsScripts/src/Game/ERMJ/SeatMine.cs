@@ -58,7 +58,7 @@ namespace Assets.Scripts.Game.ERMJ {
                 GameObjectUtils.DestroySelf(lastHandCard.gameObject);
                 handCardList.RemoveAt(handCardList.Count-1);
                 if (handCardValueList != null) {
-                    handCardValueList.RemoveAt(handCardValueList.Count-1);
+                    handCardValueList.Remove(lastHandCard.value);
                 }
             });
             // Runs at once without waiting for the tween.
