@@ -97,7 +97,7 @@ namespace Assets.Scripts.Game.Fishing.Bullet.Mananger
             // the loop.
             for (int i = 0; i < BulletRoot.transform.childCount; i++)
             {
-                UnityEngine.Object.Destroy(BulletRoot.transform.GetChild(i));
+                UnityEngine.Object.Destroy(BulletRoot.transform.GetChild(i).gameObject);
             }
         }
     }
