@@ -129,8 +129,8 @@ namespace Assets.Scripts.Game.Fishing.Fish.View
             {
                 var distance = Vector3.Distance(ListRoute[i], ListRoute[i + 1]);
                 tmp += distance;
-                // If the path is shorter than thisDistance no branch runs, leaving the fish where
-                // it was and IndexRoute at 0.
+                // If the path is shorter than thisDistance no branch runs; the fish is then placed
+                // at the last point after the loop so the route ends.
                 if (tmp >= thisDistance)
                 {
                     IndexRoute = i + 1;
@@ -149,6 +149,12 @@ namespace Assets.Scripts.Game.Fishing.Fish.View
                     break;
                 }
 
+            }
+            if (tmp < thisDistance && ListRoute.Count > 0)
+            {
+                IndexRoute = ListRoute.Count;
+                _nowRouteVector3 = ListRoute[ListRoute.Count - 1];
+                TargetTransform.localPosition = _nowRouteVector3;
             }
         }
 
