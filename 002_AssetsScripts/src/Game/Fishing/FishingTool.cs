@@ -129,8 +129,8 @@ namespace Assets.Scripts.Game.Fishing
             {
                 if (_rightDownVector2 == Vector2.zero)
                 {
-                    // Uses -Height as the screen y, which differs from LeftDown's 0.
-                    Vector2 inScreenPoint = new Vector2(Width, -Height);
+                    // Uses 0 as the screen y, matching LeftDown.
+                    Vector2 inScreenPoint = new Vector2(Width, 0);
 
                     RectTransformUtility.ScreenPointToLocalPointInRectangle(MyCanvas.GetComponent<RectTransform>(), inScreenPoint, MyCanvas.worldCamera, out _rightDownVector2);
                 }
