@@ -85,6 +85,8 @@ namespace Assets.Scripts.Game.Fishing.Player
         public FishView LockedFish;
         public int LockedFishId;
         private float ActionTime;
+        private Coroutine robotShootRoutine;
+        private Coroutine robotActionRoutine;
 
         /// <summary>
         /// Listeners are added here once for the object's lifetime. Only the local-player listeners
@@ -266,12 +268,12 @@ namespace Assets.Scripts.Game.Fishing.Player
                     GunImage.GetComponent<Button>().onClick.AddListener(OpenPlayerInfo);
                     SetPlayerInfoUI(player.nick_name, player.vip_level, player.head_icon, player.head_frame, player.city);
                 }
-                // A stored value of 0 is treated as "no saved choice", so the VIP level is used.
+                // A stored value of 0 is treated as "no saved choice", so the capped VIP level is used.
                 // Because of this, a saved level of 0 is never restored.
                 int savedLevel = AlwaySingle<PlayerPrefsManager>.Instance.GetIntPrefs(PlayerID.ToString() + ":GunLevel");
                 if (savedLevel == 0)
                 {
-                    SetLevel(VipLevel);
+                    SetLevel(GunLevel);
                 }
                 else
                 {
@@ -297,8 +299,8 @@ namespace Assets.Scripts.Game.Fishing.Player
             NowPlayerGold = player.gold;
             GoldText.text = SetMyMoneyTimes(player.gold).ToString(GameSingle<FishGameManager>.Instance.KeepDecimalPlaces);
             VipLevel = player.vip_level;
-            // Unlike PlayerDatas, this takes the VIP level without the cap of 6.
-            GunLevel = player.vip_level;
+            // As in PlayerDatas, the VIP level is capped at 6.
+            GunLevel = VipLevel > 6 ? 6 : VipLevel;
             string color = ChangeBulletCostTextColor(GunLevel);
             BulletCostText.text = color + SetMyMoneyTimes(GameSingle<FishGameManager>.Instance.BulletConst).ToString(GameSingle<FishGameManager>.Instance.KeepDecimalPlaces) + "</color>";
             PlayerID = player.roleId;
@@ -315,6 +317,12 @@ namespace Assets.Scripts.Game.Fishing.Player
             if (PlayerID == playerId)
             {
                 PlayerID = -1L;
+                if (isRobot)
+                {
+                    StopCoroutine(robotShootRoutine);
+                    StopCoroutine(robotActionRoutine);
+                    RobotAction6();
+                }
                 isRobot = false;
                 ActivePanel.SetActive(false);
                 WaitPanel.SetActive(true);
@@ -354,8 +362,8 @@ namespace Assets.Scripts.Game.Fishing.Player
         }
 
         /// <summary>
-        /// Echo of another seat's shot. The cost is deducted here, because only the local seat
-        /// deducts when it fires.
+        /// Echo of another seat's shot. The cost is deducted here for human seats, because only
+        /// the local seat and bot seats deduct when they fire.
         /// </summary>
         private void OtherPlayersNoamlShoot(EventX obj)
         {
@@ -365,8 +373,11 @@ namespace Assets.Scripts.Game.Fishing.Player
                 return;
             }
             isShooting = true;
-            NowPlayerGold -= GameSingle<FishGameManager>.Instance.BulletConst * fire.times;
-            GoldText.text = SetMyMoneyTimes(NowPlayerGold).ToString(GameSingle<FishGameManager>.Instance.KeepDecimalPlaces);
+            if (!isRobot)
+            {
+                NowPlayerGold -= GameSingle<FishGameManager>.Instance.BulletConst * fire.times;
+                GoldText.text = SetMyMoneyTimes(NowPlayerGold).ToString(GameSingle<FishGameManager>.Instance.KeepDecimalPlaces);
+            }
             // Seats 3 and 4 face the other way, so the server angle is mirrored: 30 becomes 150.
             if (Seat == 3 || Seat == 4)
             {
@@ -438,8 +449,8 @@ namespace Assets.Scripts.Game.Fishing.Player
             if (!isRobot)
             {
                 GameSingle<FishGameManager>.Instance.FindPlayerDataById(PlayerID).isrobot = true;
-                StartCoroutine(AutoShoot());
-                StartCoroutine(RobotAction());
+                robotShootRoutine = StartCoroutine(AutoShoot());
+                robotActionRoutine = StartCoroutine(RobotAction());
             }
             isRobot = true;
             GunTimes = control.bomb_times;
@@ -604,6 +615,7 @@ namespace Assets.Scripts.Game.Fishing.Player
             // stops auto fire and lock, and only the local player sees the "PlayerNoMoney" prompt.
             if (NowPlayerGold - GameSingle<FishGameManager>.Instance.BulletConst * GunTimes < 0L)
             {
+                RemoveMyBullets(bulletId);
                 isAuto = false;
                 isLocked = false;
                 ClosePointLocked();
