@@ -68,9 +68,9 @@ public class PlayerPanel : NBasePanel
         if (PlayerList == null)
             return;
         
-        // The return happens only when init has not succeeded and gold is above BulletConst; in
+        // The return happens only when init has not succeeded and gold is below BulletConst; in
         // every other case, including a successful init, the toggle goes ahead.
-        if(!GameSingle<FishGameManager>.Instance.InitSucced&& PlayerList[GameSingle<FishGameManager>.Instance.MySeat - 1].NowPlayerGold>GameSingle<FishGameManager>.Instance.BulletConst)
+        if(!GameSingle<FishGameManager>.Instance.InitSucced&& PlayerList[GameSingle<FishGameManager>.Instance.MySeat - 1].NowPlayerGold<GameSingle<FishGameManager>.Instance.BulletConst)
         {
             return;
         }
@@ -91,7 +91,7 @@ public class PlayerPanel : NBasePanel
         if (PlayerList == null)
             return;
         // Same gate as auto-fire, so lock and auto-fire are refused under the same conditions.
-        if (!GameSingle<FishGameManager>.Instance.InitSucced && PlayerList[GameSingle<FishGameManager>.Instance.MySeat - 1].NowPlayerGold > GameSingle<FishGameManager>.Instance.BulletConst)
+        if (!GameSingle<FishGameManager>.Instance.InitSucced && PlayerList[GameSingle<FishGameManager>.Instance.MySeat - 1].NowPlayerGold < GameSingle<FishGameManager>.Instance.BulletConst)
         {
             return;
         }
