@@ -108,8 +108,7 @@ public class GameTotalPanel : NBasePanel
         FishTypeButton.onClick.AddListener(FishType);
         SettingButton.onClick.AddListener(Setting);
         LeveGameButton.onClick.AddListener(LeveButton);
-        // The listener is added in OnInit, so each re-init adds another subscription that OnRemove
-        // does not take away.
+        // The listener is added in OnInit and taken away in OnRemove.
         GameSingle<FishGameManager>.Instance.addEventListener("PlayerNoMoney", PlayerNoMoney);
     }
 
@@ -121,6 +120,7 @@ public class GameTotalPanel : NBasePanel
 
     protected override void OnRemove()
     {
+        GameSingle<FishGameManager>.Instance.removeEventListener("PlayerNoMoney", PlayerNoMoney);
     }
 
     private void Arrow()
