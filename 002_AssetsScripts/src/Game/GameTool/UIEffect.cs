@@ -52,6 +52,7 @@ namespace Assets.Scripts.Game.GameTool
                     break;
                 case UIEffectType.ImageTransparent:
                     this.Image = this.transform.GetComponent<Image>();
+                    this.Image.DOKill();
                     // Color takes 0..1 floats, so these large values clamp to white. Only the
                     // alpha 0 matters here, and the image pulses between opaque and clear forever.
                     this.Image.DOColor(new Color(255, 255, 255, 0), this.Speed)
