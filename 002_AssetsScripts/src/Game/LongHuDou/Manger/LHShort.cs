@@ -63,9 +63,9 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
         }
 
         /// <summary>
-        /// Scans down the last column and returns the value of the last filled cell before the
-        /// first empty one. Returns 2 when there are no columns or when the last column's top cell
-        /// is empty.
+        /// Scans down the last column, skipping empty cells above its first filled one, and returns
+        /// the value of the last filled cell before the next empty one. Returns 2 when there are no
+        /// columns.
         /// </summary>
         int GetData(List<IntData[]> _YaYaData)
         {
@@ -81,7 +81,11 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
                 {
                     if (_YaYaData[_YaYaData.Count - 1][i] == null)
                     {
-                        break;
+                        if (lastValue != 2)
+                        {
+                            break;
+                        }
+                        continue;
                     }
                     lastValue = _YaYaData[_YaYaData.Count - 1][i].Value;
                 }
@@ -437,11 +441,10 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
                     {
                         if (i != lin + 1 || j != 0)
                         {
-                            // 如果第二位是空的，需要判断上上次的路数据负面数组是不是只有1位
+                            // 如果第二位是空的，需要判断前一列和前(2+lin)列的长度是否相同
                             if (j == 0)
                             {
-                                if (arr[i - (1 + lin)].Length == 1 &&
-                                    arr[i - (2 + lin)].Length == 1)
+                                if (arr[i - 1].Length == arr[i - (2 + lin)].Length)
                                 {
                                     red.Add(3);
                                 }
