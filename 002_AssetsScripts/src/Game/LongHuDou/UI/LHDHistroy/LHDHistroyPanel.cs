@@ -514,7 +514,7 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDHistroy
             }
             if (isOdd)
             {
-                GetGameObject(index, path, _parent, _Dictionary).SetData(_data[count], nulldata, _type, isForecast, true);
+                GetGameObject(index++, path, _parent, _Dictionary).SetData(_data[count], nulldata, _type, isForecast, true);
             }
             // Items left over from a longer earlier record are blanked rather than removed. The
             // pool only grows.
