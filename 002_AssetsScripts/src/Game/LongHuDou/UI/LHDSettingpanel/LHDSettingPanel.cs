@@ -22,6 +22,7 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDSettingpanel
             // Effects count as on only when the stored value is exactly 1; any other value reads
             // as off.
             IsOnTeXiao = AlwaySingle<PlayerPrefsManager>.Instance.GetIntPrefs("IsOnTeXiao") == 1?true:false;
+            SliderTexiao.value = IsOnTeXiao ? 1 : 0;
             // Sliders are filled before listeners are added so the initial values are not written
             // back to the audio manager.
             SliderMusic.value = AlwaySingle<AudioManager>.Instance.MusicVolume;
