@@ -371,9 +371,9 @@ namespace Assets.Scripts.Game.MPQZ
                             {
                                 int qiang = ChairNOToNewCoordinate(pbDate.handCards[i].roleInfo.value, myStation);
                                 playerPanel.player[qiang].SetPlayerMultiple(pbDate.handCards[i].listPos.three, true, 0);
-                                // qiangPlayers.Add throws on a duplicate slot, so each slot must
-                                // appear only once per round before QiangZhuangResult clears it.
-                                qiangPlayers.Add(qiang, pbDate.handCards[i].listPos.three);
+                                // The indexer overwrites a slot already restored earlier in the
+                                // same round, until QiangZhuangResult clears it.
+                                qiangPlayers[qiang] = pbDate.handCards[i].listPos.three;
                             }
                         }
                        
