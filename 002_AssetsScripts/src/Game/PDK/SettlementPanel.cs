@@ -94,7 +94,7 @@ namespace Assets.Scripts.Game.PDK
             foreach (var nn in Packer.result)
             {
                 // Player lookup can return null for unknown ids, so the money update is guarded;
-                // the param4 == 4 branch below has no such check.
+                // the param4 == 4 branch below is guarded the same way.
                 if (GameSingle<GameUIManager>.Instance.GetIDOutPlayer(nn.param1))
                 {
                     // param3 is scaled by 1000 for display, e.g. 1500 becomes 1.50 as in the rows below.
@@ -105,7 +105,11 @@ namespace Assets.Scripts.Game.PDK
                 // chosen here.
                 if (nn.param4 == 4)
                 {
-                    GameSingle<GameUIManager>.Instance.GetIDOutPlayer(nn.param1).ShowEffectItem_.Show_img(ShowImgType.Laofang,true);
+                    var marked = GameSingle<GameUIManager>.Instance.GetIDOutPlayer(nn.param1);
+                    if (marked)
+                    {
+                        marked.ShowEffectItem_.Show_img(ShowImgType.Laofang,true);
+                    }
                 }
                 else if (nn.param1 == CommonManager.UserId)
                 {
