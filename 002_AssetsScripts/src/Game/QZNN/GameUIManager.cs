@@ -128,6 +128,7 @@ namespace Assets.Scripts.Game.QZNN
             {
                 // After a reconnect, asks for the room again; the reply arrives as
                 // PBMPQZEnterGameRs and rebuilds the table in SetDeskInfo.
+                qiangPlayers.Clear();
                 ClientReadyToServer();
             }
         }
@@ -291,7 +292,8 @@ namespace Assets.Scripts.Game.QZNN
                         // time.
                         if (isMe && data.handCards[i].listPos.three == -1 && !isWatch)
                         {
-                            StartCoroutine(DelayQiangZhuang(data.deskTime));
+                            StartCoroutine(DelayQiangZhuang(Mathf.Min(data.deskTime, 2)));
+                            xiaZhuPanel.t = data.deskTime;
                         }
                         if (data.handCards[i].listPos.three != -1)
                         {
@@ -299,7 +301,7 @@ namespace Assets.Scripts.Game.QZNN
                             playerPanel.player[qiangIndex].SetPlayerMultiple(data.handCards[i].listPos.three, true, 0);
                             // Dictionary.Add throws on a duplicate key. qiangPlayers must be empty
                             // here, or already hold none of these view indexes, so this rebuild
-                            // relies on it having been cleared when the banker was last set.
+                            // relies on it having been cleared by GameInit on reconnect.
                             qiangPlayers.Add(qiangIndex, data.handCards[i].listPos.three);
                         }
                     }
@@ -633,6 +635,7 @@ namespace Assets.Scripts.Game.QZNN
                 {
                     StartCoroutine(DelayXiaZhu(xiaZhuTimer));
                 }
+                xiaZhuTimer = 5;
                 // A null obj, from the reconnect path, skips the banker's timer; spectators always
                 // show it.
                 if ((zhuangStation == myStation && obj != null) || isWatch)
