@@ -212,12 +212,15 @@ namespace Assets.Scripts.Game.TGPD.Mananger
                     float fen = cell.gold / 1000.0f;
                     ClearTGToPos(cell, i + 1, tgpd.column);
                     GameSingle<TGAudioMananger>.Instance.TgAudio(TgAudioEnum.ClearJiaQian);
-                    GameSingle<TGLogicMananger>.Instance.SetLeftYingText(new SetLeftYingText
+                    if (cell.item != null && cell.item.Length != 0)
                     {
-                        Fen = fen,
-                        Type = cell.item[0].param2,
-                        Now = cell.item.Length
-                    });
+                        GameSingle<TGLogicMananger>.Instance.SetLeftYingText(new SetLeftYingText
+                        {
+                            Fen = fen,
+                            Type = cell.item[0].param2,
+                            Now = cell.item.Length
+                        });
+                    }
                     //赢取的动画效果
                     sum += fen;
                     GameSingle<TGLogicMananger>.Instance.SetYingQuCf(new TgSetLanmelinFu
