@@ -47,7 +47,8 @@ namespace Assets.Scripts.Game.TGPD.View
 			SetCf(TweenerWin,TextWin,0);
 			UGUIEventTriggerListener.Get(LeftTouZhu).onClick += OnLeftTouZhu;
 			UGUIEventTriggerListener.Get(RightTouZhu).onClick += OnRightTouZhu;
-			TextNumber.text = GameSingle<TGLogicMananger>.Instance.NowTouZhuBeiLv.ToString();
+			float startShowMoney = GameSingle<TGLogicMananger>.Instance.MoneyCostTable[GameSingle<TGLogicMananger>.Instance.NowTouZhuBeiLv] / 1000f;//用于显示
+			TextNumber.text = startShowMoney.ToString(startShowMoney - Mathf.Floor(startShowMoney) > 0 ? "f1" : "f0");
 		}
 
 		
