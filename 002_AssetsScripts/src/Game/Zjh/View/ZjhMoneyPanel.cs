@@ -254,6 +254,7 @@ namespace Assets.Scripts.Game.Zjh.View
                     // when time runs out.
                     tweener.Kill();
                     timerLiazi.SetActive(false);
+                    if (completed != null) completed();
                 });
             }
         }
