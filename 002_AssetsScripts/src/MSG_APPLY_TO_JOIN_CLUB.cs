@@ -38,9 +38,8 @@ namespace Assets.Scripts
             buf.writeInt(this.iInviterID);
             buf.writeInt(this.iclubID);
             buf.writeByte((int)this.bClubType);
-            // This write passes no width, unlike the 50 used on read, so the written layout
-            // depends on writeString's default.
-            buf.writeString(this.szClubName);
+            // The club name is written as a fixed 50-wide field, matching read.
+            buf.writeString(this.szClubName, 50);
         }
     }
 }
