@@ -306,14 +306,15 @@ namespace Assets.Scripts.Manager.Loading.Mananger
             // displayed bar has reached 1 rather than when loading ends.
             if (AsyncProgess >= 1)
             {
-                // The operation is not cleared after this, so this block runs again on every later
-                // frame, repeating the cleanup and the callbacks.
+                // The operation is cleared after this, so this block runs once per switch.
                 _loadAsyncOperation.allowSceneActivation = true;
+                _loadAsyncOperation = null;
 
                 IsLoading = false;
                 DestroyResource();
                 if (_loadAcion != null) _loadAcion();
                 GameDebug.LogGame("场景切换完毕");
+                return;
             }
 
             // Moves at most 0.04 per frame, so a full bar from 0 takes at least 25 frames, about
