@@ -140,7 +140,7 @@ namespace Assets.Scripts.Manager.NetWork.Manager
                 GameDebug.Log("2222222222");
                 NetMain.startNetwork(ipStr, int.Parse(portStr),
                    CatchConnected, CatchDisConnected, tag: type);
-                StopCoroutine(Reconnect());
+                StopCoroutine("Reconnect");
             }
            
         }
@@ -210,7 +210,7 @@ namespace Assets.Scripts.Manager.NetWork.Manager
                 Debug.Log("--------SDK ip:" + ips + "端口" + ports);
                 NetMain.startNetwork(ips, int.Parse(ports),
                   CatchConnected, CatchDisConnected, tag: socketType);
-                StopCoroutine(Reconnect());
+                StopCoroutine("Reconnect");
             }
         }
 
@@ -262,19 +262,19 @@ namespace Assets.Scripts.Manager.NetWork.Manager
                     NetMain = null;
                 }
 
-                StartCoroutine(Reconnect());
+                StartCoroutine("Reconnect");
                 return;
             }
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 _networkReachability = Application.internetReachability;
-                CloseSelf = false;
+                CloseSelf = true;
                 nConnectCount = 0;
                 isConnected = false;
                 _waitpanl = UGUITool.ShowDoubleMessage("网络连接失败，是否尝试重新连接？", () =>
                 {
                     nConnectCount = 0;
-                    StartCoroutine(Reconnect());
+                    StartCoroutine("Reconnect");
                 }, () =>
                 {
                     Application.Quit();
@@ -342,7 +342,7 @@ namespace Assets.Scripts.Manager.NetWork.Manager
             Debug.Log($"尝试第({nConnectCount + 1}/{LoginSeverCount})次连接服务器");
             if (nConnectCount < LoginSeverCount)
             {
-                StartCoroutine(Reconnect());
+                StartCoroutine("Reconnect");
             }
             else
             {
@@ -351,7 +351,7 @@ namespace Assets.Scripts.Manager.NetWork.Manager
                 _waitpanl = UGUITool.ShowDoubleMessage("网络连接失败，是否尝试重新连接？", () =>
                 {
                     nConnectCount = 0;
-                    StartCoroutine(Reconnect());
+                    StartCoroutine("Reconnect");
                 }, () =>
                 {
                     Application.Quit();
