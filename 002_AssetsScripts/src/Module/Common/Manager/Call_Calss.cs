@@ -85,11 +85,14 @@ namespace Assets.Scripts.Module.Common.Manager
         /// </summary>
         void DebugPlatformMesaage()
         {
-            platform = "hi，大家好,我是ANDROID平台";
-            IsAndroid = true;
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                platform = "hi，大家好,我是ANDROID平台";
+                IsAndroid = true;
 
-            jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            }
 
             Debug.Log("Current\u00A0Platform:" + platform);
         }
