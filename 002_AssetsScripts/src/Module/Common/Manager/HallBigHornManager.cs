@@ -187,7 +187,14 @@ namespace Assets.Scripts.Module.Common.Manager
                 return;
             }
 
-            BigHronList.Clear();
+            if (_isStartHron && BigHronList.Count > 0)
+            {
+                BigHronList.RemoveRange(1, BigHronList.Count - 1);
+            }
+            else
+            {
+                BigHronList.Clear();
+            }
 
             foreach (var data in _phpContent.PhpLoaderData.data)
             {
