@@ -108,6 +108,8 @@ namespace Assets.Scripts.Module.EldatoChongZhi.ChatUi
                     Yinhangka_obj.SetActive(false);
                     Zhifubao_obj.SetActive(false);
                     QRcode_obj.SetActive(true);
+                    ZhifubaoEr_obj.SetActive(false);
+                    Xingyongka_obj.SetActive(false);
                     // The QR code is drawn only for the types that show the QR area. The bank-card
                     // and account types never call ShowQRCode.
                     QRcode_img.GetComponent<QRcode>().ShowQRCode(QrUrl);
@@ -118,6 +120,8 @@ namespace Assets.Scripts.Module.EldatoChongZhi.ChatUi
                     Yinhangka_obj.SetActive(false);
                     Zhifubao_obj.SetActive(false);
                     QRcode_obj.SetActive(true);
+                    ZhifubaoEr_obj.SetActive(false);
+                    Xingyongka_obj.SetActive(false);
                     // The fifth child of the Huabei section must be a Text. If the prefab's child
                     // order changes, this line breaks or writes to the wrong element.
                     Huabei_obj.transform.GetChild(4).GetComponent<Text>().text = " 温馨提示：为避免扫描失败，使用支付宝扫码之前，请关闭wifi用手机流量扫码支付";
@@ -129,6 +133,8 @@ namespace Assets.Scripts.Module.EldatoChongZhi.ChatUi
                     Yinhangka_obj.SetActive(true);
                     Zhifubao_obj.SetActive(false);
                     QRcode_obj.SetActive(false);
+                    ZhifubaoEr_obj.SetActive(false);
+                    Xingyongka_obj.SetActive(false);
                     break;
                 case ChatType.ZhiFuBaoZhangHu:
                     Weixin_obj.SetActive(false);
@@ -136,6 +142,8 @@ namespace Assets.Scripts.Module.EldatoChongZhi.ChatUi
                     Yinhangka_obj.SetActive(false);
                     Zhifubao_obj.SetActive(true);
                     QRcode_obj.SetActive(false);
+                    ZhifubaoEr_obj.SetActive(false);
+                    Xingyongka_obj.SetActive(false);
                     break;
                 case ChatType.ZhiFuBaoKuaiJieErWeiMa:
                     Weixin_obj.SetActive(false);
@@ -143,9 +151,10 @@ namespace Assets.Scripts.Module.EldatoChongZhi.ChatUi
                     Yinhangka_obj.SetActive(false);
                     Zhifubao_obj.SetActive(false);
                     QRcode_obj.SetActive(true);
-                    // ZhifubaoEr_obj and Xingyongka_obj are switched only in these last two cases.
-                    // The other cases leave them in whatever state an earlier call left them.
+                    // ZhifubaoEr_obj and Xingyongka_obj are switched in every listed case.
+                    // Only an unlisted type leaves them in whatever state an earlier call left them.
                     ZhifubaoEr_obj.SetActive(true);
+                    Xingyongka_obj.SetActive(false);
                     QRcode_img.GetComponent<QRcode>().ShowQRCode(QrUrl);
                     break;
                 case ChatType.XinYongKa:
