@@ -152,11 +152,11 @@ namespace Assets.Scripts.Module.EldatoChongZhi.Mananger
                 if (MyPhpData.PhpLoaderData.code == 200)
                 {
 
-                    // The loop walks MyData, not MyPhpData. The flashpay check only sees what
-                    // MyData holds at this moment.
-                    for (int i = 0; i < MyData.data.Length; i++)
+                    // The loop walks the payment categories of the goods data just loaded.
+                    var paytypes = MyPhpData.PhpLoaderData.data.paytype;
+                    for (int i = 0; i < paytypes.Length; i++)
                     {
-                        var childData = MyData.data[i];
+                        var childData = paytypes[i];
                         if (childData.name == "flashpay") //闪付
                         {
                             phpUrl = new UrlTool(AppConfig.PayUrl + QuickPayListUrl, true, "?", "=", "&");
@@ -233,8 +233,8 @@ namespace Assets.Scripts.Module.EldatoChongZhi.Mananger
             phpUrl.AddParameter("system", "andriod");
             if (money != -1)
             {
-                // money is formatted with the current culture's ToString.
-                phpUrl.AddParameter("anyMoney", money.ToString());
+                // money is formatted with the invariant culture.
+                phpUrl.AddParameter("anyMoney", money.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
             HelpUtils.OpenUrl(phpUrl.GetPhpUrl());
         }
