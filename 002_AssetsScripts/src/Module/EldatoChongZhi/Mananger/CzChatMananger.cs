@@ -258,7 +258,10 @@ namespace Assets.Scripts.Module.EldatoChongZhi.Mananger
         {
             var data = ((PBChatSendMsg)obj.mData);
             var userData = GetUserData(data.senderId);
-            BackOneMsg(data, userData);
+            if (userData != null)
+            {
+                BackOneMsg(data, userData);
+            }
             // No keeps the sequence number of the last message received. The input box is cleared
             // on every echoed message, including ones this client did not send.
             No = data.no;
@@ -323,8 +326,8 @@ namespace Assets.Scripts.Module.EldatoChongZhi.Mananger
         /// <param name="userData"></param>
         private void BackOneMsg(PBChatSendMsg data, PBChatRoomUser userData)
         {
-            // userData must not be null here. The history path filters out nulls, but
-            // BackPBChatSendMsg passes the lookup result straight through.
+            // userData must not be null here. Both the history path and BackPBChatSendMsg
+            // filter out nulls before calling.
             var isSelfUser = userData.id == CommonManager.UserId;
             if (isSelfUser)
             {
