@@ -58,6 +58,7 @@ public class ChongZhiPanel : NBasePanel
     
 
     List<PayBtnSecondVi> _payBtnSecondViList = new List<PayBtnSecondVi>();
+    List<GameObject> _payBtnList = new List<GameObject>();
 
     public CzList lastCzListClicked;
     CzPaytype _lastPayType;
@@ -176,6 +177,13 @@ public class ChongZhiPanel : NBasePanel
 
 
 
+        foreach (var oldBtn in _payBtnList)
+        {
+            GameObject.Destroy(oldBtn);
+        }
+        _payBtnList.Clear();
+        template.GetComponent<Button>().onClick.RemoveAllListeners();
+
         GameObject defSelect = null;
         // Each loop pass declares its own payType and newBtn, so every click listener captures the
         // method from its own pass rather than the last one.
@@ -186,6 +194,10 @@ public class ChongZhiPanel : NBasePanel
             // becomes the first button; an empty list leaves the template as it was and selects
             // nothing.
             var newBtn = i == 0 ? template : GameObject.Instantiate(template, template.transform.parent);
+            if (i != 0)
+            {
+                _payBtnList.Add(newBtn);
+            }
             newBtn.name = payType.name;
             newBtn.SetActive(true);
 
