@@ -104,12 +104,12 @@ namespace Assets.Scripts.Module.EldatoChongZhi.Ui
             // unchanged.
             float starN =float.Parse((( QuickPayList )data).score);
             starsNum.text = (((QuickPayList)data).score);
-            // The loop counts down from starN to zero. For 3.5 it runs with i = 3.5, 2.5, 1.5 and
+            // The loop counts down from starN while it is above zero. For 3.5 it runs with i = 3.5, 2.5, 1.5 and
             // 0.5. It fills stars[3], [2], [1] and [0], then sets stars[3] to 0.5.
-            for (float i = starN; i >= 0; i--)
+            for (float i = starN; i > 0; i--)
             {
-                // A score of exactly 5 would index stars[5], so it is clamped to the last star.
-                stars[(int)i == 5 ? 4 : (int)i].fillAmount = 1;
+                // Each step fills the star at the position its value rounds up to, counted from one.
+                stars[Mathf.CeilToInt(i) - 1].fillAmount = 1;
                 if ((i < 1) & (i!=0))
                 {
                     stars[index].fillAmount = i;
