@@ -61,6 +61,8 @@ namespace Assets.Scripts.Module.EldatoPersonalInfo.Ui
                 fream_1.sprite = ResourceManager.LoadABSprite("Common/Lobby/Image/Person/frame_" + vipdata.Vip_Fream[0].ToString());
                 fream_2.sprite = ResourceManager.LoadABSprite("Common/Lobby/Image/Person/frame_" + vipdata.Vip_Fream[1].ToString());
                 fream_3.sprite = ResourceManager.LoadABSprite("Common/Lobby/Image/Person/frame_" + vipdata.Vip_Fream[2].ToString());
+                fream_2.transform.setActive(true);
+                fream_3.transform.setActive(true);
             }
 
             // Cannon sprite names are one-based with a "0" prefix: tier 2 loads "pao03". A tier of
