@@ -174,12 +174,16 @@ namespace Assets.Scripts.Module.GoodManners.Mananger
 
             PhpLoaderShare = new PhpLoader<PhpShareSuccess>(url.GetPhpUrl(), () =>
             {
-                // This message shows whatever code comes back; only the parse step depends on code
-                // 200.
-                UGUITool.ShowMessageLog("已将获奖信息发送至官方客服，请等待客服联系");
+                // The sent message and the parse step run only for code 200; other codes show the
+                // server message.
                 if (PhpLoaderShare.PhpLoaderData.code == 200)
                 {
+                    UGUITool.ShowMessageLog("已将获奖信息发送至官方客服，请等待客服联系");
                     long id = long.Parse(PhpLoaderShare.PhpLoaderData.data.Lotteries);
+                }
+                else
+                {
+                    UGUITool.ShowSingleMessage(PhpLoaderShare.PhpLoaderData.msg);
                 }
             }, false, false, () =>
             {
