@@ -49,14 +49,15 @@ namespace Assets.Scripts.Module.Hall.Ui
         {
             // The cast assumes the scroll view feeds HallDownItemData; any other type throws here.
             _hallDownItemData = (HallDownItemData) data;
-            // A None slot hides its image, so it has nothing to tap; the image is never
-            // re-enabled, so a reused cell stays hidden.
+            // A None slot hides its image, so it has nothing to tap; any other entry shows
+            // the image again, so a reused cell is visible.
             if (_hallDownItemData.Index == HallDownItemEnum.None)
             {
                 BgImage.gameObject.SetActive(false);
             }
             else
             {
+                BgImage.gameObject.SetActive(true);
                 BgImage.sprite = ResourceManager.LoadABSprite(_hallDownItemData.NameSprite);
                 // Resizes the image to the loaded sprite, so buttons of different art keep their
                 // own sizes.
