@@ -109,9 +109,9 @@ namespace Assets.Scripts.Module.Share.Mananger
                         UGUITool.ShowMessageLog("绑定的邀请码错误");
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-                    throw;
+                    Debug.LogException(e);
                 }
 
                 // Every failure closes the waiting overlay and dispatches "0", so the panel falls
