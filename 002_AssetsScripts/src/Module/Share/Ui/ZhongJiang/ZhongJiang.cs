@@ -131,13 +131,13 @@ namespace Assets.Scripts.Module.Share.Ui.ZhongJiang
             {
                 var itemValue = LayoutItemList[i];
 
-                // The callback runs once per row, so the action fires once for each row in
-                // LayoutItemList.
+                // The callback runs once per row; only the first row in LayoutItemList fires
+                // the action.
                 itemValue.MyRectTransform.DOLocalMoveY(itemValue.MyRectTransform.localPosition.y + 50, 0.5f).onComplete = delegate
                 {
                     _isMoveing = false;
 
-                    if (action != null)
+                    if (action != null && itemValue == LayoutItemList[0])
                     {
                         action.Invoke();
                     }
