@@ -245,7 +245,7 @@ namespace Assets.Scripts.Module.Share.Ui.ZhuanPan
             ZhenGameObject.GetChild(0).gameObject.SetActive(true);
             // Keeps stepping until the target slot has been passed count times and the pointer
             // rests on it; with count 5 that is at least four full laps plus the offset to index.
-            while (switchLoop < count || index != realIndex)
+            while (switchLoop < count)
             {
                 if (!stop)
                 {
