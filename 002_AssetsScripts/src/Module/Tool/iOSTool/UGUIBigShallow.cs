@@ -66,7 +66,7 @@ namespace Assets.Scripts.Module.Tool.iOSTool
             if (IsPlayer)
                 PlayBigShallow();
             // Without an immediate play, a pulse starts now and then every RepeatingTime seconds.
-            if (IsPlayer == false)
+            else
                 InvokeRepeating("PlayBigShallow", 0f, RepeatingTime);
         }
 
