@@ -132,7 +132,7 @@ namespace Assets.Scripts.Module.Tool.iOSTool
             float absChannelX = Mathf.Abs(channelX);
             // Nothing moves when already on a page boundary, when there was no drag, or while a
             // page step runs.
-            if (Math.Abs(surplus) <= 0 || absChannelX <= 0 || _isPlaying)
+            if ((Math.Abs(surplus) <= 0 && treX == this.transform.localPosition.x) || absChannelX <= 0 || _isPlaying)
                 return;
             // A swipe over 350 px forces the result: a rightward swipe stays on the truncated
             // page, a leftward one goes one page on.
