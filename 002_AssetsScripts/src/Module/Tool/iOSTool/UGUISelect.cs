@@ -89,7 +89,7 @@ namespace Assets.Scripts.Module.Tool.iOSTool
                 {
                     // A sibling whose Awake has not run yet has no cached Image.
                     if (gUGUISelect.image == null) {
-                        gUGUISelect.image = gUGUISelect.GetComponent<Image>();
+                        gUGUISelect.InitMyTempSprite();
                     }
                     gUGUISelect.image.sprite = gUGUISelect.myTempSprite;
                     gUGUISelect.IsSelect = false;
