@@ -311,8 +311,11 @@ namespace Assets.Scripts.Module.ZhanJi.Mananger
 
             index = 0;
             
-            // The earlier coroutine is not stopped here, so calling this while playing runs two
-            // loops over the same index.
+            // Any earlier coroutine is stopped first, so only one loop walks the index.
+            if (playRoutine != null)
+            {
+                StopCoroutine(playRoutine);
+            }
             playRoutine = StartCoroutine(StartSendPacket());
         }
         public void SendShare(int sheatId)
