@@ -134,7 +134,9 @@ namespace Assets.Scripts.Module.ZhanJi.Ui
             Textpage.text = AlwaySingle<ZhanJiManager>.Instance.Page.ToString();//将页面信息显示出来
             // A page with no records shows the tip and leaves the list as it was. The waiting
             // indicator is stopped on both paths so the 15 s timeout message does not fire.
-            if (AlwaySingle<ZhanJiManager>.Instance.TotalRecordSheetResDictionary[AlwaySingle<ZhanJiManager>.Instance.Page].Count == 0)
+            if ((AlwaySingle<ZhanJiManager>.Instance._clubId != 0 && _isAdministratorZhanji
+                    ? AlwaySingle<ZhanJiManager>.Instance.ClubRecordSheetResList.Count
+                    : AlwaySingle<ZhanJiManager>.Instance.TotalRecordSheetResDictionary[AlwaySingle<ZhanJiManager>.Instance.Page].Count) == 0)
             {
                 tip.SetActive(true);
                 UGUITool.StopWaiting();
