@@ -39,7 +39,7 @@ namespace Assets.Scripts.NetWork.Common
 
 		public override void write(ByteBuf buf)
 		{
-			buf.NWriteLong(key);
+			buf.NWriteInt(key);
 			buf.NWriteObject(value);
 		}
 
