@@ -106,7 +106,7 @@ public class ResourcePath
 		public const string MessagePanel = "Common/Module/Common/Common/MessagePanel";
 		public const string MessageLog = "Common/Module/Common/Common/MessageLog";
 		public const string WaitPanel = "Common/Module/Common/Common/WaitPanel";
-		public const string CurrencyChangePanel = "MCommon/odule/Common/Common/CurrencyChangePanel";
+		public const string CurrencyChangePanel = "Common/Module/Common/Common/CurrencyChangePanel";
 		public const string AsyncLoadPanel = "Common/Module/Manager/Loading/AsyncLoadPanel";//异步
 		public const string H5Panel = "Common/Module/Common/Common/H5Panel";//H5
 		public const string JiangLiPanel = "Common/Module/Common/Common/JiangLiPanel";//奖励
