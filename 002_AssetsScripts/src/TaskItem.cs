@@ -309,7 +309,7 @@ public class TaskItem : ViewItem {
             TextTimer.text = h.ToString("#00") + ":" + m.ToString("#00") + ":" + s.ToString("#00");  //给Text赋值
             yield return new WaitForSeconds(1);   //1秒钟后再循环
         }
-		if(late_ == 0)
+		if(late_ <= 0 && (late_ == 0 || EndTime > StartTime))
 		{
             StartFail.SetActive(true);
             // Marks the task failed and asks the task panel to fetch the list again.
