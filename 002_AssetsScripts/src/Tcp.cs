@@ -23,6 +23,7 @@ public class Tcp:ITcp
 	/// it, so retries cycle through them and DNS is queried again only once the list is empty.
 	/// </summary>
 	private static List<IPAddress>  _ipv4AddressList = new List<IPAddress>();
+	private static string _ipv4AddressHost;
 
 	private TcpClient client;
 	private NetworkStream stream;
@@ -97,6 +98,11 @@ public class Tcp:ITcp
 			else
 			{
 				IPHostEntry ipEntry = Dns.GetHostEntry (host);
+				if(_ipv4AddressHost != host)
+				{
+					_ipv4AddressList.Clear();
+					_ipv4AddressHost = host;
+				}
 				if(_ipv4AddressList.Count==0)
 				{
 					foreach (IPAddress item in ipEntry.AddressList) 
