@@ -100,11 +100,12 @@ namespace Assets.Scripts.Tool
                     m_fWorkTime = 0;
                 }
             }
-            // Layout is redone only when alignment or spacing changes, comparing each public field
+            // Layout is redone only when alignment, spacing or digit width changes, comparing each public field
             // with its cached copy.
-            if (_AlignmentStyle != m_AlignmentStyle || _fPerNumDistance != m_fPerNumDistance)
+            if (_AlignmentStyle != m_AlignmentStyle || _fPerNumDistance != m_fPerNumDistance || _iPerNumWidth != m_iPerNumWidth)
             {
                 _fPerNumDistance = m_fPerNumDistance;
+                _iPerNumWidth = m_iPerNumWidth;
                 _AlignmentStyle = m_AlignmentStyle;
                 SwitchFistPos();
                 for (int i = 0; i < m_lGameNumlist.Count; i++)
