@@ -105,6 +105,10 @@ namespace Assets.Scripts.Tool
                 // Cached even if the target image is gone, so later requests hit the cache.
                 CCWebImage.Instance.AddHeadId(userId, sprite);
             }
+            else
+            {
+                CCWebImage.Instance.RemoveHeadDownTask(userId);
+            }
         }
     }
 }
