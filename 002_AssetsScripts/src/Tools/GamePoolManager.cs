@@ -166,12 +166,15 @@ namespace Assets.Scripts.Tools
                 foreach (var item2 in item.Value)
                 {
                     // Only idle pooled objects are destroyed; objects that are out of the pool
-                    // still exist. After this, returning one of them throws, because its key is
-                    // gone.
+                    // still exist. After this, they can still be returned, because the keys are
+                    // kept.
                     DestroyImmediate(item2);
                 }
             }
+            var keys = new List<string>(GamePool.Keys);
             GamePool = new Dictionary<string, List<GameObject>>();
+            foreach (var key in keys)
+                GamePool.Add(key, new List<GameObject>());
             StopCoroutine(CheckPool());
         }
 
