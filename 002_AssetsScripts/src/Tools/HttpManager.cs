@@ -131,7 +131,11 @@ namespace Assets.Scripts.Tools
 
             string url = myUrlTool.GetPhpUrl();
             GameDebug.Log("SetBankPassword");
-            SendRequest(url, onSuccess);
+            SendRequest(url, msg =>
+            {
+                var value = JsonMapper.ToObject<HttpResponseBase>(msg);
+                onSuccess?.Invoke(value);
+            }, onError);
         }
 
         public void GetUnlimited(Action<string> onSuccess = null, Action<string> onError = null)
