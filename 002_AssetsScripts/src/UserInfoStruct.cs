@@ -93,9 +93,9 @@ namespace Assets.Scripts
             szName = buf.readString(0x3d);
             szClassName = buf.readString(0x3d);
             bLogoID = buf.readInt();
-            // The desk number is four bytes here, while the seat and state that follow are one
+            // The desk number is one byte here, as are the seat and state that follow, one
             // byte each.
-            bDeskNO = buf.readInt();
+            bDeskNO = buf.readByte();
             bDeskStation = buf.readByte();
             bUserState = buf.readByte();
             bMember = buf.readByte();
