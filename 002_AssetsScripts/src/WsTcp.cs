@@ -342,7 +342,7 @@ public class WsTcp : ITcp
         var handshakeHttpResponse = new Dictionary<string, string>();
 
         // Splitting on both CR and LF and dropping empty strings yields one entry per header line.
-        // A repeated header name makes Add throw, and onRead's catch reports it.
+        // A repeated header name keeps its last value.
         var lines = response.Split(_headerLineSplitter).Where(l => l.Length > 0);
 
         foreach (var line in lines)
@@ -371,7 +371,7 @@ public class WsTcp : ITcp
                 {
                     var value = line.Substring(index + 1);
                     var name = line.Substring(0, index);
-                    handshakeHttpResponse.Add(name, value.Trim());
+                    handshakeHttpResponse[name] = value.Trim();
                 }
             }
         }
