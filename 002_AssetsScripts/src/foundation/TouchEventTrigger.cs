@@ -44,7 +44,7 @@ namespace foundation
 		public override void OnDrop(PointerEventData eventData)
 		{
 			base.OnDrop(eventData);
-			simpleDispatch("BeginDrag", eventData);
+			simpleDispatch("Drop", eventData);
 		}
 
 		public override void OnEndDrag(PointerEventData eventData)
