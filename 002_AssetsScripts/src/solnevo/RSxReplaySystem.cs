@@ -552,8 +552,7 @@ namespace solnevo
                 {
                     Debug.LogError("录像保存失败");
                     Debug.LogException(ex);
-                    // A failed save also drops the packet held in memory.
-                    this.currentPacket = null;
+                    // A failed save keeps the packet held in memory.
                 }
             }
         }
@@ -568,7 +567,10 @@ namespace solnevo
             {
                 Debug.LogError("无效的录像路径");
                 Debug.LogException(e);
-                this.currentPacket = null;
+                if (this.Status == EReplaySystemStatus.Idle)
+                {
+                    this.currentPacket = null;
+                }
             }
         }
 
@@ -619,6 +621,13 @@ namespace solnevo
                     // Playback time restarts from 0, matching the first timeline frame's time of
                     // 0.
                     this._playStartTime = 0.0f;
+                    foreach (var kv in this.currentPacket.currentFrame.events)
+                    {
+                        if (this.eventCallback.ContainsKey(kv.Key))
+                        {
+                            this.eventCallback[kv.Key](kv.Value);
+                        }
+                    }
                 }
                 else if (this.Status == EReplaySystemStatus.PauseReplaying)
                 {
