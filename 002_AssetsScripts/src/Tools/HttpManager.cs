@@ -327,7 +327,7 @@ namespace Assets.Scripts.Tools
 
             if (!Mathf.Approximately(money, -1))
             {
-                myUrlTool.AddParameter("anyMoney", money.ToString());
+                myUrlTool.AddParameter("anyMoney", money.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
 
             string url = myUrlTool.GetPhpUrl();
