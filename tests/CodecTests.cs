@@ -110,6 +110,73 @@ namespace Tests
             finally { tcp.dispose(); server.Stop(); }
         }
 
+        /// <summary>A body in the buffer the way Tcp hands it to a packet's read: index 1, leght the body size.</summary>
+        static ByteBuf Body(byte[] bytes)
+        {
+            var stream = new MemoryStream();
+            var buf = new ByteBuf();
+            buf.reset(new BWriter(stream), new BReader(stream));
+            buf._writeBytes(bytes, 0, bytes.Length);
+            buf.writerIndex = 0;
+            buf.index = 1;
+            buf.leght = bytes.Length;
+            return buf;
+        }
+
+        [Fact]
+        public void ArraysOfBoolsAndStringsKeepTheFieldsAfterThemInStep()
+        {
+            // TestProtobuf's fields 1..9 in order: "x", true, 7, 9, [1, 2], [3], [true, false], ["a", "bc"], an empty object.
+            var p = new TestProtobuf();
+            p.read(Body(new byte[] { 0x0A, 1, (byte)'x', 0x10, 1, 0x18, 7, 0x20, 9, 0x28, 1, 0x28, 2, 0x30, 3,
+                0x38, 1, 0x38, 0, 0x42, 1, (byte)'a', 0x42, 2, (byte)'b', (byte)'c', 0x4A, 0 }));
+            Assert.Equal("x", p.test0);
+            Assert.Equal(new[] { 1, 2 }, p.test4);
+            Assert.Equal(new[] { 3L }, p.test5);
+            Assert.Equal(new[] { true, false }, p.test6);
+            Assert.Equal(new[] { "a", "bc" }, p.test7);
+            Assert.NotNull(p.test8);
+        }
+
+        [Fact]
+        public void UserRecordsInABatchReadAt1031BytesEach()
+        {
+            var stream = new MemoryStream();
+            var w = new ByteBuf();
+            w.reset(new BWriter(stream), new BReader(stream));
+            foreach (var id in new[] { 501, 502 })
+            {
+                foreach (var v in new[] { id, 0, 0, 1000 + id }) w.writeInt(v);
+                w.writeLong(20000 + id); w.writeLong(0); w.writeInt(0);
+                for (int i = 0; i < 4; i++) w.writeInt(0);
+                w.writeString("name" + id, 0x3d); w.writeString("", 0x3d);
+                w.writeInt(3);
+                foreach (var b in new[] { 12, 2, 1, 0, 0 }) w.writeByte(b);
+                w.writeInt(0); w.writeByte(1);
+                w.writeString("nick" + id, 0x3d);
+                for (int i = 0; i < 7; i++) w.writeInt(0);
+                for (int i = 0; i < 5; i++) w.writeString("", 0x3d);
+                w.writeByte(0); w.writeString("", 0x80);
+                for (int i = 0; i < 5; i++) w.writeInt(0);
+                w.writeLong(0); w.writeInt(0); w.writeLong(0);
+                for (int i = 0; i < 4; i++) w.writeInt(0);
+                w.writeLong(300 + id);
+                w.writeString("http://head/" + id, 0x100);
+            }
+            var bytes = stream.ToArray();
+            Assert.Equal(2 * 1031, bytes.Length);
+            var list = new UserInfoChangeList { head = new NetMessageHead { MsgSize = bytes.Length } };
+            list.read(Body(bytes));
+            Assert.Equal(new[] { 501, 502 }, list.UerInfoList.Select(u => u.dwUserID));
+            Assert.Equal(new[] { 1501, 1502 }, list.UerInfoList.Select(u => u.dwPoint));
+            Assert.Equal(new[] { 20501L, 20502L }, list.UerInfoList.Select(u => u.i64Money));
+            Assert.Equal(12, list.UerInfoList[0].bDeskNO);
+            Assert.Equal(2, list.UerInfoList[0].bDeskStation);
+            Assert.Equal("nick501", list.UerInfoList[0].nickName);
+            Assert.Equal(new[] { 801L, 802L }, list.UerInfoList.Select(u => u.i64Chip));
+            Assert.Equal("http://head/502", list.UerInfoList[1].szHeadUrl);
+        }
+
         [Fact]
         public void FrameSizeBelowItsCmdIsReportedAsAnError()
         {
