@@ -110,6 +110,33 @@ namespace Tests
             finally { tcp.dispose(); server.Stop(); }
         }
 
+        [Fact]
+        public void WebSocketUpgradeWithARepeatedHeaderConnects()
+        {
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            var listener = new Listener();
+            var ws = new WsTcp();
+            try
+            {
+                ws.init("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port, listener);
+                var peer = server.AcceptSocket();
+                peer.ReceiveTimeout = 3000;
+                var request = new byte[4096];
+                string text = System.Text.Encoding.UTF8.GetString(request, 0, peer.Receive(request));
+                string key = text.Split('\n').First(l => l.StartsWith("Sec-WebSocket-Key:")).Substring(18).Trim();
+                string accept;
+                using (var sha1 = System.Security.Cryptography.SHA1.Create())
+                    accept = System.Convert.ToBase64String(sha1.ComputeHash(System.Text.Encoding.UTF8.GetBytes(key + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11")));
+                // A CDN in front of the server commonly sets two cookies on the upgrade reply.
+                peer.Send(System.Text.Encoding.UTF8.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\n" +
+                    "Set-Cookie: a=1\r\nSet-Cookie: b=2\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n"));
+                Assert.True(listener.Connected.Wait(3000), "connected after the upgrade");
+                Assert.Empty(listener.Errors);
+            }
+            finally { ws.dispose(); server.Stop(); }
+        }
+
         /// <summary>A body in the buffer the way Tcp hands it to a packet's read: index 1, leght the body size.</summary>
         static ByteBuf Body(byte[] bytes)
         {
