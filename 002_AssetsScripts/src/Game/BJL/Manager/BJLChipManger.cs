@@ -27,6 +27,8 @@ namespace Assets.Scripts.Game.BJL.Manager
         /// </summary>
         float m_BetsTime = 0.8F;
 
+        private Dictionary<GameObject, Vector3> m_SeatHomePos = new Dictionary<GameObject, Vector3>();
+
         protected override void Init()
         {
         }
@@ -247,9 +249,12 @@ namespace Assets.Scripts.Game.BJL.Manager
                 GameObject playerpos = GameUIManager.Instance.PlayerPanel_.GetPlayerIdMove(usesrID);
                 if (playerpos != null)
                 {
+                    Vector3 _home;
+                    if (!DOTween.IsTweening(playerpos.transform) || !m_SeatHomePos.TryGetValue(playerpos, out _home))
+                        m_SeatHomePos[playerpos] = _home = playerpos.transform.position;
                     if (GameUIManager.Instance.Is_Horizontal)
                     {
-                        float _375posX = playerpos.transform.position.x;
+                        float _375posX = _home.x;
                         // Seats under parents named "1" or "3" are nudged to the right, and all
                         // others to the left.
                         if (playerpos.transform.parent.name == "1" || playerpos.transform.parent.name == "3")
@@ -268,7 +273,7 @@ namespace Assets.Scripts.Game.BJL.Manager
                     {
                        
                         // This holds a y position despite its name.
-                        float _667posX = playerpos.transform.position.y;
+                        float _667posX = _home.y;
                         playerpos.transform.DOMoveY(playerpos.transform.position.y + 1f, 0.1f);
                         playerpos.transform.DOMoveY(_667posX, .1f).SetDelay(.05F);
                     }
