@@ -173,7 +173,7 @@ namespace Assets.Scripts.Game.BJL.UI
             {
 
                 InitCountDown(GameSingle<GameUIManager>.Instance.gametime);
-                StartCoroutine(SetTime(GameSingle<GameUIManager>.Instance.gametime));
+                StartSetTime(GameSingle<GameUIManager>.Instance.gametime);
                 // The DOScale to Vector3.one does not change the scale here; it only serves as a
                 // timer. The forecast buttons stay locked for 3 seconds after a result.
                 RoomID_Text.transform.DOScale(Vector3.one, 3f).OnComplete(() =>
@@ -192,7 +192,7 @@ namespace Assets.Scripts.Game.BJL.UI
                 RoomID_Text.transform.DOScale(Vector3.one, 5f).OnComplete(() =>
                 {
                     InitCountDown(GameSingle<GameUIManager>.Instance.gametime);
-                    StartCoroutine(SetTime(GameSingle<GameUIManager>.Instance.gametime));
+                    StartSetTime(GameSingle<GameUIManager>.Instance.gametime);
                     if (GameSingle<GameUIManager>.Instance.DeskPanel_ != null && GameSingle<GameUIManager>.Instance.ChipPanel_ != null)
                     {
                         //刷新一遍筹码面板
@@ -216,7 +216,7 @@ namespace Assets.Scripts.Game.BJL.UI
             if (state== 2)
             {
                 InitCountDown(0);
-                StartCoroutine(SetTime(0));
+                StartSetTime(0);
                 RoomID_Text.transform.DOScale(Vector3.one, time_).OnComplete(() =>
                 {
                     
@@ -237,13 +237,13 @@ namespace Assets.Scripts.Game.BJL.UI
 
                     }
                     InitCountDown(GameSingle<GameUIManager>.Instance.gametime);
-                    StartCoroutine(SetTime(GameSingle<GameUIManager>.Instance.gametime));
+                    StartSetTime(GameSingle<GameUIManager>.Instance.gametime);
                 });
             }
             else
             {
                 InitCountDown(time_);
-                StartCoroutine(SetTime(time_));
+                StartSetTime(time_);
             }
             
             // The running counts are not set here, because the text update inside SetData reads
@@ -255,6 +255,12 @@ namespace Assets.Scripts.Game.BJL.UI
                 SetData(GetNumS(data, 1), false);
                 SetZPL(data, false);
             }
+        }
+        private Coroutine m_TimeCoroutine;
+        private void StartSetTime(int time_)
+        {
+            if (m_TimeCoroutine != null) StopCoroutine(m_TimeCoroutine);
+            m_TimeCoroutine = StartCoroutine(SetTime(time_));
         }
         private IEnumerator SetTime(int time_)
         {
