@@ -316,7 +316,7 @@ namespace Assets.Scripts.Game.BJL.UI
                 }
 
                 InitCountDown(GameSingle<GameUIManager>.Instance.gametime);
-                StartCoroutine(SetTime(GameSingle<GameUIManager>.Instance.gametime));
+                StartSetTime(GameSingle<GameUIManager>.Instance.gametime);
                 // Only the outcome digit of each entry feeds the road maps and the totals. The
                 // pair digit is used only by the bead plate and by Twinkle.
                 SetData(GetNumS(_data, 1), false);
@@ -353,17 +353,17 @@ namespace Assets.Scripts.Game.BJL.UI
             if (state == 2)
             {
                 InitCountDown(0);
-                StartCoroutine(SetTime(0));
+                StartSetTime(0);
                 RoomID_Text.transform.DOScale(Vector3.one, time_).OnComplete(() =>
                 {
                     InitCountDown(GameSingle<GameUIManager>.Instance.gametime);
-                    StartCoroutine(SetTime(GameSingle<GameUIManager>.Instance.gametime));
+                    StartSetTime(GameSingle<GameUIManager>.Instance.gametime);
                 });
             }
             else
             {
                 InitCountDown(time_);
-                StartCoroutine(SetTime(time_));
+                StartSetTime(time_);
             }
             if (data != null)
             {
@@ -694,6 +694,12 @@ namespace Assets.Scripts.Game.BJL.UI
             m_Txts[2].text = _he.ToString();
         }
 
+        private Coroutine m_TimeCoroutine;
+        private void StartSetTime(int time_)
+        {
+            if (m_TimeCoroutine != null) StopCoroutine(m_TimeCoroutine);
+            m_TimeCoroutine = StartCoroutine(SetTime(time_));
+        }
         /// <summary>
         /// 时间刷新
         /// </summary>
