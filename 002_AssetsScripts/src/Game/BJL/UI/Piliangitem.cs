@@ -1037,8 +1037,8 @@ namespace Assets.Scripts.Game.BJL.UI
                     }
                 }
             }
-            // After one second, every chip still listed is returned to the pool and the list is
-            // cleared, whether it moved or not.
+            // After one second, every chip that did not fly to the seat is returned to the pool
+            // and the list is cleared; the flown chips are pooled when their flight ends.
             base.Invoke("OnCollectingChips_", 1f);
 
             // On reconnect the chips are only cleared; the gold animation and the balance update
@@ -1063,7 +1063,7 @@ namespace Assets.Scripts.Game.BJL.UI
             for (int i = 0; i < m_Chips.Count; i++)
             {
                 GameObject _obj = m_Chips[i].gameObject;
-                if (_obj != null)
+                if (_obj != null && _obj.activeSelf && !DOTween.IsTweening(_obj.transform))
                 {
                     GameSingle<GamePoolManager>.Instance.IntoPool(_obj);
                 }
