@@ -125,6 +125,23 @@ namespace Tests
             }
         }
 
+        /// <summary>The big eye road of a desk in the list: a new run after two runs of equal length (庄 庄 闲 闲 庄) takes the same
+        /// mark as the one before it, so both marks stand in one column.</summary>
+        [Fact]
+        public void BigEyeRoadOfEqualRuns()
+        {
+            using (var server = Harness.Enter("bjl-round.json", 23))
+            {
+                Harness.RunUntil(() => Harness.Find("Roomitem_/BtnGame") != null, 10, "the desk list");
+                server.Push(30523, "PBBjlDeskList", Newtonsoft.Json.Linq.JObject.Parse(@"{""deskList"":[{""type"":1,""deskId"":9,""state"":1,""time"":15,""history"":[1,1,3,3,1]}],""curr_gold"":100000}"));
+                Func<Assets.Scripts.Game.BJL.UI.Roomitem_> desk = () => UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Game.BJL.UI.Roomitem_>().FirstOrDefault(r => r.Roomid == 9);
+                Harness.RunUntil(() => desk() != null, 3, "the new desk");
+                var column = desk().DYZContent.GetComponentsInChildren<Assets.Scripts.Game.BJL.UI.DyzYyXlItem>()[0];
+                Assert.Equal(new[] { "0:corner_circle_blue", "1:corner_circle_blue" },
+                    column.Icons.Select((i, n) => n + ":" + (i.enabled && i.sprite ? i.sprite.name : "")).Where(x => !x.EndsWith(":")));
+            }
+        }
+
         /// <summary>The desk list (520 → 30520, 523 → 30523) draws each desk's big road and counts; the rule button opens BJL's own RulePanel.</summary>
         [Fact]
         public void DeskListAndRules()

@@ -66,6 +66,22 @@ namespace Tests
             }
         }
 
+        /// <summary>After a bet, the result's top-three ranking shows each gain with its fraction (甲's 12500 → +12.50).</summary>
+        [Fact]
+        public void RankingKeepsTheFraction()
+        {
+            using (var server = Harness.Enter("brnn-ranking.json", 2))
+            {
+                Harness.RunUntil(() => (Harness.Text("DeskPanel/timer") ?? "") != "" && Harness.Text("DeskPanel/3") == "4", 10, "the betting countdown");
+                Harness.Do("click ChipParent/New Game Object[1]/10");
+                Harness.Do("click DeskPanel/2");
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 401), 3, "the bet");
+                Func<Assets.Scripts.Game.BRNN.UI.BRNNSettlementInfoitem> first = () => UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Game.BRNN.UI.BRNNSettlementInfoitem>().FirstOrDefault(i => i.gameObject.activeInHierarchy);
+                Harness.RunUntil(() => first() != null, 16, "the ranking");
+                Assert.Equal("+12.50", first().Money.text);
+            }
+        }
+
         /// <summary>The win/lose record unpacks each history int into four areas, one byte each (1 = win).</summary>
         [Fact]
         public void WinLoseRecord()

@@ -97,6 +97,22 @@ namespace Tests
                 Assert.Equal(2, Cards(0));
             }
         }
+        /// <summary>Another seat draws to 21 and my turn follows (35005): my own 8 is not stood for me (no 1305), the buttons are mine.</summary>
+        [Fact]
+        public void AnotherSeatsTwentyOneDoesNotStandMyHand()
+        {
+            using (var server = Table())
+            {
+                server.Push(35003, "PBSynChipInfo", new JObject { ["pos"] = 1, ["value"] = 1000 });
+                server.Push(35004, "Assets.Scripts.Game.BlackJack.PBSynDealCard", JObject.Parse(Deal.Replace(@"""next"":{""key"":1}", @"""next"":{""key"":2}") + "}"));
+                Harness.RunUntil(() => Cards(0) == 2, 5, "the deal");
+                Harness.Run(1f);
+                server.Push(35005, "PBSynAddCard", JObject.Parse(@"{""handcard"":{""pos"":2,""handCards"":[268,770,265],""chip"":2000},""next"":{""key"":1},""second"":10}"));
+                Harness.RunUntil(() => Harness.Text("btn1/0") == "停牌", 5, "my turn after seat 2's 21");
+                Harness.Run(0.5f);
+                Assert.DoesNotContain(server.Received, p => p.Cmd == 1305);
+            }
+        }
         [Fact]
         public void SplitAPairThenHitTheFirstHand()
         {
