@@ -60,6 +60,7 @@ public class PlayerPanel : NBasePanel
 
     protected override void OnRemove()
     {
+        GameSingle<FishGameManager>.Instance.removeEventListener("PlayerNoMoney", PlayerNoMoney);
     }
 
 	//自动发射
