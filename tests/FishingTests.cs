@@ -62,6 +62,17 @@ namespace Tests
                 Assert.Equal(7, hit.Fields["fish_id"]);
                 Assert.Equal(200, hit.Fields["bullet_id"]);
                 Assert.Equal(20002, hit.Fields["robot_id"]);
+                // The bot's shots are paid when this client fires them; the server's echo (30402) is not paid again.
+                int shots = -1;
+                float since = 0f;
+                Harness.RunUntil(() =>
+                {
+                    int n = server.Received.Count(p => p.Cmd == 501 && System.Convert.ToInt64(p.Fields["robot_id"]) == 20002);
+                    if (n != shots) { shots = n; since = Time.realtimeSinceStartup; }
+                    return Time.realtimeSinceStartup - since > 1f;
+                }, 10, "the bot's shots to settle");
+                Assert.Equal(50000L - 200L * shots, GameSingle<FishGameManager>.Instance.PlayerItem[1].NowPlayerGold);
+                Assert.Equal(System.Math.Round((double)((50000L - 200L * shots) / 1000f), 3).ToString("#0.000"), Harness.Text("PlayerList1/GoldText"));
             }
         }
 
