@@ -48,5 +48,22 @@ namespace Tests
                 Assert.Equal("102.80", ui.playerPanel.player[0].playerScore.text);   // 100 + 2.50 (bombs) + 0.30
             }
         }
+
+        [Fact]
+        public void SettlementListsAPlayerNoLongerAtTheTable()
+        {
+            using (var server = Harness.Enter("pdk-round.json", 28))
+            {
+                Harness.RunUntil(() => GameTables.Slot(BtnType.BT_PLAY) != null, 5, "my lead after the deal");
+                // 10009 has left the table; its row (param4 4) is still listed.
+                server.Push(31805, "PBSynResult", JObject.Parse(@"{'result':[{'param1':10001,'param2':1,'param3':300,'param4':0},
+                    {'param1':10002,'param2':1,'param3':-100,'param4':0},{'param1':10009,'param2':1,'param3':-200,'param4':4}],'countdowm':10}"));
+                Harness.RunUntil(() => Harness.Component<SettlementPanel>() != null && Harness.Component<SettlementPanel>().win.activeSelf, 5, "the settlement");
+                var rows = Harness.Component<SettlementPanel>().SettlementPlay;
+                Harness.RunUntil(() => rows[2].transform.GetChild(3).GetComponent<Text>().text != "", 4, "the rows");
+                Assert.Equal("+0.30", rows[0].transform.GetChild(3).GetComponent<Text>().text);
+                Assert.Equal("-0.20", rows[2].transform.GetChild(3).GetComponent<Text>().text);
+            }
+        }
     }
 }
