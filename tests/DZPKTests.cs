@@ -53,6 +53,29 @@ namespace Tests
         }
 
         [Fact]
+        public void RaisePresetsFollowTheGoldHeldInTheNextHand()
+        {
+            using (var server = MyTurn())
+            {
+                Harness.Do("click DownButtonMyTurnGameObject/AddCoinButton");
+                Assert.Equal(new[] { true, true, true, false, false }, Enumerable.Range(0, 5).Select(i => Ui("AddCoinButtons" + i).GetComponent<Button>().interactable));
+                Harness.Do("click DZPKGameUiPanel/AddCoinButtons0");
+                Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 1201), 3, "the raise (1201)");
+                server.Push(34005, "SyncaclResult", JObject.Parse(@"{'comparecards':[
+                    {'roleInfo':{'key':10001,'value':0},'handCards':[14,270],'resultCards':[1,14,270,13,270],'winresult':1,'cardType':8,'pool':[150000]}],
+                    'winpos':0,'second':5,'role':[{'roleId':10001,'nick_name':'me','sex':1,'gold':250000,'head_icon':1,'level':1,'vip_level':0,'roundTotal':[],'head_frame':0,'ip':''}]}"));
+                var me = Harness.Component<DZPKPlayerPanel>().PlayerItems[0];
+                Harness.RunUntil(() => me.GoldText.text == "250.00", 6, "the pot won");
+                // The next hand: 250.00 held, so only the 400 preset is refused.
+                server.Push(34004, "SyndealRoleCard", JObject.Parse("{'handCards':[14,270],'listPos':[{'param1':10002,'param2':1,'param3':200,'param4':6},{'param1':10003,'param2':2,'param3':400,'param4':6}],'current':0,'second':15,'bankpos':0}"));
+                server.Push(34006, "PBSSynOperation", JObject.Parse("{'now':0,'second':15,'operation':[1,2,4,5],'followgold':400,'addgold':800}"));
+                Harness.RunUntil(() => Ui("DownButtonMyTurnGameObject/AddCoinButton") != null, 6, "my turn in the next hand");
+                Harness.Do("click DownButtonMyTurnGameObject/AddCoinButton");
+                Assert.Equal(new[] { true, true, true, true, false }, Enumerable.Range(0, 5).Select(i => Ui("AddCoinButtons" + i).GetComponent<Button>().interactable));
+            }
+        }
+
+        [Fact]
         public void ReconnectReloadsTheTableThenTheServerRemovesThePlayer()
         {
             using (var server = MyTurn())
