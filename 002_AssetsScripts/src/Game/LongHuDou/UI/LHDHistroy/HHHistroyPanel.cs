@@ -497,7 +497,7 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDHistroy
             }
             if (isJi)
             {
-                DyzYyXlItem _dlItem = GetGameObject(_index, path, _parent, _Dictionary);
+                DyzYyXlItem _dlItem = GetGameObject(_index++, path, _parent, _Dictionary);
                 // __count is the index of the leftover odd row, because it was decremented above.
                 _dlItem.SetData(_data[__count], _intDatas, _type, isForecast, true, true);
             }
