@@ -185,6 +185,7 @@ namespace Assets.Scripts.Game.MPQZ
             //在游戏里面断线重连的时候,在游戏里面不用重新登陆,只要重新请求房间置数据就可以了
             if (isReConect)
             {
+                qiangPlayers.Clear();
                 //请求房间信息
                 ClientReadyToServer();
             }
@@ -805,6 +806,7 @@ namespace Assets.Scripts.Game.MPQZ
                 xiaZhuPanel.stateText.text = "请投注：";
                 xiaZhuPanel.state = 1;
                 xiaZhuPanel.t = xiaZhuTimer;
+                xiaZhuTimer = 5f;
                 //当玩家抢庄时，不能选择下注5倍
                 if (isQiang)
                 {
