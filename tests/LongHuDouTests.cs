@@ -86,6 +86,23 @@ namespace Tests
             }
         }
 
+        /// <summary>The big eye road from 1,1,3,3,1,1,3 (big-road columns of 2, 2, 2 and 1): a new column beside two equal
+        /// ones is red, so its four marks are all red and stand in one column, drawn by the road's first item.</summary>
+        [Fact]
+        public void BigEyeRoadFromEqualColumns()
+        {
+            using (var server = Harness.Enter("lhd-roads.json", 13))
+            {
+                Harness.RunUntil(() => Harness.Find("HisScrGrid") != null && Harness.Find("HisScrGrid").transform.childCount == 7, 10, "the history strip");
+                Harness.Run(0.5f);
+                Harness.Do("click LHDHistroyScrollPanel/OpenHisBtn");
+                Harness.RunUntil(() => (Harness.Text("LHDHistroyPanel/LongProbability") ?? "") != "", 3, "the history panel");
+                var first = Harness.Find("LHDHistroyPanel/DYZContent").GetComponentsInChildren<Assets.Scripts.Game.LongHuDou.DyzYyXlItem>().First();
+                Assert.Equal(new[] { "corner_circle_red", "corner_circle_red", "corner_circle_red", "corner_circle_red" },
+                    first.Icons.Take(12).Where(i => i.enabled).Select(i => i.sprite ? i.sprite.name : "").ToArray());
+            }
+        }
+
         /// <summary>With less than 50 in gold the table refuses a bet: a notice, and no 401 reaches the server.</summary>
         [Fact]
         public void BetRefusedBelowFifty()

@@ -61,6 +61,21 @@ namespace Tests
             }
         }
 
+        /// <summary>Joining a table mid-grab (desk state 2, no banker yet, 8 s left): the grab panel opens on the rebuilt
+        /// table with the time left, which keeps its card panel and the other seat's bid of 2.</summary>
+        [Fact]
+        public void JoiningMidGrabKeepsTheRebuiltTable()
+        {
+            using (var server = Harness.Enter("nn-qznn-join.json", 41))
+            {
+                Harness.RunUntil(() => Panel<XiaZhuPanel>() != null && Panel<XiaZhuPanel>().state == 0, 8, "the grab panel");
+                Harness.Run(0.5f);
+                Assert.True(Panel<XiaZhuPanel>().t > 5);
+                Assert.NotNull(Panel<CardPanel>());
+                Assert.Contains(Object.FindObjectsOfType<PlayerItem>(), p => p.multiple.gameObject.activeInHierarchy && p.multiple.sprite && p.multiple.sprite.name == "grab_multi_2");
+            }
+        }
+
         [Fact]
         public void NoTapOnTheGrabClockMeansNoGrab()
         {
