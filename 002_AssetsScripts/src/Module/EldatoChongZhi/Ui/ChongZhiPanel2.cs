@@ -87,7 +87,7 @@ namespace Assets.Scripts.Module.EldatoChongZhi.Ui
             myPhp.AddParameter("system", @"andriod");
             if (money != -1)
             {
-                myPhp.AddParameter("anyMoney", money.ToString());
+                myPhp.AddParameter("anyMoney", money.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
 
 
