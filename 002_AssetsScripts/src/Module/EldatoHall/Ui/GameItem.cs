@@ -70,7 +70,7 @@ namespace Assets.Scripts.Module.EldatoHall.Ui
                 _spr = ResourceManager.LoadABSprite("Common/Module/EldatoHall/Image/" + 999);
                 print(_spr);
                 GameDebug.LogError("生成Id:" + MyGameData.id.ToString() + "游戏列表失败");
-                return;
+                ImageBg.sprite = _spr;
             }
             else
                 ImageBg.sprite = _spr;
