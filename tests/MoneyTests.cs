@@ -299,6 +299,9 @@ namespace Tests
                 Harness.Do("click Content/LeftImg(Clone)");
                 Harness.RunUntil(() => Harness.Find("ReceivablesPanel/QRcode_img") != null, 5, "the pay card");
                 Assert.NotNull(Harness.Find("ReceivablesPanel/QRcode_img").GetComponent<RawImage>().texture);
+                var card = Harness.Component<Assets.Scripts.Module.EldatoChongZhi.ChatUi.ReceivablesPanel>();
+                Assert.True(card.ZhifubaoEr_obj.activeSelf);     // type 5: the Alipay QR section, and no other
+                Assert.False(card.Xingyongka_obj.activeSelf);
                 Harness.Do("click ChongZhiChatPanel/ObSend");
                 Harness.Shows("不能发送空的消息");
                 Type("ChongZhiChatPanel/FieldText", "充值100");
@@ -306,6 +309,10 @@ namespace Tests
                 Harness.RunUntil(() => Harness.Find("Content/RightFont(Clone)/TextTxt") != null, 5, "the echo (40020)");
                 Assert.Contains(server.Received, p => p.Cmd == 20020 && (string)p.Fields["body"] == "充值100" && (string)p.Fields["chatRoomId"] == "room1");
                 Assert.Equal("", Harness.Find("ChongZhiChatPanel/FieldText").GetComponent<InputField>().text);
+                // a message from someone not in the room is skipped, and the box is still cleared
+                Type("ChongZhiChatPanel/FieldText", "还在吗");
+                server.Push(40020, "PBChatSendMsg", JObject.Parse("{'chatRoomId':'room1','type':0,'body':'转接中','senderId':9002,'sendTime':1700000002000,'no':3}"));
+                Harness.RunUntil(() => Harness.Find("ChongZhiChatPanel/FieldText").GetComponent<InputField>().text == "", 5, "the box cleared by the echo");
                 Harness.Do("click ChongZhiChatPanel/BtnX");
                 Harness.RunUntil(() => server.Received.Any(p => p.Cmd == 20060), 5, "the leave (20060)");
             }
