@@ -493,8 +493,7 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDPlayer
             {
                 foreach (var item in Xingxing_Dic.Values)
                 {
-                    // The Image components in the map are destroyed, not their GameObjects.
-                    Destroy(item);
+                    Destroy(item.gameObject);
                 }
                 Xingxing_Dic.Clear();
             }
