@@ -27,6 +27,8 @@ namespace Assets.Scripts.Game.BJL.Manager
         /// </summary>
         float m_BetsTime = 0.8F;
 
+        private Dictionary<GameObject, Vector3> m_SeatHomePos = new Dictionary<GameObject, Vector3>();
+
         protected override void Init()
         {
         }
@@ -39,12 +41,12 @@ namespace Assets.Scripts.Game.BJL.Manager
         /// <param name="roomid">区域</param>
         public void BJLChipToAear(ChipData ChipData_, int roomid, bool InsideTheRoom)
         {
-            // Each chip batch that is not a reconnect adds one to IsDrag and locks dragging. The
+            // Each chip batch that is not a reconnect adds one to IsDrag per chip and locks dragging. The
             // completion callback in MoveToArea takes one off, and dragging unlocks when IsDrag
             // gets back to 0.
             if (GameUIManager.Instance.RoomPanel_ != null && ChipData_.IsReconnect == false)
             {
-                GameUIManager.Instance.RoomPanel_.IsDrag += 1;
+                GameUIManager.Instance.RoomPanel_.IsDrag += ChipData_.Sum;
                 GameUIManager.Instance.RoomPanel_.Dragobj.enabled = false;
             }
 
@@ -247,9 +249,12 @@ namespace Assets.Scripts.Game.BJL.Manager
                 GameObject playerpos = GameUIManager.Instance.PlayerPanel_.GetPlayerIdMove(usesrID);
                 if (playerpos != null)
                 {
+                    Vector3 _home;
+                    if (!DOTween.IsTweening(playerpos.transform) || !m_SeatHomePos.TryGetValue(playerpos, out _home))
+                        m_SeatHomePos[playerpos] = _home = playerpos.transform.position;
                     if (GameUIManager.Instance.Is_Horizontal)
                     {
-                        float _375posX = playerpos.transform.position.x;
+                        float _375posX = _home.x;
                         // Seats under parents named "1" or "3" are nudged to the right, and all
                         // others to the left.
                         if (playerpos.transform.parent.name == "1" || playerpos.transform.parent.name == "3")
@@ -268,7 +273,7 @@ namespace Assets.Scripts.Game.BJL.Manager
                     {
                        
                         // This holds a y position despite its name.
-                        float _667posX = playerpos.transform.position.y;
+                        float _667posX = _home.y;
                         playerpos.transform.DOMoveY(playerpos.transform.position.y + 1f, 0.1f);
                         playerpos.transform.DOMoveY(_667posX, .1f).SetDelay(.05F);
                     }
@@ -310,7 +315,7 @@ namespace Assets.Scripts.Game.BJL.Manager
                 }
             }
             //筹码的移动
-            New_ChipObjs = m_ChipObjs;
+            New_ChipObjs = new List<ChipItem>(m_ChipObjs);
             //此处是筹码飞行到玩家  筹码收取
             for (int i = 0; i < m_ChipObjs.Count; i++)
             {
@@ -324,6 +329,7 @@ namespace Assets.Scripts.Game.BJL.Manager
                         // Their chips are handled in the sweep that follows.
                         if (playerpos.gameObject.name != "Other")
                         {
+                            New_ChipObjs.Remove(m_ChipObjs[i]);
                             m_ChipObjs[i].transform.DOMove(playerpos.transform.position, m_Shoutime).OnComplete(() =>
                             {
                                 GamePoolManager.Instance.IntoPool(_obj);
@@ -333,8 +339,8 @@ namespace Assets.Scripts.Game.BJL.Manager
                 }
             }
             // The delay is a little longer than the 1 s collection flight. The sweep then moves
-            // every chip still in the list, including any already heading to winners, towards
-            // Other. It also pools each chip again when that move ends.
+            // every chip not already heading to a winner towards
+            // Other. It pools each of those chips when that move ends.
             Invoke("OnCollectingChips_Other", 1.05f);
 
             #region 显示赢钱效果

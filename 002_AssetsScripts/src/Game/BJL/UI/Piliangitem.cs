@@ -316,13 +316,13 @@ namespace Assets.Scripts.Game.BJL.UI
                 }
 
                 InitCountDown(GameSingle<GameUIManager>.Instance.gametime);
-                StartCoroutine(SetTime(GameSingle<GameUIManager>.Instance.gametime));
+                StartSetTime(GameSingle<GameUIManager>.Instance.gametime);
                 // Only the outcome digit of each entry feeds the road maps and the totals. The
                 // pair digit is used only by the bead plate and by Twinkle.
                 SetData(GetNumS(_data, 1), false);
                 SetTxts(GetNumS(_data, 1));
-                StopCoroutine(Twinkle(PBBjlResult_.result));
-                StartCoroutine(Twinkle(PBBjlResult_.result, true));
+                if (m_TwinkleRoutine != null) { StopCoroutine(m_TwinkleRoutine); }
+                m_TwinkleRoutine = StartCoroutine(Twinkle(PBBjlResult_.result, true));
                 GameSingle<GameUIManager>.Instance.IsInput = true;
                 if (GameSingle<GameUIManager>.Instance.ChipPanel_ != null)
                 {
@@ -353,17 +353,17 @@ namespace Assets.Scripts.Game.BJL.UI
             if (state == 2)
             {
                 InitCountDown(0);
-                StartCoroutine(SetTime(0));
+                StartSetTime(0);
                 RoomID_Text.transform.DOScale(Vector3.one, time_).OnComplete(() =>
                 {
                     InitCountDown(GameSingle<GameUIManager>.Instance.gametime);
-                    StartCoroutine(SetTime(GameSingle<GameUIManager>.Instance.gametime));
+                    StartSetTime(GameSingle<GameUIManager>.Instance.gametime);
                 });
             }
             else
             {
                 InitCountDown(time_);
-                StartCoroutine(SetTime(time_));
+                StartSetTime(time_);
             }
             if (data != null)
             {
@@ -459,8 +459,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 _data[ZhanJiData_.Length] = 1;
                 SetData(GetNumS(_data, 1), true);
 
-                StopCoroutine(Twinkle(1));
-                StartCoroutine(Twinkle(1));
+                if (m_TwinkleRoutine != null) { StopCoroutine(m_TwinkleRoutine); }
+                m_TwinkleRoutine = StartCoroutine(Twinkle(1));
             }
         }
         /// <summary>
@@ -478,8 +478,8 @@ namespace Assets.Scripts.Game.BJL.UI
                 _data[ZhanJiData_.Length] = 3;
                 SetData(GetNumS(_data, 1), true);
 
-                StopCoroutine(Twinkle(3));
-                StartCoroutine(Twinkle(3));
+                if (m_TwinkleRoutine != null) { StopCoroutine(m_TwinkleRoutine); }
+                m_TwinkleRoutine = StartCoroutine(Twinkle(3));
             }
         }
 
@@ -562,7 +562,7 @@ namespace Assets.Scripts.Game.BJL.UI
 
                     Image dui = obj.transform.GetChild(0).GetComponent<Image>();
                     int _dui = GetNum(data_[i], 2);
-                    if (_dui == 0)
+                    if (_dui <= 0)
                     {
                         dui.enabled = false;
                     }
@@ -643,6 +643,7 @@ namespace Assets.Scripts.Game.BJL.UI
             if (isOdd)
             {
                 GetGameObject(_index, path, _parent, _Dictionary).SetData(_data[count], _BJLIntData, _type, isForecast, true, true, this.implement);
+                _index++;
             }
 
             // Rows past the data are cleared with empty arrays on both sides.
@@ -693,6 +694,12 @@ namespace Assets.Scripts.Game.BJL.UI
             m_Txts[2].text = _he.ToString();
         }
 
+        private Coroutine m_TimeCoroutine;
+        private void StartSetTime(int time_)
+        {
+            if (m_TimeCoroutine != null) StopCoroutine(m_TimeCoroutine);
+            m_TimeCoroutine = StartCoroutine(SetTime(time_));
+        }
         /// <summary>
         /// 时间刷新
         /// </summary>
@@ -722,6 +729,8 @@ namespace Assets.Scripts.Game.BJL.UI
         /// before taking a new one.
         /// </summary>
         private GameObject obj = null;
+
+        private Coroutine m_TwinkleRoutine;
 
         /// <summary>
         /// The bead blinks six half-second steps (3 seconds), visible on even steps. After a
@@ -1028,8 +1037,8 @@ namespace Assets.Scripts.Game.BJL.UI
                     }
                 }
             }
-            // After one second, every chip still listed is returned to the pool and the list is
-            // cleared, whether it moved or not.
+            // After one second, every chip that did not fly to the seat is returned to the pool
+            // and the list is cleared; the flown chips are pooled when their flight ends.
             base.Invoke("OnCollectingChips_", 1f);
 
             // On reconnect the chips are only cleared; the gold animation and the balance update
@@ -1054,7 +1063,7 @@ namespace Assets.Scripts.Game.BJL.UI
             for (int i = 0; i < m_Chips.Count; i++)
             {
                 GameObject _obj = m_Chips[i].gameObject;
-                if (_obj != null)
+                if (_obj != null && _obj.activeSelf && !DOTween.IsTweening(_obj.transform))
                 {
                     GameSingle<GamePoolManager>.Instance.IntoPool(_obj);
                 }
