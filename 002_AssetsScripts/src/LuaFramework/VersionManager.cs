@@ -148,11 +148,11 @@ namespace LuaFramework
         }
 
         /// <summary>
-        /// 判断该模块是否需要更新
+        /// 判断该模块是否已是最新版本
         /// </summary>
         /// <param name="_id"></param>
         /// <returns></returns>
-        public bool IsNeedUpdata(int _id) {
+        public bool IsUpToDate(int _id) {
             // Returns true when the remote version equals the stored one.
             return GetVersionData(_id).Version == GetSubGameVersion(_id);
         }

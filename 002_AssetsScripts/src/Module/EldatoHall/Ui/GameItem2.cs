@@ -157,7 +157,7 @@ namespace Assets.Scripts.Module.EldatoHall.Ui
                 {
                     ImageBg.gameObject.AddComponent<Tool.iOSTool.UGUIScale>();
                 }
-                if (_version.IsNeedUpdata(MyGameData.id))
+                if (_version.IsUpToDate(MyGameData.id))
                 {
                     _joinButton.onClick.AddListener(OnJoinClick);
                     Tool.ThisTool.SetGrey(ImageBg, false);
