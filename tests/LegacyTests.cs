@@ -274,7 +274,7 @@ namespace Tests
             {
                 ZhuanPanMananger.Instance.SendRequestForLottery();
                 Harness.Shows("抽奖次数不足");
-                Assert.False(ZhuanPanMananger.Instance.IsAllowChouJiang);
+                Assert.False(ZhuanPanMananger.Instance.IsChouJiangPending);
             }
         }
 

@@ -139,32 +139,32 @@ namespace Assets.Scripts.Module.Share.Mananger
         }
 
         /// <summary>
-        /// 是否允许抽奖
+        /// 是否正在抽奖
         /// </summary>
-        private bool isAllowChouJiang = false;
+        private bool isChouJiangPending = false;
 
         /// <summary>
-        /// 是否允许抽奖
+        /// 是否正在抽奖
         /// </summary>
-        public bool IsAllowChouJiang
+        public bool IsChouJiangPending
         {
-            get { return isAllowChouJiang; }
-            set { isAllowChouJiang = value; }
+            get { return isChouJiangPending; }
+            set { isChouJiangPending = value; }
         }
         /// <summary>
         /// 请求转盘随机抽取
         /// </summary>
         public void SendRequestForLottery()
         {
-            // Despite its name, a true flag means a draw is already in flight, and further
+            // A true flag means a draw is already in flight, and further
             // requests are ignored until it is cleared.
-            if (IsAllowChouJiang)
+            if (IsChouJiangPending)
             {
                 return;
             }
             // Set before sending so that a second tap during the request cannot start another
             // draw.
-            IsAllowChouJiang = true;
+            IsChouJiangPending = true;
             PhpUrl zhuanPanNumberUrl = new PhpUrl(AppConfig.WebUrl + "/api/Luckdraw/draw", true);
             ZhuanPanChouJiang = new PhpLoader<ZhuanPanRequestForLottery>(zhuanPanNumberUrl.GetPhpUrl(), () =>
             {
@@ -172,17 +172,17 @@ namespace Assets.Scripts.Module.Share.Mananger
                 // message is shown.
                 if (ZhuanPanChouJiang.PhpLoaderData.code != 1)
                 {
-                    IsAllowChouJiang = false;
+                    IsChouJiangPending = false;
                     UGUITool.ShowSingleMessage(ZhuanPanChouJiang.PhpLoaderData.msg);
                     return;
                 }
                 // On success the guard stays set; whoever handles ZhuanPanChouJiang must set
-                // IsAllowChouJiang back to false once the spin ends, or no later draw is sent.
+                // IsChouJiangPending back to false once the spin ends, or no later draw is sent.
                 simpleDispatch(ZhuanPanEvent.ZhuanPanChouJiang, null);
             }, errorAction: () =>
             {
                 // The other path also releases the guard so the player can try again.
-                IsAllowChouJiang = false;
+                IsChouJiangPending = false;
                 UGUITool.ShowSingleMessage("次数不足");
             });
             ZhuanPanChouJiang.SendPhpUrl();

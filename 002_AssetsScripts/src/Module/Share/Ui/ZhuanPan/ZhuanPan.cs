@@ -101,12 +101,12 @@ namespace Assets.Scripts.Module.Share.Ui.ZhuanPan
             ZhuanPanMananger.Instance.removeEventListener("RefreshNumber", RefreshNumber);
             ZhuanPanMananger.Instance.removeEventListener("ZhuanPanChouJiang", ZhuanPanChouJiang);
 
-            //是否允许抽奖
-            if (ZhuanPanMananger.Instance.IsAllowChouJiang)
+            //是否正在抽奖
+            if (ZhuanPanMananger.Instance.IsChouJiangPending)
             {
                 // Leaving the screen mid-draw only shows a notice; the prize is still delivered
                 // according to the message.
-                ZhuanPanMananger.Instance.IsAllowChouJiang = false;
+                ZhuanPanMananger.Instance.IsChouJiangPending = false;
 
                 //如果还在运行的话
                 if (_isRuning)
@@ -304,7 +304,7 @@ namespace Assets.Scripts.Module.Share.Ui.ZhuanPan
 
             // Cleared before handing out the prize so OnDestroy does not warn about leaving
             // mid-spin.
-            ZhuanPanMananger.Instance.IsAllowChouJiang = false;
+            ZhuanPanMananger.Instance.IsChouJiangPending = false;
             ZhuanPanMananger.Instance.GetJiangPin();
             // Stops the centre light loop and any leftover coroutines before restarting the border
             // loop, so only one light animation runs between spins.
