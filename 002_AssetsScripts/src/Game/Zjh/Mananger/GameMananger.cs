@@ -132,7 +132,7 @@ namespace Assets.Scripts.Game.Zjh.Mananger
         /// </summary>
         public void SendExitGame()
         {
-            var my = GetOutPosToViewPos(0);
+            var my = GetPlayerAtViewPos(0);
             if (MyIsDie)
             {
                 AlwaySingle<EldatoHallManager>.Instance.SendExitGame();
@@ -244,7 +244,7 @@ namespace Assets.Scripts.Game.Zjh.Mananger
                 GetStaticPanel<ZjhPanel>(typeof(ZjhPanel));
             panel.SetSelectBtn(null);
             RemovePlayerTimer();
-            var my = GetOutPosToViewPos(0);
+            var my = GetPlayerAtViewPos(0);
             // Win or lose banners are only shown to a client seated at view 0 who is playing, not
             // watching.
             if (my != null)
@@ -803,9 +803,9 @@ namespace Assets.Scripts.Game.Zjh.Mananger
                 Position = pos,
                 State = state
             });
-            // GetOutPosToViewPos is given the view seat. If no player maps to it, the sound and
+            // GetPlayerAtViewPos is given the view seat. If no player maps to it, the sound and
             // money steps are skipped.
-            var p = GetOutPosToViewPos(pos);
+            var p = GetPlayerAtViewPos(pos);
             if (p == null)
             {
                 return;
@@ -918,10 +918,10 @@ namespace Assets.Scripts.Game.Zjh.Mananger
         }
 
         /// <summary>
-        /// Despite its name, this returns the player at the given view position, or null if there
+        /// Returns the player at the given view position, or null if there
         /// is none.
         /// </summary>
-        public PlayerBase GetOutPosToViewPos(int viewPos)
+        public PlayerBase GetPlayerAtViewPos(int viewPos)
         {
             return MyRoleInfo.Select(player =>
                 new { player, view = GameSingle<GameLogicMananger>.Instance.

@@ -387,7 +387,7 @@ namespace Assets.Scripts.Game.Zjh.View
             if (GameSingle<GameMananger>.Instance.IsBiPaiState)
             {
                 int outpos = int.Parse(obj.name);
-                var info = GameSingle<GameMananger>.Instance.GetOutPosToViewPos(outpos);
+                var info = GameSingle<GameMananger>.Instance.GetPlayerAtViewPos(outpos);
                 var zjhPlayerPanel = AlwaySingle<NuiManager>.Instance.GetStaticPanel<ZjhPlayerPanel>(typeof(ZjhPlayerPanel));
                 // An empty seat gives no info, so the click does nothing.
                 if (info == null) return;
