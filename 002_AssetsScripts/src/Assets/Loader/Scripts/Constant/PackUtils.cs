@@ -143,10 +143,10 @@ namespace Assets.Loader.Scripts.Constant
         }
 
         /// <summary>
-        /// Despite the name, this ensures a directory exists. It returns false when it had to
+        /// Ensures a directory exists. It returns false when it had to
         /// create one, telling callers the folder is new and holds no cached files.
         /// </summary>
-        public static bool CreateFile(string path)
+        public static bool CreateDirectory(string path)
         {
             if (!Directory.Exists(path))
             {

@@ -118,7 +118,7 @@ namespace Assets.Loader.Scripts.Logic
         private void ParseLocalFile()
         {
             var folder = _saveFolde;
-            if (!PackUtils.CreateFile(folder)) return;
+            if (!PackUtils.CreateDirectory(folder)) return;
             var strs = Directory.GetFiles(folder, "*" + PackUtils.Suffix);
 
             foreach (var str in strs)
