@@ -272,10 +272,9 @@ namespace Assets.Scripts.Game.BJL.Manager
                     else
                     {
                        
-                        // This holds a y position despite its name.
-                        float _667posX = _home.y;
+                        float _667posY = _home.y;
                         playerpos.transform.DOMoveY(playerpos.transform.position.y + 1f, 0.1f);
-                        playerpos.transform.DOMoveY(_667posX, .1f).SetDelay(.05F);
+                        playerpos.transform.DOMoveY(_667posY, .1f).SetDelay(.05F);
                     }
                   
 
