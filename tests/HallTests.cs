@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 4: the lobby and what it opens, from the launcher on, against hall-lobby.json.</summary>
+    /// <summary>The lobby and what it opens, from the launcher on, against hall-lobby.json.</summary>
     public class HallTests
     {
         /// <summary>The stand-in server with hall-lobby.json, changed by the test first if need be.</summary>

@@ -37,7 +37,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The older hall modules, the legacy C-struct packets and the test scene (issue 6).</summary>
+    /// <summary>The older hall modules, the legacy C-struct packets and the test scene.</summary>
     public class LegacyTests
     {
         /// <summary>Boots launcher → login → hall against legacy-hall.json, edited first if asked.</summary>

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 3's jobs from the start: launcher dialogs, login replies, the Login scene, heartbeat and reconnect, hall notices.</summary>
+    /// <summary>The login jobs from the start: launcher dialogs, login replies, the Login scene, heartbeat and reconnect, hall notices.</summary>
     public class LoginJobsTests
     {
         /// <summary>login.json with a change, on a free port.</summary>
