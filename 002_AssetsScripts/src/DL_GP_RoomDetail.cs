@@ -30,7 +30,7 @@ namespace Assets.Scripts
         /// </summary>
         public override void write(ByteBuf buf)
         {
-            buf.writeByte((int)this.bRoomCnt);
+            buf.writeByte(bRoomCnt);
             buf.writeObjectArray(m_RoomInfo.Cast<CPacket>().ToList<CPacket>());
         }
     }

@@ -21,7 +21,7 @@ namespace Assets.Scripts
         {
             this.uID = buf.readInt();
             this.uOnLineCount = buf.readInt();
-            this.uVirtualUser = (int)buf.readShort();
+            this.uVirtualUser = buf.readShort();
         }
 
         public override void write(ByteBuf buf)

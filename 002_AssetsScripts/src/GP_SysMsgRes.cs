@@ -35,7 +35,7 @@ namespace Assets.Scripts
         {
             buf.writeInt(this.nResCode);
             buf.writeInt(this.nUse);
-            buf.writeByte((int)this.nMsgType);
+            buf.writeByte(nMsgType);
             buf.writeObject(this.Msg);
         }
     }

@@ -33,11 +33,11 @@ namespace Assets.Scripts
 
         public override void write(ByteBuf buf)
         {
-            buf.writeByte((int)this.type);
+            buf.writeByte(type);
             buf.writeInt(this.iUserID);
             buf.writeInt(this.iInviterID);
             buf.writeInt(this.iclubID);
-            buf.writeByte((int)this.bClubType);
+            buf.writeByte(bClubType);
             // The club name is written as a fixed 50-wide field, matching read.
             buf.writeString(this.szClubName, 50);
         }

@@ -29,7 +29,7 @@ namespace Assets.Scripts
 
         public override void write(ByteBuf buf)
         {
-            buf.writeByte((int)this.type);
+            buf.writeByte(type);
             buf.writeInt(this.iUserID);
             buf.writeInt(this.ClubID);
             // The name is written at the same width of 50 that read uses, so both directions keep

@@ -44,10 +44,10 @@ namespace Assets.Scripts
             buf.writeString(nickName, 20);
             buf.writeString(DeskPassWord, 20);
             buf.writeString(clubName, 32);
-            buf.writeByte((int)bPlayKind);
-            buf.writeByte((int)bPayKind);
-            buf.writeByte((int)bGamepPlayName);
-            buf.writeByte((int)bDeskProperty);
+            buf.writeByte(bPlayKind);
+            buf.writeByte(bPayKind);
+            buf.writeByte(bGamepPlayName);
+            buf.writeByte(bDeskProperty);
         }
     }
 }

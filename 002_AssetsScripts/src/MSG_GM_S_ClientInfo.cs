@@ -15,7 +15,7 @@ namespace Assets.Scripts
 		public override void write(ByteBuf buf)
 		{
 			// The byte is widened to int for the writer; the value stays 0 to 255.
-			buf.writeByte((int)this.bEnableWatch);
+			buf.writeByte(bEnableWatch);
 			buf.writeInt(this.bUserID);
 		}
 	}

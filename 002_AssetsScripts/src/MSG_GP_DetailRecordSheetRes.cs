@@ -39,7 +39,7 @@ namespace Assets.Scripts
             buf.writeInt(iNameID);
             buf.writeString(szDeskPassWord, 20);
             buf.writeInt(ClubID);
-            buf.writeByte((int)DeskProperty);
+            buf.writeByte(DeskProperty);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Assets.Scripts
         {
             buf.writeInt(this.uUserID);
             buf.writeInt(this.uClubID);
-            buf.writeByte((int)this.bType);
+            buf.writeByte(bType);
         }
     }
 }

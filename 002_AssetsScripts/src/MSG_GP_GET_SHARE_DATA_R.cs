@@ -23,7 +23,7 @@ namespace Assets.Scripts
 
         public override void write(ByteBuf buf)
         {
-            buf.writeInt((int)this.uLen);
+            buf.writeInt(uLen);
             buf.writeString(this.chShareData, 65);
         }
     }

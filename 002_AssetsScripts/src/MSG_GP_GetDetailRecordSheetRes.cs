@@ -51,8 +51,8 @@ namespace Assets.Scripts
             buf.writeInt(userId);
             buf.writeString(szDeskPassWord, 20);
             buf.writeInt(ClubID);
-            buf.writeByte((int)DeskProperty);
-            buf.writeByte((int)PlayKind);
+            buf.writeByte(DeskProperty);
+            buf.writeByte(PlayKind);
             buf.writeString(LogFileNM, 128);
         }
     }

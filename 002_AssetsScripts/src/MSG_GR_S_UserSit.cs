@@ -32,7 +32,7 @@ namespace Assets.Scripts
         {
             //将对象字段写入到缓冲区
             buf.writeInt(bDeskIndex);
-            buf.writeByte((int)bDeskStation);
+            buf.writeByte(bDeskStation);
             buf.writeString(szPassword, 61);
             buf.writeString(szVipPassWord, 20);
             buf.writeInt(iUserPoint);

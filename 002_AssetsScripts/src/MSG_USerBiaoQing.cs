@@ -34,7 +34,7 @@ namespace Assets.Scripts
             //将对象属性值写入到缓冲区
             buf.writeInt(bSendUserID);
             buf.writeInt(bRecUserID);
-            buf.writeByte((int)bBiaoQingID);
+            buf.writeByte(bBiaoQingID);
         } 
     }
 }

@@ -53,7 +53,7 @@ namespace Assets.Code.NetWork
 				lost = false;
 			}
 			up = false;
-			tcp = AppConfig.IsCdn == 1 ? (ITcp)new WsTcp() : new Tcp();
+			tcp = AppConfig.IsCdn == 1 ? new WsTcp() : new Tcp();
 			tcp.init(ip, port, this);
 		}
 

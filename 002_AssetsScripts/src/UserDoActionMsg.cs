@@ -16,9 +16,9 @@ namespace Assets.Scripts
 		}
 		public override void write(ByteBuf buf)
 		{
-			buf.writeByte((int)this.byDeskStation);
-			buf.writeByte((int)this.byDoActionType);
-			buf.writeByte((int)this.byXuanGang);
+			buf.writeByte(byDeskStation);
+			buf.writeByte(byDoActionType);
+			buf.writeByte(byXuanGang);
 			// Always writes three bytes for byXuanChi.
 			buf.writeBytes(this.byXuanChi, 3);
 		}

@@ -14,8 +14,8 @@ namespace Assets.Scripts
 		}
 		public override void write(ByteBuf buf)
 		{
-			buf.writeByte((int)this.byDeskStation);
-			buf.writeByte((int)this.byOutCardValue);
+			buf.writeByte(byDeskStation);
+			buf.writeByte(byOutCardValue);
 		}
 	}
 }

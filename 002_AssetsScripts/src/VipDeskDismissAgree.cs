@@ -28,7 +28,7 @@ namespace Assets.Scripts
         /// </summary>
         public override void write(ByteBuf buf)
         {
-            buf.writeByte((int)bAgree);
+            buf.writeByte(bAgree);
         }
     }
 }

@@ -29,8 +29,8 @@ namespace Assets.Scripts
 
         public override void write(ByteBuf buf)
         {
-            buf.writeByte((int)bSuccess);
-            buf.writeByte((int)byDeskIndex);
+            buf.writeByte(bSuccess);
+            buf.writeByte(byDeskIndex);
             buf.writeInt(iUserID);
         }
     }

@@ -891,11 +891,11 @@ public class WsTcp : ITcp
         }
 
         //set opcode
-        buffer[0] = (byte)((byte)buffer[0] | (byte)opCode);
+        buffer[0] = (byte)(buffer[0] | (byte)opCode);
 
         if (isMasked)
         {
-            buffer[1] = (byte)((byte)buffer[1] | MaskMask);
+            buffer[1] = (byte)(buffer[1] | MaskMask);
         }
 
         if (isMasked)

@@ -73,10 +73,10 @@ namespace Assets.Scripts.Core.Common {
 		private void FishAdaptation() {
 			var normalRatio = 1280f;
 			var currentRatio = Screen.width;
-			GameDebug.LogYellow("正常比是：" + normalRatio + ",当前比：" + currentRatio + "，相机缩放" + ((float)currentRatio * ResolutionScal/normalRatio));
+			GameDebug.LogYellow("正常比是：" + normalRatio + ",当前比：" + currentRatio + "，相机缩放" + (currentRatio * ResolutionScal/normalRatio));
 			// The scale grows linearly with screen width against a 1280 reference. For example,
 			// width 1920 with ResolutionScal 1 gives a factor of 1.5. Height is ignored.
-			canVas.scaleFactor = ((float)currentRatio * ResolutionScal / normalRatio);
+			canVas.scaleFactor = (currentRatio * ResolutionScal / normalRatio);
 		}
         
 	}

@@ -30,7 +30,7 @@ namespace Assets.Scripts.Core.UI
 
         public void ResetRoot()
         {
-            if ((UnityEngine.Object) NuiRoot == null)
+            if (NuiRoot == null)
             {
                 var go = GameObject.Find("Canvas/RootPanel");
                 // The result of this lookup is discarded. LastPanel is looked up again further

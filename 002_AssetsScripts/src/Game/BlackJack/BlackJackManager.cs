@@ -164,7 +164,7 @@ namespace Assets.Scripts.Game.BlackJack
             }
 
             //添加玩家信息
-            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None) as BlackJackPlayerPanel;
+            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None);
             player.GameInit();
             player.UpdateUser(gameRs.role, true);
 
@@ -173,8 +173,8 @@ namespace Assets.Scripts.Game.BlackJack
             Debug.Log("游戏阶段:" + gameRs.deskState);
             deskState = gameRs.deskState;
 
-            BlackJackCardPanel cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
-            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None) as BlackJackButtonPanel;
+            BlackJackCardPanel cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None);
+            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None);
             buttonPanel.Init();
             buttonPanel.DisableBtn();
             // Limits are stored in thousandths and shown in whole units, e.g. 5000 shows as 5.
@@ -313,12 +313,12 @@ namespace Assets.Scripts.Game.BlackJack
                                 chipList.Add(50);
                                 chip -= 50;
                             }
-                            else if (chip >= (float)10)
+                            else if (chip >= 10)
                             {
                                 chipList.Add(10);
                                 chip -= 10;
                             }
-                            else if (chip >= (float)1)
+                            else if (chip >= 1)
                             {
                                 chipList.Add(1);
                                 chip -= 1;
@@ -400,12 +400,12 @@ namespace Assets.Scripts.Game.BlackJack
                             chipList.Add(50);
                             chip -= 50;
                         }
-                        else if (chip >= (float)10)
+                        else if (chip >= 10)
                         {
                             chipList.Add(10);
                             chip -= 10;
                         }
-                        else if (chip >= (float)1)
+                        else if (chip >= 1)
                         {
                             chipList.Add(1);
                             chip -= 1;
@@ -627,12 +627,12 @@ namespace Assets.Scripts.Game.BlackJack
                             chipList.Add(50);
                             chip -= 50;
                         }
-                        else if (chip >= (float)10)
+                        else if (chip >= 10)
                         {
                             chipList.Add(10);
                             chip -= 10;
                         }
-                        else if (chip >= (float)1)
+                        else if (chip >= 1)
                         {
                             chipList.Add(1);
                             chip -= 1;
@@ -895,12 +895,12 @@ namespace Assets.Scripts.Game.BlackJack
                             chipList.Add(50);
                             chip -= 50;
                         }
-                        else if (chip >= (float)10)
+                        else if (chip >= 10)
                         {
                             chipList.Add(10);
                             chip -= 10;
                         }
-                        else if (chip >= (float)1)
+                        else if (chip >= 1)
                         {
                             chipList.Add(1);
                             chip -= 1;
@@ -1050,7 +1050,7 @@ namespace Assets.Scripts.Game.BlackJack
             // watchers or the waiting phases.
             if (des != "")
             {
-                var desPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None) as BlackJackDeskPanel;
+                var desPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None);
                 Debug.Log("桌子状态倒计时:" + gameRs.second);
                 StartCoroutine(desPanel.SetTimer(gameRs.second, des));
             }
@@ -1065,14 +1065,14 @@ namespace Assets.Scripts.Game.BlackJack
             PBSynTBEnterGame info = (PBSynTBEnterGame)obj.mData;
             info.role.station = info.pos;
             PlayerBase[] list = { info.role };
-            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None) as BlackJackPlayerPanel;
+            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None);
             player.UpdateUser(list, false);
         }
         public void PlayerExit(EventX obj)
         {
             GameDebug.LogRed("用戶退出遊戲");
             PBSynPlayerLeave info = (PBSynPlayerLeave)obj.mData;
-            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None) as BlackJackPlayerPanel;
+            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None);
             player.PlayerLeave(info.roleLeave.two, info.roleLeave.three);
         }
         /// <summary>
@@ -1087,9 +1087,9 @@ namespace Assets.Scripts.Game.BlackJack
             this.isWatch=false;//开始则不是旁观
             PBInt resp = (PBInt)obj.mData;
             // 清除牌桌
-            var card = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
+            var card = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None);
             card.CardInit();
-            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None) as BlackJackPlayerPanel;
+            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None);
             player.GameInit();
             player.GameStartAnim();
             for (int i = 0; i < 3; i++)
@@ -1097,7 +1097,7 @@ namespace Assets.Scripts.Game.BlackJack
                 // resp.value is used as the countdown length in seconds.
                 player.SetOutPosTimer(i, resp.value);
             }
-            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None) as BlackJackButtonPanel;
+            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None);
             buttonPanel.DisableBtn();
             float maxChip = buttonPanel.maxChip / 1000f;
             float minChip = buttonPanel.minChip / 1000f;
@@ -1160,13 +1160,13 @@ namespace Assets.Scripts.Game.BlackJack
         {
             if (deskState == 0) { return; }
             PBSynChipInfo info = (PBSynChipInfo)obj.mData;
-            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None) as BlackJackButtonPanel;
+            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None);
             // Only the local player's own stake disables the local buttons.
             if(info.pos==this.myStation){
                       buttonPanel.DisableBtn();//关闭
             }
             int newpos = ChairNOToNewCoordinate(info.pos, myStation);
-            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None) as BlackJackPlayerPanel;
+            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None);
             player.RemoveLastPosTimer(newpos);
             float chip = (float)info.value / 1000;
 
@@ -1188,12 +1188,12 @@ namespace Assets.Scripts.Game.BlackJack
                     chipList.Add(50);
                     chip -= 50;
                 }
-                else if (chip >= (float)10)
+                else if (chip >= 10)
                 {
                     chipList.Add(10);
                     chip -= 10;
                 }
-                else if (chip >= (float)1)
+                else if (chip >= 1)
                 {
                     chipList.Add(1);
                     chip -= 1;
@@ -1247,13 +1247,13 @@ namespace Assets.Scripts.Game.BlackJack
         public void SendCard(EventX obj)
         {
             if (deskState == 0) { return; }
-            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None) as BlackJackButtonPanel;
+            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None);
             buttonPanel.DisableBtn();//关闭
-            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None) as BlackJackDeskPanel;
+            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None);
             desk.t=0;
             PBSynDealCard card = (PBSynDealCard)obj.mData;
-            var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
-            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None) as BlackJackPlayerPanel;
+            var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None);
+            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None);
             Vector3 poss = new Vector3(0.8f, 0.8f, 0.8f);
             int point = 0;
             bool split = false;
@@ -1455,9 +1455,9 @@ namespace Assets.Scripts.Game.BlackJack
         {
             if (deskState == 0) { return; }
             deskState = 3;
-            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None) as BlackJackDeskPanel;
+            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None);
             desk.t=0;
-            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None) as BlackJackButtonPanel;
+            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None);
             buttonPanel.DisableBtn();//关闭
              PBSynAddCard info = (PBSynAddCard)obj.mData;
               if( info.state==0){
@@ -1491,7 +1491,7 @@ namespace Assets.Scripts.Game.BlackJack
                 myCarValue+=GetCardValue(info.handcard.handCards[i]);
                 myCarValue11+=GetCardValue(info.handcard.handCards[i],false);
                 }
-            var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
+            var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None);
             if(!info.handcard.split){
                 
             RefreshHand(cardPanel.CardView[newpos], info.handcard.handCards, newpos, poss);
@@ -1533,7 +1533,7 @@ namespace Assets.Scripts.Game.BlackJack
 
           }
             
-            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None) as BlackJackPlayerPanel;
+            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None);
            
                 // A double adds another base stake to the seat's chips.
                 if(info.state==1){
@@ -1558,12 +1558,12 @@ namespace Assets.Scripts.Game.BlackJack
                             chipList.Add(50);
                             chip -= 50;
                         }
-                        else if (chip >= (float)10)
+                        else if (chip >= 10)
                         {
                             chipList.Add(10);
                             chip -= 10;
                         }
-                        else if (chip >= (float)1)
+                        else if (chip >= 1)
                         {
                             chipList.Add(1);
                             chip -= 1;
@@ -1687,12 +1687,12 @@ namespace Assets.Scripts.Game.BlackJack
         {
             if (deskState == 0) { return; }
             deskState = 3;
-            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None) as BlackJackDeskPanel;
+            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None);
             desk.t=0;
-            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None) as BlackJackButtonPanel;
+            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None);
             buttonPanel.DisableBtn();//关闭
             PBSynsplitCard info = (PBSynsplitCard)obj.mData;
-            var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
+            var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None);
             int newpos = ChairNOToNewCoordinate(info.handcards[0].pos, myStation);
             // The main view is emptied. Later handlers rely on a zero count there to recognise a
             // split seat.
@@ -1731,7 +1731,7 @@ namespace Assets.Scripts.Game.BlackJack
                 }
                 // Split hand 0 of the acting slot is outlined, as it plays first.
                 cardPanel.ShowOutLine(newpos*2,1,true);
-                var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None) as BlackJackPlayerPanel;
+                var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None);
                 float chip = (float)info.handcards[0].chip / 1000;
 
                 List<float> chipList = new List<float>();
@@ -1752,12 +1752,12 @@ namespace Assets.Scripts.Game.BlackJack
                         chipList.Add(50);
                         chip -= 50;
                     }
-                    else if (chip >= (float)10)
+                    else if (chip >= 10)
                     {
                         chipList.Add(10);
                         chip -= 10;
                     }
-                    else if (chip >= (float)1)
+                    else if (chip >= 1)
                     {
                         chipList.Add(1);
                         chip -= 1;
@@ -1841,19 +1841,19 @@ namespace Assets.Scripts.Game.BlackJack
         {
             if (deskState == 0) { return; }
             deskState = 3;
-            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None) as BlackJackDeskPanel;
+            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None);
             desk.t=0;
             PBSynStopCard info = (PBSynStopCard)obj.mData;
             AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/BlackJack/Audio/stop_card_girl");
             Debug.Log("停牌");
             bool split=false;
             bool isDouble = false; //重新设计符合下注条件的情报
-            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None) as BlackJackPlayerPanel;
+            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None);
             player.RemoveLastPosTimer(ChairNOToNewCoordinate(info.roleInfo.value, myStation));
 
-            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None) as BlackJackButtonPanel;
+            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None);
             buttonPanel.DisableBtn();//关闭
-             var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
+             var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None);
             if (info.next.key == myStation)
             {
                     if(float.Parse(player.player[0].money.text)>=info.nextCoin/1000f){
@@ -1932,11 +1932,11 @@ namespace Assets.Scripts.Game.BlackJack
         {
             if (deskState == 0) { return; }
             deskState = 3;
-            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None) as BlackJackDeskPanel;
+            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None);
             desk.t=0;
             PbSynProtect info = (PbSynProtect)obj.mData;
-            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None) as BlackJackButtonPanel;
-            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None) as BlackJackPlayerPanel;
+            var buttonPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackButtonPanel>(typeof(BlackJackButtonPanel), UIType.Normal, UICollider.None);
+            var player = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackPlayerPanel>(typeof(BlackJackPlayerPanel), UIType.Normal, UICollider.None);
             if(info.roleInfo.value==myStation)
             {
                     buttonPanel.DisableBtn();//关闭
@@ -1966,12 +1966,12 @@ namespace Assets.Scripts.Game.BlackJack
                         chipList.Add(50);
                         chip -= 50;
                     }
-                    else if (chip >= (float)10)
+                    else if (chip >= 10)
                     {
                         chipList.Add(10);
                         chip -= 10;
                     }
-                    else if (chip >= (float)1)
+                    else if (chip >= 1)
                     {
                         chipList.Add(1);
                         chip -= 1;
@@ -2027,7 +2027,7 @@ namespace Assets.Scripts.Game.BlackJack
                 }
                 if (info.next.key == myStation)
                 {
-                     var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
+                     var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None);
                     //设置操作界面
                     if(float.Parse(player.player[0].money.text)>=info.nextCoin/1000f){
                         if(cardPanel.CardView[0].ListData.Count==2&&GetCardValue(cardPanel.CardView[0].ListData[0].GetComponent<CardItem>().GetCardTex)==GetCardValue(cardPanel.CardView[0].ListData[1].GetComponent<CardItem>().GetCardTex)){
@@ -2086,7 +2086,7 @@ namespace Assets.Scripts.Game.BlackJack
             if (deskState == 4) { return; }
             //结算阶段不执行同步
             PBSynBankCard info = (PBSynBankCard)obj.mData;
-            var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
+            var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None);
             int value = 0;
             int value2 = 0;
             // Clears the total on the current last banker card before a card is added or revealed.
@@ -2143,11 +2143,11 @@ namespace Assets.Scripts.Game.BlackJack
             if (deskState == 0) { return; }
             if (deskState == 4) { return; }
             deskState = 4;
-            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None) as BlackJackDeskPanel;
+            var desk = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackDeskPanel>(typeof(BlackJackDeskPanel), UIType.Normal, UICollider.None);
             desk.t=0;
             PBBJSynResult info = (PBBJSynResult)obj.mData;
             int newpos = 3;
-            var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None) as BlackJackCardPanel;
+            var cardPanel = AlwaySingle<NuiManager>.Instance.AddStaticPanel<BlackJackCardPanel>(typeof(BlackJackCardPanel), UIType.Normal, UICollider.None);
             for (int i = 0; i < info.playercards.Length; i++)
             {
                  newpos = ChairNOToNewCoordinate(info.playercards[i].pos, myStation);

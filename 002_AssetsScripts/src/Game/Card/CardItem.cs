@@ -86,7 +86,7 @@ namespace Assets.Scripts.Game.Card
                 }
                 else if (this.IsSelected)
                     vector3_3 = vector3_2;
-                if ((UnityEngine.Object)this.transRoot == (UnityEngine.Object)null)
+                if (transRoot == null)
                     this.transRoot = this.transform;
                 this.transRoot.localPosition = vector3_3;
                 // The collider offset is set to the same vector as the position so the clickable
@@ -102,7 +102,7 @@ namespace Assets.Scripts.Game.Card
                 {
                     Vector3 localPosition = this.transform.localPosition;
                     Vector3 vector3 = new Vector3(localPosition.x, -55f, localPosition.z);
-                    if ((UnityEngine.Object)this.transRoot == (UnityEngine.Object)null)
+                    if (transRoot == null)
                         this.transRoot = this.transform;
                     this.transRoot.localPosition = vector3;
                     this.collSelf.offset = (Vector2)vector3;
@@ -145,7 +145,7 @@ namespace Assets.Scripts.Game.Card
             set
             {
                 // LandlordBS is optional; without it the setter does nothing.
-                if (!((UnityEngine.Object)this.LandlordBS != (UnityEngine.Object)null))
+                if (!(LandlordBS != null))
                     return;
                 this.LandlordBS.gameObject.SetActive(value);
             }
@@ -155,7 +155,7 @@ namespace Assets.Scripts.Game.Card
         {
             set
             {
-                if (!((UnityEngine.Object)this.cardNum != (UnityEngine.Object)null))
+                if (!(cardNum != null))
                     return;
                 // A null value hides the whole counter, parent included, instead of showing empty
                 // text.
@@ -177,11 +177,11 @@ namespace Assets.Scripts.Game.Card
 
         protected override void OnStart()
         {
-            if ((UnityEngine.Object)this.transRoot == (UnityEngine.Object)null)
+            if (transRoot == null)
                 this.transRoot = this.transform;
-            if ((UnityEngine.Object)this.tranSelf == (UnityEngine.Object)null)
+            if (tranSelf == null)
                 this.tranSelf = this.transform;
-            if (!((UnityEngine.Object)this.objSelf == (UnityEngine.Object)null))
+            if (!(objSelf == null))
                 return;
             this.objSelf = this.gameObject;
         }
@@ -334,7 +334,7 @@ namespace Assets.Scripts.Game.Card
             // The encoded card keeps the suit in the bits above the low byte and the rank in the
             // low byte; for example 0x30B gives bColor 3 and bValue 11.
             this.bColor = this.GetCardTex >> 8;
-            this.bValue = this.GetCardTex & (int)num1;
+            this.bValue = this.GetCardTex & num1;
             string str = "Common/Poker/Image/Card/";
             this.back.gameObject.SetActive(false);
             this.whiteBg.gameObject.SetActive(true);
@@ -394,7 +394,7 @@ namespace Assets.Scripts.Game.Card
             }
             else
             {
-                DOTween.Sequence().Append((Tween)this.tranSelf.DOLocalMove(toPosition, time, false));
+                DOTween.Sequence().Append(this.tranSelf.DOLocalMove(toPosition, time, false));
             }
         }
 
@@ -407,20 +407,20 @@ namespace Assets.Scripts.Game.Card
 
         private void onClick(GameObject o)
         {
-            Debug.Log((object)("点击 " + this.IsMarked.ToString()));
+            Debug.Log("点击 " + this.IsMarked.ToString());
             // Marked cards ignore clicks.
             if (this.IsMarked)
                 return;
-            AlwaySingle<NuiManager>.Instance.AddStaticPanel<CardPanel>(typeof(CardPanel), 0, 0, 0, (CardPanel)null);
-            GameDebug.LogGreen((object)"測試點擊卡片");
+            AlwaySingle<NuiManager>.Instance.AddStaticPanel<CardPanel>(typeof(CardPanel), 0, 0, 0, null);
+            GameDebug.LogGreen("測試點擊卡片");
             if (!this.IsSelected)
             {
-                Debug.Log((object)"选中");
+                Debug.Log("选中");
                 this.IsSelected = true;
             }
             else
             {
-                Debug.Log((object)"移除");
+                Debug.Log("移除");
                 this.IsSelected = false;
             }
         }

@@ -278,7 +278,7 @@ namespace Assets.Scripts.Game.Card
             // mark.
             foreach (var item in CardView[0].ListData)
             {
-                var views = item as ViewItem;
+                var views = item;
                 var cardItem = views.GetComponent<CardItem>();
                 cardItem.IsMarked = true;
                 cardItem.isOut = false;

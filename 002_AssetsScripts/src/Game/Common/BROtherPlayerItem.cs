@@ -49,12 +49,12 @@ namespace Assets.Scripts.Game.Common
 			if (pBWinAndBet.player.rank > 8)
 			{
 				RankImg.gameObject.SetActive(value: false);
-				((Component)RankText).transform.parent.setActive(true);
+                RankText.transform.parent.setActive(true);
 				RankText.text = pBWinAndBet.player.rank.ToString();
 			}
 			else
 			{
-				((Component)RankText).transform.parent.setActive(false);
+                RankText.transform.parent.setActive(false);
 				RankImg.gameObject.SetActive(value: true);
 				RankImg.sprite = ResourceManager.LoadABSprite("Common/Lobby/Image/Rank/rank_" + pBWinAndBet.player.rank);
 			}
@@ -64,7 +64,7 @@ namespace Assets.Scripts.Game.Common
 			// hiding them.
 			if (pBWinAndBet.player.vip_level >= 0)
 			{
-				((Component)vip).transform.parent.setActive(true);
+                vip.transform.parent.setActive(true);
 				// Levels above 9 reuse the level-9 sprite, since no higher sprite is loaded.
 				if (pBWinAndBet.player.vip_level > 9)
 				{

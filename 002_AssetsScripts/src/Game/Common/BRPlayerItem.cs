@@ -55,7 +55,7 @@ namespace Assets.Scripts.Game.Common
 
 		private void Start()
 		{
-			UGUIEventTriggerListener.Get(((Component)headImg).gameObject).onClick += headImg_onClick;
+			UGUIEventTriggerListener.Get(headImg.gameObject).onClick += headImg_onClick;
 		}
 
 		private void headImg_onClick(GameObject obj)
@@ -64,14 +64,14 @@ namespace Assets.Scripts.Game.Common
 			int pos = GetPos(m_index);
 			// The popup opens only when player data, a mapped position and a parent are all set,
 			// and no popup of this item is already showing.
-			if (m_PlayerBase != null && pos != 0 && (Object)m_PlayerMinInfiParent != (Object)null && ((Object)PlayerInfo == (Object)null || !PlayerInfo.activeSelf))
+			if (m_PlayerBase != null && pos != 0 && m_PlayerMinInfiParent != null && (PlayerInfo == null || !PlayerInfo.activeSelf))
 			{
 				GameObject pool = GameSingle<GamePoolManager>.Instance.GetPool("Common/Lobby/Prefab/PlayerInfoItem", Vector3.zero, m_PlayerMinInfiPanel.transform);
 				// The pooled object may still be held by another seat. That seat's reference is
 				// cleared so that only one item owns the popup.
 				for (int i = 0; i < Object.FindObjectsOfType<BRPlayerItem>().Length; i++)
 				{
-					if ((Object)Object.FindObjectsOfType<BRPlayerItem>()[i].PlayerInfo != (Object)null && (Object)pool == (Object)Object.FindObjectsOfType<BRPlayerItem>()[i].PlayerInfo)
+					if (FindObjectsOfType<BRPlayerItem>()[i].PlayerInfo != null && pool == FindObjectsOfType<BRPlayerItem>()[i].PlayerInfo)
 					{
 						Object.FindObjectsOfType<BRPlayerItem>()[i].PlayerInfo = null;
 						break;
@@ -173,17 +173,17 @@ namespace Assets.Scripts.Game.Common
 			m_index = _index;
 			headImg.sprite = ResourceManager.LoadABSprite("Common/Lobby/Image/Person/icon_" + m_PlayerBase.head_icon);
 			head_frame.sprite = ResourceManager.LoadABSprite("Common/Lobby/Image/Person/frame_" + m_PlayerBase.head_frame);
-			if (((Object)((Component)this).transform).name == "ZhuangPlayerItem")
+			if (transform.name == "ZhuangPlayerItem")
 			{
 				if (m_PlayerBase.nick_name == "系统为庄")
 				{
 					name.text = "";
-					((Behaviour)((Component)name).GetComponentInChildren<Image>()).enabled = true;
+                    name.GetComponentInChildren<Image>().enabled = true;
 				}
 				else
 				{
 					name.text = m_PlayerBase.nick_name;
-					((Behaviour)((Component)name).GetComponentInChildren<Image>()).enabled = false;
+                    name.GetComponentInChildren<Image>().enabled = false;
 				}
 			}
 			else
@@ -191,29 +191,29 @@ namespace Assets.Scripts.Game.Common
 				name.text = m_PlayerBase.nick_name;
 			}
 			Text text = coin;
-			float num = (float)m_PlayerBase.gold / 1000f;
+			float num = m_PlayerBase.gold / 1000f;
 			text.text = num.ToString("#0.00");
 			// Seats named "1" and "4" cache their shown balance for SettlementAnim.
-			if (((Object)((Component)this).transform).name == "1")
+			if (transform.name == "1")
 			{
 				player1_money = float.Parse(coin.text);
-				Debug.Log((object)("wanji1" + player1_money));
+				Debug.Log("wanji1" + player1_money);
 			}
-			if (((Object)((Component)this).transform).name == "4")
+			if (transform.name == "4")
 			{
 				player2_money = float.Parse(coin.text);
-				Debug.Log((object)("wanji2" + player2_money));
+				Debug.Log("wanji2" + player2_money);
 			}
 			GetPlayerMoneyChange();
 			UserID = m_PlayerBase.roleId;
 			if (m_PlayerBase.vip_level >= 9)
 			{
-				((Component)vip).transform.parent.setActive(true);
+                vip.transform.parent.setActive(true);
 				vip.sprite = ResourceManager.LoadABSprite("Common/Lobby/Image/Person/num_vip_9");
 			}
 			else
 			{
-				((Component)vip).transform.parent.setActive(true);
+                vip.transform.parent.setActive(true);
 				vip.sprite = ResourceManager.LoadABSprite("Common/Lobby/Image/Person/num_vip_" + m_PlayerBase.vip_level);
 			}
 		}
@@ -224,14 +224,14 @@ namespace Assets.Scripts.Game.Common
 			// SettlementAnim later reveals the total. Gold 15000 with a win of 3000 shows "12.00".
 			if (GameSingle<GameUIManager>.Instance.gameState == GameState.GameSettlement)
 			{
-				if (((Object)((Component)this).transform).name == "MyPlayerItem")
+				if (transform.name == "MyPlayerItem")
 				{
 					thismoney = float.Parse(coin.text);
 					// Integer division means wins below 1000 units are not subtracted here.
 					if (GameSingle<GameUIManager>.Instance.PBNiu100ResultInfo_.calc_base.self_calc.value / 1000 > 0)
 					{
 						Text text = coin;
-						float num = float.Parse(coin.text) - (float)GameSingle<GameUIManager>.Instance.PBNiu100ResultInfo_.calc_base.self_calc.value / 1000f;
+						float num = float.Parse(coin.text) - GameSingle<GameUIManager>.Instance.PBNiu100ResultInfo_.calc_base.self_calc.value / 1000f;
 						text.text = num.ToString("#0.00");
 					}
 				}
@@ -239,7 +239,7 @@ namespace Assets.Scripts.Game.Common
 			else
 			{
 				Text text2 = coin;
-				float num = (float)m_PlayerBase.gold / 1000f;
+				float num = m_PlayerBase.gold / 1000f;
 				text2.text = num.ToString("#0.00");
 			}
 		}
@@ -250,10 +250,10 @@ namespace Assets.Scripts.Game.Common
 		/// </summary>
 		public void ReduceMoneytext(int value)
 		{
-			if ((Object)coin != (Object)null)
+			if (coin != null)
 			{
 				Text text = coin;
-				float num = float.Parse(coin.text) - (float)value;
+				float num = float.Parse(coin.text) - value;
 				text.text = num.ToString("#0.00");
 			}
 			if (PlayerBase_ != null)

@@ -252,7 +252,7 @@ namespace Assets.Scripts.Game.ERMJ
 
         public void ChongZhi()
         {
-            var ui = AlwaySingle<NuiManager>.Instance.AddStaticPanel<Assets.Scripts.Module.EldatoChongZhi.Ui.ChongZhiPanel>(typeof(Assets.Scripts.Module.EldatoChongZhi.Ui.ChongZhiPanel)) as Assets.Scripts.Module.EldatoChongZhi.Ui.ChongZhiPanel;
+            var ui = AlwaySingle<NuiManager>.Instance.AddStaticPanel<Assets.Scripts.Module.EldatoChongZhi.Ui.ChongZhiPanel>(typeof(Assets.Scripts.Module.EldatoChongZhi.Ui.ChongZhiPanel));
             ui.transform.parent.localScale = new Vector3(0.9f,0.9f,0.9f);
             // The top-up panel is moved under the "LastPanel" object and scaled to 0.9 so it draws
             // over the table.

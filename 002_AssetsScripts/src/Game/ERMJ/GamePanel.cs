@@ -467,7 +467,7 @@ namespace Assets.Scripts.Game.ERMJ
             {
                 if (NetWorkManager.Instance.socketType == SocketType.Room)
                 {//仅房卡模式下展示结算界面
-                    GameManager.Instance.resultPanel = NuiManager.Instance.AddStaticPanel<ResultPanel>(typeof(ResultPanel), 0, 0, 0, null) as ResultPanel;
+                    GameManager.Instance.resultPanel = NuiManager.Instance.AddStaticPanel<ResultPanel>(typeof(ResultPanel), 0, 0, 0, null);
                     GameManager.Instance.resultPanel.Show(data);
                     GameManager.Instance.playerPanel.SetPlayerGold(data.after_calc);
                     //成功添加结算面板

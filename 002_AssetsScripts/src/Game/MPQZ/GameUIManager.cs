@@ -107,8 +107,8 @@ namespace Assets.Scripts.Game.MPQZ
             qiangPlayers = new Dictionary<int, int>();
 
 
-            deskPanel = NuiManager.Instance.AddStaticPanel<DeskPanel>(typeof(DeskPanel), 0) as DeskPanel;
-            playerPanel = NuiManager.Instance.AddStaticPanel<PlayerPanel>(typeof(PlayerPanel),0) as PlayerPanel;
+            deskPanel = NuiManager.Instance.AddStaticPanel<DeskPanel>(typeof(DeskPanel), 0);
+            playerPanel = NuiManager.Instance.AddStaticPanel<PlayerPanel>(typeof(PlayerPanel),0);
 
             EventManager.Instance.AddVoEventListener<PBMPQZEnterGameRs>(SetDeskInfo);
             EventManager.Instance.AddVoEventListener<PBSynTBEnterGame>(UpdatePlayer);
@@ -283,7 +283,7 @@ namespace Assets.Scripts.Game.MPQZ
                     }
 
                     //发牌
-                    cardPanel = NuiManager.Instance.AddStaticPanel<CardPanel>(typeof(CardPanel), 0) as CardPanel;
+                    cardPanel = NuiManager.Instance.AddStaticPanel<CardPanel>(typeof(CardPanel), 0);
                     bool  isSendCarded =  true;
 
                     //判断庄家的ZePos
@@ -455,7 +455,7 @@ namespace Assets.Scripts.Game.MPQZ
                                 {
                                     if (!isWatch)
                                     {
-                                        liangPanel = NuiManager.Instance.AddStaticPanel<LiangPanel>(typeof(LiangPanel), 0) as LiangPanel;
+                                        liangPanel = NuiManager.Instance.AddStaticPanel<LiangPanel>(typeof(LiangPanel), 0);
                                         liangPanel.timer = 0;
                                         StartCoroutine(liangPanel.ShowLiang());
                                     }
@@ -512,7 +512,7 @@ namespace Assets.Scripts.Game.MPQZ
                 playerCount -= 1;
             }
 
-            playerPanel.PlayerLeave((int)packet.roleLeave.two, (int)packet.roleLeave.three);
+            playerPanel.PlayerLeave(packet.roleLeave.two, packet.roleLeave.three);
             Debug.Log("玩家数:" + playerCount);
             if (playerCount == 1)
             {
@@ -556,7 +556,7 @@ namespace Assets.Scripts.Game.MPQZ
                 }
             }           
 
-            cardPanel = NuiManager.Instance.AddStaticPanel<CardPanel>(typeof(CardPanel), 0) as CardPanel;
+            cardPanel = NuiManager.Instance.AddStaticPanel<CardPanel>(typeof(CardPanel), 0);
 
             int[] playerStation = new int[5];
             int num = 4;
@@ -670,7 +670,7 @@ namespace Assets.Scripts.Game.MPQZ
             {
                 if (!isWatch)
                 {
-                    liangPanel = NuiManager.Instance.AddStaticPanel<LiangPanel>(typeof(LiangPanel), 0) as LiangPanel;
+                    liangPanel = NuiManager.Instance.AddStaticPanel<LiangPanel>(typeof(LiangPanel), 0);
                     StartCoroutine(liangPanel.ShowLiang());
                 }
 
@@ -712,7 +712,7 @@ namespace Assets.Scripts.Game.MPQZ
             // lets the deal animation finish before the panel appears.
             yield return new WaitForSeconds(0.2f * playerCount + 1f);
 
-            xiaZhuPanel = NuiManager.Instance.AddStaticPanel<XiaZhuPanel>(typeof(XiaZhuPanel), 0) as XiaZhuPanel;
+            xiaZhuPanel = NuiManager.Instance.AddStaticPanel<XiaZhuPanel>(typeof(XiaZhuPanel), 0);
             xiaZhuPanel.stateText.text = "请抢庄：";
             xiaZhuPanel.state = 0;
             xiaZhuPanel.t = timer;
@@ -802,7 +802,7 @@ namespace Assets.Scripts.Game.MPQZ
             else
             {
                 //下注界面
-                xiaZhuPanel = NuiManager.Instance.AddStaticPanel<XiaZhuPanel>(typeof(XiaZhuPanel), 0) as XiaZhuPanel;
+                xiaZhuPanel = NuiManager.Instance.AddStaticPanel<XiaZhuPanel>(typeof(XiaZhuPanel), 0);
                 xiaZhuPanel.stateText.text = "请投注：";
                 xiaZhuPanel.state = 1;
                 xiaZhuPanel.t = xiaZhuTimer;
@@ -964,7 +964,7 @@ namespace Assets.Scripts.Game.MPQZ
                 long[] types = new long[] { -1, -1, -1, -1, -1 };
 
                 var packet = (PBSynEndMatch)obj.mData;
-                settlementPanel = NuiManager.Instance.AddStaticPanel<SettlementPanel>(typeof(SettlementPanel), 0) as SettlementPanel;
+                settlementPanel = NuiManager.Instance.AddStaticPanel<SettlementPanel>(typeof(SettlementPanel), 0);
 
                 //是否赢
                 int player = 0;

@@ -110,7 +110,7 @@ namespace Assets.Scripts.Game.MPQZ
             int qiangJuli = 0;
             foreach (var key in qiangPlayers.Keys)
             {
-                StartCoroutine(player[key].QiangAnim(key == zhuangStation, qiangPlayers[key] == multiple, (int)qiangNum, qiangJuli));
+                StartCoroutine(player[key].QiangAnim(key == zhuangStation, qiangPlayers[key] == multiple, qiangNum, qiangJuli));
                 if (qiangPlayers[key] == multiple)
                     qiangJuli++;
             }

@@ -12,7 +12,7 @@ namespace Assets.Scripts.Game.TGPD
       GameSingle<TGMapMananger>.Instance.Register();
       GameSingle<TGLogicMananger>.Instance.Register();
       GameSingle<TGAudioMananger>.Instance.Register();
-      AlwaySingle<NuiManager>.Instance.AddStaticPanel<TGPanel>(typeof (TGPanel), 0, 0, 0, (TGPanel) null);
+      AlwaySingle<NuiManager>.Instance.AddStaticPanel<TGPanel>(typeof (TGPanel), 0, 0, 0, null);
       // -1 is Unity's SleepTimeout.NeverSleep, so the screen stays on while this game runs.
       Screen.sleepTimeout = -1;
     }

@@ -14,7 +14,7 @@ namespace Assets.Scripts.Game.Zjh
             GameSingle<GameLogicMananger>.Instance.Register();
             GameSingle<ZjhAudioMananger>.Instance.Register();
 
-            Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
 
 

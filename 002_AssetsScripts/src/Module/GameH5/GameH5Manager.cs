@@ -256,12 +256,12 @@ namespace Assets.Scripts.Module.GameH5
                 // the server's msg text instead.
                 if ((int)jsonData["code"] == 200)
                 {
-                    lastSubGameUrl = ((JsonData)jsonData["data"]).ToString();
+                    lastSubGameUrl = jsonData["data"].ToString();
                     AlwaySingle<Assets.Scripts.Module.EldatoHall.Mananger.EldatoHallManager>.Instance.StartGameH5();
                 }
                 else
                 {
-                    UGUITool.ShowMessageLog(((JsonData)jsonData["msg"]).ToString(), false);
+                    UGUITool.ShowMessageLog(jsonData["msg"].ToString(), false);
                 }
             });
         }

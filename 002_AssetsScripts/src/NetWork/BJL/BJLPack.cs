@@ -14,8 +14,8 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            type = (int)buf.NReadInt();
-            deskId = (int)buf.NReadInt();
+            type = buf.NReadInt();
+            deskId = buf.NReadInt();
         }
 
         public PBEnterBjlRs()
@@ -38,13 +38,13 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            roomId = (int)buf.NReadInt();
-            history = (int[])buf.NReadIntS();
-            time = (int)buf.NReadInt();
-            limitRed = (string)buf.NReadString();
-            chipInfo = (ChipInfo[])buf.NReadObjectS<ChipInfo>();
+            roomId = buf.NReadInt();
+            history = buf.NReadIntS();
+            time = buf.NReadInt();
+            limitRed = buf.NReadString();
+            chipInfo = buf.NReadObjectS<ChipInfo>();
             // The player type comes from the SDModel namespace, named in full for NReadObjectS.
-            player_list = (PlayerBase[])buf.NReadObjectS<Assets.Scripts.NetWork.SDModel.PlayerBase>();
+            player_list = buf.NReadObjectS<Assets.Scripts.NetWork.SDModel.PlayerBase>();
         }
 
         public PBBjlRoom()
@@ -66,11 +66,11 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            roleId = (Int64)buf.NReadLong();
-            pos = (int)buf.NReadInt();
-            chipId = (int)buf.NReadInt();
-            deskId = (int)buf.NReadInt();
-            sum = (int)buf.NReadInt();
+            roleId = buf.NReadLong();
+            pos = buf.NReadInt();
+            chipId = buf.NReadInt();
+            deskId = buf.NReadInt();
+            sum = buf.NReadInt();
         }
 
         public ChipInfo()
@@ -85,8 +85,8 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            type = (int)buf.NReadInt();
-            room = (PBBjlRoom[])buf.NReadObjectS<PBBjlRoom>();
+            type = buf.NReadInt();
+            room = buf.NReadObjectS<PBBjlRoom>();
         }
 
         public PBBjlRoomList()
@@ -113,16 +113,16 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            roomId = (int)buf.NReadInt();
-            result = (int)buf.NReadInt();
-            cards = (PBBjlCard[])buf.NReadObjectS<PBBjlCard>();
-            type = (int)buf.NReadInt();
-            time = (int)buf.NReadInt();
-            chipInfo = (ChipInfo[])buf.NReadObjectS<ChipInfo>();
-            player_list = (PlayerBase[])buf.NReadObjectS<Assets.Scripts.NetWork.SDModel.PlayerBase>();
+            roomId = buf.NReadInt();
+            result = buf.NReadInt();
+            cards = buf.NReadObjectS<PBBjlCard>();
+            type = buf.NReadInt();
+            time = buf.NReadInt();
+            chipInfo = buf.NReadObjectS<ChipInfo>();
+            player_list = buf.NReadObjectS<Assets.Scripts.NetWork.SDModel.PlayerBase>();
             // Each pair carries a long win amount, negative for a loss, as the field comment says.
-            showPlayerResult = (PBPairLong[])buf.NReadObjectS<PBPairLong>();
-            Gold = (Int64)buf.NReadLong();
+            showPlayerResult = buf.NReadObjectS<PBPairLong>();
+            Gold = buf.NReadLong();
         }
 
         public PBBjlResult()
@@ -143,9 +143,9 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            roomId = (int)buf.NReadInt();
-            pos = (int)buf.NReadInt();
-            chipId = (int)buf.NReadInt();
+            roomId = buf.NReadInt();
+            pos = buf.NReadInt();
+            chipId = buf.NReadInt();
         }
 
         public override void write(ByteBuf buf)
@@ -167,7 +167,7 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            deskId = (int)buf.NReadInt();
+            deskId = buf.NReadInt();
         }
 
         public PBTBEnterDesk()
@@ -190,10 +190,10 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            deskList = (PBBjlDesk[])buf.NReadObjectS<PBBjlDesk>();
-            deskId = (int)buf.NReadInt();
-            curr_gold = (Int64)buf.NReadLong();
-            ischip = (int)buf.NReadInt();
+            deskList = buf.NReadObjectS<PBBjlDesk>();
+            deskId = buf.NReadInt();
+            curr_gold = buf.NReadLong();
+            ischip = buf.NReadInt();
         }
 
         public PBBjlDeskList()
@@ -220,13 +220,13 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            type = (int)buf.NReadInt();
-            deskId = (int)buf.NReadInt();
-            state = (int)buf.NReadInt();
-            time = (int)buf.NReadInt();
-            limitRed = (string)buf.NReadString();
-            history = (int[])buf.NReadIntS();
-            chipInfo = (ChipInfo[])buf.NReadObjectS<ChipInfo>();
+            type = buf.NReadInt();
+            deskId = buf.NReadInt();
+            state = buf.NReadInt();
+            time = buf.NReadInt();
+            limitRed = buf.NReadString();
+            history = buf.NReadIntS();
+            chipInfo = buf.NReadObjectS<ChipInfo>();
         }
 
         public PBBjlDesk()
@@ -244,10 +244,10 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            type = (int)buf.NReadInt();
-            desk = (PBBjlDesk)buf.NReadObject<PBBjlDesk>();
-            player_list = (PlayerBase[])buf.NReadObjectS<Assets.Scripts.NetWork.SDModel.PlayerBase>();
-            deskId = (int)buf.NReadInt();
+            type = buf.NReadInt();
+            desk = buf.NReadObject<PBBjlDesk>();
+            player_list = buf.NReadObjectS<Assets.Scripts.NetWork.SDModel.PlayerBase>();
+            deskId = buf.NReadInt();
         }
 
         public PBEnterBjlDeskRs()
@@ -269,9 +269,9 @@ namespace Assets.Scripts.NetWork.BJL
 
         public override void read(ByteBuf buf)
         {
-            pos = (int)buf.NReadInt();
-            cards = (PBTriple)buf.NReadObject<PBTriple>();
-            cardType = (int)buf.NReadInt();
+            pos = buf.NReadInt();
+            cards = buf.NReadObject<PBTriple>();
+            cardType = buf.NReadInt();
         }
 
         public PBBjlCard()

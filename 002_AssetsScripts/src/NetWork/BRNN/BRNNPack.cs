@@ -18,12 +18,12 @@ namespace Assets.Scripts.NetWork.BRNN
 
         public override void read(ByteBuf buf)
         {
-            result_list = (PBNiuNiuResultItem[])buf.NReadObjectS<PBNiuNiuResultItem>();
-            calc_base = (PBCalcInfoBase)buf.NReadObject<PBCalcInfoBase>();
+            result_list = buf.NReadObjectS<PBNiuNiuResultItem>();
+            calc_base = buf.NReadObject<PBCalcInfoBase>();
             // Per-position gains and losses of this player, as int pairs, read before the banker's
             // pairs.
-            self_pos_gain_lose = (PBPairInt[])buf.NReadObjectS<PBPairInt>();
-            banker_gain_lose = (PBPairInt[])buf.NReadObjectS<PBPairInt>();
+            self_pos_gain_lose = buf.NReadObjectS<PBPairInt>();
+            banker_gain_lose = buf.NReadObjectS<PBPairInt>();
         }
 
         public PBNiu100Result()
@@ -43,9 +43,9 @@ namespace Assets.Scripts.NetWork.BRNN
 
         public override void read(ByteBuf buf)
         {
-            poker_value = (int[])buf.NReadIntS();
-            niu_result = (int)buf.NReadInt();
-            niu_card = (PBPairInt)buf.NReadObject<PBPairInt>();
+            poker_value = buf.NReadIntS();
+            niu_result = buf.NReadInt();
+            niu_card = buf.NReadObject<PBPairInt>();
         }
 
         public PBNiuNiuResultItem()

@@ -41,11 +41,11 @@ namespace Assets.Scripts.NetWork.CSD
 
         public override void read(ByteBuf buf)
         {
-            rich = (Rich)buf.NReadObject<Rich>();
-            curGold = (Int64)buf.NReadLong();
+            rich = buf.NReadObject<Rich>();
+            curGold = buf.NReadLong();
             // Free rounds arrive as a list; a round without free rounds still reads the list
             // field.
-            freeGame = (Rich[])buf.NReadObjectS<Rich>();
+            freeGame = buf.NReadObjectS<Rich>();
         }
 
         public override void write(ByteBuf buf)
@@ -69,8 +69,8 @@ namespace Assets.Scripts.NetWork.CSD
 
         public override void read(ByteBuf buf)
         {
-            item = (PBPairInt[])buf.NReadObjectS<PBPairInt>();
-            gold = (Int64)buf.NReadLong();
+            item = buf.NReadObjectS<PBPairInt>();
+            gold = buf.NReadLong();
         }
 
         public override void write(ByteBuf buf)

@@ -500,7 +500,7 @@ namespace Assets.Scripts.Game.BRNN.Ui
             Debug.Log("收到下注筹码id" + vo.value.ToString());
             // The balance goes down only when the server confirms, so a rejected bet leaves
             // ThisMoney as it was.
-            ThisMoney = ThisMoney - ChipToMoney((int)vo.value);
+            ThisMoney = ThisMoney - ChipToMoney(vo.value);
             // Confirmed own bets are drawn one chip at a time with a count of 1 and no reconnect
             // flag.
             SendBetsData((int)PBBankerRoomInfo_.self_info.roleId, vo.key, vo.value, 1);

@@ -312,7 +312,7 @@ namespace Assets.Scripts.Game.DDZ.UI
 			if (mData != null)
 			{
 				long one = mData.one;
-				long roleId = (long) CommonManager.UserId;
+				long roleId = CommonManager.UserId;
 			}
 		}
 

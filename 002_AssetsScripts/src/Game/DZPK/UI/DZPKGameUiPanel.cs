@@ -263,7 +263,7 @@ namespace Assets.Scripts.Game.DZPK.UI
         private void NowOpeartion(EventX obj)
         {
             var operation = (PBSSynOperation)obj.mData;
-            GameSingle<DZPKGameController>.Instance.AddCoinMinGold = (long)operation.addgold;
+            GameSingle<DZPKGameController>.Instance.AddCoinMinGold = operation.addgold;
             GameDebug.LogGame("加注最小值：" + operation.addgold);
             // A folded, all-in or seatless local player gets no betting controls, whoever's turn
             // it is. The minimum raise is still stored before this return.
@@ -274,7 +274,7 @@ namespace Assets.Scripts.Game.DZPK.UI
                 DownAddPanelGameObject.SetActive(false);
                 return;
             }
-            GameSingle<DZPKGameController>.Instance.FollowGold = (long)operation.followgold;
+            GameSingle<DZPKGameController>.Instance.FollowGold = operation.followgold;
             GameDebug.LogGame("跟最小值：" + operation.followgold);
             // Seat 0 is the local player, so this branch shows the local player's own action
             // buttons.
@@ -303,14 +303,14 @@ namespace Assets.Scripts.Game.DZPK.UI
                 }
                 // Auto call fires only when there is a nonzero amount to call and the stack covers
                 // it. Otherwise the turn falls through to the manual buttons.
-                if (GameSingle<DZPKGameController>.Instance.AutoFollow && GameSingle<DZPKGameController>.Instance.LocalPlayerGold >= (long)operation.followgold && operation.followgold != 0)
+                if (GameSingle<DZPKGameController>.Instance.AutoFollow && GameSingle<DZPKGameController>.Instance.LocalPlayerGold >= operation.followgold && operation.followgold != 0)
                 {
                     AutoFollowButton.isOn = false;
                     GameSingle<DZPKGameController>.Instance.AutoFollow = false;
                     GameSingle<DZPKGameManager>.Instance.FollowCoin();
                     return;
                 }
-                if (GameSingle<DZPKGameController>.Instance.AutoFollowAny && GameSingle<DZPKGameController>.Instance.LocalPlayerGold >= (long)operation.followgold && operation.followgold != 0)
+                if (GameSingle<DZPKGameController>.Instance.AutoFollowAny && GameSingle<DZPKGameController>.Instance.LocalPlayerGold >= operation.followgold && operation.followgold != 0)
                 {
                     AutoFloowAnyButton.isOn = false;
                     GameSingle<DZPKGameController>.Instance.AutoFollowAny = false;
@@ -464,7 +464,7 @@ namespace Assets.Scripts.Game.DZPK.UI
                 DownButtonOhtersTurnGameObject.SetActive(true);
                 // While others act, the pre-select row offers auto call with the current amount if
                 // it is nonzero and affordable, and auto check otherwise.
-                if (GameSingle<DZPKGameController>.Instance.LocalPlayerGold >= (long)operation.followgold)
+                if (GameSingle<DZPKGameController>.Instance.LocalPlayerGold >= operation.followgold)
                 {
                     if (operation.followgold > 0)
                     {
@@ -561,7 +561,7 @@ namespace Assets.Scripts.Game.DZPK.UI
                         var winningCardList = new List<int>();
                         foreach (var resultcards in item.resultCards)
                         {
-                            winningCardList.Add((int)resultcards);
+                            winningCardList.Add(resultcards);
                         }
                         // Every board card is masked first, then the ones in the winning hand are
                         // lit again. Board cards not in the winning hand stay dimmed.
@@ -576,7 +576,7 @@ namespace Assets.Scripts.Game.DZPK.UI
                             {
                                 if (losecards == wincardIds)
                                 {
-                                    var index = GameSingle<DZPKGameController>.Instance.PublicCardList.IndexOf((int)wincardIds);
+                                    var index = GameSingle<DZPKGameController>.Instance.PublicCardList.IndexOf(wincardIds);
                                     CenterCardList[index].SetWhite();
                                     break;
                                 }
@@ -1173,7 +1173,7 @@ namespace Assets.Scripts.Game.DZPK.UI
 
         public void ChongZhi()
         {
-            var ui = (ChongZhiPanel)AlwaySingle<NuiManager>.Instance.AddStaticPanel<ChongZhiPanel>(typeof(ChongZhiPanel), 0, 0, 0, null);
+            var ui = AlwaySingle<NuiManager>.Instance.AddStaticPanel<ChongZhiPanel>(typeof(ChongZhiPanel), 0, 0, 0, null);
             // The top-up panel is scaled to 90% and moved under LastPanel so it draws above the
             // table.
             ui.transform.parent.localScale = new Vector3(0.9f, 0.9f, 0.9f);

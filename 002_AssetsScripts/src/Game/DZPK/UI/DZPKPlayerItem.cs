@@ -246,7 +246,7 @@ namespace Assets.Scripts.Game.DZPK.UI
             item.transform.localScale = Vector3.one;
             // Each chip stacks 5 units above the previous one. The bet text updates only when a
             // chip lands, so it shows the running total after each arrival.
-            item.transform.DOLocalMove(this.ChipPosTransform.localPosition + new Vector3(0f, (this.ChipList.Count - 1) * 5, 0f), 0.25f, false).onComplete = (TweenCallback)(() => this.AddCoinText.text = (this.Addcoin / 1000f).ToString("#0.00"));
+            item.transform.DOLocalMove(this.ChipPosTransform.localPosition + new Vector3(0f, (this.ChipList.Count - 1) * 5, 0f), 0.25f, false).onComplete = () => this.AddCoinText.text = (this.Addcoin / 1000f).ToString("#0.00");
         }
         private void CoinInfo(long addcoin)
         {
@@ -314,7 +314,7 @@ namespace Assets.Scripts.Game.DZPK.UI
                 // to (0, 195) in that space then completes on its own, and each chip destroys
                 // itself when it arrives.
                 chip.transform.SetParent(GameSingle<DZPKGameController>.Instance.GameRootTransform);
-                chip.transform.DOLocalMove(new Vector3(0f, 195f, 0f), 0.25f, false).onComplete = (TweenCallback)(() => UnityEngine.Object.Destroy(chip));
+                chip.transform.DOLocalMove(new Vector3(0f, 195f, 0f), 0.25f, false).onComplete = () => UnityEngine.Object.Destroy(chip);
             }
             this.ChipList.Clear();
             AlwaySingle<AudioManager>.Instance.PlayAloneSound(ResourceManager.LoadABAudioClip("Game/DZPK/Audio/collect_chip"));

@@ -418,7 +418,7 @@ namespace Assets.Scripts.Game.Fishing.Player
                 }
                 // Non-focused shots set the world rotation from the server angle, then read the
                 // local rotation to get the flight direction.
-                Gun.transform.eulerAngles = new Vector3(0f, 0f, (float)fire.angle);
+                Gun.transform.eulerAngles = new Vector3(0f, 0f, fire.angle);
                 bullet = new Bullet(PlayerID, GunPosVector2, Gun.transform.localRotation * Vector3.up, fire.bullet_id, (BulletTypeEnum)GunLevel, -1);
                 ClosePointLocked();
             }

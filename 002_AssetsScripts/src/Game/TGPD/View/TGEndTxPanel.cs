@@ -66,7 +66,7 @@ namespace Assets.Scripts.Game.TGPD.View
     {
       this.SetTypeTx(money);
       // Kills any earlier count so two tweens do not both write to TextNumber.
-      DOTween.Kill((object) this.Tweener, false);
+      DOTween.Kill(Tweener, false);
       float moneyDo = 0.0f;
       this.Tweener = DOTween.To(() => moneyDo, x => moneyDo = x, money, this.AnimTimer);
       // Shows two decimals only while the current value has a fractional part.

@@ -505,7 +505,7 @@ namespace Assets.Scripts.Game.Zjh.Mananger
                         .ChairNoToNewCoordinate(player.station, MyStation);
                     // bet is broken into chip images in raw units. For example, a bet of 25000
                     // is drawn as one 20 chip and one 5 chip, placed with no fly animation.
-                    AddManyMoney(outPos, (int) dataInfoPack.bet, false);
+                    AddManyMoney(outPos, dataInfoPack.bet, false);
                     if (dataInfoPack.isOpen)
                     {
                         // Only this client's own opened hand is turned face up. Other players who

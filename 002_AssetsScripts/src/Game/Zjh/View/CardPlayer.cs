@@ -123,7 +123,7 @@ namespace Assets.Scripts.Game.Zjh.View
                 this.MyMoney += number;
                 this.TextMoney.transform.parent.gameObject.SetActive(true);
                 // Dividing by a float keeps fractions: a total of 1500 shows "1.5".
-                float num = ((float) this.MyMoney) / 1000f;
+                float num = MyMoney / 1000f;
                 this.TextMoney.text = num.ToString();
             }
         }

@@ -54,7 +54,7 @@ namespace Assets.Scripts.Manager.Loading.Mananger
                     // Delegate combination builds a new delegate, so the field is replaced instead
                     // of mutated, which is what makes the compare-exchange retry valid.
                     loadAcionTmp = orgLoadAcion + value;
-                } while ((object)System.Threading.Interlocked.CompareExchange(ref _loadAcion, loadAcionTmp, orgLoadAcion) !=
+                } while (System.Threading.Interlocked.CompareExchange(ref _loadAcion, loadAcionTmp, orgLoadAcion) !=
                          (object)orgLoadAcion);
             }
             remove
@@ -65,7 +65,7 @@ namespace Assets.Scripts.Manager.Loading.Mananger
                 {
                     orgLoadAcion = _loadAcion;
                     loadAcionTmp = orgLoadAcion - value;
-                } while ((object)System.Threading.Interlocked.CompareExchange(ref _loadAcion, loadAcionTmp, orgLoadAcion) !=
+                } while (System.Threading.Interlocked.CompareExchange(ref _loadAcion, loadAcionTmp, orgLoadAcion) !=
                          (object)orgLoadAcion);
             }
         }

@@ -96,7 +96,7 @@ namespace Assets.Scripts.Manager.NetWork.Manager
                 UGUITool.ShowSingleStaticMessage("ip为空，请重启游戏");
                 return;
             }
-            var ipStr = (string)ip;
+            var ipStr = ip;
             var portStr= port.ToString();
             if (!isFirst)
             {

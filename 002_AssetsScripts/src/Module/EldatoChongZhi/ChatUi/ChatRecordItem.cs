@@ -111,7 +111,7 @@ namespace Assets.Scripts.Module.EldatoChongZhi.ChatUi
         string imgurl = "http://fd.topitme.com/d/b7/03/1120513656acc03b7dl.jpg";
         private string StampToDateTime(long time)
         {
-            DateTime dateTime = TimeHelp.ConvertStringToDateTime((long)time / 1000);
+            DateTime dateTime = TimeHelp.ConvertStringToDateTime(time / 1000);
             // The "u" format gives "yyyy-MM-dd HH:mm:ssZ"; removing the Z leaves "2024-01-02
             // 03:04:05".
             return dateTime.ToString("u").Replace("Z", "");

@@ -46,7 +46,7 @@ namespace Assets.Scripts.Module.EldatoChongZhi.Ui
         private void OnBtnCz()
         {
             AudioManager.Instance.PlaySound(AudioEnum.Click);
-            var chongZhiPanel = NuiManager.Instance.GetStaticPanel<ChongZhiPanel>(typeof(ChongZhiPanel)) as ChongZhiPanel;
+            var chongZhiPanel = NuiManager.Instance.GetStaticPanel<ChongZhiPanel>(typeof(ChongZhiPanel));
             if (chongZhiPanel != null)
             {
                 // The label text is copied, not the raw data, so the input shows exactly what the

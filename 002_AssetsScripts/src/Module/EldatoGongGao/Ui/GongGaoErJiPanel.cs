@@ -50,7 +50,7 @@ namespace Assets.Scripts.Module.EldatoGongGao.Ui
             if ((textStrings != null) && (textStrings.Length > 2))
             {
                 // Award part 2 is in thousandths, e.g. "12345" shows as "12.35".
-                this.TexgMoney.text = ((((float) long.Parse(textStrings[2])) / 1000f)).ToString("f2");
+                this.TexgMoney.text = ((long.Parse(textStrings[2]) / 1000f)).ToString("f2");
             }
             // The claim button shows only for states 3 and 4, and state 5 shows the
             // already-claimed marker.

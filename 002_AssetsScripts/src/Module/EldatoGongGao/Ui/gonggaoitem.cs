@@ -66,7 +66,7 @@ namespace Assets.Scripts.Module.EldatoGongGao.Ui
             string[] textStrings = EldatoGongGaoMananger.GetTextStrings(this.MyPacketMail);
             if ((textStrings != null) && (textStrings.Length > 2))
             {
-                this.StateLingText.text = ((((float) long.Parse(textStrings[2])) / 1000f)).ToString("f2");
+                this.StateLingText.text = ((long.Parse(textStrings[2]) / 1000f)).ToString("f2");
             }
         }
 
@@ -75,7 +75,7 @@ namespace Assets.Scripts.Module.EldatoGongGao.Ui
             // The detail panel reads LastClickMail in its init, so this must be set before the
             // panel is added.
             AlwaySingle<EldatoGongGaoMananger>.Instance.LastClickMail = this.MyPacketMail;
-            AlwaySingle<NuiManager>.Instance.AddStaticPanel<GongGaoErJiPanel>(typeof(GongGaoErJiPanel), 0, 0, 0, (GongGaoErJiPanel) null);
+            AlwaySingle<NuiManager>.Instance.AddStaticPanel<GongGaoErJiPanel>(typeof(GongGaoErJiPanel), 0, 0, 0, null);
         }
     }
 }

@@ -426,7 +426,7 @@ namespace Assets.Scripts.Module.EldatoYinHang.Ui
                 {
                     this._myFieldText = this._myMoney;
                     this.MyField.text = this._myMoney.ToString("f2");
-                    this.MySlider.value = this._myMoney / (float)this._myMoney;
+                    this.MySlider.value = this._myMoney / _myMoney;
                     return;
                 }
 
@@ -452,7 +452,7 @@ namespace Assets.Scripts.Module.EldatoYinHang.Ui
                 // wallet of 0, _myFieldText still becomes 0.
                 if (this._myMoney > 0)
                 {
-                    this.MySlider.value = totaldd / (float)this._myMoney;
+                    this.MySlider.value = totaldd / _myMoney;
                     this.MyField.text = totaldd.ToString("f2");
                 }
 
@@ -469,7 +469,7 @@ namespace Assets.Scripts.Module.EldatoYinHang.Ui
                 {
                     this._myFieldText = this._baoXianMoney;
                     this.MyField.text = this._baoXianMoney.ToString("f2");
-                    this.MySlider.value = this._baoXianMoney / (float)this._baoXianMoney;
+                    this.MySlider.value = this._baoXianMoney / _baoXianMoney;
                     return;
                 }
 
@@ -496,7 +496,7 @@ namespace Assets.Scripts.Module.EldatoYinHang.Ui
                 {
                   
                         this.MyField.text = totaly.ToString("f2");
-                    this.MySlider.value = totaly / (float)this._baoXianMoney;
+                    this.MySlider.value = totaly / _baoXianMoney;
                 }
 
             }

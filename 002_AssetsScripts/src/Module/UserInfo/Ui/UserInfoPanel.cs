@@ -93,9 +93,9 @@ namespace Assets.Scripts.Module.UserInfo.Ui
         {
             // b1 is a byte while the others are long. All four print the same decimal 0 to 255.
             byte b1 = (byte)((value >> 24) & 0xFF);
-            long b2 = (long)((value >> 16) & 0xFF);
-            long b3 = (long)((value >> 8) & 0xFF);
-            long b4 = (long)(value & 0xFF);
+            long b2 = (value >> 16) & 0xFF;
+            long b3 = (value >> 8) & 0xFF;
+            long b4 = value & 0xFF;
 
             return b4.ToString() + "." + b3.ToString() + "." + b2.ToString() + "." + b1.ToString();
         }

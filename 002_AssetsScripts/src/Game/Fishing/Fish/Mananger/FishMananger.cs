@@ -36,7 +36,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
     {
       get
       {
-        if ((Object) this._fishRoot != (Object) null)
+        if (_fishRoot != null)
           return this._fishRoot;
         this._fishRoot = new GameObject("FishRoot");
         this._fishRoot.AddComponent<RectTransform>();
@@ -51,7 +51,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
     {
       get
       {
-        if ((Object) this._routeRoot != (Object) null)
+        if (_routeRoot != null)
           return this._routeRoot;
         this._routeRoot = new GameObject("RouteRoot");
         this._routeRoot.AddComponent<RectTransform>();
@@ -125,9 +125,9 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
       }
       // The fish may already be gone locally (escaped or destroyed), in which case gold is not
       // updated either.
-      if ((Object) fishToOnlyId == (Object) null)
+      if (fishToOnlyId == null)
       {
-        Debug.Log((object) ("返回击中鱼的包里的ID在客户端找不到这个鱼了，ID：" + (object) mData.fish_id));
+        Debug.Log("返回击中鱼的包里的ID在客户端找不到这个鱼了，ID：" + mData.fish_id);
       }
       else
       {
@@ -142,7 +142,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
           foreach (PBPairInt pbPairInt in mData.dead_fish_list)
           {
             FishView fish = GameSingle<FishMananger>.Instance.GetFishToOnlyId(pbPairInt.key);
-            if ((Object) fish == (Object) null)
+            if (fish == null)
               continue;
             vector2List.Add(fish.PointVector3);
             fish.Fish.DestroySomeThing();
@@ -210,10 +210,10 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
       int fishId = mData.fish_id;
       if (this.CheckFishIdAready(fishId))
       {
-        GameDebug.LogGame((object) ("服务器又搞事，生成同样的鱼,ID：" + (object) fishId));
+        GameDebug.LogGame("服务器又搞事，生成同样的鱼,ID：" + fishId);
       }
       else
-        new Fish.Data.Fish(mData.fish_id, (float) mData.speed, mData.conf_id, (SpecialFishType) mData.fish_type, GameSingle<FishRootManager>.Instance.GetRootsByRoutId(mData.route_id), 0.0f);
+        new Fish.Data.Fish(mData.fish_id, mData.speed, mData.conf_id, (SpecialFishType) mData.fish_type, GameSingle<FishRootManager>.Instance.GetRootsByRoutId(mData.route_id), 0.0f);
     }
 
     /// <summary>
@@ -222,7 +222,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
     private void BackFishNil(EventX obj)
     {
       this.FishEscape();
-      AlwaySingle<NuiManager>.Instance.AddStaticPanel<FishYuChaoPanel>(typeof (FishYuChaoPanel), 0, 0, 0, (FishYuChaoPanel) null);
+      AlwaySingle<NuiManager>.Instance.AddStaticPanel<FishYuChaoPanel>(typeof (FishYuChaoPanel), 0, 0, 0, null);
     }
 
     public void FishEscape() => this.simpleDispatch("FishEscape", null);
@@ -232,7 +232,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
     /// </summary>
     public FishView GetFishToOnlyId(int onlyId) => this.FishIdList.Where<KeyValuePair<int, FishView>>(item => onlyId == item.Key).Select<KeyValuePair<int, FishView>, FishView>(item => item.Value).FirstOrDefault<FishView>();
 
-    public bool CheckFishIdAready(int fishid) => ((IEnumerable<KeyValuePair<int, FishView>>) this.FishIdList).Any<KeyValuePair<int, FishView>>(item => fishid == item.Key);
+    public bool CheckFishIdAready(int fishid) => FishIdList.Any<KeyValuePair<int, FishView>>(item => fishid == item.Key);
 
     /// <summary>
     /// Returns the first entry with a matching type id, or null if none matches.
@@ -244,7 +244,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
         if (fishConf.type_id == typeid)
           return fishConf;
       }
-      return (FishConf) null;
+      return null;
     }
 
     /// <summary>
@@ -266,7 +266,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
       // exist_time comes in milliseconds and becomes seconds, e.g. 2500 gives 2.5, so the fish
       // starts partway along its route.
       for (int index = 0; index < fishs.Length; ++index)
-        new Fish.Data.Fish(fishs[index].fish_id, (float) fishs[index].speed, fishs[index].conf_id, (SpecialFishType) fishs[index].fish_type, GameSingle<FishRootManager>.Instance.GetRootsByRoutId(fishs[index].route_id), (float) fishs[index].exist_time / 1000f);
+        new Fish.Data.Fish(fishs[index].fish_id, fishs[index].speed, fishs[index].conf_id, (SpecialFishType) fishs[index].fish_type, GameSingle<FishRootManager>.Instance.GetRootsByRoutId(fishs[index].route_id), fishs[index].exist_time / 1000f);
     }
 
     /// <summary>
@@ -293,7 +293,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
         if (!fishId.Value.IsBeyond)
           return fishId.Value;
       }
-      return (FishView) null;
+      return null;
     }
 
     public FishView FindFish100InScreen()
@@ -304,7 +304,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
         if (!fishId.Value.IsBeyond && this.BackFishConfByTyid(fishId.Value.FishType).times >= 100)
           return fishId.Value;
       }
-      return (FishView) null;
+      return null;
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ namespace Assets.Scripts.Game.Fishing.Fish.Mananger
       {
         List<Vector3> vector3List = new List<Vector3>();
         for (int index2 = 0; index2 < this.FishRouts[index1].sub_route_list.Length; ++index2)
-          vector3List.Add(new Vector3((float) this.FishRouts[index1].sub_route_list[index2].x - this.OffectX, (float) this.FishRouts[index1].sub_route_list[index2].y - this.OffectY, 0.0f));
+          vector3List.Add(new Vector3(FishRouts[index1].sub_route_list[index2].x - this.OffectX, FishRouts[index1].sub_route_list[index2].y - this.OffectY, 0.0f));
         // A duplicate route id in the JSON throws here.
         this.FishRousDic.Add(this.FishRouts[index1].id, vector3List);
       }
