@@ -41,9 +41,9 @@ namespace Assets.Scripts.Game.BJL.Manager
         /// <param name="roomid">区域</param>
         public void BJLChipToAear(ChipData ChipData_, int roomid, bool InsideTheRoom)
         {
-            // Each chip batch that is not a reconnect adds one to IsDrag per chip and locks dragging. The
-            // completion callback in MoveToArea takes one off, and dragging unlocks when IsDrag
-            // gets back to 0.
+            // Each chip batch that is not a reconnect adds its chip count to IsDrag and locks
+            // dragging. Each chip's completion callback in MoveToArea takes one off, and dragging
+            // unlocks when IsDrag gets back to 0.
             if (GameUIManager.Instance.RoomPanel_ != null && ChipData_.IsReconnect == false)
             {
                 GameUIManager.Instance.RoomPanel_.IsDrag += ChipData_.Sum;
