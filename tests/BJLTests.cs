@@ -90,7 +90,6 @@ namespace Tests
                 Harness.Run(0.5f);
                 Harness.Do("click RoomPanel/BtnPiliang");
                 Harness.RunUntil(() => server.Received.Count(p => p.Cmd == 523) == 2, 3, "the batch list request");
-                Harness.RunUntil(() => server.Log.Count(l => l.Contains("-> 30523")) == 2, 3, "the scenario's answer to it");   // before the batch list below
                 Assert.Equal(2, Convert.ToInt32(server.Received.Last(p => p.Cmd == 523).Fields.Values.First()));
                 server.Push(30523, "PBBjlDeskList", Newtonsoft.Json.Linq.JObject.Parse(@"{""deskList"":[{""type"":2,""deskId"":7,""state"":1,""time"":15,""history"":[1]},{""type"":2,""deskId"":8,""state"":1,""time"":15,""history"":[3]}],""curr_gold"":100000}"));
                 Harness.RunUntil(() => Harness.Find("Piliangitem_[1]/RoomID_Text") != null && Harness.Find("ChipParent/New Game Object[2]/10") != null, 5, "the batch cards");

@@ -52,7 +52,7 @@ namespace GameServer
 
         public IReadOnlyList<string> Log { get { lock (log) return log.ToArray(); } }
 
-        /// <summary>Every frame a client sent, decoded.</summary>
+        /// <summary>Every frame a client sent, decoded; each one once its answers are queued, so a Push after it follows them.</summary>
         public IReadOnlyList<ReceivedPacket> Received { get { lock (received) return received.ToArray(); } }
 
         /// <summary>Every HTTP request, as "METHOD /path?query".</summary>
@@ -223,9 +223,9 @@ namespace GameServer
                 var body = new byte[Math.Max(0, size - 2)];
                 if (!ReadExact(g.Stream, body, body.Length)) break;
                 var p = PacketCodec.DecodeClient(cmd, body);
-                lock (received) received.Add(p);
                 Write(string.Format("tcp#{0} <- {1}", g.Id, p));
                 Fire(g, r => r.Matches(cmd));
+                lock (received) received.Add(p);
             }
             lock (games) games.Remove(g);
             Write(string.Format("tcp#{0} closed", g.Id));
