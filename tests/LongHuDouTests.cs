@@ -45,6 +45,19 @@ namespace Tests
             }
         }
 
+        /// <summary>A table snapshot (30300) redraws every own bet it lists, not only the first.</summary>
+        [Fact]
+        public void SnapshotRedrawsEachOwnBet()
+        {
+            using (var server = Harness.Enter("lhd-round.json", 13))
+            {
+                Harness.RunUntil(() => (Harness.Text("LongHuDouBGPanel/ShowRemain_time") ?? "") != "", 10, "the table's countdown");
+                server.Push(30300, "PBBankerRoomInfo", JObject.Parse(@"{""remain_time"":3,""chip_info"":{""self_chip"":{""list"":[{""one"":2,""two"":4,""three"":1},{""one"":3,""two"":1,""three"":1}]},""total_but_self"":{}},""result_history"":[1],""self_info"":{""roleId"":10001,""gold"":90000},""player_list"":[{""roleId"":20001,""gold"":490000}]}"));
+                Harness.RunUntil(() => Harness.Text("SumPrent/HeThis") == "下注100", 5, "the own bet on He");
+                Assert.Equal("下注1", Harness.Text("SumPrent/HuThis"));
+            }
+        }
+
         /// <summary>Side screens: a seat's info card, the "others" seat's online list (409 → 30317), the settings, the rules page;
         /// the leave button sends 915.</summary>
         [Fact]
@@ -130,6 +143,25 @@ namespace Tests
                 Assert.Equal("card_type_1", sprite("HongBrand"));
                 Harness.RunUntil(() => Harness.Find("WinOrLose/2")?.GetComponent<UnityEngine.UI.Image>().sprite != null, 10, "the strip's third result");
                 Assert.Equal(new[] { "black_point", "red_point", "black_point" }, Enumerable.Range(0, 3).Select(i => Harness.Find("WinOrLose/" + i).GetComponent<UnityEngine.UI.Image>().sprite.name));
+            }
+        }
+
+        /// <summary>Red-Black's history panel from 11,23,11 (codes 1, 3, 1): the share counts both sides over the results
+        /// shown, and each forecast button previews its own side as the next bead.</summary>
+        [Fact]
+        public void RedBlackHistorySharesAndForecasts()
+        {
+            using (var server = Harness.Enter("lhd-hh.json", 15))
+            {
+                Harness.RunUntil(() => Harness.Find("WinOrLose/2")?.GetComponent<UnityEngine.UI.Image>().sprite != null, 10, "the strip's third result");
+                Harness.Do("click HHHistroyScrollPanel/OpenHistroy_Btn");
+                Harness.RunUntil(() => Harness.Text("HHHistroyPanel/LongProbability") == "67%", 3, "the history panel");
+                Assert.Equal("33%", Harness.Text("HHHistroyPanel/HuProbability"));
+                Func<string> fourth = () => { var i = Harness.Find("HHHistroyPanel/ZPLContent").GetComponentsInChildren<Assets.Scripts.Game.LongHuDou.PZLitem>()[0].Icons[3]; return i.sprite ? i.sprite.name : ""; };
+                Harness.Do("click HHHistroyPanel/ForecastLongBtn");
+                Assert.Equal("black_circle", fourth());
+                Harness.Do("click HHHistroyPanel/ForecastHuBtn");
+                Assert.Equal("red_circle", fourth());
             }
         }
     }

@@ -535,10 +535,13 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
             if (PBBankerRoomInfo_.chip_info.self_chip.list != null)
             {
                 RecordWhoBetsType = WhoBetsType.This_;
-                // Only the first entry of the player's own chip list is replayed. Its third field
-                // is passed as the count, unlike the other-player loop, which replays every entry.
-                SendBetsData((int)PBBankerRoomInfo_.self_info.roleId, PBBankerRoomInfo_.chip_info.self_chip.list[0].one, PBBankerRoomInfo_.chip_info.self_chip.list[0].two, PBBankerRoomInfo_.chip_info.self_chip.list[0].three, true);
-                ThisInput = true;
+                // Every entry of the player's own chip list is replayed, its third field as the
+                // count; an empty list replays nothing.
+                for (int _i = 0; _i < PBBankerRoomInfo_.chip_info.self_chip.list.Length; _i++)
+                {
+                    SendBetsData((int)PBBankerRoomInfo_.self_info.roleId, PBBankerRoomInfo_.chip_info.self_chip.list[_i].one, PBBankerRoomInfo_.chip_info.self_chip.list[_i].two, PBBankerRoomInfo_.chip_info.self_chip.list[_i].three, true);
+                    ThisInput = true;
+                }
             }
             if (PBBankerRoomInfo_.chip_info.total_but_self.list != null)
             {

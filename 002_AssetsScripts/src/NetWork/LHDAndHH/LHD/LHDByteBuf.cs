@@ -83,11 +83,12 @@ namespace Assets.Scripts.NetWork.LHDAndHH.LHD
         public int benz_result;
 
         /// <summary>
-        /// Only the shared calculation block is read from this message.
+        /// The shared calculation block, then the benz result.
         /// </summary>
         public override void read(ByteBuf buf)
         {
             calc_base = buf.NReadObject<PBCalcInfoBase>();
+            benz_result = buf.NReadInt();
         }
 
         public override void write(ByteBuf buf)

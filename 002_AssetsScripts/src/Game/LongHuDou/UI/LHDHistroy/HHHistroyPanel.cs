@@ -292,7 +292,7 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDHistroy
                     LongCount++;
                     AllCount++;
                 }
-                else if (i == 2)
+                else if (i == 3)
                 {
                     HuCount++;
                     AllCount++;
@@ -307,10 +307,10 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDHistroy
                 AllCount = 20;
             }
 
-            // The share is taken over a fixed 20 slots, not over AllCount. It is rounded to two
+            // The share is taken over the counted results, not the -1 padding. It is rounded to two
             // decimals so the two labels add up to 100%. For example, 7 of 20 gives 0.35, which
             // shows as 35% and 65%.
-            double LongProbability1 = LongCount / 20f;
+            double LongProbability1 = LongCount / (float)AllCount;
             LongProbability1 = System.Math.Round(LongProbability1, 2);
 
             LongProbability.text = (LongProbability1 * 100).ToString() + "%";
@@ -559,8 +559,9 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDHistroy
         }
 
         /// <summary>
-        /// Previews the roads with one extra result of 3 appended to the current results.
-        /// ZhanJiData is not changed, and the next real update redraws everything.
+        /// Previews the roads with one extra result of 1 appended to the current results, as the
+        /// Long forecast icons do. ZhanJiData is not changed, and the next real update redraws
+        /// everything.
         /// </summary>
         void OnForecastLongBtn(GameObject obg)
         {
@@ -569,11 +570,11 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDHistroy
             {
                 DataTemp[i] = ZhanJiData[i];
             }
-            DataTemp[ZhanJiData.Length] = 3;
+            DataTemp[ZhanJiData.Length] = 1;
             SetData(DataTemp, true);
         }
         /// <summary>
-        /// Previews the roads with one extra result of 1 appended, leaving ZhanJiData unchanged.
+        /// Previews the roads with one extra result of 3 appended, leaving ZhanJiData unchanged.
         /// </summary>
         void OnForecastHuBtn(GameObject obg)
         {
@@ -582,7 +583,7 @@ namespace Assets.Scripts.Game.LongHuDou.UI.LHDHistroy
             {
                 DataTemp[i] = ZhanJiData[i];
             }
-            DataTemp[ZhanJiData.Length] = 1;
+            DataTemp[ZhanJiData.Length] = 3;
             SetData(DataTemp, true);
         }
 
