@@ -93,14 +93,15 @@ namespace Assets.Scripts.Game.ERMJ
         public void SetAutoCard(bool auto)
         {
             auto_bg.SetActive(auto);
-            if (auto)
-            {
-                ResetTips(); //自动出牌就重置状态
-            }
-            // Turning auto play on or off also backs out of a pending ready-hand choice.
+            // Turning auto play on or off also backs out of a pending ready-hand choice, before
+            // auto play hides the buttons that the cancel brings back.
             if (isPreTing)
             {
                 OnCancelClick();
+            }
+            if (auto)
+            {
+                ResetTips(); //自动出牌就重置状态
             }
         }
 
