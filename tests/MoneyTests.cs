@@ -216,6 +216,27 @@ namespace Tests
         }
 
         [Fact]
+        public void DividendsAfterTheRecordsShowTheDividendsPageAgain()
+        {
+            using (var server = Hall(s =>
+            {
+                Answer(s, "/api/unlimited6/get_dividends", "{'code':200,'url':'http://127.0.0.1:1/dividends'}");
+                Answer(s, "/api/unlimited5/get_withdraw_record", "{'code':200,'url':'http://127.0.0.1:1/records'}");
+            }))
+            {
+                Harness.Do("click EldatoLeftDown/YueRuBaiWan");
+                Harness.RunUntil(() => Harness.Text("YueRuBaiWanPanel/txt_page_index") == "1 / 3", 5, "the performance pages");
+                var view = Harness.Component<Assets.Scripts.Module.EldatoYueRuBaiWan.Ui.YueRuBaiWanPanel>().vuplexViwDividends.WebView;
+                Harness.Do("click YueRuBaiWanPanel/btnDividends");
+                Harness.RunUntil(() => (view.Url ?? "").StartsWith("http://127.0.0.1:1/dividends?"), 5, "the dividends page");
+                Harness.Do("click YueRuBaiWanPanel/btn_record");
+                Harness.RunUntil(() => (view.Url ?? "").StartsWith("http://127.0.0.1:1/records?"), 5, "the records page");
+                Harness.Do("click YueRuBaiWanPanel/btnDividends");
+                Harness.RunUntil(() => (view.Url ?? "").StartsWith("http://127.0.0.1:1/dividends?"), 5, "the dividends page again");
+            }
+        }
+
+        [Fact]
         public void NewGuestIsAskedToRegisterWhenTheHallOpensAgain()
         {
             using (var server = Hall(s =>

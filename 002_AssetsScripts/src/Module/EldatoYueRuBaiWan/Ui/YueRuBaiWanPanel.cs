@@ -111,7 +111,7 @@ namespace Assets.Scripts.Module.EldatoYueRuBaiWan.Ui
 
         private UnlimitedInfo _unlimitedInfo = null;
         private string _urlBase = "https://panel-test.example";
-        private Dictionary<string, bool> _vuplexLodedDic = new Dictionary<string, bool>();
+        private Dictionary<CanvasWebViewPrefab, string> _vuplexLodedDic = new Dictionary<CanvasWebViewPrefab, string>();
 
         private bool _isPerformanceInited = false;
         private int _performancePageIndex = 1;
@@ -204,10 +204,10 @@ namespace Assets.Scripts.Module.EldatoYueRuBaiWan.Ui
         /// <param name="webview"></param>
         private void RequestWebUrl(CanvasWebViewPrefab webview, string suffix)
         {
-            // Each suffix is requested at most once per panel instance. After a URL loads, later
-            // taps only re-show the same web view. A failed or url-less response leaves no entry,
-            // so the next tap retries.
-            if (_vuplexLodedDic.ContainsKey(suffix))
+            // A web view that already shows the suffix's page is only re-shown. A view that two
+            // suffixes share loads again when the other page was shown last. A failed or url-less
+            // response changes no entry, so the next tap retries.
+            if (_vuplexLodedDic.ContainsKey(webview) && _vuplexLodedDic[webview] == suffix)
             {
                 GameDebug.Log("RequestWebUrl " + suffix + " already exist");
                 return;
@@ -225,7 +225,7 @@ namespace Assets.Scripts.Module.EldatoYueRuBaiWan.Ui
                 if (json.ContainsKey("url"))
                 {
                     ShowVuplexWebView(webview, json["url"].ToString());
-                    _vuplexLodedDic[suffix] = true;
+                    _vuplexLodedDic[webview] = suffix;
                 }
 
                 if (json.ContainsKey("code") && json["code"].ToString() != "200")
@@ -501,9 +501,9 @@ namespace Assets.Scripts.Module.EldatoYueRuBaiWan.Ui
                 RequestWebUrl(vuplexViewDirect, "unlimited3/get_direct");
             }
             // The performance view is loaded here only when it has never been initialized. Later
-            // loads come from the pagination request. This depends on _performancePagination
-            // already being set.
-            if (isPerformance && vuplexViewPerformance != null)
+            // loads come from the pagination request, which also loads it when its answer comes
+            // after this tap.
+            if (isPerformance && vuplexViewPerformance != null && _performancePagination != null)
             {
                 if (vuplexViewPerformance.WebView == null || !vuplexViewPerformance.WebView.IsInitialized)
                 {
