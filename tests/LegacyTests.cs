@@ -202,7 +202,7 @@ namespace Tests
                 Harness.Run(0.5f);
                 var tabs = UnityEngine.Object.FindObjectsOfType<ShareLeftItem>();
                 Assert.Equal(new[] { "分享好礼", "邀请有礼" }, tabs.Select(t => t.BtnText.text).OrderBy(t => t));
-                Harness.Click(tabs.First(t => t.BtnText.text == "分享好礼").BtnSelect);
+                Harness.Click(tabs.First(t => t.BtnText.text == "邀请有礼").BtnSelect);
                 Harness.RunUntil(() => Harness.Component<Share_FXPanel>() != null && Harness.Asked(server, "/querycode/"), 8, "the invite-code query");
                 Harness.Run(0.5f);
                 var fx = Harness.Component<Share_FXPanel>();

@@ -51,10 +51,10 @@ namespace Assets.Scripts.Module.Share.Mananger
 		/// </summary>
 		public void ChangeYaoQIngYouLi()
 		{
-			// SharePanel must already be open as a static panel. The new panel is attached as its
-			// sibling.
+			// SharePanel must already be open as a static panel. The invite-code panel that
+			// GoToYaoQingYouLi opens is attached as its sibling.
 			var panel = NuiManager.Instance.GetStaticPanel<SharePanel>(typeof(SharePanel), UILayerType.Common);
-			NuiManager.Instance.AddSiblingPanel<Share_YQPanel2>(typeof(Share_YQPanel2), panel,
+			NuiManager.Instance.AddSiblingPanel<Share_FXPanel>(typeof(Share_FXPanel), panel,
 				UILayerType.Common);
 		}
 
@@ -73,7 +73,7 @@ namespace Assets.Scripts.Module.Share.Mananger
 		public void ChangeShare()
 		{
 			var panel = NuiManager.Instance.GetStaticPanel<SharePanel>(typeof(SharePanel), UILayerType.Common);
-			NuiManager.Instance.AddSiblingPanel<Share_FXPanel>(typeof(Share_FXPanel), panel, UILayerType.Common,
+			NuiManager.Instance.AddSiblingPanel<Share_YQPanel2>(typeof(Share_YQPanel2), panel, UILayerType.Common,
 				null);
 		}
 		
