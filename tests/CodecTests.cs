@@ -61,7 +61,7 @@ namespace Tests
             var tcp = Connect(server, listener, out peer);
             try
             {
-                tcp.write(new PBChatSendMsg { chatRoomId = "房间1", type = -3, body = "", senderId = 300, sendTime = 1700000000123L }, false);
+                tcp.write(new PBChatSendMsg { chatRoomId = "房间1", type = -3, body = "", senderId = 300, sendTime = 1700000000123L, no = 42L }, false);
                 var frame = new byte[4096];
                 peer.ReceiveTimeout = 3000;
                 int n = peer.Receive(frame);
@@ -79,7 +79,7 @@ namespace Tests
                 Assert.Null(echo.body);
                 Assert.Equal(300, echo.senderId);
                 Assert.Equal(1700000000123L, echo.sendTime);
-                Assert.Equal(0, echo.no);
+                Assert.Equal(42L, echo.no);
             }
             finally { tcp.dispose(); server.Stop(); }
         }

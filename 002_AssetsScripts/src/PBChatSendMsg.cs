@@ -37,6 +37,7 @@ public class PBChatSendMsg : CPacket
         buf.NWriteString(this.body);
         buf.NWriteInt(this.senderId);
         buf.NWriteLong(this.sendTime);
+        buf.NWriteLong(this.no);
     }
 
     public PBChatSendMsg()
