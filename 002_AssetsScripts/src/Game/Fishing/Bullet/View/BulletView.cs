@@ -158,6 +158,11 @@ namespace Assets.Scripts.Game.Fishing.Bullet.View
             {
                 return;
             }
+            if (_isCreate)
+            {
+                return;
+            }
+            _isCreate = true;
             PlayerType type = GameSingle<FishGameManager>.Instance.IsLocalPlayerOrRobotShoot(MyBullet.PlayerId);
             if (type == PlayerType.RealPerson)
             {
@@ -171,11 +176,6 @@ namespace Assets.Scripts.Game.Fishing.Bullet.View
             }
             //玩家子弹击中鱼
             AlwaySingle<AudioManager>.Instance.PlayAloneSound("Game/Fishing/Audio/fishattacked", 0.8f);
-            if (_isCreate)
-            {
-                return;
-            }
-            _isCreate = true;
             MyBullet.CreateFishNet();
             MyBullet.DestroySomeThing();
         }

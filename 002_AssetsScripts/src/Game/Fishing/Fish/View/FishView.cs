@@ -167,8 +167,8 @@ namespace Assets.Scripts.Game.Fishing.Fish.View
             FishType = fish.FishType;
             IsFirstInScreen = false;
             IsVipShow = isvipshow;
-            // This runs on every refresh, so a reused fish adds the listener again each time; VIP
-            // show fish never listen.
+            // This runs on every refresh; the signal keeps one entry per listener, so a reused fish
+            // listens once. VIP show fish never listen.
             if (!IsVipShow)
                 GameSingle<FishMananger>.Instance.addEventListener("FishEscape", EventFishEscape, 0);
             // 获取脚本
