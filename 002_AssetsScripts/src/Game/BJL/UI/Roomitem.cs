@@ -145,6 +145,31 @@ namespace Assets.Scripts.Game.BJL.UI
         public void Init()
         {
             m_BJLShort = new BJLShort();
+            // The items of an earlier refresh go back to the pool before new ones are taken.
+            if (History_Dictionary != null)
+            {
+                foreach (HistoryItem item in History_Dictionary.Values) GameSingle<GamePoolManager>.Instance.IntoPool(item.gameObject);
+            }
+            if (ZPL_Dictionary != null)
+            {
+                foreach (ZPLitem item in ZPL_Dictionary.Values) GameSingle<GamePoolManager>.Instance.IntoPool(item.gameObject);
+            }
+            if (DL_Dictionary != null)
+            {
+                foreach (DLitem item in DL_Dictionary.Values) GameSingle<GamePoolManager>.Instance.IntoPool(item.gameObject);
+            }
+            if (DYZ_Dictionary != null)
+            {
+                foreach (DyzYyXlItem item in DYZ_Dictionary.Values) GameSingle<GamePoolManager>.Instance.IntoPool(item.gameObject);
+            }
+            if (YY_Dictionary != null)
+            {
+                foreach (DyzYyXlItem item in YY_Dictionary.Values) GameSingle<GamePoolManager>.Instance.IntoPool(item.gameObject);
+            }
+            if (XL_Dictionary != null)
+            {
+                foreach (DyzYyXlItem item in XL_Dictionary.Values) GameSingle<GamePoolManager>.Instance.IntoPool(item.gameObject);
+            }
             History_Dictionary = new Dictionary<int, HistoryItem>();
             ZPL_Dictionary = new Dictionary<int, ZPLitem>();
             DL_Dictionary = new Dictionary<int, DLitem>();

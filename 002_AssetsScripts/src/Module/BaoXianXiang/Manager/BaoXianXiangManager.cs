@@ -22,8 +22,8 @@ namespace Assets.Scripts.Module.BaoXianXiang.Manager
                 // Assigning the current state again dispatches nothing.
                 if (value != currentState)
                 {
-                    simpleDispatch(BaoXianXiangEvent.RefreshData, null);
                     currentState = value;
+                    simpleDispatch(BaoXianXiangEvent.RefreshData, null);
                 }
             }
         }

@@ -169,7 +169,7 @@ namespace Assets.Scripts.Module.EldatoYueHuan.Ui
     {
         public static string s_alipay = "alipay"; //支付宝
         public static string s_bank = "yhk"; //银行卡
-        public static string s_365pay = "365pay"; //365钱包
+        public static string s_365pay = "pay365"; //365钱包
         public static string s_kdou = "kdou"; //k豆钱包
         public static string s_gopay = "gopay"; //gopay钱包
         public static string s_okpay = "okpay"; //okpay钱包

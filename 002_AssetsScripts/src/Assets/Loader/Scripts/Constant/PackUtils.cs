@@ -43,7 +43,7 @@ namespace Assets.Loader.Scripts.Constant
                 fileS.Close();
                 var md5 = new MD5CryptoServiceProvider();
                 var md5Hash = md5.ComputeHash(hash);
-                return md5Hash.Aggregate("", (current, b) => current + Convert.ToString(b, 16));
+                return md5Hash.Aggregate("", (current, b) => current + b.ToString("x2"));
             }
             catch (FileNotFoundException e)
             {
