@@ -630,7 +630,7 @@ namespace Assets.Scripts.Game.LongHuDou.Manger
                 IsSavedBets = false;
             }
             // Bets are summed per betting area. Two bets of 10 on the same area are stored as one
-            // entry of 20, and RequestReBets later sends that 20 as a single chip.
+            // entry of 20, and ReBet later splits that 20 into table chips again.
             if (SavedMyBetInfo.ContainsKey(My_NowChip))//判断是否有这个钥匙
             {
                 SavedMyBetInfo[My_NowChip] += ChipToMoney(tempamount_);//有就修改他的值
